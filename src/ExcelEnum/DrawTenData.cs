@@ -1,0 +1,13 @@
+namespace ExcelEnum
+{
+    /// <summary>
+    /// Four columns; objectPersent is at 1.
+    /// </summary>
+    public enum DrawTenData
+    {
+        sortID,
+        objectPersent,
+        objectID,
+        amount,
+    }
+}

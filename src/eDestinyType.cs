@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum eDestinyType
+{
+	/// <summary>
+	/// Destiny applies to either a role or equipment.
+	/// </summary>
+	Role = 0,
+	Equip
+}

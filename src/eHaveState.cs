@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum eHaveState{
+	No = 0, //無
+	Yes, //有
+	HaveOpen	//有開啟
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum eRedDotState{
+	/// <summary>
+	/// Off is 0, so a new dot starts off.
+	/// </summary>
+	Off = 0,
+	On
+}

@@ -1,0 +1,7 @@
+public enum eVipGiftStatus
+{
+	canBuy,
+	haveBuy,
+	buyVipLimit,
+	moneyNotEnough
+}
