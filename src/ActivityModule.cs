@@ -8,6 +8,7 @@ using System.Linq;
 /// Keeps the active system activities from the server and one red-dot state per activity type.
 /// </summary>
 public class ActivityModule : DataModuleBase {
+    public static ActivityModule Ins { get { return Singleton<ActivityModule>.Ins; } }
     private List<SystemActivitiesClass> _systemActivitiesList = new List<SystemActivitiesClass>();
     /// <summary>
     /// Column 0 is the activity type ID and column 1 the red-dot state; row 0 is skipped by

@@ -974,7 +974,7 @@ public class Actor : ActorBase {
         // again.
         if ( IsStep2 ) return false;
         if ( memberData.P2Trigger == eP2TriggerType.None
-            || memberData.P2Trigger == eP2TriggerType.OnlySkillUse ) return false;
+            || memberData.P2Trigger == eP2TriggerType.CastAwkaeSub ) return false;
 
         // 依觸發類型判定
         bool iIsNeed = false;
@@ -3200,7 +3200,7 @@ public class Actor : ActorBase {
             
 
             // 大招結束時 -- 設定可以使用超必殺
-            if (memberData.P2Trigger == eP2TriggerType.OnlySkillUse) {
+            if (memberData.P2Trigger == eP2TriggerType.CastAwkaeSub) {
                 memberData.SetUseP2Skill(true, this);
             }
 
@@ -3342,7 +3342,7 @@ public class Actor : ActorBase {
 
         } else {
             // 依觸發類型判定
-            if (memberData.P2Trigger == eP2TriggerType.OnlySkillUse)
+            if (memberData.P2Trigger == eP2TriggerType.CastAwkaeSub)
             {
                 memberData.SetUseP2Skill(false, null);
             }

@@ -2339,8 +2339,8 @@ public class ActorController : DataModuleBase
         {
             for (int i = 0; i < iEffect.skillEffect.targetHasEffect.Length; i++)
             {
-                if (iEffect.skillEffect.targetHasEffect[i] == (int)eSkillEffectTypeData.SingleHit
-                    || (iIsCri && iEffect.skillEffect.targetHasEffect[i] == (int)eSkillEffectTypeData.Cri))
+                if (iEffect.skillEffect.targetHasEffect[i] == (int)eSkillEffectTypeData.HitCast
+                    || (iIsCri && iEffect.skillEffect.targetHasEffect[i] == (int)eSkillEffectTypeData.CriCast))
                 {
                     if (iEffect.skillEffect.GetTargetTeam() == eTargetTeam.Our)
                     {
@@ -2406,7 +2406,7 @@ public class ActorController : DataModuleBase
         {
             for (int i = 0; i < iEffect.skillEffect.targetHasEffect.Length; i++)
             {
-                if (iEffect.skillEffect.targetHasEffect[i] == (int)eSkillEffectTypeData.KillEffect)
+                if (iEffect.skillEffect.targetHasEffect[i] == (int)eSkillEffectTypeData.KillEnemyBuff)
                 {
                     Singleton<SkillEffectManager>.Ins.CastExtraEffect(
                        iEffect, iEffect.FromActor, iEffect.TargetActor,

@@ -109,7 +109,7 @@ public abstract class ActorDoEffect
                     {
                         // 顯示中斷
                         Singleton<ActorController>.Ins.AddBattleCount_Interup(iEffect, iEffect.FromActor);
-                        if (iEffect.FromActor.actorData.TeamType == TeamType.Player)
+                        if (iEffect.FromActor.actorData.TeamType == eBattleTeam.T_Player)
                         {
                             Singleton<BattleCenter>.Ins.SendMsgToUI(eBattleShowEventType.ShowInterupUIEffect);
                         }

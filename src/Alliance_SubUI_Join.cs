@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using AllianceNetWorkModule;
+using static AllianceNetWorkModule;
 public class Alliance_SubUI_Join : SubUIBase
 {
 

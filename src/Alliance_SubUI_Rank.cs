@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using AllianceNetWorkModule;
+using static AllianceNetWorkModule;
 
 /// <summary>
 /// Ranking board with two pages: member contributions and guild standings. The active page decides

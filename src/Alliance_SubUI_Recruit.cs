@@ -1,4 +1,4 @@
-using AllianceNetWorkModule;
+using static AllianceNetWorkModule;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -817,7 +817,7 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
                 ClearUIInfo();
                 Singleton<UIPreferecneModule>.Ins.SetNowIsEatBBQTime();
                 Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.Eat,
-                    Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.Normal : eRedDotState.NoRedDot);
+                    Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.On : eRedDotState.Off);
 
 
                 foreach (var item in _iRootPacket.BBQFriendsRes.addList)
@@ -873,7 +873,7 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
             {
                 Singleton<UIPreferecneModule>.Ins.SetNowIsEatBBQTime();
                 Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.Eat,
-                Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.Normal : eRedDotState.NoRedDot);
+                Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.On : eRedDotState.Off);
             }
         }
     }
@@ -1038,7 +1038,7 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
             {
                 Singleton<UIPreferecneModule>.Ins.SetNowIsEatBBQTime();
                 Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.Eat,
-                Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.Normal : eRedDotState.NoRedDot);
+                Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.On : eRedDotState.Off);
             }
         }
 
@@ -1081,7 +1081,7 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
             {
                 Singleton<UIPreferecneModule>.Ins.SetNowIsEatBBQTime();
                 Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.Eat,
-                Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.Normal : eRedDotState.NoRedDot);
+                Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.On : eRedDotState.Off);
             }
         }
     }

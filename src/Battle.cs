@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using com.teldatia.game.protobuf;
 using RPSUtility;
-using RPSUtility.EdgeFatigueMode;
 using UnityEngine;
 using ExcelEnum;
 using P31RestKit;
-using GameSetting;
 
 
 using Random = UnityEngine.Random;
-using com.teldatia.game.rp.core.standardData;
-using com.teldatia.game.rp.rule;
-using com.teldatia.game.rp.datasys.domain;
 
 /// <summary>
 /// Coordinates every battle type: hides the menu interface, starts the battle through
@@ -252,7 +247,7 @@ public class Battle : DataModuleBase {
         _roleMains.Add(new RoleMain(130000003));
         _roleMains.Add(new RoleMain(130000002));
         PVE(_stageID, -1, new List<GetObjClass>(), _roleMains.ToArray(), iPVE_complete_CallBack, true);
-        Singleton<TrackingModule>.Ins.TrackNormalFbEvent(TrackingModule.EnumFacebookEvent.EVENT_NAME_START_TUTORIAL);
+        Singleton<TrackingModule>.Ins.TrackNormalFbEvent(TrackingModule.EnumFacebookEvent.EVENT_NAME_START_TUTORIAL, null);
     }
 
     /// <summary>

@@ -8,9 +8,7 @@ using System.Collections;
 using System.Linq;
 
 using ExcelEnum;
-using NetLogSwitch;
 using SkillEnum;
-using ExtensionMethod;
 
 using Random = UnityEngine.Random;
 
@@ -32,8 +30,8 @@ public class BattleCenter : DataModuleBase
     private System.Action<GameObject, bool, BattleResult_UIView.eBattleResultBackType> mBatttle_Complete_CallBack;
     private BattleState mNowBattleState;
     private bool mIsLoadBattleUI = false;
-    private Texture mAwakeTipTexture;
-    private Texture mAwakeTipTexture_Enemy;
+    private RenderTexture mAwakeTipTexture;
+    private RenderTexture mAwakeTipTexture_Enemy;
     
     /// <summary>
     /// 戰鬥地圖控制
@@ -199,13 +197,13 @@ public class BattleCenter : DataModuleBase
     {
     }
 
-    public Texture AwakeTipTexture
+    public RenderTexture AwakeTipTexture
     {
         get { return mAwakeTipTexture; }
         set { mAwakeTipTexture = value; }
     }
 
-    public Texture AwakeTipTexture_Enemy
+    public RenderTexture AwakeTipTexture_Enemy
     {
         get { return mAwakeTipTexture_Enemy; }
         set { mAwakeTipTexture_Enemy = value; }
@@ -876,7 +874,7 @@ public class BattleCenter : DataModuleBase
             mThisBattleType = eBattleType.WuDouPVP;
             // WuDou uses its own map and elite rows. Its player and NPC elite data differ from
             // normal PVP.
-            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettingsData.Battle_WuDouPVP_MapID).value;
+            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.Battle_WuDouPVP_MapID).value;
             
             _enemyID = GetBattleSettingValue(eBattleSettingsData.Battle_WuDuoPVP_player_enemyTypeID);
             _npcID = GetBattleSettingValue(eBattleSettingsData.Battle_WuDuoPVP_npc_enemyTypeID);
@@ -884,7 +882,7 @@ public class BattleCenter : DataModuleBase
         else
         {
             mThisBattleType = eBattleType.PVP;
-            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettingsData.Battle_PVP_MapID).value;
+            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.Battle_PVP_MapID).value;
 
             _enemyID = GetBattleSettingValue(eBattleSettingsData.Battle_PVP_player_enemyTypeID);
             _npcID = GetBattleSettingValue(eBattleSettingsData.Battle_PVP_npc_enemyTypeID);
@@ -969,7 +967,7 @@ public class BattleCenter : DataModuleBase
 
             // A boss that attacks makes this a defence fight for the player. Any other boss type
             // makes it an attack fight.
-            mThisBattleType = mBossData.GetBossBattleType() == WorldBossData.eBattleType.BOSS_ATTACK ? eBattleType.Global_Defense : eBattleType.Global_Attack;
+            mThisBattleType = mBossData.GetBossBattleType() == WorldBossData.eWorldBossType.Atk ? eBattleType.Global_Defense : eBattleType.Global_Attack;
 
             // The boss row's timeLimit is in milliseconds and overrides the common battle limit.
             _battleMaxTime = mBossData.timeLimit / 1000f;

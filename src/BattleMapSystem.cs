@@ -50,7 +50,7 @@ public class BattleMapSystem : DataModuleBase
         // previous call.
         m_BattleType = iType;
         //20170424 這是取得行動關卡與活動地圖的路徑ID , 屬於關卡可行走路線的Excel規則
-        if (iType == eBattleType.Battle)
+        if (iType == eBattleType.PVE)
         {
             // Ids above 129000000 always load from SpecialSectionData, whatever the current stage
             // difficulty, and are wrapped as a StageSectionData.
@@ -348,7 +348,7 @@ public class BattleMapSystem : DataModuleBase
     public string GetRegionName()
     {
         //查看是否為試練地圖
-        if (m_BattleType == eBattleType.Battle)
+        if (m_BattleType == eBattleType.PVE)
         {
             if (m_thisBattleSection != null)
             {
@@ -406,7 +406,7 @@ public class BattleMapSystem : DataModuleBase
     //取得關卡名稱
     public string GetAreaAndSectionName()
     {
-        if (m_BattleType == eBattleType.Battle)
+        if (m_BattleType == eBattleType.PVE)
         {
             if (m_thisBattleSection != null)
             {
@@ -470,7 +470,7 @@ public class BattleMapSystem : DataModuleBase
     {
         string _camera = string.Empty;
         // Global and CoBattle battles get no camera setting and always return the empty string.
-        if (m_BattleType == eBattleType.Battle)
+        if (m_BattleType == eBattleType.PVE)
         {
             if (m_thisBattleSection != null)
             {

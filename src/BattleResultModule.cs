@@ -331,7 +331,7 @@ public class BattleResultModule : DataModuleBase
             }
         }
 
-        Singleton<NetWorkModule>.Ins.SendPacket(packet);
+        Singleton<NetWorkModule>.Ins.SendPacket(packet, null);
     }
 
 

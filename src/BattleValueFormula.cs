@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using RoleDestinyData;
+using static RoleDestinyData;
 using ExcelEnum;
 
 public class BattleValueFormula

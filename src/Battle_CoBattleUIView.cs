@@ -97,7 +97,7 @@ public class Battle_CoBattleUIView : Battle_BaseUIView
                 ShowFlowTip(_Object);
                 break;
             case eBattleShowEventType.AwakeName:
-                if ((eBattleTeam)_Object[3] == eBattleTeam.PLAYERTEAM)
+                if ((eBattleTeam)_Object[3] == eBattleTeam.T_Player)
                     ShowAwakeName_Player((int)_Object[1], (bool)_Object[2]);
                 else ShowAwakeName_Enemy((int)_Object[1], (bool)_Object[2]);
                 break;

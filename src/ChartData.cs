@@ -1,5 +1,5 @@
 using UnityEngine;
-using VALMEMEXUtility;
+using RPSUtility;
 using JsonFx;
 using System.Collections.Generic;
 using System;
@@ -70,10 +70,10 @@ public class ItemData
 		// Line 0 is the header with the field names, so the text must hold at least that line.
 		// Every following line becomes one object, in file order.
 		string[] m_Y = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] m_FieldNames = m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] m_FieldNames = m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		// The header is checked against the fields of ItemData, and the returned FieldInfo array
 		// is then indexed by column number in SetField.
-		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( ItemData ), m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( ItemData ), m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		
 		for (int i = 1; i < m_Y.Length; ++i) {
 			ItemData m_Obj = new ItemData();
@@ -92,7 +92,7 @@ public class ItemData
 	/// </summary>
 	private static void SetField(ref ItemData ref_obj, string[] iFieldNames, System.Reflection.FieldInfo[] iFieldInfos, string iTokenStrOneLine)
 	{
-		string[] m_Sa = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] m_Sa = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		for (int i = 0; i < m_Sa.Length; ++i) {
 			// Columns map to fields by position, not by header name, so the column order of the
 			// sheet must match the case numbers here and the order of iFieldInfos. Any column past
@@ -256,7 +256,7 @@ public class ItemData
 			if (IsRolePieces ()) {
 				// Fragment items (useType 6) take their grade from the shared conversion, not from
 				// the digits of quality.
-				m_cach_quality = (sbyte)(int)VALMEMEXUtility.Convert.GeteQualityTypeBy (VALMEMEXUtility.Convert.ToQualification(this));
+				m_cach_quality = (sbyte)(int)RPSUtility.Convert.GeteQualityTypeBy (RPSUtility.Convert.ToQualification(this));
 			} else {
 				string _s = quality.ToString();
 				// For other items the last digit is dropped and the rest is the grade: quality 21
@@ -372,8 +372,8 @@ public class ItemEffectValueData
     {
         List<ItemEffectValueData> m_List = new List<ItemEffectValueData>();
         string[] m_Y = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-        string[] m_FieldNames = m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-        System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(ItemEffectValueData), m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        string[] m_FieldNames = m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(ItemEffectValueData), m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 
         for (int i = 1; i < m_Y.Length; ++i)
         {
@@ -389,7 +389,7 @@ public class ItemEffectValueData
 
     private static void SetField(ref ItemEffectValueData ref_obj, string[] iFieldNames, System.Reflection.FieldInfo[] iFieldInfos, string iTokenStrOneLine)
     {
-        string[] m_Sa = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        string[] m_Sa = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
         // Columns are matched by position; a fourth or later cell only logs a mismatch.
         for (int i = 0; i < m_Sa.Length; ++i)
         {
@@ -477,8 +477,8 @@ public class JobData
 	{
 		List<JobData> m_List = new List<JobData>();
 		string[] m_Y = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] m_FieldNames = m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( JobData ), m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] m_FieldNames = m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( JobData ), m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		
 		for (int i = 1; i < m_Y.Length; ++i) {
 			JobData m_Obj = new JobData();
@@ -493,7 +493,7 @@ public class JobData
 
 	private static void SetField(ref JobData ref_obj, string[] iFieldNames, System.Reflection.FieldInfo[] iFieldInfos, string iTokenStrOneLine)
 	{
-		string[] m_Sa = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] m_Sa = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		// Ten columns, 0 to 9, are expected in the order of the cases below.
 		for (int i = 0; i < m_Sa.Length; ++i) {
 			switch (i) {
@@ -711,8 +711,8 @@ public class LoginReWardLoopData
 	{
 		List<LoginReWardLoopData> m_List = new List<LoginReWardLoopData>();
 		string[] m_Y = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] m_FieldNames = m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( LoginReWardLoopData ), m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] m_FieldNames = m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( LoginReWardLoopData ), m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		
 		for (int i = 1; i < m_Y.Length; ++i) {
 			LoginReWardLoopData m_Obj = new LoginReWardLoopData();
@@ -727,7 +727,7 @@ public class LoginReWardLoopData
 
 	private static void SetField(ref LoginReWardLoopData ref_obj, string[] iFieldNames, System.Reflection.FieldInfo[] iFieldInfos, string iTokenStrOneLine)
 	{
-		string[] m_Sa = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] m_Sa = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		// Three columns are expected; any further cell only logs a mismatch.
 		for (int i = 0; i < m_Sa.Length; ++i) {
 			switch (i) {
@@ -806,8 +806,8 @@ public class LoginReWardNewPlayerData
 	{
 		List<LoginReWardNewPlayerData> m_List = new List<LoginReWardNewPlayerData>();
 		string[] m_Y = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] m_FieldNames = m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( LoginReWardNewPlayerData ), m_Y[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] m_FieldNames = m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] m_FieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings (typeof( LoginReWardNewPlayerData ), m_Y[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		
 		for (int i = 1; i < m_Y.Length; ++i) {
 			LoginReWardNewPlayerData m_Obj = new LoginReWardNewPlayerData();
@@ -822,7 +822,7 @@ public class LoginReWardNewPlayerData
 
 	private static void SetField(ref LoginReWardNewPlayerData ref_obj, string[] iFieldNames, System.Reflection.FieldInfo[] iFieldInfos, string iTokenStrOneLine)
 	{
-		string[] m_Sa = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] m_Sa = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		// Six columns are expected, in the order of the cases below.
 		for (int i = 0; i < m_Sa.Length; ++i) {
 			switch (i) {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using com. root;
 using com.teldatia.game.protobuf;
 /// <summary>
 /// <para>聊天信息列表</para>

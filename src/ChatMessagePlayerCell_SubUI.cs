@@ -1,9 +1,7 @@
 using UnityEngine;
 using ExcelEnum;
-using PublicDefine;
 using System.Globalization;
 using UnityEngine.UI;
-using com. root;
 using com.teldatia.game.protobuf;
 
 public class ChatMessagePlayerCell_SubUI : SubUIBase

@@ -1,8 +1,6 @@
 using UnityEngine;
 using ExcelEnum;
-using PublicDefine;
 using UnityEngine.UI;
-using com.root;
 
 public class ChatMessageSystemCell_SubUI : SubUIBase
 {

@@ -6,8 +6,6 @@ using System.Reflection;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 
-using PRO = RepositoryPatterns.Json.PropertyAttribute;
-using REQUIRED = RepositoryPatterns.Json.RequiredAttribute;
 
 
     /// <summary>

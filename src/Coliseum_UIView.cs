@@ -1,9 +1,5 @@
 using System;
 using com.teldatia.game.protobuf;
-using EncryptNumberSpace;
-using Pvp_NetProtocol;
-using SaintCore.Script.Client.Activity_UI;
-using TableStructTool;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -97,4 +97,58 @@ public static class ExtendFunction
     public static bool IsRoleInfo(this int iTargetID) { return iTargetID.ToString().StartsWith("133"); }
     public static bool IsCostumes(this int iTargetID) { return iTargetID.ToString().StartsWith("189"); }
     public static bool isSkills(this int iTargetID) { return iTargetID.ToString().StartsWith("150"); }
+
+    /// <summary>
+    /// 在 iRoot 底下顯示獎勵表(OtherRewardData)中編號 iOtherRewardID 的每一項獎勵：角色顯示角色圖示，其他顯示道具圖示。
+    /// 全部圖示建立完成後呼叫 iCreateOverAction。
+    /// </summary>
+    public static void ShowItemOrRole(int iOtherRewardID, GameObject iRoot, bool iIsClearRoot, bool iIsShowAmount, bool iIsLongPressTip, bool iIsRoleDetail, System.Action iCreateOverAction)
+    {
+        if (iIsClearRoot)
+        {
+            foreach (Transform _child in iRoot.transform)
+            {
+                Object.Destroy(_child.gameObject);
+            }
+        }
+
+        List<OtherRewardData> _rewards = Singleton<SettingsModule>.Ins.GetSettingsData<OtherRewardData>().FindAll(x => x.otherRewardID == iOtherRewardID);
+        int _remain = _rewards.Count;
+        System.Action _onCreated = () =>
+        {
+            if (--_remain == 0 && iCreateOverAction != null)
+            {
+                iCreateOverAction();
+            }
+        };
+
+        foreach (OtherRewardData _reward in _rewards)
+        {
+            if (_reward.chgToObjID.IsRoleMain())
+            {
+                Singleton<GlobalIconModule>.Ins.GetRoleMainIcon(new RoleMain(_reward.chgToObjID), (RoleMain iRoleMain, RoleMainIcon iRoleMainIcon) =>
+                {
+                    iRoleMainIcon.SetIconType_Role(iIsRoleDetail);
+                    if (iIsLongPressTip)
+                    {
+                        iRoleMainIcon.LongPressEnterLibary();
+                    }
+                    iRoleMainIcon.gameObject.AddChild(iRoot, false);
+                    _onCreated();
+                });
+            }
+            else
+            {
+                Singleton<GlobalIconModule>.Ins.GetItemIcon(new Item(_reward.chgToObjID, _reward.maxAmount), (Item iItem, ItemIcon iItemIcon) =>
+                {
+                    if (iIsShowAmount)
+                    {
+                        iItemIcon.SetNum(iItem.amount);
+                    }
+                    iItemIcon.gameObject.AddChild(iRoot, false);
+                    _onCreated();
+                });
+            }
+        }
+    }
 }

@@ -3,7 +3,6 @@ using RPSUtility;
 
 using Random = UnityEngine.Random;
 using com.teldatia.game.protobuf;
-using GameSetting;
 using ExcelEnum;
 using P31RestKit;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using VALMEMEX;
 
 /// <summary>
 /// One row of the UI phrase table. Both columns are text and may be translated when loaded.
@@ -19,8 +18,8 @@ public class GameTextUIPhrase
 	{
 		var vResult = new System.Collections.Generic.List<GameTextUIPhrase>();
 		string[] vLineStrs = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] vFieldNames = vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GameTextUIPhrase), vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] vFieldNames = vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GameTextUIPhrase), vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		for (int i = 1; i < vLineStrs.Length; ++i)
 		{
 			GameTextUIPhrase vObj = new GameTextUIPhrase();
@@ -34,7 +33,7 @@ public class GameTextUIPhrase
 		// Cells map to fields by column position, not by header name. A row with fewer cells
 		// leaves the rest at their defaults. Each extra cell falls to the default case and logs
 		// once.
-		string[] vTokenStrs = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] vTokenStrs = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		for (int i = 0; i < vTokenStrs.Length; ++i)
 		{
 			switch (i)

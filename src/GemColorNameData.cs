@@ -1,4 +1,3 @@
-using VALMEMEX;
 
 /// <summary>
 /// One gem colour row. GemstoneData reads colorName, gemColorID and tonedCost from it.
@@ -22,8 +21,8 @@ public class GemColorNameData
 	{
 		var vResult = new System.Collections.Generic.List<GemColorNameData>();
 		string[] vLineStrs = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] vFieldNames = vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemColorNameData), vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] vFieldNames = vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemColorNameData), vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		for (int i = 1; i < vLineStrs.Length; ++i)
 		{
 			GemColorNameData vObj = new GemColorNameData();
@@ -36,7 +35,7 @@ public class GemColorNameData
 	{
 		// Columns are matched by position: 0 gemColorID, 1 colorName, 2 gemIcon, 3 slotIcon, 4
 		// tonedCost. A short row leaves the trailing fields at their defaults.
-		string[] vTokenStrs = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] vTokenStrs = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		for (int i = 0; i < vTokenStrs.Length; ++i)
 		{
 			switch (i)

@@ -1,4 +1,3 @@
-using VALMEMEX;
 
 /// <summary>
 /// One stardust row. Its six columns are parsed by position.
@@ -22,8 +21,8 @@ public class GemStardustData
 	{
 		var vResult = new System.Collections.Generic.List<GemStardustData>();
 		string[] vLineStrs = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] vFieldNames = vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemStardustData), vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] vFieldNames = vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemStardustData), vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		for (int i = 1; i < vLineStrs.Length; ++i)
 		{
 			GemStardustData vObj = new GemStardustData();
@@ -36,7 +35,7 @@ public class GemStardustData
 	{
 		// Cell i fills field i: 0 stardustID, 1 name, 2 icon, 3 stardustLV, 4 sellingPrice, 5
 		// star.
-		string[] vTokenStrs = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] vTokenStrs = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		for (int i = 0; i < vTokenStrs.Length; ++i)
 		{
 			switch (i)

@@ -1,4 +1,3 @@
-using VALMEMEX;
 
 /// <summary>
 /// Links a major and a sacrifice gemstone ID to a toned result.
@@ -18,8 +17,8 @@ public class GemTonedData
 	{
 		var vResult = new System.Collections.Generic.List<GemTonedData>();
 		string[] vLineStrs = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] vFieldNames = vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemTonedData), vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] vFieldNames = vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemTonedData), vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		for (int i = 1; i < vLineStrs.Length; ++i)
 		{
 			GemTonedData vObj = new GemTonedData();
@@ -31,7 +30,7 @@ public class GemTonedData
 	private static void SetField(ref GemTonedData ref_obj, string[] iFieldNames, System.Reflection.FieldInfo[] iFieldInfos, string iTokenStrOneLine)
 	{
 		// Columns by position: 0 majorGemstoneId, 1 sacrificeGemstoneId, 2 tonedGemstone.
-		string[] vTokenStrs = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] vTokenStrs = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		for (int i = 0; i < vTokenStrs.Length; ++i)
 		{
 			switch (i)

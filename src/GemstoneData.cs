@@ -1,4 +1,3 @@
-using VALMEMEX;
 
 /// <summary>
 /// One gemstone row, plus values derived from it and a per-instance stock amount.
@@ -63,22 +62,22 @@ public class GemstoneData
 	public string RealName { get { if (this.m_realName == null) { this.m_realName = (this.name + this.GemColor.colorName); } return this.m_realName; } }
 	public int ColorID { get { return this.GemColor.gemColorID; } }
 	/// <summary>
-	/// Returns VALMEMEX_Const.NullDataOnSetting when mainProperty is null, not 0.
+	/// Returns RPS_Const.NullDataOnSetting when mainProperty is null, not 0.
 	/// </summary>
-	public int MainPropertyID { get { if (this.mainProperty != null) { return this.mainProperty.propertyTypeId; } return VALMEMEX_Const.NullDataOnSetting; } }
+	public int MainPropertyID { get { if (this.mainProperty != null) { return this.mainProperty.propertyTypeId; } return RPS_Const.NullDataOnSetting; } }
 	public string MainPropertyName { get { if (this.mainProperty != null) { return this.mainProperty.name; } return string.Empty; } }
 	/// <summary>
 	/// Base plus four levels of growth. Base 10 and 3 per level give 10 + 4 × 3 = 22. There is no
 	/// overflow check.
 	/// </summary>
 	public int MainPropertyMaxValue { get { return this.mainPropertyBaseValue + 4 * this.mainExtraValuePerLv; } }
-	public int SecondPropertyID { get { if (this.property2 != null) { return this.property2.propertyTypeId; } return VALMEMEX_Const.NullDataOnSetting; } }
+	public int SecondPropertyID { get { if (this.property2 != null) { return this.property2.propertyTypeId; } return RPS_Const.NullDataOnSetting; } }
 	public string SecondPropertyName { get { if (this.property2 != null) { return this.property2.name; } return string.Empty; } }
 	/// <summary>
 	/// Same rule as the main property: propertyBaseValue2 + 4 × extraValue2PerLv.
 	/// </summary>
 	public int SecondPropertyMaxValue { get { return this.propertyBaseValue2 + 4 * this.extraValue2PerLv; } }
-	public int ThirdPropertyID { get { if (this.property3 != null) { return this.property3.propertyTypeId; } return VALMEMEX_Const.NullDataOnSetting; } }
+	public int ThirdPropertyID { get { if (this.property3 != null) { return this.property3.propertyTypeId; } return RPS_Const.NullDataOnSetting; } }
 	public string ThirdPropertyName { get { if (this.property3 != null) { return this.property3.name; } return string.Empty; } }
 	/// <summary>
 	/// Same rule: propertyBaseValue3 + 4 × extraValue3PerLv.
@@ -117,8 +116,8 @@ public class GemstoneData
 	{
 		var vResult = new System.Collections.Generic.List<GemstoneData>();
 		string[] vLineStrs = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-		string[] vFieldNames = vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemstoneData), vLineStrs[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+		string[] vFieldNames = vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		System.Reflection.FieldInfo[] vAllFieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(GemstoneData), vLineStrs[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
 		for (int i = 1; i < vLineStrs.Length; ++i)
 		{
 			GemstoneData vObj = new GemstoneData();
@@ -131,7 +130,7 @@ public class GemstoneData
 	{
 		// Cells map by position to the 24 fields in declaration order, from stoneID at 0 to
 		// unloadPriceDiamd at 23. Reordering fields or columns shifts every value.
-		string[] vTokenStrs = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+		string[] vTokenStrs = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 		for (int i = 0; i < vTokenStrs.Length; ++i)
 		{
 			switch (i)

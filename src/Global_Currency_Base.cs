@@ -1,4 +1,4 @@
-using VALMEMEXUtility;
+using RPSUtility;
 using UnityEngine;
 using UnityEngine.UI;
 

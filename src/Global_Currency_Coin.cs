@@ -1,4 +1,4 @@
-using VALMEMEXUtility;
+using RPSUtility;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,12 +28,12 @@ public class Global_Currency_Coin : Global_Currency_Base
         m_item = m_playerModule.coins;
         // The buy handler is only attached when coin buying is enabled. The button is shown or
         // hidden by the same flag.
-        if (VALMEMEX_ProjectSettings.Get_BuyCoinState)
+        if (RPS_ProjectSettings.Get_BuyCoinState)
         {
             ExtendFunction.GetorAddComponent<BtnClickEvent>(m_addBtn).SetBtnClick_CallWithCustomObj<eCurrencyType>(eCurrencyType.Coin, OnCurrencyBtnClick);
         }
 
-        m_addBtn.SetActive(VALMEMEX_ProjectSettings.Get_BuyCoinState);
+        m_addBtn.SetActive(RPS_ProjectSettings.Get_BuyCoinState);
         SetText();
         InitPosScale();
     }

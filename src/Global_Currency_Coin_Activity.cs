@@ -1,4 +1,4 @@
-using VALMEMEXUtility;
+using RPSUtility;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -91,7 +91,7 @@ public class Global_Currency_Coin_Activity : Global_Currency_Base
                     // amount.
                     Item _item = Singleton<ItemModule>.Ins.GetItem(m_itemID); //改由用 需要獲取的ItemID
                     m_TipView = iTipUI;
-                    iTipUI.SetDataForCurrency(_item.Name, _item.amount.ToString(), VALMEMEXUtility.Logic.GetItemDescription(_item), gameObject);
+                    iTipUI.SetDataForCurrency(_item.Name, _item.amount.ToString(), RPSUtility.Logic.GetItemDescription(_item), gameObject);
                 });
             };
 

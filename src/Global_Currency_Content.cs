@@ -1,4 +1,4 @@
-using VALMEMEXUtility;
+using RPSUtility;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -69,7 +69,7 @@ public class Global_Currency_Content : UIViewBase
                 case eCurrencyType.Hv:
                     // The HV indicator follows the VIP project flag, so requesting it can still
                     // leave it hidden.
-                    GetGO("currency_HV").SetActive(VALMEMEX_ProjectSettings.Get_VipState);
+                    GetGO("currency_HV").SetActive(RPS_ProjectSettings.Get_VipState);
                     break;
                 //等級
                 case eCurrencyType.Lv:

@@ -1,4 +1,4 @@
-using VALMEMEXUtility;
+using RPSUtility;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,11 +28,11 @@ public class Global_Currency_Diamond : Global_Currency_Base
 
         // The click handler is only attached when diamond buying is enabled. Button visibility
         // follows the same flag.
-        if (VALMEMEX_ProjectSettings.Get_BuyDiamondState)
+        if (RPS_ProjectSettings.Get_BuyDiamondState)
         {
             m_addBtn.AddComponent<BtnClickEvent>().SetBtnClick_CallWithCustomObj<eCurrencyType>(eCurrencyType.Diamond, OnCurrencyBtnClick);
         }
-        m_addBtn.SetActive(VALMEMEX_ProjectSettings.Get_BuyDiamondState);
+        m_addBtn.SetActive(RPS_ProjectSettings.Get_BuyDiamondState);
         SetText();
         InitPosScale();
     }

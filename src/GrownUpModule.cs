@@ -9,6 +9,8 @@ using RandomGen = UnityEngine.Random;
 
 public class GrownUpModule : DataModuleBase
 {
+    public static GrownUpModule Ins { get { return Singleton<GrownUpModule>.Ins; } }
+    public static bool isSingletonExist() { return Singleton<GrownUpModule>.isSingletonExist(); }
     private bool isVirtualPacket;
 
     public override void OnDataModuleMessage(params object[] iObjects)

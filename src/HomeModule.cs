@@ -231,7 +231,7 @@ public class HomeModule : DataModuleBase
         {
             FirstGetNewRole(() =>
             {
-                if (VALMEMEX_ProjectSettings.Get_OldMonthCardState)
+                if (RPS_ProjectSettings.Get_OldMonthCardState)
                 {
                     Debug.Log("=====取月卡資訊=========");
 
@@ -300,7 +300,7 @@ public class HomeModule : DataModuleBase
     /// </summary>
     private void CheckRecommendGigftPackage(Action iReceivePacketCallBack)
     {
-        if (VALMEMEX_ProjectSettings.Get_GiftPackageState)
+        if (RPS_ProjectSettings.Get_GiftPackageState)
         {
             Debug.Log("=====禮包======");
 

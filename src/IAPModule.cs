@@ -10,6 +10,7 @@ using com.teldatia.game.protobuf;
 /// </summary>
 public class IAPModule : DataModuleBase
 {
+    public static IAPModule Ins { get { return Singleton<IAPModule>.Ins; } }
     /// <summary>
     /// Starts store setup as soon as the component runs; the result is only logged here.
     /// </summary>

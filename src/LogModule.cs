@@ -121,7 +121,7 @@ public class LogModule : DataModuleBase
                 if (mSendHashList[checkHash] == null)
                 {
                     mSendHashList.Add(checkHash, 1);
-                    Singleton<NetWorkModule>.Ins.SendPacket(packet);
+                    Singleton<NetWorkModule>.Ins.SendPacket(packet, null);
                 }
             }
         }

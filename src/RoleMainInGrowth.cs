@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using VALMEMEXUtility;
+using RPSUtility;
 
 
 /// <summary>
@@ -399,7 +399,7 @@ public class RoleMainInGrowth : RoleMainWithShred
             {
                 // Cost is the base upgrade cost times the role's revise factor, rounded up; e.g.
                 // 100 × 1.25 gives 125, and 100 × 1.01 gives 101.
-                m_upgradeCost = VALMEMEXUtility.Convert.RoundUpToInt(TargetSkill.skillUpgradeCost * m_role.QualificationSetting.ReviseFactorRate_SkillUpgrade);
+                m_upgradeCost = RPSUtility.Convert.RoundUpToInt(TargetSkill.skillUpgradeCost * m_role.QualificationSetting.ReviseFactorRate_SkillUpgrade);
             }
             return m_upgradeCost;
         }

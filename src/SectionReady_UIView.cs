@@ -46,7 +46,8 @@ public class SectionReady_UIView : MainUIBase
         None = -1,
         /// <summary> Material </summary>
         GetMaterial,
-
+        /// <summary> 首頁 </summary>
+        Main,
 
         Max
     }

@@ -5,6 +5,8 @@ using System.Linq;
 using UnityEngine;
 
 public class SettingsModule : SettingsModuleBase {
+	public static SettingsModule Ins { get { return Singleton<SettingsModule>.Ins; } }
+
 	List<int> TeachingDataContinueIDList = new List<int>();
     public SettingsModule()
     {
@@ -1373,7 +1375,7 @@ public class SettingsModule : SettingsModuleBase {
                 // below through equipID1 and DestinyType.
                 if (ExtendFunction.IsRoleMain(_roleDestinyData.Destiny1RoleMainID))
                 {
-                    if (_roleDestinyData.DestinyType != eDestinyType.RoleMain)
+                    if (_roleDestinyData.DestinyType != eDestinyType.Role)
                     {
                         Debug.LogError("RoleDestinyData Id : " + _roleDestinyData.roleDestinyID + "，destinyType 數值異常! 為角色緣份但設定卻為裝備緣份");
                     }
@@ -1388,7 +1390,7 @@ public class SettingsModule : SettingsModuleBase {
                 }
             }
 
-            if (_roleDestinyData.DestinyType == eDestinyType.RoleMain)
+            if (_roleDestinyData.DestinyType == eDestinyType.Role)
             {
                 if (!ExtendFunction.IsRoleMain(_roleDestinyData.Destiny1RoleMainID))
                 {
@@ -1410,7 +1412,7 @@ public class SettingsModule : SettingsModuleBase {
 	/// </summary>
 	private void SettingsCheck_ItemDataAndEquipFragmentData()
 	{
-        var _lstItemData = new List<ItemData>(GetSettingsData<ItemData>().Where(iItem => iItem.useType == (int)eItemType.EquipFragment));
+        var _lstItemData = new List<ItemData>(GetSettingsData<ItemData>().Where(iItem => iItem.useType == (int)eItemUseType.pieces));
 
         for (int i = 0, iMax = _lstItemData.Count; i < iMax; i++)
 		{
@@ -1628,7 +1630,7 @@ public class SettingsModule : SettingsModuleBase {
     /// </summary>
     private void SettingsCheck_RolePieceItem()
     {
-        var _lstItemData = new List<ItemData>(GetSettingsData<ItemData>().Where(iItem => iItem.useType == (int)eItemType.RoleFragment));
+        var _lstItemData = new List<ItemData>(GetSettingsData<ItemData>().Where(iItem => iItem.useType == (int)eItemUseType.rolePieces));
         for (int i = 0, iMax = _lstItemData.Count; i < iMax; i++)
         {
             // As above: the lookup logs when no RoleInfoData row has this itemID as its roleShred.

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Linq;
 using UnityEngine;
 using System;
-using GameDataEditor;
 [System.Serializable]
 public class CeremonyQuestData
 {
@@ -30,11 +29,11 @@ public class CeremonyQuestData
         var tokenArrayAllLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
         // The header is split on the same separator symbols as the data rows, so token i of a row
         // lines up with header column i.
-        string[] fieldNames = tokenArrayAllLines[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        string[] fieldNames = tokenArrayAllLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
         // The field infos come from the type and the header, and SetField indexes them by column
         // position. That lookup only finds the localization attribute if the header columns follow
         // the order of the switch cases below.
-        FieldInfo[] _fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(CeremonyQuestData), tokenArrayAllLines[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        FieldInfo[] _fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(CeremonyQuestData), tokenArrayAllLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
         for (int i = 1; i < tokenArrayAllLines.Length; i++)
         {
             // Each row starts from a fresh record. A row with fewer tokens than columns leaves the
@@ -50,7 +49,7 @@ public class CeremonyQuestData
     {
         // Fields are assigned by position, not by header name. Reordering the sheet's columns, or
         // the cases below, moves values into the wrong fields.
-        var tokens = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        var tokens = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 
         // One iteration per token. Each extra token past the last known column logs its own
         // count-mismatch error, and the row is still kept.
@@ -293,8 +292,8 @@ public class ChatAllowMarkData
     {
         var ref_valueList = new List<ChatAllowMarkData>();
         var tokenArrayAllLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-        string[] fieldNames = tokenArrayAllLines[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-        FieldInfo[] _fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(ChatAllowMarkData), tokenArrayAllLines[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        string[] fieldNames = tokenArrayAllLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        FieldInfo[] _fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(ChatAllowMarkData), tokenArrayAllLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
         for (int i = 1; i < tokenArrayAllLines.Length; i++)
         {
             ChatAllowMarkData parsedObj = new ChatAllowMarkData();
@@ -308,7 +307,7 @@ public class ChatAllowMarkData
     {
         // Fields are mapped by column position. Tokens beyond the second column each log a
         // mismatch error.
-        var tokens = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        var tokens = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 
         for (int i = 0; i < tokens.Length; i++)
         {
@@ -386,8 +385,8 @@ public class ChatBanWordData
     {
         var ref_valueList = new List<ChatBanWordData>();
         var tokenArrayAllLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-        string[] fieldNames = tokenArrayAllLines[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-        FieldInfo[] _fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(ChatBanWordData), tokenArrayAllLines[0].Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        string[] fieldNames = tokenArrayAllLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        FieldInfo[] _fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(ChatBanWordData), tokenArrayAllLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
         for (int i = 1; i < tokenArrayAllLines.Length; i++)
         {
             ChatBanWordData parsedObj = new ChatBanWordData();
@@ -401,7 +400,7 @@ public class ChatBanWordData
     {
         // Fields are mapped by column position. Tokens beyond the second column each log a
         // mismatch error.
-        var tokens = iTokenStrOneLine.Split(VALMEMEX_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        var tokens = iTokenStrOneLine.Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
 
         for (int i = 0; i < tokens.Length; i++)
         {

@@ -545,16 +545,14 @@ public class SkillEffectManager : DataModuleBase
 				// Element-buff types are skipped and never match.
 				continue;
 			}
-			else if( iType[i] == (int)eSkillEffectTypeData.Hp_Under5 ||
-			         iType[i] == (int)eSkillEffectTypeData.Hp_Under3 ||
-			         iType[i] == (int)eSkillEffectTypeData.Hp_Under1 ||
-			         iType[i] == (int)eSkillEffectTypeData.Body)
+			else if( iType[i] == (int)eSkillEffectTypeData.Health50_Per ||
+			         iType[i] == (int)eSkillEffectTypeData.Health30_Per ||
+			         iType[i] == (int)eSkillEffectTypeData.Health10_Per ||
+			         iType[i] == (int)eSkillEffectTypeData.Spelling)
 			{
-				// The division runs before the float cast, so with integer Hp and MaxHP any HP
-				// below max gives 0 and passes every threshold. The clamp keeps the result in 0..1
-				// either way.
-				float iHpPercent = Mathf.Clamp01((float)(iTargetActor.actorData.Hp / iTargetActor.actorData.MaxHP));
-				if (iType[i] == (int)eSkillEffectTypeData.Hp_Under5)
+				// The share of HP left, kept in 0..1.
+				float iHpPercent = Mathf.Clamp01((float)iTargetActor.actorData.Hp / iTargetActor.actorData.MaxHP);
+				if (iType[i] == (int)eSkillEffectTypeData.Health50_Per)
 				{
 					if (iHpPercent <= 0.5f)
 					{
@@ -562,7 +560,7 @@ public class SkillEffectManager : DataModuleBase
 						break;
 					}
 				}
-				else if (iType[i] == (int)eSkillEffectTypeData.Hp_Under3)
+				else if (iType[i] == (int)eSkillEffectTypeData.Health30_Per)
 				{
 					if (iHpPercent <= 0.3f)
 					{
@@ -570,7 +568,7 @@ public class SkillEffectManager : DataModuleBase
 						break;
 					}
 				}
-				else if (iType[i] == (int)eSkillEffectTypeData.Hp_Under1)
+				else if (iType[i] == (int)eSkillEffectTypeData.Health10_Per)
 				{
 					if (iHpPercent <= 0.1f)
 					{
@@ -578,7 +576,7 @@ public class SkillEffectManager : DataModuleBase
 						break;
 					}
 				}
-				else if (iType[i] == (int)eSkillEffectTypeData.Body)
+				else if (iType[i] == (int)eSkillEffectTypeData.Spelling)
 				{
 					//施放技能
 					if (iTargetActor.GetActorState() == eActorState.Spell ||
@@ -593,7 +591,7 @@ public class SkillEffectManager : DataModuleBase
 					{
 						isContain = true;
 					}
-					// Body ends the scan after this entry whether it matched or not.
+					// Spelling ends the scan after this entry whether it matched or not.
 					break;
 				}
 			}
@@ -698,12 +696,12 @@ public class SkillEffectManager : DataModuleBase
 			
 			if (isAttacker)
 			{
-				if (iHolder.actorData.TeamType == eBattleTeam.T_Our
+				if (iHolder.actorData.TeamType == eBattleTeam.T_Player
 					|| iHolder.actorData.TeamType == eBattleTeam.T_NPC)
 				{
 					// The holder is on the player or NPC side. A friendly target receives the
 					// effect; against a hostile target it goes back onto the holder.
-					if (iTarget.actorData.TeamType == eBattleTeam.T_Our
+					if (iTarget.actorData.TeamType == eBattleTeam.T_Player
 						|| iTarget.actorData.TeamType == eBattleTeam.T_NPC)
 					{
 						isInChance = isInTutorial ? true : Singleton<SkillEffectManager>.Ins.GetIsInChance(iNewEffect, iTarget);

@@ -38,9 +38,9 @@ public class TeamModule : DataModuleBase
             UnityEngine.Debug.LogError(typeof(TeamModule).ToString() + "執行的AddTeam時，iRoleSubIds陣列是null");
             return;
         }
-        if (iRoleSerialID.Length != VALMEMEX_Const.ROLE_COUNT_IN_PVE_TEAM)
+        if (iRoleSerialID.Length != RPS_Const.ROLE_COUNT_IN_PVE_TEAM)
         {//如果隊伍內並不是六人，則引發錯誤，且不允許新增
-            UnityEngine.Debug.LogError("隊伍內人數應該要有" + VALMEMEX_Const.ROLE_COUNT_IN_PVE_TEAM + "人，目前只有" + iRoleSerialID.Length + "人");
+            UnityEngine.Debug.LogError("隊伍內人數應該要有" + RPS_Const.ROLE_COUNT_IN_PVE_TEAM + "人，目前只有" + iRoleSerialID.Length + "人");
             return;
         }
         // Members are packed to the front and the empty slots (-1) are moved to the end, e.g.

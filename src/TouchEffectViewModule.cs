@@ -4,13 +4,14 @@ using UnityEngine.UI;
  
 public class TouchEffectViewModule : DataModuleBase
 {
-    JalnenixUI m_View;
+    TouchEffectManager m_View;
 
     void Awake()
     {
         // Init complete is reported only once the TouchEffectManager UI has been created.
         Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<TouchEffectManager>("TouchEffectManager", (TouchEffectManager iloadingView) =>
         {
+            m_View = iloadingView;
             if (InitComplete_OutCallBack != null)
             {
                 InitComplete_OutCallBack.Invoke();

@@ -435,6 +435,22 @@ public abstract class UIViewBase : MonoBehaviour
     }
 
     /// <summary>
+    /// 設定目標物件上 Text 的字串(同 ExtendFunction.SetText)
+    /// </summary>
+    public void SetText(GameObject iTargetGObj, string iStr)
+    {
+        iTargetGObj.SetText(iStr);
+    }
+
+    /// <summary>
+    /// 以遊戲文字的列舉設定目標物件上 Text 的字串(同 ExtendFunction.SetText)
+    /// </summary>
+    public void SetText(GameObject iTargetGObj, object ieGameEnum)
+    {
+        iTargetGObj.SetText(ieGameEnum);
+    }
+
+    /// <summary>
     /// 設定UGUI - Image的fill amount
     /// </summary>
     /// <param name="iImage"></param>

@@ -370,7 +370,7 @@ public static class Utility
 	/// <param name="iChild">孩子GameObject</param>
 	/// <param name="iRoot">父母GameObject</param>
 	/// <param name="iToFirstOneChild">放置到最上層</param>
-	public static void AddChild(GameObject iChild, GameObject iRoot, bool iToFirstOneChild = false)
+	public static void AddChild(this GameObject iChild, GameObject iRoot, bool iToFirstOneChild = false)
 	{
 		AddChild_Stretch(iChild, iRoot, false, iToFirstOneChild);
 	}

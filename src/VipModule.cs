@@ -5,6 +5,7 @@ using UnityEngine;
 
 public class VipModule : DataModuleBase
 {
+    public static VipModule Ins { get { return Singleton<VipModule>.Ins; } }
     private List<Vip> m_vipList = new List<Vip>();
     public List<BuyPointGoldData> BuyPointGoldDataList = new List<BuyPointGoldData>();
 	List<Action> ActionList = new List<Action>();

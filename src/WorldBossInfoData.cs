@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using FormulaJudgeSkill;
-using SkillCharacterStateAddedData;
 using System.Reflection;
 public class WorldBossInfoData
 {

@@ -313,12 +313,12 @@ public class YimoRankRewardInfoContent_SubUI : SubUIBase {
 
 
         SimpleIcon iRank = Gos[(int)eRankContenGos.Root_RankIcon].GetorAddComponent<SimpleIcon>();
-        iRank.SetRankIcon(iRankReward.highRank);
+        iRank.SetRankIcon(iRankReward.startRanking);
 
         ///獎勵
         ExtendFunction.ShowItemOrRole(mContent.yimoRankRewardID, Gos[(int)eRankContenGos.Root_ItemSet], false, true, false, false, null);
 
-        Gos[(int)eRankContenGos.Text_RankCount].GetComponent<Text>().text = RPSUtility.Utility.GetFormatText(eGameText.UIPhrase.Yimo.battle_count, iRankReward.Condition);
+        Gos[(int)eRankContenGos.Text_RankCount].GetComponent<Text>().text = RPSUtility.Utility.GetFormatText(eGameText.UIPhrase.Yimo.battle_count, iRankReward.endRanking);
 
 
     }

@@ -5,6 +5,7 @@ public enum eBattleType{
 	/// <summary>
 	/// Marked as saved, so these values are stored; reordering would misread saved battles.
 	/// </summary>
+	None = -1,
 	PVE = 0,
 	PVP,
 	Global_Attack,
@@ -13,5 +14,9 @@ public enum eBattleType{
 	CoBattle,
 	WuDouPVP,
 	RealPVP,
-	YiMoBattle
+	YiMoBattle,
+	/// <summary>
+	/// Trial stages: their enemies wait in place for the team.
+	/// </summary>
+	TrialMain
 }

@@ -341,5 +341,21 @@ public enum eSkillEffectTypeData
 	waterRes_Per_Down = -147,
 	lightRes_Per_Down = -151,
 	darkRes_Per_Down = -152,
-	allElemRes_Per_Down = -158
+	allElemRes_Per_Down = -158,
+
+	/// <summary>
+	/// Conditions that skill effects name in targetHasEffect: the target is hidden, stands in an
+	/// element's field, or heals another (61 to 67, unused by the other effects).
+	/// </summary>
+	Stealth = 61,
+	InFire_Buff = 62,
+	InIce_Buff = 63,
+	InEclip_Buff = 64,
+	InElec_Buff = 65,
+	InHoly_Buff = 66,
+	HealToOtherCast = 67,
+	/// <summary>
+	/// Fixed physical damage: its level raises the flat value, like the other fixed types.
+	/// </summary>
+	Dmg_P = 68,
 }

@@ -7,7 +7,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
     /// </summary>
     public class InitState : FlowFSMState
     {
-        Transition toWait = new Transition((int)StateID.WaitToStart);
+        Transition toWait = new Transition((int)StateID.WaitToStartState);
 
         public InitState(CoBattleController lbc, int state) : base(lbc, state)
         {

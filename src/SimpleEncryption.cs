@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A key/value store for the values a running battle (or screen) must keep from memory editing
+/// (BattleCenter's *_AES values). Here it keeps the values as they are, like the anti-cheat
+/// obscured types.
+/// </summary>
+public class SimpleEncryption<TKey, TValue> : Dictionary<TKey, TValue>
+{
+}

@@ -1,0 +1,15 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class ActivityMissionListClass
+    {
+        public int completedTimes { get; set; }
+        public long endDate { get; set; }
+        public int isGotReward { get; set; }
+        public int levelLimit { get; set; }
+        public int misID { get; set; }
+        public long startDate { get; set; }
+    }
+}

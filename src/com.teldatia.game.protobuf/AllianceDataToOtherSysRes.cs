@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class AllianceDataToOtherSysRes
+    {
+        public int errorCode { get; set; }
+        public int icon { get; set; }
+        public string name { get; set; }
+        public int sid { get; set; }
+    }
+}

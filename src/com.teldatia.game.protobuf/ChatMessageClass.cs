@@ -1,0 +1,14 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class ChatMessageClass
+    {
+        public string allianceName { get; set; }
+        public IconClass iconClass { get; set; }
+        public string message { get; set; }
+        public long messageTime { get; set; }
+        public int playerID { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class EquipClass
+    {
+        public int equipID { get; set; }
+        public int equipLV { get; set; }
+        public int equipSid { get; set; }
+        public int roleSid { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class ExperimentFightingResultPacket
+    {
+        public ExperimentTeamHpClass enemyTeamHp { get; set; }
+        public ExperimentTeamHpClass myTeamHp { get; set; }
+        public int token { get; set; }
+        public int win { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class HomeBannerClass
+    {
+        public string bannerEndDate { get; set; }
+        public string bannerStartDate { get; set; }
+        public int bannerType { get; set; }
+        public int value { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class RankingClass
+    {
+        public int allianceBadgeID { get; set; }
+        public string allianceName { get; set; }
+        public IconClass iconClass { get; set; }
+        public int ranking { get; set; }
+        public int value { get; set; }
+    }
+}

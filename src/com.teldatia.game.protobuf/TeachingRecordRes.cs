@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+using System.Collections.Generic;
+
+namespace com.teldatia.game.protobuf
+{
+    public class TeachingRecordRes
+    {
+        public List<int> currentTeachingActionIDList { get; set; } = new List<int>();
+        public List<int> finishTriggerTeachingCheckIDList { get; set; } = new List<int>();
+        public List<int> SkipTriggerTeachingCheckIDList_byPlayer { get; set; } = new List<int>();
+    }
+}

@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class WorldBossBuffNoticeBC
+    {
+        public int battlePlayerID { get; set; }
+        public string battlePlayerName { get; set; }
+        public int buffGroup { get; set; }
+        public int token { get; set; }
+    }
+}

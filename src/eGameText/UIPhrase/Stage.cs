@@ -1,0 +1,52 @@
+namespace eGameText.UIPhrase
+{
+	/// <summary>
+	/// Keys of the UI phrase table (GameTextUIPhrase) for Stage; a key is "eGameText.UIPhrase.Stage.member" lowercased.
+	/// </summary>
+	public enum Stage
+	{
+		AREA,
+		DAILY,
+		SECTION,
+		activity_area_condition,
+		activity_area_spend_time,
+		activity_noCountPlay,
+		activity_running_title,
+		advise,
+		dailyCanRecive,
+		daily_noCountPlay,
+		daily_time_condition,
+		day_get_time,
+		drop_text,
+		easy,
+		extra_reward,
+		get_reward,
+		hard,
+		leader,
+		level_get_time,
+		level_lock,
+		level_lock_detail,
+		level_lock_section,
+		newSection,
+		normal,
+		prepareAutoBattle,
+		reward_pass,
+		special_Fri,
+		special_Mon,
+		special_None,
+		special_Sat,
+		special_Sun,
+		special_Thu,
+		special_Tue,
+		special_Wed,
+		special_title,
+		sweep_again,
+		sweep_count,
+		sweep_count_not_enough,
+		sweep_count_title,
+		sweep_energy_not_enough,
+		tip_guide,
+		tip_new,
+		today_total,
+	}
+}

@@ -1,0 +1,115 @@
+// Stand-in of the Unity engine: assets (text, art, sound, bundles); they keep their state and draw or play nothing.
+using System;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		readonly string m_Text;
+		readonly byte[] m_Bytes;
+
+		public TextAsset() : this("") { }
+		public TextAsset(string text) { m_Text = text; m_Bytes = System.Text.Encoding.UTF8.GetBytes(text); }
+		internal TextAsset(byte[] iBytes) { m_Bytes = iBytes; m_Text = System.Text.Encoding.UTF8.GetString(iBytes); }
+
+		public string text { get { return m_Text; } }
+		public byte[] bytes { get { return m_Bytes; } }
+		public override string ToString() { return m_Text; }
+	}
+
+	public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
+	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1 }
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		byte[] m_Data;
+
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
+
+		// keeps the file's bytes; no pixels are decoded
+		public bool LoadImage(byte[] data) { m_Data = data; return data != null; }
+
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
+		public byte[] EncodeToPNG() { return m_Data ?? new byte[0]; }
+	}
+
+	public class RenderTexture : Texture
+	{
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer); }
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
+	}
+
+	public class Shader : Object { }
+
+	public class Material : Object
+	{
+		readonly System.Collections.Generic.Dictionary<string, Color> m_Colors = new System.Collections.Generic.Dictionary<string, Color>();
+		readonly System.Collections.Generic.Dictionary<string, float> m_Floats = new System.Collections.Generic.Dictionary<string, float>();
+
+		public Material(Shader shader) { this.shader = shader; }
+		public Shader shader { get; set; }
+		public Texture mainTexture { get; set; }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public void SetColor(string name, Color value) { m_Colors[name] = value; }
+		public void SetFloat(string name, float value) { m_Floats[name] = value; }
+		public Color GetColor(string name) { return m_Colors.TryGetValue(name, out Color _c) ? _c : Color.white; }
+	}
+
+	public class Font : Object { }
+
+	public class AudioClip : Object
+	{
+		public float length { get; internal set; }
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimationClip[] animationClips { get { return new AnimationClip[0]; } }
+	}
+
+	public class AnimationClip : Object
+	{
+		public float length { get; internal set; }
+		public AnimationEvent[] events { get { return new AnimationEvent[0]; } }
+	}
+
+	public class AnimationEvent
+	{
+		public string functionName { get; set; }
+	}
+
+	// bundles are not read: loading one fails as Unity's does for a file it cannot read
+	public class AssetBundle : Object
+	{
+		public static AssetBundle LoadFromFile(string path)
+		{
+			Debug.LogError("Unable to open archive file: " + path);
+			return null;
+		}
+
+		public Object LoadAsset(string name) { return null; }
+		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
+	}
+
+	public class AssetBundleManifest : Object
+	{
+		public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
+	}
+}

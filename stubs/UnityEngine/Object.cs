@@ -1,0 +1,86 @@
+// Stand-in of the Unity engine: Object, the base of every engine object (identity, == null once destroyed, Destroy, Instantiate, Find).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int s_NextID;
+		[NonSerialized] internal int m_InstanceID = ++s_NextID;
+		[NonSerialized] internal bool m_Destroyed;
+		[NonSerialized] string m_Name = "";
+
+		public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
+
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		public override bool Equals(object iOther)
+		{
+			if (iOther is Object o) return this == o;
+			return iOther == null && !IsAlive(this);
+		}
+
+		public override int GetHashCode() { return m_InstanceID; }
+
+		internal static bool IsAlive(Object iObj) { return (object)iObj != null && !iObj.m_Destroyed; }
+
+		public static bool operator ==(Object a, Object b)
+		{
+			bool _a = IsAlive(a), _b = IsAlive(b);
+			if (!_a || !_b) return _a == _b;
+			return ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+		public static implicit operator bool(Object iObj) { return IsAlive(iObj); }
+
+		// a shallow copy with a new identity (assets such as materials and sprites)
+		internal Object CloneAsset()
+		{
+			Object _copy = (Object)MemberwiseClone();
+			_copy.m_InstanceID = ++s_NextID;
+			_copy.m_Destroyed = false;
+			return _copy;
+		}
+
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t) { if (IsAlive(obj)) Engine.ScheduleDestroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { if (IsAlive(obj)) Engine.DestroyNow(obj); }
+		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+
+		public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
+
+		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, false, null, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent, false, null, null); }
+		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Engine.Instantiate(original, parent, instantiateInWorldSpace, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, null, true, position, rotation); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Instantiate(original, parent, true, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			T[] _all = FindObjectsOfType<T>();
+			return _all.Length > 0 ? _all[0] : null;
+		}
+
+		// objects of the loaded scenes whose GameObject is active (as Unity, assets are not found)
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> _result = new List<T>();
+			foreach (GameObject _go in Engine.SceneObjects())
+			{
+				if (!_go.activeInHierarchy) continue;
+				if (_go is T _g) _result.Add(_g);
+				foreach (Component _c in _go.m_Components)
+					if (_c is T _t) _result.Add(_t);
+			}
+			return _result.ToArray();
+		}
+	}
+}
