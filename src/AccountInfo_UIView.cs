@@ -4,13 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 using com.teldatia.game.protobuf;
-using com.teldatia.game.ja;
-using com.teldatia.game.datamodulemanager;
-using com.teldatia.game.multilanguage;
-using com.teldatia.game.tool;
-using com.teldatia.game.sound;
-using com.teldatia.hami.game;
-using com.teldatia.core;
 
 public class AccountInfo_UIView : MainUIBase
 {

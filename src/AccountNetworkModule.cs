@@ -19,8 +19,8 @@ public class AccountNetworkModule : DataModuleBase
         // The loading view is shown here but not hidden in this callback, so the caller's
         // _afterPacket runs while it is still up.
         GetAccountDataPacket getAccountDataPacket = new GetAccountDataPacket();
-        Singleton<LoadingViewModule>.Ins.Loading(iAnimation: true, iMask: false);
-        Singleton<NetWorkModule>.Ins.SendPacket<RootPacket>(getAccountDataPacket, (RootPacket Res) =>
+        Singleton<LoadingViewModule>.Ins.Loading(iShow: true, iIsAllBalck: false);
+        Singleton<NetWorkModule>.Ins.SendPacket(getAccountDataPacket, (RootPacket Res) =>
         {
             Singleton<PlayerModule>.Ins.Name = Res.GetAccountDataRes.nickname;
             Singleton<PlayerModule>.Ins.invitationCode = Res.GetAccountDataRes.invitationCode;
@@ -37,11 +37,11 @@ public class AccountNetworkModule : DataModuleBase
     public void SetRepresentative(int iroleSID, Action _afterPacket)
     {
         SetRepresentativePacket setRepresentativePacket = new SetRepresentativePacket();
-        Singleton<LoadingViewModule>.Ins.Loading(iAnimation: true, iMask: false);
+        Singleton<LoadingViewModule>.Ins.Loading(iShow: true, iIsAllBalck: false);
         setRepresentativePacket.roleRepresentativeSid = iroleSID;
         // Only codes 0 and -1 are handled; any other code closes the loading view without a dialog
         // or callback.
-        Singleton<NetWorkModule>.Ins.SendPacket<RootPacket>(setRepresentativePacket, (RootPacket Res) =>
+        Singleton<NetWorkModule>.Ins.SendPacket(setRepresentativePacket, (RootPacket Res) =>
             {
                 switch (Res.SetRepresentativeRes.errorCode)
                 {
@@ -55,7 +55,7 @@ public class AccountNetworkModule : DataModuleBase
                 }
                 // Runs after every branch, so on success _afterPacket runs while the loading view
                 // is still up.
-                Singleton<LoadingViewModule>.Ins.Loading(iAnimation: false, iMask: false);
+                Singleton<LoadingViewModule>.Ins.Loading(iShow: false, iIsAllBalck: false);
             }
         );
     }
@@ -66,14 +66,14 @@ public class AccountNetworkModule : DataModuleBase
     /// </summary>
     public void SetNickname(string inickname, Action _afterPacket, Action _afterPacketForTeaching = null)
     {
-        Singleton<LoadingViewModule>.Ins.AlphaLoading(iIsOn: true);
+        Singleton<LoadingViewModule>.Ins.AlphaLoading(iShow: true);
         SetNicknamePacket setNicknamePacket = new SetNicknamePacket();
         setNicknamePacket.nickname = inickname;
-        Singleton<NetWorkModule>.Ins.SendPacket<RootPacket>(setNicknamePacket, (RootPacket Res) =>
+        Singleton<NetWorkModule>.Ins.SendPacket(setNicknamePacket, (RootPacket Res) =>
             {
                 // The overlay is turned off before any branch, so the dialogs and the purchase
                 // window open without it.
-                Singleton<LoadingViewModule>.Ins.AlphaLoading(iIsOn: false);
+                Singleton<LoadingViewModule>.Ins.AlphaLoading(iShow: false);
                 switch (Res.SetNicknameRes.errorCode)
                 {
                     case 0:
@@ -137,13 +137,13 @@ public class AccountNetworkModule : DataModuleBase
     public void GetQuestion(Action<List<ServiceQuestionClass>> _afterPacket)
     {
         GetQuestionPacket getQuestionPacket = new GetQuestionPacket();
-        Singleton<LoadingViewModule>.Ins.Loading(iAnimation: true, iMask: false);
-        Singleton<NetWorkModule>.Ins.SendPacket<RootPacket>(getQuestionPacket, delegate (RootPacket Res)
+        Singleton<LoadingViewModule>.Ins.Loading(iShow: true, iIsAllBalck: false);
+        Singleton<NetWorkModule>.Ins.SendPacket(getQuestionPacket, delegate (RootPacket Res)
         {
             // A null list skips _afterPacket; the loading view is closed either way.
             if (Res.GetQuestionRes.serviceQuestion != null)
                 _afterPacket(Res.GetQuestionRes.serviceQuestion);
-            Singleton<LoadingViewModule>.Ins.Loading(iAnimation: false, iMask: false);
+            Singleton<LoadingViewModule>.Ins.Loading(iShow: false, iIsAllBalck: false);
         }
         );
     }
@@ -155,7 +155,7 @@ public class AccountNetworkModule : DataModuleBase
     {
         PutQuestionPacket putQuestionPacket = new PutQuestionPacket();
         putQuestionPacket.question = iQuestion;
-        Singleton<NetWorkModule>.Ins.SendPacket<RootPacket>(putQuestionPacket, (RootPacket Res) =>
+        Singleton<NetWorkModule>.Ins.SendPacket(putQuestionPacket, (RootPacket Res) =>
             {
                 switch (Res.PutQuestionRes.errorCode)
                 {
@@ -173,7 +173,7 @@ public class AccountNetworkModule : DataModuleBase
                 // is.
                 if (Res.PutQuestionRes.errorCode < 0)
                 {
-                    Singleton<LoadingViewModule>.Ins.Loading(iAnimation: false, iMask: false);
+                    Singleton<LoadingViewModule>.Ins.Loading(iShow: false, iIsAllBalck: false);
                 }
             }
         );
@@ -187,7 +187,7 @@ public class AccountNetworkModule : DataModuleBase
     {
         SnExchangePacket snExchangePacket = new SnExchangePacket();
         snExchangePacket.SnNumber = iGiftCode;
-        Singleton<NetWorkModule>.Ins.SendPacket<RootPacket>(snExchangePacket, (RootPacket Res) =>
+        Singleton<NetWorkModule>.Ins.SendPacket(snExchangePacket, (RootPacket Res) =>
             {
                 switch (Res.SnExchangeRes.errorCode)
                 {
@@ -237,7 +237,7 @@ public class AccountNetworkModule : DataModuleBase
 						Debug.LogError("沒有被處理的error code：" + Res.SnExchangeRes.errorCode);
 						break;
                 }
-                Singleton<LoadingViewModule>.Ins.Loading(iAnimation: false, iMask: false);
+                Singleton<LoadingViewModule>.Ins.Loading(iShow: false, iIsAllBalck: false);
             }
         );
     }
@@ -250,7 +250,7 @@ public class AccountNetworkModule : DataModuleBase
     {
         GiftCodePacket giftCodePacket = new GiftCodePacket();
         giftCodePacket.GiftCode = iGiftCode;
-        Singleton<NetWorkModule>.Ins.SendPacket<RootPacket>(giftCodePacket, (RootPacket Res) =>
+        Singleton<NetWorkModule>.Ins.SendPacket(giftCodePacket, (RootPacket Res) =>
             {
                 switch (Res.GiftCodeRes.errorCode)
                 {
@@ -273,7 +273,7 @@ public class AccountNetworkModule : DataModuleBase
                         Singleton<GlobalUIModule>.Ins.OneBtnOK_Message_TextDialog(Singleton<SettingsModule>.Ins.GetGameText(eGameText.DialogSentence.title_gifts_empty), Singleton<SettingsModule>.Ins.GetGameText(eGameText.DialogSentence.message_gifts_empty));
                         break;
                 }
-                Singleton<LoadingViewModule>.Ins.Loading(iAnimation: false, iMask: false);
+                Singleton<LoadingViewModule>.Ins.Loading(iShow: false, iIsAllBalck: false);
             }
         );
     }

@@ -313,7 +313,7 @@ public class ActivityArea_UIVIew_New :  MainUIBase
             }
             else if (ExtendFunction.IsCostumes(iID))
             {
-                Singleton<GlobalIconModule>.Ins.GetCostumeIcon(new Costume(iID), (Costume iCostume, CostumeIcon iCostumeIcon) =>
+                Singleton<GlobalIconModule>.Ins.GetCostumeIcon(new Costume(iID, 0, eCostumeState.have), (Costume iCostume, CostumeIcon iCostumeIcon) =>
                 {
                     Utility.AddChild_OnlyMe(iCostumeIcon.gameObject, iRoot);
                 });
@@ -471,7 +471,7 @@ public class ActivityArea_UIVIew_New :  MainUIBase
                 }
                 else if (ExtendFunction.IsCostumes(iID))
                 {
-                    Costume tCostume = new Costume(iID);
+                    Costume tCostume = new Costume(iID, 0, eCostumeState.have);
                     Singleton<GlobalIconModule>.Ins.GetCostumeIcon(tCostume, (Costume iCostume, CostumeIcon iCostumeIcon) =>
                     {
                         Utility.AddChild(iCostumeIcon.gameObject, _infoGos[(int)eSectionInfo.ItemRoot]);

@@ -1,5 +1,3 @@
-using EnumDefine.StageModule;
-using StoryDefines;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using CombatDataManager.OpMode;
 using UnityEngine;
 using UnityEngine.UI;
 

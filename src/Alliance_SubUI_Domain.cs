@@ -1,3 +1,4 @@
+using UnityEngine;
 /// <summary>
 /// Guild home screen inside Alliance_MainUI. It shows the guild icons, toggles between the domain
 /// group and one sub-view at a time, keeps the notification dots and forwards guild requests to

@@ -1,6 +1,4 @@
 using System;
-using CombatDataManager.OpData;
-using CombatDataManager.OpMode;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;

@@ -7,9 +7,6 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
-using com.rpg.system;
-using com.rpg.system.gameData;
-using TeldatiaFrameWork.Ad;
 using com.teldatia.game.protobuf;
 
 public class Area_UIView_OB : MainUIBase

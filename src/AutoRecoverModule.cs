@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using com.teldatia.game.protobuf;
-using RedDotEnums;
 
 /// <summary>
 /// 自動恢復體力及技能點

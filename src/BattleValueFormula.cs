@@ -521,6 +521,17 @@ public class BattleValueFormula
 
     #region 初始化RoleMain相關參數 各場景計算戰力的前置作業
     /// <summary>
+    /// 角色介面重新計算: the battle numbers and the cached power are worked out again.
+    /// </summary>
+    public void InitRoleInfo(RoleMain iRoleMain, Global_CalculateBV_FromGetController.eGetType_ForLeaderCalculate ieGetType)
+    {
+        if (iRoleMain == null) { return; }
+        iRoleMain.RolePower = -1;
+        InitRoleInfo(iRoleMain, iRoleMain.ExtraPowerRate);
+        BattleValueInterFace.GetRolesPower(iRoleMain);
+    }
+
+    /// <summary>
     /// Prepares one role for battle by writing every total into its battle numbers; a null role is
     /// skipped with no effect. The optional rate is in units of ValuePercent, so 12000 scales by
     /// 1.2, and any value of zero or below leaves the scale at 1.

@@ -424,8 +424,8 @@ public class BroadcastResNetWorkModule : DataModuleBase
             case ePacketFormat_RPS.BC_daily_or_cumuCeremony:
                 // Type 0 marks the cumulative ceremony and any other type marks the daily one.
                 Singleton<RedDotModule>.Ins.AddHomePageRedDot(iRootPacket.CeremonyDoneBC.type == 0
-                    ? eSystemIDData.Cumulative
-                    : eSystemIDData.Daily);
+                    ? eSystemIDData.NewbieCeremony
+                    : eSystemIDData.Ceremony);
                 break;
             // 未開放系統廣播資料 - 儲值
             case ePacketFormat_RPS.BC_canGetDepositDeposit:

@@ -1,13 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DeviceLib;
-using DeviceUnitLib;
 using RPSUtility;
 using com.teldatia.game.protobuf;
 using System;
 using UnityEngine.EventSystems;
 using UnityEngine.AI;
-using GlobalDefine;
 using JsonFx.Json;
 
 public class BtnSection : SubUIBase

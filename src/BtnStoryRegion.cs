@@ -1,9 +1,6 @@
 using UnityEngine;
 using RPSUtility;
-using GlobalDefine;
 using com.teldatia.game.protobuf;
-using DeviceLib;
-using DeviceUnitLib;
 
 public class BtnStoryRegion : MonoBehaviour
 {

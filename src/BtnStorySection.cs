@@ -1,10 +1,7 @@
 using UnityEngine;
-using DeviceLib;
-using DeviceUnitLib;
 using RPSUtility;
 using UnityEngine.UI;
 using DG.Tweening;
-using GlobalDefine;
 
 public class BtnStorySection : SubUIBase 
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SP;
 
 /// <summary>
 /// Shows one reward as an item, equipment or hero icon, reusing the same cached icon components on

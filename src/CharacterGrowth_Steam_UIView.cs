@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using BattleDefine;
 
 /// <summary>
 /// The team-edit screen keeps one team per mode. PVP_DEF edits the PVP team, WuDouPVP_DEF edits the
@@ -775,11 +774,11 @@ public class CharacterGrowth_Steam_UIView : EditTeamUIView_Base
             //教學團隊編輯按鈕
             if (mCacheRoleMain.RoleInfoID == GetOtherSettingValue(eOtherSettings.Tutorial_Use_Role_1))
             {
-                iMember.InfoContents[(int)eInfoContent.Group_Card_Button].GetorAddComponent<BtnClickEvent>().SetBtnClick_CallWithCustomObj(mCacheRoleMain.serialID, SetRoleBtnLogic, "26_04");
+                iMember.InfoContents[(int)eInfoContent.Image_Btn].GetorAddComponent<BtnClickEvent>().SetBtnClick_CallWithCustomObj(mCacheRoleMain.serialID, SetRoleBtnLogic, "26_04");
             }
             else
             {
-                iMember.InfoContents[(int)eInfoContent.Group_Card_Button].GetorAddComponent<BtnClickEvent>().SetBtnClick_CallWithCustomObj(mCacheRoleMain.serialID, SetRoleBtnLogic);
+                iMember.InfoContents[(int)eInfoContent.Image_Btn].GetorAddComponent<BtnClickEvent>().SetBtnClick_CallWithCustomObj(mCacheRoleMain.serialID, SetRoleBtnLogic);
             }
             iMember.FatherGo.SetActive(true);
             SetRolePosForUI(iMember);

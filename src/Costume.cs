@@ -36,7 +36,7 @@ public class Costume
 
     public List<PropertyTypeWithValue> GetCostumeProperty()
     {
-        SCTypes.PropertiesTypeWithBaseAdd data = CostumesDataSetting.propertyID;
+        CostumesPropertyData data = CostumesDataSetting.propertyID;
         List<PropertyTypeWithValue> properies = new List<PropertyTypeWithValue>();
         // A null type marks an unused column; at most four properties are listed, in column order.
         if (data.property1Type != null)
@@ -90,8 +90,8 @@ public class Costume
         // must use the same rule so price and currency match.
         switch (CostumesDataSetting.productSalesType)
         {
-            case (int)ExcelEnum.CostumesData.productSales1.CostumeShop:
-            case (int)ExcelEnum.CostumesData.productSales1.Both:
+            case CostumeModule.ShowSaleTip:
+            case CostumeModule.ShowSaleTipWhenNewToo:
                 return CostumesDataSetting.unlockPrice1;
             default:
                 return CostumesDataSetting.unlockPrice0;
@@ -107,8 +107,8 @@ public class Costume
         // Same branch as GetSaleCost, to choose the currency that goes with the price.
         switch (CostumesDataSetting.productSalesType)
         {
-            case (int)ExcelEnum.CostumesData.productSales1.CostumeShop:
-            case (int)ExcelEnum.CostumesData.productSales1.Both:
+            case CostumeModule.ShowSaleTip:
+            case CostumeModule.ShowSaleTipWhenNewToo:
                 return Singleton<ItemModule>.Ins.GetItem(CostumesDataSetting.unlockCredit1);
             default:
                 return Singleton<ItemModule>.Ins.GetItem(CostumesDataSetting.unlockCredit0);

@@ -3,14 +3,9 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using RPSUtility;
-using GlobalDefine;
 using ExcelEnum;
-using ExcelData;
 using System;
 using com.teldatia.game.protobuf;
-using ExtensionMethod;
-using GameTextName;
-using RepresentData.DataFormat;
 
 public class DailyMissionArea_OB : MainUIBase
 {

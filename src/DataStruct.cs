@@ -627,7 +627,7 @@ public static class SettingsTextParser
     /// </summary>
     /// <param name="iAllDataText"></param>
     /// <returns></returns>
-    public static List<string> ParseToLines(string iAllDataText)
+    public static List<string> ParseToLines(this string iAllDataText)
     {
         // Each character of the symbol string counts as a separator on its own. For example,
         // "\r\n" yields an empty piece between the two characters.

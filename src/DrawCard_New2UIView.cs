@@ -2,38 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using StateMachine;
 using ExcelEnum;
-using ExportCsvFormat;
-using TeldatiaSDKClient;
 using com.teldatia.game.protobuf;
-using DrawCardModule;
-using EquipModule;
 using UnityEngine.UI;
-using RoleMainModule;
-using ItemModule;
-using VipModule;
-using UIViewStackModule;
 using UISpace;
-using LoadingViewModule;
-using EventDispatcher;
-using UITeachStepModule;
-using UIPrefabModule;
 using System;
-using ShowTotalRewardModule;
 using RPSUtility;
-using SceneModule;
-using CommonCallback;
-using GameUIModule;
-using GlobalIconModule;
-using HintViewModule;
-using RolePrefabLoadHelperModule;
-using RolePrefabCreatorModule;
-using GlobalUIModule;
 using UnityEngine.EventSystems;
-using BroadcastResNetWorkModule;
-using UI_CommonIcon;
-using TimeModule;
 
 public class DrawCard_New2UIView : MainUIBase
 {
@@ -228,8 +203,8 @@ public class DrawCard_New2UIView : MainUIBase
             EquipInfoArr[eEquipInfoObj.Go_TypeIcon.GetHashCode()].SetActive(false);
 
             //detail
-            if (iItem.ItemDataSetting.useType == ExcelEnum.ItemDataSetting.eUseType.ShowDetailAsEquip.GetHashCode() ||
-                iItem.ItemDataSetting.useType == ExcelEnum.ItemDataSetting.eUseType.ShowDetailAsRole.GetHashCode())
+            if (iItem.ItemDataSetting.useType == eItemUseType.pieces.GetHashCode() ||
+                iItem.ItemDataSetting.useType == eItemUseType.rolePieces.GetHashCode())
             {
                 EquipInfoArr[eEquipInfoObj.Btn_Detail.GetHashCode()].SetActive(true);
                 ExtendFunction.GetorAddComponent<BtnClickEvent>(EquipInfoArr[eEquipInfoObj.Btn_Detail.GetHashCode()]).OnBtnClickCall = () =>
@@ -237,7 +212,7 @@ public class DrawCard_New2UIView : MainUIBase
                     int equipID = 0;
                     string desc = RPSUtility.Logic.GetItemDescription(iItem, out equipID);
 
-                    if (iItem.ItemDataSetting.useType == ExcelEnum.ItemDataSetting.eUseType.ShowDetailAsEquip.GetHashCode())
+                    if (iItem.ItemDataSetting.useType == eItemUseType.pieces.GetHashCode())
                     {
                         Singleton<LoadingViewModule>.Ins.Loading(true, false);
                         Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_LongPress_Tip_Equip>("ClickTip",
@@ -251,7 +226,7 @@ public class DrawCard_New2UIView : MainUIBase
 
                             });
                     }
-                    else if (iItem.ItemDataSetting.useType == ExcelEnum.ItemDataSetting.eUseType.ShowDetailAsRole.GetHashCode())
+                    else if (iItem.ItemDataSetting.useType == eItemUseType.rolePieces.GetHashCode())
                     {
                         RoleMain reviewRole = Singleton<RoleMainModule>.Ins.GetRoleByInfoID(RPSUtility.Convert.ToRoleInfo(iItem).roleID);
                         OpenReviewRoleLibraryUIView(reviewRole);
@@ -2314,7 +2289,7 @@ public class DrawCard_New2UIView : MainUIBase
     #region - Complex Method -
     private void ShowFinalResult()
     {
-        foreach (RoleInfo idReward in m_getDrawResultObj.roleList)
+        foreach (RoleClass idReward in m_getDrawResultObj.roleList)
         {
             RoleMain idRoleMain = new global::RoleMain(idReward.roleID);
             // Sets the five-star prompt flag when any drawn role reaches the star level from

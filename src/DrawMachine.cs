@@ -538,7 +538,7 @@ public class DrawMachine : IComparable<DrawMachine>
     /// <returns></returns>
     public ItemData GetBonusItem(eDrawPlane iType)
     {
-        if (iType == eDrawPlane.OnceDraw_0)
+        if (iType == eDrawPlane.SingleDraw)
             return SettingData.drawGainBonusA;
         else
             return SettingData.drawGainBonusB;
@@ -801,9 +801,9 @@ public class DrawMachine : IComparable<DrawMachine>
     /// </summary>
     public bool IsCanDrawUseRollBy(eDrawPlane ieDrawPlane, out DrawMachine.UseDrawItem iUseDrawItem)
     {
-        // Any plan other than OnceDraw_0 is treated as the multi draw here and in GetBonusItem and
+        // Any plan other than SingleDraw is treated as the multi draw here and in GetBonusItem and
         // GetDrawTimes.
-        if (ieDrawPlane == eDrawPlane.OnceDraw_0)
+        if (ieDrawPlane == eDrawPlane.SingleDraw)
             return IsCanDrawUseRoll_OnceDraw(out iUseDrawItem);
         else
             return IsCanDrawUseRoll_N_Draw(out iUseDrawItem);
@@ -827,7 +827,7 @@ public class DrawMachine : IComparable<DrawMachine>
     /// </summary>
     public int GetDrawTimes(eDrawPlane ieDrawPlane)
     {
-        if (ieDrawPlane == eDrawPlane.OnceDraw_0)
+        if (ieDrawPlane == eDrawPlane.SingleDraw)
             return GetDrawTimes_OnceDraw();
         else
             return GetDrawTimes_N_Draw();

@@ -1,4 +1,3 @@
-using COSMOS.Net.WebsocketRPS;
 using com.teldatia.game.protobuf;
 using System;
 using System.Collections;

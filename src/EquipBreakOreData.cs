@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using System.Reflection;
-using SkillEngine;
 
 /// <summary>
 /// One row of the equipment break-into-ore table; columns map to fields by position, not by header

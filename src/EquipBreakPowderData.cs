@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using System.Reflection;
-using SkillEngine;
 
 /// <summary>
 /// One row of the break-into-powder table, keyed by tier and enhancement level, with the money

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using System.Reflection;
-using SkillEngine;
 
 /// <summary>
 /// One equipment item row; also derives required level, stars, quality band and the list of stat

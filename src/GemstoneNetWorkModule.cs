@@ -322,7 +322,7 @@ public class GemstoneNetWorkModule : DataModuleBase
             // Here the data-error text is used as a format string with the gem phrase inserted,
             // not given a digit suffix.
             case eResErrCode.HaveBeen_MaxLvOfGem:
-                ShowSystemDialogView( string.Format( DialogTxt(DialogSentence.message_data_error), UIGameTxt(UIPhrase.Global.gem)));
+                ShowSystemDialogView( string.Format( DialogTxt(DialogSentence.message_data_error), UIGameTxt(eGameText.UIPhrase.Global.gem)));
                 break;
             // Shortfalls of coin or diamond open the currency purchase window instead of a dialog.
             case eResErrCode.NonAchieve_CoinRequest:
@@ -332,7 +332,7 @@ public class GemstoneNetWorkModule : DataModuleBase
                 Singleton<VipModule>.Ins.OpenBuyCurrencyWindow( eCurrencyType.Diamond );
                 break;
             case eResErrCode.NonAchieve_MaxLvOfGem:
-                ShowSystemDialogView(string.Format( DialogTxt (DialogSentence.message_not_full_lv_cant_do_next), UIGameTxt(UIPhrase.Global.gem)) );
+                ShowSystemDialogView(string.Format( DialogTxt (DialogSentence.message_not_full_lv_cant_do_next), UIGameTxt(eGameText.UIPhrase.Global.gem)) );
                 break;
             default:
                 return true;

@@ -2,15 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.teldatia.game.protobuf;
 using RPSUtility;
-using HK.Framework.Firebase;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using HK.Framework.Share;
-using HK.Framework.EventSystems;
-using Farm.Reward;
-using Farm.Data;
-using BillObj;
 using System.Security.Cryptography;
 
 public class GiftPackageNetModule : DataModuleBase {
@@ -527,7 +521,7 @@ public class GiftPackageNetModule : DataModuleBase {
         {
             // Only bundles with a type ID below this bound count toward the activity red dot. The
             // state is also saved to PlayerPrefs as an int.
-            int _value = m_lzt_GiftPackage.FindAll(x => x.Type.typeID < 797010000 && x.IsShowNew==true).Count > 0 ? (int)eRedDotState.Show : (int)eRedDotState.Hidden;
+            int _value = m_lzt_GiftPackage.FindAll(x => x.Type.typeID < 797010000 && x.IsShowNew==true).Count > 0 ? (int)eRedDotState.On : (int)eRedDotState.Off;
             Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.GiftPackage, (eRedDotState)_value);
             Singleton<PlayerPrefsModule>.Ins.SetInt("isGiftShowNewState", _value);
         }
@@ -661,7 +655,7 @@ public class GiftPackageNetModule : DataModuleBase {
                 break;
 
             default:
-                ((eErrorCodeType)_eErrorCode).UniversalErrorCode();
+                Logic.UniversalErrorCode((eErrorCodeType)_eErrorCode);
                 break;
         }
 

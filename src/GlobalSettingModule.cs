@@ -81,7 +81,7 @@ public class GlobalSettingModule : DataModuleBase
             }
         }
         // 充能系統
-        else if (type == typeof(Area_UIView_new).ToString() || type == typeof(Area_UIView_OB).ToString())
+        else if (type == typeof(Area_UIView_OB).ToString() || type == typeof(Area_UIView_OB).ToString())
         {
             // The home backdrop is assumed non-null here; unlike the stage branch there is no null
             // check before SetActive.
@@ -261,13 +261,13 @@ public class GlobalSettingModule : DataModuleBase
             }
         }
         //抽卡系統切換
-        else if(iUIType is DrawCard_UIView)
+        else if(iUIType is DrawCard_New2UIView)
         {
             eSettingState status = (eSettingState)iObjects[0];
             switch (status)
             {
                 case eSettingState.OnStart:
-                    (iUIType as DrawCard_UIView).BeCalledByMainUI = iObjects[1] as MainUIBase;
+                    (iUIType as DrawCard_New2UIView).BeCalledByMainUI = iObjects[1] as MainUIBase;
                     Singleton<Home_UIView>.Ins.CloseHomeInfoObjs();
                     Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.SetActive(false);
                     // Falls through to OnUpdate so the first open also sets the draw-card currency
@@ -281,7 +281,7 @@ public class GlobalSettingModule : DataModuleBase
                 case eSettingState.OnDestroy:
                     // On close, the backdrop returns when called from Home, or when a RoleGrowth
                     // menu is still on the stack; otherwise it stays hidden.
-                    if ((iUIType as DrawCard_UIView).BeCalledByMainUI is Home_UIView)
+                    if ((iUIType as DrawCard_New2UIView).BeCalledByMainUI is Home_UIView)
                     {
                         Singleton<Home_UIView>.Ins.OpenHomeInfoObjs();
                         Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.SetActive(true);
@@ -414,7 +414,7 @@ public class GlobalSettingModule : DataModuleBase
             // iObjects[0] is compared by its ToString, so a Type or its name both work; only these
             // three callers restore the home backdrop.
             if(iObjects[0].ToString() == typeof(SectionReady_UIView).ToString() ||
-                iObjects[0].ToString() == typeof(DrawCard_UIView).ToString() ||
+                iObjects[0].ToString() == typeof(DrawCard_New2UIView).ToString() ||
                 iObjects[0].ToString() == typeof(DrawCard_New2UIView).ToString())
             {
                 Singleton<SceneModule>.Ins.ChangeLighttingSettings(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.name);

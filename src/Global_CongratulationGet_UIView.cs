@@ -49,7 +49,7 @@ public class Global_CongratulationGet_UIView : MainUIBase
         {
             // Only the video-finished message is handled; any other message is ignored, and
             // iObject[0] must be an eDialogUIMessage or the cast throws.
-            case eDialogUIMessage.OnCloseVideoFinished:
+            case eDialogUIMessage.DesrtoyUIView:
                 {
                     DesrtoyUIView_MySelf();
                     break;

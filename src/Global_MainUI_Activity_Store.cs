@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using com.teldatia.game.protobuf;
-using rso.game.protobuf.challengeserver;
 using RPSUtility;
 using System;
 using UnityEngine;

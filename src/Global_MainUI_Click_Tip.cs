@@ -64,7 +64,7 @@ public class Global_MainUI_Click_Tip : MainUIBase
         eGlobalTip cmd = (eGlobalTip)iObject[0];
         switch (cmd)
         {
-            case eGlobalTip.OnLayer:
+            case eGlobalTip.CloseTip:
                 //离开该层
                 DesrtoyUIView_MySelf();
                 break;

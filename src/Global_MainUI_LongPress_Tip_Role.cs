@@ -127,10 +127,10 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
   private void Start()
   {
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_Story).SetActive(false);
-    this.ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Title), eGameText.UIPhrase.RoleLibraryUI.title);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("Power_Title"), eGameText.UIPhrase.Ranking.battle_force);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("Rarity_Title"), eGameText.UIPhrase.CharacterGrowth.rarity);
-    this.ExtendFunction.SetText(this.Layout_RoleBase("Quality_Text"), eGameText.UIPhrase.CharacterGrowth.rank);
+    ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Title), eGameText.UIPhrase.RoleLibraryUI.title);
+    ExtendFunction.SetText(this.Layout_RoleAbility("Power_Title"), eGameText.UIPhrase.Ranking.battle_force);
+    ExtendFunction.SetText(this.Layout_RoleAbility("Rarity_Title"), eGameText.UIPhrase.CharacterGrowth.rarity);
+    ExtendFunction.SetText(this.Layout_RoleBase("Quality_Text"), eGameText.UIPhrase.CharacterGrowth.rank);
     // The camera arrives through a callback. The model-loading callback in ChangeRoleModel uses
     // m_RTCameraComp and m_RTCameraGroup, which are only set here. UIInitEnd is signalled only
     // after they exist.
@@ -188,7 +188,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
   private void OnClick_InteractionWithRole()
   {
     InteractionWithRole componentIfExist =
-      this.ExtendFunction.GetorAddComponent<InteractionWithRole>(
+      ExtendFunction.GetorAddComponent<InteractionWithRole>(
         Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_InteractionWithRole));
     componentIfExist.Interaction(this.m_cacheRole3DModel);
   }
@@ -211,18 +211,18 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
 
   public void OnClick_IntoFateEquipWindow(RoleDestiny iDestiny)
   {
-    this.ExtendFunction.GetorAddComponent<FateEquipWindow>(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Root_FateEquipWindow)).OpenWindow(iDestiny);
+    ExtendFunction.GetorAddComponent<FateEquipWindow>(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Root_FateEquipWindow)).OpenWindow(iDestiny);
   }
 
   private void OnSettingRoleQualityChange()
   {
-    this.ExtendFunction.SetText(this.Layout_RoleBase("Hero_NameText"), this.GetRole().Name_byQuality);
-    this.ExtendFunction.SetText(this.Layout_RoleBase("Hero_JobText"), this.GetRole().Title);
+    ExtendFunction.SetText(this.Layout_RoleBase("Hero_NameText"), this.GetRole().Name_byQuality);
+    ExtendFunction.SetText(this.Layout_RoleBase("Hero_JobText"), this.GetRole().Title);
     int currentQuality = this.GetRole().GetCurrentQuality();
-    this.ExtendFunction.SetText(this.Layout_RoleBase("CurrentQualityLv_Text"), currentQuality.ToString());
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("Power_Text"), BattleValueInterFace.GetRolesPower(this.GetRole()).ToString());
-    this.ExtendFunction.GetorAddComponent<SimpleIcon>(this.Layout_RoleAbility("Rarity")).SetIcon(this.GetRole().QualificationSetting.ui_AssetId);
-    this.ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Tip_ClickChangeModel), eGameText.UIPhrase.RoleLibraryUI.dress_vocation, currentQuality);
+    ExtendFunction.SetText(this.Layout_RoleBase("CurrentQualityLv_Text"), currentQuality.ToString());
+    ExtendFunction.SetText(this.Layout_RoleAbility("Power_Text"), BattleValueInterFace.GetRolesPower(this.GetRole()).ToString());
+    ExtendFunction.GetorAddComponent<SimpleIcon>(this.Layout_RoleAbility("Rarity")).SetIcon(this.GetRole().QualificationSetting.ui_AssetId);
+    ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Tip_ClickChangeModel), eGameText.UIPhrase.RoleLibraryUI.dress_vocation, currentQuality);
     this.m_skillElmtCtrler.SetDateToElement(new List<Skill>((IEnumerable<Skill>) this.GetRole().GetUpgardeSkills()));
   }
 
@@ -256,9 +256,9 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
   private void OnSettingRoleBaseInfo()
   {
     RoleInfoData infoSetting = this.GetRole().InfoSetting;
-    this.ExtendFunction.SetText(this.Layout_RoleBase("Race_Text"), infoSetting.race);
-    this.ExtendFunction.SetText(this.Layout_RoleBase("Strong_Text"), this.GetRole().SpecialBattleType);
-    this.ExtendFunction.SetText(this.Layout_RoleBase("Hero_SmallNameText"), infoSetting.qualityState);
+    ExtendFunction.SetText(this.Layout_RoleBase("Race_Text"), infoSetting.race);
+    ExtendFunction.SetText(this.Layout_RoleBase("Strong_Text"), this.GetRole().SpecialBattleType);
+    ExtendFunction.SetText(this.Layout_RoleBase("Hero_SmallNameText"), infoSetting.qualityState);
     this.Layout_RoleBase("IconRoot_attackType").AddComponent<SimpleIcon>().SetIcon(infoSetting.GetAtkIconID());
     this.Layout_RoleBase("IconRoot_Sex").AddComponent<SimpleIcon>().SetIcon(RPSUtility.Convert.ToElementTypeAsset(this.GetRole()));
     this.Layout_RoleBase("IconRoot_Job").AddComponent<SimpleIcon>().SetIcon(RPSUtility.Convert.ToSingleJobBadgeAsset(this.GetRole()));
@@ -275,7 +275,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     // when the line is visible.
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Name_CV).SetActive(!infoSetting.cvState.Equals(RPS_Const.NullDataOnSetting.ToString()));
     if (this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Name_CV).activeSelf)
-      this.ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Name_CV), eGameText.UIPhrase.CharacterGrowth.cv, infoSetting.cvState);
+      ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Name_CV), eGameText.UIPhrase.CharacterGrowth.cv, infoSetting.cvState);
     RoleMainWithShred shred = this.GetRoleWithShred();
     int num1 = shred.GetAmount_PromoteItem();
     int lastExp = shred.GetAmount_ReqPromoteItem();
@@ -286,7 +286,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     string empty = lastExp < 0 ? this.GetGameText(eGameText.UIPhrase.Global.max_text) : string.Format(flag ? this.GetGameText(eGameText.UIPhrase.Global.fraction) : this.GetGameText(eGameText.UIPhrase.RoleLibraryUI.role_shred_not_owned), (object) num1, (object) lastExp);
     // The bar fraction is current / required. For example, 30 / 50 = 0.6.
     this.Layout_RoleAbility("SoulShard_Exp").AddComponent<ImgBarContorller>().SetWidthBy((float) num1 / (float) lastExp);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("SoulShardNum_Text"), empty);
+    ExtendFunction.SetText(this.Layout_RoleAbility("SoulShardNum_Text"), empty);
     // Owned roles show their current star level. Roles not yet owned show the initial star count
     // from the info setting.
     int num2 = flag ? this.GetRole().StarLv : infoSetting.initialStar;
@@ -312,16 +312,16 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     RoleMain.RadarProperty radarValue = this.GetRole().GetRadarValue();
     // The argument order is Top, RightUp, LeftUp, LeftDown, RightDown.
     component1.Set5Value(radarValue.Top, radarValue.RightUp, radarValue.LeftUp, radarValue.LeftDown, radarValue.RightDown);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("HP_Rtext"), jobType.jobFeatureProperty1);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("HP_Title"), jobType.jobFeatureProperty1);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("DMG_Rtext"), jobType.jobFeatureProperty2);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("DMG_Title"), jobType.jobFeatureProperty2);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("PDEF_Rtext"), jobType.jobFeatureProperty3);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("pDef_Title"), jobType.jobFeatureProperty3);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("MDEF_Rtext"), jobType.jobFeatureProperty4);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("mDef_Title"), jobType.jobFeatureProperty4);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("ATK_Rtext"), jobType.jobFeatureProperty5);
-    this.ExtendFunction.SetText(this.Layout_RoleAbility("ATK_Title"), jobType.jobFeatureProperty5);
+    ExtendFunction.SetText(this.Layout_RoleAbility("HP_Rtext"), jobType.jobFeatureProperty1);
+    ExtendFunction.SetText(this.Layout_RoleAbility("HP_Title"), jobType.jobFeatureProperty1);
+    ExtendFunction.SetText(this.Layout_RoleAbility("DMG_Rtext"), jobType.jobFeatureProperty2);
+    ExtendFunction.SetText(this.Layout_RoleAbility("DMG_Title"), jobType.jobFeatureProperty2);
+    ExtendFunction.SetText(this.Layout_RoleAbility("PDEF_Rtext"), jobType.jobFeatureProperty3);
+    ExtendFunction.SetText(this.Layout_RoleAbility("pDef_Title"), jobType.jobFeatureProperty3);
+    ExtendFunction.SetText(this.Layout_RoleAbility("MDEF_Rtext"), jobType.jobFeatureProperty4);
+    ExtendFunction.SetText(this.Layout_RoleAbility("mDef_Title"), jobType.jobFeatureProperty4);
+    ExtendFunction.SetText(this.Layout_RoleAbility("ATK_Rtext"), jobType.jobFeatureProperty5);
+    ExtendFunction.SetText(this.Layout_RoleAbility("ATK_Title"), jobType.jobFeatureProperty5);
     this.InstantiateScroeObjFor("HP", radarValue.AbQuality_1);
     this.InstantiateScroeObjFor("DMG", radarValue.AbQuality_2);
     this.InstantiateScroeObjFor("pDef", radarValue.AbQuality_3);
@@ -337,7 +337,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
   private void OnSettingRoleInteraction()
   {
     InteractionWithRole componentIfExist =
-      this.ExtendFunction.GetorAddComponent<InteractionWithRole>(
+      ExtendFunction.GetorAddComponent<InteractionWithRole>(
         Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_InteractionWithRole));
     componentIfExist.SetRole(this.GetRole());
     // The talk button appears only when the role has dialog.
@@ -358,7 +358,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
 
   private void InstantiateScroeObjFor(string iUIName, int iRadarSettingValue)
   {
-    this.ExtendFunction.GetorAddComponent<SimpleIcon>(this.GetGO(this.Layout_RoleAbility(iUIName).transform, "Score_root")).SetIcon(RPSUtility.Convert.ToAbilityQualityColor(iRadarSettingValue));
+    ExtendFunction.GetorAddComponent<SimpleIcon>(this.GetGO(this.Layout_RoleAbility(iUIName).transform, "Score_root")).SetIcon(RPSUtility.Convert.ToAbilityQualityColor(iRadarSettingValue));
   }
 
   private RoleMain GetRole()
@@ -538,10 +538,10 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
 
     private void Start()
     {
-      this.ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Lock).transform, "close_Text"), eGameText.UIPhrase.CharacterGrowth.not_open);
-      this.ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_BeEquipped"), eGameText.UIPhrase.CharacterGrowth.equiping);
-      this.ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_CanEquip"), eGameText.UIPhrase.CharacterGrowth.can_eq);
-      this.ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_More"), eGameText.UIPhrase.CharacterGrowth.more);
+      ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Lock).transform, "close_Text"), eGameText.UIPhrase.CharacterGrowth.not_open);
+      ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_BeEquipped"), eGameText.UIPhrase.CharacterGrowth.equiping);
+      ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_CanEquip"), eGameText.UIPhrase.CharacterGrowth.can_eq);
+      ExtendFunction.SetText(this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_More"), eGameText.UIPhrase.CharacterGrowth.more);
     }
 
     private bool IsRoleDestinyType()
@@ -649,7 +649,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
 
     private void SetTxtFateBy(eGameText.UIPhrase.CharacterGrowth ieGameTxt)
     {
-      this.ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtFateType), ieGameTxt);
+      ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtFateType), ieGameTxt);
     }
 
     private RoleMain GetRole()
@@ -661,8 +661,8 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     {
       this.m_destiny = iDestiny;
       this.OnSettingRoleIcon(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.RootRole, new RoleMainWithShred(this.GetRole()));
-      this.ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtContent), this.m_destiny.GetTxt_DestinyContent());
-      this.ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtName), this.m_destiny.Name);
+      ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtContent), this.m_destiny.GetTxt_DestinyContent());
+      ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtName), this.m_destiny.Name);
       this.OnSettingState();
       int iFateLength;
       if (this.IsRoleDestinyType())

@@ -37,7 +37,7 @@ public class Global_MainUI_Tip_temp : MainUIBase
 
         switch (_enum)
         {
-            case eGlobalTip.Close:
+            case eGlobalTip.CloseTip:
                 DesrtoyUIView_MySelf();
                 break;
         }

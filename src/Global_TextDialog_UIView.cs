@@ -93,7 +93,7 @@ public sealed class Global_TextDialog_UIView : MainUIBase
 
 		switch (eMessage)
 		{
-			case eDialogUIMessage.OnCloseBtnClick:
+			case eDialogUIMessage.DesrtoyUIView:
 				{
 					this.DesrtoyUIView_MySelf();
 				}

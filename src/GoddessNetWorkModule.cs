@@ -23,14 +23,14 @@ public class GoddessNetWorkModule : DataModuleBase
         SummonGoddessPacket iPacket = new SummonGoddessPacket();
         // Summoning sends the table ID, while changing sends the serial ID the server gave at
         // summon.
-        if (iAType == eGoddessActionType.SummonGoddess)
+        if (iAType == eGoddessActionType.summon)
         {
-            iPacket.actionType = (int)eGoddessActionType.SummonGoddess;
+            iPacket.actionType = (int)eGoddessActionType.summon;
             iPacket.goddessSid = igoddess.goddessID;
         }
         else
         {
-            iPacket.actionType = (int)eGoddessActionType.ChangeGoddess;
+            iPacket.actionType = (int)eGoddessActionType.change;
             iPacket.goddessSid = igoddess.goddessSerialID;
         }
 

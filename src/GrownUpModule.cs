@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RPSUtility;
 using UnityEngine;
 
 using com.teldatia.game.protobuf;
@@ -155,7 +156,7 @@ public class GrownUpModule : DataModuleBase
                 IsNeedUpdate = false;
 
                 // 標上紅點
-                Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.GrownUp, CanReceiveAll() ? eRedDotState.red : eRedDotState.none);
+                Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.GrownUp, CanReceiveAll() ? eRedDotState.On : eRedDotState.Off);
 
                 // Pairs with LoadingCount_Add above; the count is only decremented when a response
                 // arrives.

@@ -5,6 +5,7 @@ using UnityEngine;
 /// </summary>
 public sealed class HintForceViewModule : DataModuleBase
 {
+    public static HintForceViewModule Ins { get { return Singleton<HintForceViewModule>.Ins; } }
     private Global_BattlePower_uiView m_Global_MainUI_Simple_Hint;
 
     /// <summary>

@@ -399,10 +399,10 @@ public sealed class Home_UIView : MainUIBase
                 {
                     // A loading overlay covers the fetch and is removed in the callback before the
                     // countdown is shown.
-                    Singleton<LoadingViewModule>.Ins.AlphaLoading_Drarelio(true);
+                    Singleton<LoadingViewModule>.Ins.AlphaLoading_Clark(true);
                     StartCoroutine(_modu.GetNewIAPDepositDataList(() =>
                     {
-                        Singleton<LoadingViewModule>.Ins.AlphaLoading_Drarelio(false);
+                        Singleton<LoadingViewModule>.Ins.AlphaLoading_Clark(false);
                         m_NewIap_TimeText.SetActive(true);
                         SetHomeBannerOrOther();
                     }));

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Jetfire.Loading;
-using RPSCmd.Asset.RawAsset;
-using DataTable;
 
 public class IconBase : UIViewBase
 {

@@ -1,11 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using DataTable;
-using ExcelLogics;
 using RPSUtility;
-using Jetfire.Loading;
-using RPSCmd.Asset.RawAsset;
 
 public class IconDemo_UIView : MainUIBase
 {

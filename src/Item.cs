@@ -38,6 +38,18 @@ public class Item : BagGoods
         : this(-1, i_ID, iAmount)
     { }
 
+    /// <summary>
+    /// 預覽用的道具 (數量 0)
+    /// </summary>
+    public Item(int i_ID)
+        : this(i_ID, 0)
+    { }
+
+    public static implicit operator Item(ItemClass iItemClass)
+    {
+        return new Item(iItemClass);
+    }
+
 
     /// <summary>
     /// 付予道具工廠設定檔

@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Jetfire.Loading;
-using RPSCmd.Asset.RawAsset;
-using DataTable;
-using ExcelScript;
 
 /// <summary>
 /// An item icon loads its picture and quality frame separately. The out callback fires only once

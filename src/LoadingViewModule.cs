@@ -6,6 +6,7 @@ using System;
 /// </summary>
 public sealed class LoadingViewModule : DataModuleBase
 {
+    public static LoadingViewModule Ins { get { return Singleton<LoadingViewModule>.Ins; } }
     /// <summary>
     /// Each overlay has its own flag so that repeated show or hide calls with the same value reach
     /// the view only once.
@@ -56,7 +57,15 @@ public sealed class LoadingViewModule : DataModuleBase
         }
     }
 
-    public void Loading(bool iShow, bool iIsAllBalck = false)
+    /// <summary>
+    /// 不帶參數時切換：開著就關閉(例：首頁按鈕的 Loading(true) 之後)，關著就開啟(例：關卡準備送出前)
+    /// </summary>
+    public void Loading()
+    {
+        Loading(!m_isLoading);
+    }
+
+    public void Loading(bool iShow = true, bool iIsAllBalck = false)
     {
         Debug.Log("呼叫Loading：" + iShow + ((iIsAllBalck == true) ? "(背景全黑)" : ""));
         if (m_isLoading == iShow) return;
@@ -65,7 +74,7 @@ public sealed class LoadingViewModule : DataModuleBase
         m_View.Loading(iShow, iIsAllBalck);
     }
 
-    public void TipLoading(bool iShow, int iCondition = -1)
+    public void TipLoading(bool iShow = true, int iCondition = -1)
     {
         Debug.Log("呼叫TipLoading：" + iShow + "  背景一定全黑");
         // Shares m_isLoading with Loading, so a tip loading cannot open while a plain loading is
@@ -88,7 +97,7 @@ public sealed class LoadingViewModule : DataModuleBase
         }
     }
 
-    public void AlphaLoading(bool iShow)
+    public void AlphaLoading(bool iShow = true)
     {
         Debug.Log("呼叫AlphaLoading：" + iShow);
         if (m_isAlphaLoading == iShow) return;

@@ -80,7 +80,7 @@ public class LoginModule : DataModuleBase
         Singleton<UIPreferecneModule>.Ins.SetNowIsEatBBQTime();
         // Must come after SetNowIsEatBBQTime, which sets IsEatBBQ from the BBQStatic value
         // assigned just above.
-        Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.Eat, Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.open : eRedDotState.close);
+        Singleton<ActivityModule>.Ins.SetActivityRedDot(eActivityType.Eat, Singleton<UIPreferecneModule>.Ins.IsEatBBQ ? eRedDotState.On : eRedDotState.Off);
       
         // SystemActivities.
         Singleton<ActivityModule>.Ins.setSystemActivitiesList(iRootPacket.LoginRes.sysActClass);

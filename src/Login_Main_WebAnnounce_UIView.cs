@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using com.teldatia.game.protobuf;
-using TeldatiaEncryptDecrypt;
 using Google.Protobuf;
 
 public class Login_Main_WebAnnounce_UIView : MainUIBase

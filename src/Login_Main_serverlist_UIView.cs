@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using com.teldatia.game.protobuf;
 using System;
 using System.Linq;
-using TeldatiaEncryptDecrypt;
 using Google.Protobuf;
 
 public class Login_Main_serverlist_UIView : MainUIBase

@@ -76,7 +76,7 @@ public class MonthCardModule : DataModuleBase
             return _iData.isActivity == 1 && _iData.isReceive == 0;
         }).Count;
 
-        return _tempCanReceiveListCount > 0 ? eRedDotState.Show : eRedDotState.None;
+        return _tempCanReceiveListCount > 0 ? eRedDotState.On : eRedDotState.Off;
     }
 
     public int GetCanReceiveMaxDay()

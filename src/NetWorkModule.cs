@@ -11,6 +11,7 @@ using UnityEngine;
 /// </summary>
 public class NetWorkModule : DataModuleBase
 {
+    public static NetWorkModule Ins { get { return Singleton<NetWorkModule>.Ins; } }
     public static readonly string ProtobufPackagePath = "com.teldatia.game.protobuf.";
     public static readonly string VirtualServer_IP = "999.999.999.999";
     public static readonly int VirtualServer_Port = 9999;
@@ -136,7 +137,7 @@ public class NetWorkModule : DataModuleBase
     /// A request/reply packet needs a callback and a one-way packet must not have one; a breach is
     /// logged and the packet is not sent.
     /// </summary>
-    public void SendPacket(object iSubPacket, System.Action<RootPacket> iServer_CallBack, bool iUseVirtualServer = false)
+    public void SendPacket(object iSubPacket, System.Action<RootPacket> iServer_CallBack = null, bool iUseVirtualServer = false)
     {
         int _currentSendRequestID;
         string _currentPacketClassName;
@@ -812,13 +813,13 @@ public class NetWorkModule : DataModuleBase
         }
 
         // The fake reply method is chosen from the request ID stored by the latest returnPacket
-        // send, plus one. Request 4301 leads to "Get_" plus the enum name of 4302, which must be a
-        // public instance method on VirtualPacket.
+        // send, plus one. Request 4301 leads to "Get_" plus the enum name of 4302, which must be an
+        // instance method on VirtualPacket.
         var _currentPacketClassName = ((ePacketFormat_RPS)(m_LastSendRequestID_waittingReturn + 1)).ToString();
         var _functionName = "Get_" + _currentPacketClassName;
 
         var type = typeof(VirtualPacket);
-        MethodInfo _m = type.GetMethod(_functionName, BindingFlags.Instance | BindingFlags.Public);
+        MethodInfo _m = type.GetMethod(_functionName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
         if (_m == null)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
-using JalnenixSDK;
 using Newtonsoft.Json;
 using UnityEngine;
 

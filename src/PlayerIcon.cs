@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Jetfire.Loading;
-using RPSCmd.Asset.RawAsset;
-using DataTable;
 using RPSUtility;
 using com.teldatia.game.protobuf;
 

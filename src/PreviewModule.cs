@@ -9,6 +9,7 @@ using com.teldatia.game.protobuf;
 /// </summary>
 public class PreviewModule : DataModuleBase
 {
+    public static PreviewModule Ins { get { return Singleton<PreviewModule>.Ins; } }
     public PreviewModule()
     {
     }

@@ -1,5 +1,4 @@
 using JsonFx.Json;
-using P31.Extension;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
-using BattleValueFormulate;
 
 public class RoleGrowth_Equip : SubUIBase
 {
@@ -3377,7 +3376,7 @@ public class RoleGrowth_Equip : SubUIBase
     int GetIdx_EqOnBody()
     {
         int _assignRange = 0;
-        List<Equip> _lzt_WearedEqInBag = NowOnSelectedRole().WearedEquips;
+        Equip[] _lzt_WearedEqInBag = NowOnSelectedRole().WearedEquips;
         foreach (Equip _equip in _lzt_WearedEqInBag)
         {
             if (_equip != null) { _assignRange++; }

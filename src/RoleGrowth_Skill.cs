@@ -114,7 +114,7 @@ public class RoleGrowth_Skill : SubUIBase
     {
         // Settings row 142 supplies the first value shown in the purchase text; row 141 below
         // supplies the diamond price of one purchase.
-        int _OpenSkillMaxTime = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(OtherSettingsData.eField.otherSettingsID, 142).value;
+        int _OpenSkillMaxTime = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, 142).value;
         // Only the first entry of the list is read for the remaining purchase count.
         int _canBuyTimes = Singleton<VipModule>.Ins.BuyPointGoldDataList[0].buySkillCount;
         int _vipMaxTime = Singleton<VipModule>.Ins.GetVipLimitData(eVipLimitType.Skill);
@@ -130,7 +130,7 @@ public class RoleGrowth_Skill : SubUIBase
             _content = string.Format(GetGameText(eGameText.DialogSentence.message_content_buy_skill_novip), _OpenSkillMaxTime, _canBuyTimes, _vipMaxTime, Singleton<PlayerModule>.Ins.diamond.amount);
         }
 
-        int _costOne = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(OtherSettingsData.eField.otherSettingsID, 141).value;
+        int _costOne = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, 141).value;
 
         Singleton<GlobalUIModule>.Ins.OneOrTwoBtn_MessageWithDiamond_TextDialog(true, false,
             GetGameText(eGameText.DialogSentence.message_title_buy_skill), _content, string.Empty,

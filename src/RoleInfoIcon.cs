@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Jetfire.Loading;
-using RPSCmd.Asset.RawAsset;
-using DataTable;
-using ExcelScript;
 
 //角色，如左側排序清單。現階段已有，根據目前有的角色icon清單，所點出來的某英雄種族對應的小圖
 

@@ -1,5 +1,4 @@
 using com.teldatia.game.protobuf;
-using RecordInfo.Interface;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

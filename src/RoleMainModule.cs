@@ -1,6 +1,4 @@
-using RelicCode;
 using RPSUtility;
-using StageObject;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +12,7 @@ using Convert = RPSUtility.Convert;
 /// list and both sets together, so the three stay aligned only if new roles go through it.
 /// </summary>
 public class RoleMainModule : DataModuleBase {
+    public static RoleMainModule Ins { get { return Singleton<RoleMainModule>.Ins; } }
 
     /// <summary>
     /// Single-slot lookup cache shared by the main ID, serial ID, piece ID and info ID lookups. It

@@ -3,6 +3,7 @@ using System;
 
 public sealed class RolePrefabCreatorModule : DataModuleBase
 {
+    public static RolePrefabCreatorModule Ins { get { return Singleton<RolePrefabCreatorModule>.Ins; } }
     private Action<GameObject> m_OutCompleteCallback;
     #region Override 或 ModuleManager規定的function
     private void Start()

@@ -56,7 +56,7 @@ public class RoleQualificationData
     #region 實作
 
     /// <summary>
-    /// Starts at eRear.NULL (assumed to be the enum's default value), so the eRear getter treats it
+    /// Starts at eRear.Default (assumed to be the enum's default value), so the eRear getter treats it
     /// as "not yet computed" and fills it on first read.
     /// </summary>
     private eRear m_eRear;
@@ -139,7 +139,7 @@ public class RoleQualificationData
         get
         {
             // Computed on first read from qualificationPrint and cached afterwards.
-            if (m_eRear == eRear.NULL)
+            if (m_eRear == eRear.Default)
             {
                 // Every print of 20 or below, including zero and negatives, counts as N.
                 if (qualificationPrint <= 20)

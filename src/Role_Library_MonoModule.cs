@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using com.game.design.calrafen;
 using System;
 using com.teldatia.game.protobuf;
 

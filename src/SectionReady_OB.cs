@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using com.teldatia.game.protobuf;
+using RPSUtility;
 
 /// <summary>
 /// Stage-preparation screen. Child objects are looked up by enum member names, so each enum below

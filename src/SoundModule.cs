@@ -9,6 +9,7 @@ using UnityEngine.Audio;
 /// </summary>
 public sealed class SoundModule : DataModuleBase
 {
+    public static SoundModule Ins { get { return Singleton<SoundModule>.Ins; } }
     /// <summary>
     /// BGM的Audio Source
     /// </summary>

@@ -4,7 +4,6 @@ using System.Collections;
 using System;
 using JsonFx.Json;
 using System.Linq;
-using DT;
 
 public class StoryPlayModule : DataModuleBase
 {

@@ -9,6 +9,7 @@ using ExcelEnum;
 
 public sealed class TeachingModule : DataModuleBase
 {
+	public static TeachingModule Ins { get { return Singleton<TeachingModule>.Ins; } }
 	private int m_skipShowUpTeachTime = 0; // -1:關閉功能	else : 開啟功能
 
 	private Action m_iTeachingEnd;

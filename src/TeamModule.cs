@@ -6,6 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class TeamModule : DataModuleBase
 {
+    public static TeamModule Ins { get { return Singleton<TeamModule>.Ins; } }
     /// <summary>所有的隊伍名稱及隊伍檔案</summary>
     Dictionary<TeamType, Team> m_allTeam = new Dictionary<TeamType, Team>();
 

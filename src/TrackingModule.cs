@@ -180,7 +180,7 @@ public class TrackingModule : DataModuleBase
     /// Only the first fourteen events have Facebook names; start and end tutorial, login and share
     /// fall to the default and are sent to Firebase alone, if at all.
     /// </summary>
-    public void TrackNormalFbEvent(EnumFacebookEvent eventEnum, Dictionary<string, object> parameters)
+    public void TrackNormalFbEvent(EnumFacebookEvent eventEnum, Dictionary<string, object> parameters = null)
     {
         string fbEventName = string.Empty;
         switch (eventEnum)

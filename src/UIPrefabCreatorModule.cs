@@ -18,6 +18,7 @@ using ExcelEnum;
 /// </summary>
 public sealed class UIPrefabCreatorModule : DataModuleBase
 {
+    public static UIPrefabCreatorModule Ins { get { return Singleton<UIPrefabCreatorModule>.Ins; } }
     /// <summary>
     /// Counts stacked main UIs created since the last bundle unload; reset to zero each time the
     /// threshold is reached.

@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class UIPreferecneModule : DataModuleBase
 {
+    public static UIPreferecneModule Ins { get { return Singleton<UIPreferecneModule>.Ins; } }
     private RoleMain m_RoleMainData; //點選到角色
 
     private int m_BBQStatic;

@@ -84,7 +84,7 @@ public abstract class UIViewBase : MonoBehaviour
         return _searchResult[0];
     }
 
-    protected GameObject[] GetGOs(string[] iGameObjectNameOrPathArray)
+    protected GameObject[] GetGOs(params string[] iGameObjectNameOrPathArray)
     {
         return GetGOs(transform, iGameObjectNameOrPathArray);
     }
@@ -120,7 +120,7 @@ public abstract class UIViewBase : MonoBehaviour
     /// <summary>
     /// 以【輸入方法時的Gameobject】為起始點，尋找底下有關係的GameObject
     /// </summary>
-    public GameObject[] GetGOs(Transform iRootTransform, string[] iGameObjectNameOrPathArray)
+    public GameObject[] GetGOs(Transform iRootTransform, params string[] iGameObjectNameOrPathArray)
     {
         return Utility.GetGOs(mFindedCache, iRootTransform, iGameObjectNameOrPathArray);
     }
@@ -337,6 +337,11 @@ public abstract class UIViewBase : MonoBehaviour
         // animation.
         Singleton<UIViewStackModule>.Ins.Call_RetainedUI_OthersDirectlyDestroy(new List<Type> { typeof(Home_UIView) }); //保留首頁，其他Stack全部直接銷毀 (都不會有UIView.OnUIDismiss)
     }
+
+    /// <summary>
+    /// 以遊戲文字的列舉與參數設定 GameObject 上的文字 (ExtendFunction.SetText)
+    /// </summary>
+    public void SetText(GameObject iTargetGObj, object ieGameEnum, object iParams) { iTargetGObj.SetText(ieGameEnum, iParams); }
 
     /// <summary>
     /// 取得【角色扮演介面+SettingData+訊息中心文字+系統訊息】「遊戲文字」資料

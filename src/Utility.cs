@@ -115,7 +115,7 @@ public static class Utility
 	/// </summary>
 	/// <param name="iOrgExcelText">原Excel檔案文字</param>
 	/// <returns>最後要顯示String</returns>
-	public static string GetTextByNewLineSymbol(string iOrgExcelText)
+	public static string GetTextByNewLineSymbol(this string iOrgExcelText)
 	{
 		// 原文字 轉為新增行符號
 		string _mNewExcelText = iOrgExcelText.Replace("#", System.Environment.NewLine);
@@ -351,7 +351,7 @@ public static class Utility
 	/// </summary>
 	/// <param name="iChild">孩子GameObject</param>
 	/// <param name="iRoot">父母GameObject</param>
-	public static void AddChild_OnlyMe(GameObject iChild, GameObject iRoot)
+	public static void AddChild_OnlyMe(this GameObject iChild, GameObject iRoot)
 	{
 		for (int i = 0; i < iRoot.transform.childCount; i++)
 		{
@@ -717,7 +717,7 @@ public static class Utility
 	/// </summary>
 	/// <param name="iTime"></param>
 	/// <returns></returns>
-	public static DateTime ServerLongToDateTime(long iTime)
+	public static DateTime ServerLongToDateTime(this long iTime)
 	{
 		DateTime _mTime = mJavaStartTime + TimeSpan.FromMilliseconds(iTime);
 		return _mTime.AddHours(8);
@@ -851,7 +851,7 @@ public static class Utility
 	{
 		iTestCompleteCallBack(Application.internetReachability);
 	}
-	public static void CloseBestFit(UnityEngine.UI.Text iText)
+	public static void CloseBestFit(this UnityEngine.UI.Text iText)
 	{
 		int _mFixSize = 14;
 

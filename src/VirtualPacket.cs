@@ -6,6 +6,38 @@ using System.Collections.Generic;
 
 public partial class VirtualPacket : MonoBehaviour
 {
+    static VirtualPacket m_ins;
+
+    /// <summary>
+    /// The fake server's object, made on first use (and again after it was destroyed).
+    /// </summary>
+    public static VirtualPacket ins
+    {
+        get
+        {
+            if (m_ins == null)
+            {
+                m_ins = new GameObject("VirtualPacket").AddComponent<VirtualPacket>();
+            }
+
+            return m_ins;
+        }
+    }
+
+    /// <summary>
+    /// A reply RootPacket for the request iSubPacket: it carries the request on the property named
+    /// after its class and the reply's packet ID, the request's ID + 1.
+    /// </summary>
+    RootPacket GetDefault_RootPacket(object iSubPacket)
+    {
+        RootPacket _rootPacket = new RootPacket();
+        string _className = iSubPacket.GetType().ToString().Replace(NetWorkModule.ProtobufPackagePath, string.Empty);
+
+        _rootPacket.GetType().GetProperty(_className).SetValue(_rootPacket, iSubPacket, null);
+        _rootPacket.packetID = (int)Enum.Parse(typeof(ePacketFormat_RPS), _className) + 1;
+
+        return _rootPacket;
+    }
 
     /// <summary>
     /// Answers an alliance data request with a fixed alliance: sid 50001, a set name and a set

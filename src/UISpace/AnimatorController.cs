@@ -48,13 +48,13 @@ namespace UISpace
         /// broadcastDetailList is the play list. Indexes into it are stored as bytes, so only the
         /// first 256 entries can be reported correctly.
         /// </summary>
-        public AnimatorController(Animator targetAnimator, string[] broadcastDetailList)
+        public AnimatorController(Animator targetAnimator, params string[] broadcastDetailList)
         {
             this.m_animator = targetAnimator;
             this.m_aryOfBroadcastDetailList = broadcastDetailList;
         }
 
-        public AnimatorController(Animation targetAnimation, string[] broadcastDetailList)
+        public AnimatorController(Animation targetAnimation, params string[] broadcastDetailList)
         {
             this.m_animation = targetAnimation;
             this.m_aryOfBroadcastDetailList = broadcastDetailList;
@@ -101,7 +101,7 @@ namespace UISpace
             this.PlayListOf(iIndex);
         }
 
-        public void PlayCrossFade(int iIndex, float iCrossFadeTime)
+        public void PlayCrossFade(int iIndex, float iCrossFadeTime = 0.3f)
         {
             this.Play_UseCrossFade(iIndex, iCrossFadeTime);
         }

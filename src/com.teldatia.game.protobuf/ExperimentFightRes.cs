@@ -6,6 +6,6 @@ namespace com.teldatia.game.protobuf
     public class ExperimentFightRes
     {
         public int errorCode { get; set; }
-        public string token { get; set; }
+        public int token { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace com.teldatia.game.protobuf
     public class ExperimentVersionRes
     {
         public bool systemStatic { get; set; }
-        public string version { get; set; }
+        public bool version { get; set; }
         public List<ExperimentSectionClass> weekSectionList { get; set; } = new List<ExperimentSectionClass>();
     }
 }

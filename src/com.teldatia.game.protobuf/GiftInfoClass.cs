@@ -14,7 +14,7 @@ namespace com.teldatia.game.protobuf
         public string explain { get; set; }
         public int giftID { get; set; }
         public List<GetObjClass> goodsList { get; set; } = new List<GetObjClass>();
-        public int[] iconList { get; set; }
+        public List<int> iconList { get; set; } = new List<int>();
         public string identifier { get; set; }
         public string name { get; set; }
         public int order { get; set; }

@@ -5,5 +5,7 @@ namespace com.teldatia.game.protobuf
 {
     public class ServiceQuestionClass
     {
+        public string answer { get; set; }
+        public string question { get; set; }
     }
 }

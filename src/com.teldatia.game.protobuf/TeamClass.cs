@@ -1,11 +1,12 @@
 // Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
 // fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+using System.Collections.Generic;
 
 namespace com.teldatia.game.protobuf
 {
     public class TeamClass
     {
-        public int[] rolesSid { get; set; }
+        public List<int> rolesSid { get; set; } = new List<int>();
         public int teamID { get; set; }
         public int teamUse { get; set; }
     }

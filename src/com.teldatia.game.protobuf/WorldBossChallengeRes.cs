@@ -7,6 +7,6 @@ namespace com.teldatia.game.protobuf
     {
         public int errorCode { get; set; }
         public int nowTimes { get; set; }
-        public string token { get; set; }
+        public int token { get; set; }
     }
 }

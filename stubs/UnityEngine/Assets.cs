@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine: assets (text, art, sound, bundles); they keep their state and draw or play nothing.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -60,10 +61,18 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly System.Collections.Generic.Dictionary<string, Color> m_Colors = new System.Collections.Generic.Dictionary<string, Color>();
-		readonly System.Collections.Generic.Dictionary<string, float> m_Floats = new System.Collections.Generic.Dictionary<string, float>();
+		Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+		Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
 		public Material(Shader shader) { this.shader = shader; }
+
+		internal override Object CloneAsset()
+		{
+			Material _copy = (Material)base.CloneAsset();
+			_copy.m_Colors = new Dictionary<string, Color>(m_Colors);
+			_copy.m_Floats = new Dictionary<string, float>(m_Floats);
+			return _copy;
+		}
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

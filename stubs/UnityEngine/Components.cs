@@ -5,14 +5,32 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	// as Unity's: reading materials or material gives the renderer its own copies of the shared ones
 	public class Renderer : Component
 	{
 		Material[] m_Materials = new Material[0];
-		public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
+		bool m_OwnMaterials;
+
+		public bool enabled { get; set; } = true;
+		public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; m_OwnMaterials = false; } }
+
+		public Material[] materials
+		{
+			get
+			{
+				if (!m_OwnMaterials)
+				{
+					m_Materials = Array.ConvertAll(m_Materials, m => m == null ? null : (Material)m.CloneAsset());
+					m_OwnMaterials = true;
+				}
+				return (Material[])m_Materials.Clone();
+			}
+		}
+
 		public Material material
 		{
-			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-			set { m_Materials = new[] { value }; }
+			get { Material[] _own = materials; return _own.Length > 0 ? _own[0] : null; }
+			set { m_Materials = new[] { value }; m_OwnMaterials = true; }
 		}
 	}
 
@@ -161,8 +179,9 @@ namespace UnityEngine
 	}
 
 	// there is no Java VM: as in Unity off a device, making a Java class fails
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
+		public void Dispose() { }
 		public T CallStatic<T>(string methodName, params object[] args) { throw new Exception("JNI: no Java VM"); }
 		public T GetStatic<T>(string fieldName) { throw new Exception("JNI: no Java VM"); }
 	}

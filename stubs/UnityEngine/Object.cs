@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object iObj) { return IsAlive(iObj); }
 
 		// a shallow copy with a new identity (assets such as materials and sprites)
-		internal Object CloneAsset()
+		internal virtual Object CloneAsset()
 		{
 			Object _copy = (Object)MemberwiseClone();
 			_copy.m_InstanceID = ++s_NextID;

@@ -100,7 +100,7 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	public enum KeyCode { None = 0, A = 97 }
+	public enum KeyCode { None = 0, Escape = 27, A = 97 }
 
 	// no input device: nothing is pressed or touched
 	public static class Input
@@ -114,6 +114,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
 	}
 
 	public static class Random

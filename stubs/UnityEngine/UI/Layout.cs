@@ -59,5 +59,6 @@ namespace UnityEngine
 	public sealed class Canvas : Behaviour
 	{
 		public Camera worldCamera { get; set; }
+		public float planeDistance { get; set; } = 100f;
 	}
 }

@@ -1,0 +1,227 @@
+// Tests of the core: the start, the settings and text tables, the view stack and the core modules.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class CoreTests
+{
+	/// <summary>
+	/// The first scene's root holds the start component, as the player makes it.
+	/// </summary>
+	static CoreTests()
+	{
+		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
+		{
+			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
+			{
+				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
+			}
+		};
+	}
+
+	static void StartGame()
+	{
+		EngineRunner.Reset();
+		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
+		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
+	}
+
+	static void LoadSettings()
+	{
+		float _progress = 0f;
+		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
+		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
+	}
+
+	/// <summary>
+	/// A stacked view that records which closed views it was told about.
+	/// </summary>
+	public class CoreTestViewA : MainUIBase
+	{
+		public List<Type> m_UpdatedBy = new List<Type>();
+		public override void OnCreateUISend(params object[] iObject) { }
+		public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject) { m_UpdatedBy.Add(iDestroyUIClassTyps); }
+		public override void OnEscKeyCalled() { }
+		public override void OnUIMessage(params object[] iObject) { }
+		public override void OnDirectlyCloseThisUI() { Destroy(gameObject); }
+		void Start() { UIInitEnd(); }
+	}
+
+	public class CoreTestViewB : CoreTestViewA { }
+
+	static T OpenView<T>(bool iIsOnStack) where T : MainUIBase
+	{
+		T _view = null;
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		if (iIsOnStack)
+		{
+			Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<T>("login_main_bg", iView => _view = iView);
+		}
+		else
+		{
+			Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<T>("login_main_bg", iView => _view = iView);
+		}
+		Assert.True(EngineRunner.RunUntil(() => _view != null, 5f));
+		Singleton<LoadingViewModule>.Ins.Loading(false);
+		return _view;
+	}
+
+	[Fact]
+	public void Start_BringsModulesUp_AndOpensTheLoginView()
+	{
+		StartGame();
+
+		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Main_LanguageChoose_UIView), typeof(Login_Main_UIView)), 10f));
+		Assert.NotNull(GameObject.Find("Camera2D"));
+		Assert.NotNull(Singleton<CameraModule>.Ins.Camera2D);
+	}
+
+	[Fact]
+	public void Settings_LoadedAsTheGameDoes_RowByPrimaryKeyAndByKey()
+	{
+		StartGame();
+		LoadSettings();
+		SettingsModule _settings = Singleton<SettingsModule>.Ins;
+
+		OtherSettingsData _row = _settings.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.ROLE_COUNT_IN_PVE_TEAM);
+		Assert.Equal(5, _row.value);
+		Assert.Equal(5, RPS_Const.ROLE_COUNT_IN_PVE_TEAM);
+		// keys are compared as text, so "58" finds the same row as 58
+		Assert.Same(_row, _settings.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, "58"));
+
+		List<OtherRewardData> _group = _settings.GetSettingsList_ByKey<List<OtherRewardData>>(ExcelEnum.OtherRewardData.otherRewardID, 990001);
+		Assert.Equal(new[] { 200000001, 200000002 }, _group.ConvertAll(iRow => iRow.chgToObjID).ToArray());
+		Assert.Null(_settings.GetSettingsList_ByKey<List<OtherRewardData>>(ExcelEnum.OtherRewardData.otherRewardID, 990002, false));
+	}
+
+	[Fact]
+	public void Settings_ReferencesAreLinked_ToTheReferencedRows()
+	{
+		StartGame();
+		LoadSettings();
+		SettingsModule _settings = Singleton<SettingsModule>.Ins;
+
+		MainMissionData _first = _settings.GetSettingsObj_ByPrimaryKey<MainMissionData>(ExcelEnum.MainMissionData.mainMisID, 990201);
+		MainMissionData _second = _settings.GetSettingsObj_ByPrimaryKey<MainMissionData>(ExcelEnum.MainMissionData.mainMisID, 990202);
+
+		// a reference to the same table names the row by its primary key
+		Assert.Same(_second, _first.nextMainMis);
+		// "-1" is no reference
+		Assert.Null(_second.nextMainMis);
+		Assert.Null(_second.reward);
+		// a list reference holds every row of the group
+		Assert.Equal(_settings.GetSettingsList_ByKey<List<OtherRewardData>>(ExcelEnum.OtherRewardData.otherRewardID, 990001), _first.reward);
+	}
+
+	[Fact]
+	public void GameText_ReadByItsEnum()
+	{
+		StartGame();
+		LoadSettings();
+		SettingsModule _settings = Singleton<SettingsModule>.Ins;
+
+		Assert.Equal("系統訊息", _settings.GetGameText(eGameText.DialogSentence.title_system));
+		Assert.Equal("確定", _settings.GetGameText((object)eGameText.UIPhrase.Global.Confirm_text));
+		// '#' in a text is a line break
+		Assert.Equal("關卡規則" + Environment.NewLine + "每日可挑戰", _settings.GetGameText(eGameText.GuideSentence.rule_stage));
+		// a dialog key asked for through the general overload is found in the dialog table
+		Assert.Equal("取消", _settings.GetGameText((object)eGameText.DialogSentence.btn_cancel));
+		Assert.Equal(string.Empty, _settings.GetGameText((object)eGameText.UIPhrase.Global.free));
+	}
+
+	[Fact]
+	public void ViewStack_OpensAndClosesViewsInOrder()
+	{
+		StartGame();
+		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
+
+		CoreTestViewA _a = OpenView<CoreTestViewA>(true);
+		CoreTestViewB _b = OpenView<CoreTestViewB>(true);
+		Assert.Equal(typeof(CoreTestViewB), _stack.GetStackToppestMainUI());
+
+		_stack.DesrtoyUI(_b.gameObject, "closed");
+		EngineRunner.RunFrame();
+		Assert.True(_b == null);
+		Assert.Equal(typeof(CoreTestViewA), _stack.GetStackToppestMainUI());
+		Assert.Equal(new[] { typeof(CoreTestViewB) }, _a.m_UpdatedBy.ToArray());
+
+		_stack.Call_DirectlyDestroyUI(new List<Type> { typeof(CoreTestViewA) });
+		EngineRunner.RunFrame();
+		Assert.False(_stack.isExistThisUiType(typeof(CoreTestViewA)));
+	}
+
+	[Fact]
+	public void ViewStack_ClosingADialog_TellsTheTopView_AndGoingHomeKeepsOnlyTheRetainedView()
+	{
+		StartGame();
+		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
+
+		CoreTestViewA _a = OpenView<CoreTestViewA>(true);
+		CoreTestViewB _dialog = OpenView<CoreTestViewB>(false);
+		Assert.True(_stack.isExistThisUiType(typeof(CoreTestViewB)));
+		Assert.Equal(typeof(CoreTestViewA), _stack.GetStackToppestMainUI());
+
+		_stack.DesrtoyUI(_dialog.gameObject);
+		EngineRunner.RunFrame();
+		Assert.Equal(new[] { typeof(CoreTestViewB) }, _a.m_UpdatedBy.ToArray());
+		Assert.False(_stack.isExistThisUiType(typeof(CoreTestViewB)));
+
+		CoreTestViewB _b = OpenView<CoreTestViewB>(true);
+		_stack.Call_RetainedUI_OthersDirectlyDestroy(new List<Type> { typeof(CoreTestViewA) });
+		EngineRunner.RunFrame();
+		Assert.True(_b == null);
+		Assert.Equal(typeof(CoreTestViewA), _stack.GetStackToppestMainUI());
+		Assert.Equal(typeof(CoreTestViewB), _a.m_UpdatedBy[_a.m_UpdatedBy.Count - 1]);
+	}
+
+	[Fact]
+	public void Singleton_MakesANewModule_WhenTheCachedOneWasDestroyed()
+	{
+		EngineRunner.Reset();
+		RedDotModule _first = Singleton<RedDotModule>.Ins;
+		Assert.Same(_first, Singleton<RedDotModule>.Ins);
+		Assert.True(Singleton<RedDotModule>.isSingletonExist());
+
+		UnityEngine.Object.Destroy(_first.gameObject);
+		EngineRunner.RunFrame();
+
+		Assert.False(Singleton<RedDotModule>.isSingletonExist());
+		RedDotModule _second = Singleton<RedDotModule>.Ins;
+		Assert.True(_second != null);
+		Assert.NotSame(_first, _second);
+	}
+
+	[Fact]
+	public void RedDot_SameSystemKeepsOneEntry_WithTheLastTimes()
+	{
+		EngineRunner.Reset();
+		RedDotModule _redDot = Singleton<RedDotModule>.Ins;
+
+		_redDot.AddHomePageRedDot(eSystemIDData.Store, 1, 0);
+		_redDot.AddHomePageRedDot(eSystemIDData.Store, 0, 1);
+		Assert.Single(_redDot.homePageRedDotList);
+		Assert.Equal(0L, _redDot.homePageRedDotList[0].triggerTimes);
+		Assert.Equal(1L, _redDot.homePageRedDotList[0].expireTimes);
+
+		_redDot.AddColiseumPageRedDot(eSystemIDData.PVP);
+		Assert.True(_redDot.GetIsNeedRedDot(eSystemIDData.PVP));
+		_redDot.RemoveColiseumPageRedDot(eSystemIDData.PVP);
+		Assert.False(_redDot.GetIsNeedRedDot(eSystemIDData.PVP));
+	}
+
+	[Fact]
+	public void PlayerPrefsX_MissingKeyGivesTheDefaultArray_AndValuesRoundTrip()
+	{
+		EngineRunner.Reset();
+
+		Assert.Equal(new[] { true }, PlayerPrefsX.GetBoolArray("core_test_bools", true, 1));
+		Assert.Empty(PlayerPrefsX.GetIntArray("core_test_ints"));
+
+		PlayerPrefsX.SetIntArray("core_test_ints", new[] { 2, 0, 1 });
+		PlayerPrefsX.SetStringArray("core_test_strings", new[] { "a,b", "c|d" });
+		Assert.Equal(new[] { 2, 0, 1 }, PlayerPrefsX.GetIntArray("core_test_ints", 9, 5));
+		Assert.Equal(new[] { "a,b", "c|d" }, PlayerPrefsX.GetStringArray("core_test_strings"));
+	}
+}
