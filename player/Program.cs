@@ -35,7 +35,9 @@ public static class Program
 		Debug.Log(_isLoginViewUp
 			? "Player: the Login view is up (" + _loginView.Name + ")"
 			: "Player: no Login view after " + const_MaxSeconds + " s");
-		return _isLoginViewUp ? 0 : 1;
+		// the game's own threads (network clients) must not keep the process running
+		Environment.Exit(_isLoginViewUp ? 0 : 1);
+		return 0;
 	}
 
 	static Type FindLoginView()

@@ -175,7 +175,7 @@ public class Login_Contract_Page_UIView : MainUIBase
         //一開始一定是false
         GetGO("Toggle_agree").GetComponent<Toggle>().enabled = false;
         UpdateContractPageNum(m_currentContractPage_index);
-        GetGO(GetGO("Toggle_agree_Background").transform, "Text").GetComponent<Text>().text = this.GameText_BeforeLoadSettings.login_message_agree;
+        GetGO(GetGO("Toggle_agree_Background").transform, "Text").GetComponent<Text>().text = GameText_BeforeLoadSettings.login_message_agree;
     }
 
     private void OnContractClickRightPage()

@@ -100,7 +100,7 @@ public class Login_Main_RD_HostChoose_UIView : MainUIBase
     private void Set_IP_Btn_Cell_info(IP_PortClass iIP_PortClass, GameObject iSet_IP_Btn_CellUI_root)
     {
         String _ip = iIP_PortClass.IP;
-        String _port = iIP_PortClass.PORT;
+        String _port = iIP_PortClass.PORT.ToString();
         // Produces "[ name ]", then IP and port lines.
         String _changeToShowString7 = String.Format(m_const_IPInfo, iIP_PortClass.Name, _ip, _port);
         GetGO(iSet_IP_Btn_CellUI_root.transform, "Text").GetComponent<Text>().text = _changeToShowString7;

@@ -66,7 +66,7 @@ public class Login_Main_UIView : MainUIBase
         Singleton<SoundModule>.Ins.Set_BGM_State(_saveBGMstatus);
         bool _saveSEstatus = PlayerPrefsX.GetBoolArray(RPS_Const.PlayerSE_AndVoice_Settings_Key, true, 1)[0];
         Singleton<SoundModule>.Ins.Set_SE_and_Vioce_State(_saveSEstatus);
-        bool _saveNotifyStatus = PlayerPrefs.GetInt(RPS_Const.SDK_Notify_Settings_Key, 1) == 0 ? false : true;
+        bool _saveNotifyStatus = PlayerPrefsX.GetBoolArray(RPS_Const.SDK_Notify_Settings_Key, true, 1)[0];
         Singleton<NotificationModule>.Ins.Notifcation_State = _saveNotifyStatus;
 
         bool _isShowPicStatus = PlayerPrefsX.GetBoolArray(RPS_Const.isShowSocialPic_Key, true, 1)[0];

@@ -385,7 +385,7 @@ public class VipModule : DataModuleBase
         // At or above the maximum, only a notice appears and iCallBack never runs.
         if (_playerModule.energy.amount >= RPS_Const.ENERGYMAXVALUE)
         {
-            if (iType == eEnergyMessageType.Item)
+            if (iType == eEnergyMessageType.Use)
             {
                 _message = string.Format(_settingModule.GetGameText(eGameText.DialogSentence.message_item_energy_over), RPS_Const.ENERGYMAXVALUE);
             }
@@ -402,7 +402,7 @@ public class VipModule : DataModuleBase
             // only when the player agrees.
             if (_energyCount >= RPS_Const.ENERGYMAXVALUE)
             {
-                if (iType == eEnergyMessageType.Item)
+                if (iType == eEnergyMessageType.Use)
                 {
                     _message = string.Format(_settingModule.GetGameText(eGameText.DialogSentence.message_item_energy_limit), RPS_Const.ENERGYMAXVALUE);
                 }

@@ -5,6 +5,7 @@ namespace com.teldatia.game.protobuf
 {
     public class OverfulfilRolePacket
     {
+        public int roleSid { get; set; }
         public int actionType { get; set; }
     }
 }

@@ -38,6 +38,7 @@ namespace UnityEngine.EventSystems
 	{
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public bool dragging { get; set; }
+		public Vector2 delta { get; set; }
 	}
 
 	public class AxisEventData : BaseEventData

@@ -18,6 +18,10 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false, false) { }
+		public GameObject(string name, params Type[] components) : this(name, false, false)
+		{
+			foreach (Type _type in components) Engine.AddComponent(this, _type);
+		}
 
 		internal GameObject(string iName, bool iAsset, bool iRect)
 		{

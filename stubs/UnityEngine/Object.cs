@@ -65,12 +65,14 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			T[] _all = FindObjectsOfType<T>();
-			return _all.Length > 0 ? _all[0] : null;
+			List<T> _found = Find<T>(true);
+			return _found.Count > 0 ? _found[0] : null;
 		}
 
+		public static T[] FindObjectsOfType<T>() where T : Object { return Find<T>(false).ToArray(); }
+
 		// objects of the loaded scenes whose GameObject is active (as Unity, assets are not found)
-		public static T[] FindObjectsOfType<T>() where T : Object
+		static List<T> Find<T>(bool iFirstOnly) where T : Object
 		{
 			List<T> _result = new List<T>();
 			foreach (GameObject _go in Engine.SceneObjects())
@@ -79,8 +81,9 @@ namespace UnityEngine
 				if (_go is T _g) _result.Add(_g);
 				foreach (Component _c in _go.m_Components)
 					if (_c is T _t) _result.Add(_t);
+				if (iFirstOnly && _result.Count > 0) break;
 			}
-			return _result.ToArray();
+			return _result;
 		}
 	}
 }

@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class AllianceBoxClass
+    {
+        public int boxDataID { get; set; }
+        public int boxSid { get; set; }
+        public bool isOpened { get; set; }
+        public string senderName { get; set; }
+    }
+}

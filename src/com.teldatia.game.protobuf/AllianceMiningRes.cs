@@ -1,0 +1,14 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+using System.Collections.Generic;
+
+namespace com.teldatia.game.protobuf
+{
+    public class AllianceMiningRes
+    {
+        public int errorCode { get; set; }
+        public List<GetObjClass> getList { get; set; } = new List<GetObjClass>();
+        public List<int> miningPitList { get; set; } = new List<int>();
+        public int remainMiningCount { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+using System.Collections.Generic;
+
+namespace com.teldatia.game.protobuf
+{
+    public class AllianceRankRes
+    {
+        public List<AllianceMemberClass> memberList { get; set; } = new List<AllianceMemberClass>();
+        public AllianceRankClass myAlliance { get; set; }
+        public List<AllianceRankClass> rankList { get; set; } = new List<AllianceRankClass>();
+    }
+}

@@ -1,0 +1,12 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class InheritEquipPacket
+    {
+        public int newEquipSid { get; set; }
+        public int roleSid { get; set; }
+        public int wearEquipSid { get; set; }
+    }
+}

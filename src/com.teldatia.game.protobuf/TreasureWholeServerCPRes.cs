@@ -1,0 +1,12 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+using System.Collections.Generic;
+
+namespace com.teldatia.game.protobuf
+{
+    public class TreasureWholeServerCPRes
+    {
+        public List<DragonExchangeClass> exchangeList { get; set; } = new List<DragonExchangeClass>();
+        public long wholeServerCP { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+
+namespace com.teldatia.game.protobuf
+{
+    public class WuDouReportClass
+    {
+        public int fightingPower { get; set; }
+        public IconClass iconClass { get; set; }
+        public bool isWin { get; set; }
+        public int rankNew { get; set; }
+        public int rankPreviously { get; set; }
+        public int reportID { get; set; }
+        public long time { get; set; }
+    }
+}
