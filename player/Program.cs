@@ -45,7 +45,9 @@ public static class Program
 		foreach (string _viewName in const_LoginViews)
 		{
 			Type _view = Type.GetType(_viewName);
-			if (_view != null && typeof(UnityEngine.Object).GetMethod("FindObjectOfType", Type.EmptyTypes).MakeGenericMethod(_view).Invoke(null, null) != null)
+			Component _found = _view == null ? null : (Component)typeof(UnityEngine.Object).GetMethod("FindObjectOfType", Type.EmptyTypes).MakeGenericMethod(_view).Invoke(null, null);
+			// up: brought in and put on the view stack (under the UIViewStackModule object)
+			if (_found != null && _found.transform.parent != null && _found.transform.parent.name == "UIViewStackModule")
 			{
 				return _view;
 			}

@@ -44,7 +44,8 @@ public class RoleLibraryNetWorkModule : DataModuleBase
         Error_Qualification =3,
     }
 
-    void Start()
+    // Awake: LoginModule's SetLoginInitial creates this module and uses it in the same frame.
+    void Awake()
     {
         m_roleModule = Singleton<RoleMainModule>.Ins;
         //讀取表格

@@ -809,8 +809,14 @@ public static class Utility
 						{
 							if (_mSameNameNum == 0)
 							{
-								Debug.LogError("UI [" + iRootTransform.name + "]底下找不到元件:" + iGameObjectNameOrPathArray[i]);
-								_mCheckList.Add(null);
+								// Transform.Find covers only direct children, which the search above has seen, so this
+								// finds nothing more in a built prefab; a blank placeholder (missing prefab) makes the child.
+								_mTansrom = iRootTransform.Find(iGameObjectNameOrPathArray[i]);
+								if (_mTansrom == null)
+								{
+									Debug.LogError("UI [" + iRootTransform.name + "]底下找不到元件:" + iGameObjectNameOrPathArray[i]);
+								}
+								_mCheckList.Add(_mTansrom == null ? null : _mTansrom.gameObject);
 							}
 							else
 							{

@@ -5,8 +5,18 @@ namespace com.teldatia.game.protobuf
 {
     public class RootPacket
     {
+        public int packetID { get; set; }
+        public string token { get; set; }
+        public int teachingActionID { get; set; }
+        public int teachingCheckID { get; set; }
+        public AccountClientInfoLoginPacket AccountClientInfoLoginPacket { get; set; }
+        public AccountClientInfoLoginRes AccountClientInfoLoginRes { get; set; }
+        public Achievement Achievement { get; set; }
+        public AchievementRes AchievementRes { get; set; }
+        public AchievementSysDoneBC AchievementSysDoneBC { get; set; }
         public AllianceApplyPacket AllianceApplyPacket { get; set; }
         public AllianceApplyRes AllianceApplyRes { get; set; }
+        public AllianceBC AllianceBC { get; set; }
         public AllianceBoxListPacket AllianceBoxListPacket { get; set; }
         public AllianceBoxListRes AllianceBoxListRes { get; set; }
         public AllianceBoxOpenPacket AllianceBoxOpenPacket { get; set; }
@@ -16,6 +26,7 @@ namespace com.teldatia.game.protobuf
         public AllianceCreatePacket AllianceCreatePacket { get; set; }
         public AllianceCreateRes AllianceCreateRes { get; set; }
         public AllianceDataToOtherSysPacket AllianceDataToOtherSysPacket { get; set; }
+        public AllianceDataToOtherSysRes AllianceDataToOtherSysRes { get; set; }
         public AllianceDomainPacket AllianceDomainPacket { get; set; }
         public AllianceDomainRes AllianceDomainRes { get; set; }
         public AllianceDonatePacket AllianceDonatePacket { get; set; }
@@ -40,39 +51,197 @@ namespace com.teldatia.game.protobuf
         public AllianceRankRes AllianceRankRes { get; set; }
         public AllianceRecruitPacket AllianceRecruitPacket { get; set; }
         public AllianceRecruitRes AllianceRecruitRes { get; set; }
+        public AndroidSignCheckPacket AndroidSignCheckPacket { get; set; }
+        public AndroidSignCheckRes AndroidSignCheckRes { get; set; }
+        public BBQFriendsPacket BBQFriendsPacket { get; set; }
+        public BBQFriendsRes BBQFriendsRes { get; set; }
+        public BBQGetEventListBC BBQGetEventListBC { get; set; }
+        public BBQGetFriendListPacket BBQGetFriendListPacket { get; set; }
+        public BBQGetFriendListPacketRes BBQGetFriendListPacketRes { get; set; }
+        public BindingAccountPacket BindingAccountPacket { get; set; }
+        public BindingAccountRes BindingAccountRes { get; set; }
         public BuyEnergyPacket BuyEnergyPacket { get; set; }
         public BuyEnergyRes BuyEnergyRes { get; set; }
+        public BuyGoddessWishRewardPacket BuyGoddessWishRewardPacket { get; set; }
+        public BuyGoddessWishRewardRes BuyGoddessWishRewardRes { get; set; }
+        public BuyGrownUpProductPacket BuyGrownUpProductPacket { get; set; }
+        public BuyGrownUpProductRes BuyGrownUpProductRes { get; set; }
+        public BuyProductPacket BuyProductPacket { get; set; }
+        public BuyProductRes BuyProductRes { get; set; }
         public BuySkillPacket BuySkillPacket { get; set; }
         public BuySkillRes BuySkillRes { get; set; }
         public BuyVipGiftPacket BuyVipGiftPacket { get; set; }
         public BuyVipGiftRes BuyVipGiftRes { get; set; }
+        public BuyWorldBossCountPacket BuyWorldBossCountPacket { get; set; }
+        public BuyWorldBossCountRes BuyWorldBossCountRes { get; set; }
+        public BuyYimoCountPacket BuyYimoCountPacket { get; set; }
+        public BuyYimoCountRes BuyYimoCountRes { get; set; }
+        public CashItemListPacket CashItemListPacket { get; set; }
+        public CashItemListRes CashItemListRes { get; set; }
+        public CeremonyDoneBC CeremonyDoneBC { get; set; }
         public CeremonyQuestPacket CeremonyQuestPacket { get; set; }
+        public CeremonyQuestRes CeremonyQuestRes { get; set; }
+        public ChallegneResultPacket ChallegneResultPacket { get; set; }
+        public ChallegneResultRes ChallegneResultRes { get; set; }
+        public ChatBC ChatBC { get; set; }
+        public ChatHistoryPacket ChatHistoryPacket { get; set; }
+        public ChatHistoryRes ChatHistoryRes { get; set; }
+        public ChatPacket ChatPacket { get; set; }
+        public ChatRes ChatRes { get; set; }
+        public CheckFunctionStateRes CheckFunctionStateRes { get; set; }
+        public CheckRoleAttributePacket CheckRoleAttributePacket { get; set; }
+        public ClientErrorLogPacket ClientErrorLogPacket { get; set; }
+        public ClientTeachingLogPacket ClientTeachingLogPacket { get; set; }
+        public CobattleDataBC CobattleDataBC { get; set; }
+        public CobattleDataPacket CobattleDataPacket { get; set; }
+        public CoFightAllStatusBC CoFightAllStatusBC { get; set; }
+        public CoFightCanUseSkillBC CoFightCanUseSkillBC { get; set; }
+        public CoFightCanUseSkillPacket CoFightCanUseSkillPacket { get; set; }
+        public CoFightSyncAllActorPacket CoFightSyncAllActorPacket { get; set; }
+        public CoFightUseSkillBC CoFightUseSkillBC { get; set; }
+        public CoFightUseSkillPacket CoFightUseSkillPacket { get; set; }
+        public ColiseumCountPacket ColiseumCountPacket { get; set; }
+        public ColiseumCountRes ColiseumCountRes { get; set; }
+        public CQRewardPacket CQRewardPacket { get; set; }
+        public CQRewardRes CQRewardRes { get; set; }
+        public CustomErrorStringRes CustomErrorStringRes { get; set; }
         public DailyMissionListPacket DailyMissionListPacket { get; set; }
         public DailyMissionListRes DailyMissionListRes { get; set; }
         public DailyMissionRewardPacket DailyMissionRewardPacket { get; set; }
         public DailyMissionRewardRes DailyMissionRewardRes { get; set; }
         public DeleteFriendPacket DeleteFriendPacket { get; set; }
         public DeleteFriendRes DeleteFriendRes { get; set; }
+        public DrawNewPacket DrawNewPacket { get; set; }
+        public DrawNewRes DrawNewRes { get; set; }
+        public EquipBreakdownPacket EquipBreakdownPacket { get; set; }
         public EquipBreakdownRes EquipBreakdownRes { get; set; }
+        public EquipImprovePacket EquipImprovePacket { get; set; }
         public EquipImproveRes EquipImproveRes { get; set; }
+        public EquipPromotePacket EquipPromotePacket { get; set; }
         public EquipPromoteRes EquipPromoteRes { get; set; }
+        public ExperimentFightingResultPacket ExperimentFightingResultPacket { get; set; }
+        public ExperimentFightingResultRes ExperimentFightingResultRes { get; set; }
+        public ExperimentFightPacket ExperimentFightPacket { get; set; }
+        public ExperimentFightRes ExperimentFightRes { get; set; }
+        public ExperimentInfoPacket ExperimentInfoPacket { get; set; }
+        public ExperimentInfoRes ExperimentInfoRes { get; set; }
+        public ExperimentSectionListPacket ExperimentSectionListPacket { get; set; }
+        public ExperimentSectionListRes ExperimentSectionListRes { get; set; }
+        public ExperimentVersionPacket ExperimentVersionPacket { get; set; }
+        public ExperimentVersionRes ExperimentVersionRes { get; set; }
+        public FightingPacket FightingPacket { get; set; }
+        public FightingRes FightingRes { get; set; }
+        public FightingResultPacket FightingResultPacket { get; set; }
+        public FightingResultRes FightingResultRes { get; set; }
         public FriendListPacket FriendListPacket { get; set; }
         public FriendListRes FriendListRes { get; set; }
+        public GemBagPacket GemBagPacket { get; set; }
+        public GemBagRes GemBagRes { get; set; }
+        public GemEvolutionPacket GemEvolutionPacket { get; set; }
+        public GemEvolutionRes GemEvolutionRes { get; set; }
+        public GemLevelUpPacket GemLevelUpPacket { get; set; }
+        public GemLevelUpRes GemLevelUpRes { get; set; }
+        public GemPlateLevelUpPacket GemPlateLevelUpPacket { get; set; }
+        public GemPlateLevelUpRes GemPlateLevelUpRes { get; set; }
+        public GetAccountDataPacket GetAccountDataPacket { get; set; }
+        public GetAccountDataRes GetAccountDataRes { get; set; }
+        public GetActivityAreaPacket GetActivityAreaPacket { get; set; }
+        public GetActivityAreaRes GetActivityAreaRes { get; set; }
+        public GetActivityLoginRewards GetActivityLoginRewards { get; set; }
+        public GetActivityLoginRewardsRes GetActivityLoginRewardsRes { get; set; }
         public GetAllCostumePacket GetAllCostumePacket { get; set; }
         public GetAllCostumeRes GetAllCostumeRes { get; set; }
+        public GetAllEquipRes GetAllEquipRes { get; set; }
+        public GetAllItemPacket GetAllItemPacket { get; set; }
+        public GetAllItemRes GetAllItemRes { get; set; }
+        public GetAllRoleRes GetAllRoleRes { get; set; }
+        public GetAreaByDifficultyPacket GetAreaByDifficultyPacket { get; set; }
+        public GetAreaByDifficultyRes GetAreaByDifficultyRes { get; set; }
+        public GetCFRewardPacket GetCFRewardPacket { get; set; }
+        public GetCFRewardRes GetCFRewardRes { get; set; }
         public GetCostumeShowPacket GetCostumeShowPacket { get; set; }
         public GetCostumeShowRes GetCostumeShowRes { get; set; }
+        public GetDepositMissionPacket GetDepositMissionPacket { get; set; }
+        public GetDepositMissionRes GetDepositMissionRes { get; set; }
+        public GetDrawMachineDataNewPacket GetDrawMachineDataNewPacket { get; set; }
+        public GetDrawMachineDataNewRes GetDrawMachineDataNewRes { get; set; }
+        public GetGiftListPacket GetGiftListPacket { get; set; }
+        public GetGiftListRes GetGiftListRes { get; set; }
+        public GetGoddessExpPacket GetGoddessExpPacket { get; set; }
+        public GetGoddessExpRes GetGoddessExpRes { get; set; }
+        public GetGrownUpPacket GetGrownUpPacket { get; set; }
+        public GetGrownUpRes GetGrownUpRes { get; set; }
+        public GetHomePageRedDotPacket GetHomePageRedDotPacket { get; set; }
+        public GetHomePageRedDotRes GetHomePageRedDotRes { get; set; }
+        public GetLastSectionPacket GetLastSectionPacket { get; set; }
+        public GetLastSectionRes GetLastSectionRes { get; set; }
+        public GetLoginRewardPacket GetLoginRewardPacket { get; set; }
+        public GetLoginRewardRes GetLoginRewardRes { get; set; }
         public GetMonthInfoBuyPacket GetMonthInfoBuyPacket { get; set; }
         public GetMonthInfoBuyRes GetMonthInfoBuyRes { get; set; }
         public GetMonthInfoListPacket GetMonthInfoListPacket { get; set; }
         public GetMonthInfoListRes GetMonthInfoListRes { get; set; }
         public GetMonthInfoReceivePacket GetMonthInfoReceivePacket { get; set; }
         public GetMonthInfoReceiveRes GetMonthInfoReceiveRes { get; set; }
+        public GetQuestionPacket GetQuestionPacket { get; set; }
+        public GetQuestionRes GetQuestionRes { get; set; }
+        public GetRankingPacket GetRankingPacket { get; set; }
+        public GetRankingRes GetRankingRes { get; set; }
+        public GetRoleLibRewardPacket GetRoleLibRewardPacket { get; set; }
+        public GetRoleLibRewardRes GetRoleLibRewardRes { get; set; }
+        public GetSectionByAreaPacket GetSectionByAreaPacket { get; set; }
+        public GetSectionByAreaRes GetSectionByAreaRes { get; set; }
+        public GetStoreListPacket GetStoreListPacket { get; set; }
+        public GetStoreListRes GetStoreListRes { get; set; }
+        public GetTargetSectionPacket GetTargetSectionPacket { get; set; }
+        public GetTargetSectionRes GetTargetSectionRes { get; set; }
+        public GetWorldBossBuffBC GetWorldBossBuffBC { get; set; }
+        public GetWorldBossInfoPacket GetWorldBossInfoPacket { get; set; }
+        public GetWorldBossInfoRes GetWorldBossInfoRes { get; set; }
+        public GetYimoActivityPacket GetYimoActivityPacket { get; set; }
+        public GetYimoActivityRes GetYimoActivityRes { get; set; }
+        public GetYimoRankListPacket GetYimoRankListPacket { get; set; }
+        public GetYimoRankListRes GetYimoRankListRes { get; set; }
+        public GetYimoStatePacket GetYimoStatePacket { get; set; }
+        public GetYimoStateRes GetYimoStateRes { get; set; }
+        public GiftCodePacket GiftCodePacket { get; set; }
+        public GiftCodeRes GiftCodeRes { get; set; }
+        public HomepageBannerPacket HomepageBannerPacket { get; set; }
+        public HomepageBannerRes HomepageBannerRes { get; set; }
+        public InheritEquipPacket InheritEquipPacket { get; set; }
         public InheritEquipRes InheritEquipRes { get; set; }
+        public KeepAlivePacket KeepAlivePacket { get; set; }
+        public KeepAliveRequestPacket KeepAliveRequestPacket { get; set; }
+        public LeaveYimoSystemPacket LeaveYimoSystemPacket { get; set; }
+        public LoginPacket LoginPacket { get; set; }
+        public LoginRes LoginRes { get; set; }
+        public LvUpReturnEnergyBC LvUpReturnEnergyBC { get; set; }
+        public MailGetListPacket MailGetListPacket { get; set; }
+        public MailGetListRes MailGetListRes { get; set; }
+        public MailOpenParcelPacket MailOpenParcelPacket { get; set; }
+        public MailOpenParcelRes MailOpenParcelRes { get; set; }
+        public MainMissionDoneBC MainMissionDoneBC { get; set; }
         public MakeFriendPacket MakeFriendPacket { get; set; }
         public MakeFriendRes MakeFriendRes { get; set; }
+        public MarqueesBC MarqueesBC { get; set; }
+        public MixItemsPacket MixItemsPacket { get; set; }
+        public MixItemsRes MixItemsRes { get; set; }
+        public OpenGemPlatePacket OpenGemPlatePacket { get; set; }
+        public OpenGemPlateRes OpenGemPlateRes { get; set; }
+        public OpenTrainingPacket OpenTrainingPacket { get; set; }
+        public OpenTrainingRes OpenTrainingRes { get; set; }
+        public OpenYimoRewardPacket OpenYimoRewardPacket { get; set; }
+        public OpenYimoRewardRes OpenYimoRewardRes { get; set; }
+        public OverfulfilRolePacket OverfulfilRolePacket { get; set; }
+        public OverfulfilRoleRes OverfulfilRoleRes { get; set; }
         public PointGoldPacket PointGoldPacket { get; set; }
         public PointGoldRes PointGoldRes { get; set; }
+        public PurchaseGiftPacket PurchaseGiftPacket { get; set; }
+        public PurchaseGiftRes PurchaseGiftRes { get; set; }
+        public PurchasePacket PurchasePacket { get; set; }
+        public PurchaseRes PurchaseRes { get; set; }
+        public PutQuestionPacket PutQuestionPacket { get; set; }
+        public PutQuestionRes PutQuestionRes { get; set; }
         public PvPBattleReportPacket PvPBattleReportPacket { get; set; }
         public PvPBattleReportRes PvPBattleReportRes { get; set; }
         public PvPChallengePacket PvPChallengePacket { get; set; }
@@ -81,19 +250,101 @@ namespace com.teldatia.game.protobuf
         public PvPChallengeScoreRes PvPChallengeScoreRes { get; set; }
         public PvPHomepagePacket PvPHomepagePacket { get; set; }
         public PvPHomepageRes PvPHomepageRes { get; set; }
+        public ReceiveDepositRewardPacket ReceiveDepositRewardPacket { get; set; }
+        public ReceiveDepositRewardRes ReceiveDepositRewardRes { get; set; }
+        public ReceiveGrownUpRewardsPacket ReceiveGrownUpRewardsPacket { get; set; }
+        public ReceiveGrownUpRewardsRes ReceiveGrownUpRewardsRes { get; set; }
+        public ReceiveMapBonusPacket ReceiveMapBonusPacket { get; set; }
+        public ReceiveMapBonusRes ReceiveMapBonusRes { get; set; }
         public ReceiveStarRewardPacket ReceiveStarRewardPacket { get; set; }
         public ReceiveStarRewardRes ReceiveStarRewardRes { get; set; }
+        public RefreshLimitItemPacket RefreshLimitItemPacket { get; set; }
+        public RefreshLimitItemRes RefreshLimitItemRes { get; set; }
+        public RoleTrainingPacket RoleTrainingPacket { get; set; }
+        public RoleTrainingRes RoleTrainingRes { get; set; }
+        public SelectBoxPacket SelectBoxPacket { get; set; }
+        public SelectBoxRes SelectBoxRes { get; set; }
+        public SellGemPacket SellGemPacket { get; set; }
+        public SellGemRes SellGemRes { get; set; }
+        public SellPacket SellPacket { get; set; }
+        public SellRes SellRes { get; set; }
+        public SendWorldBossBuffPacket SendWorldBossBuffPacket { get; set; }
+        public SendWorldBossBuffRes SendWorldBossBuffRes { get; set; }
+        public ServerCloseBC ServerCloseBC { get; set; }
+        public ServerTimeRes ServerTimeRes { get; set; }
+        public SetNicknamePacket SetNicknamePacket { get; set; }
+        public SetNicknameRes SetNicknameRes { get; set; }
+        public SetRepresentativePacket SetRepresentativePacket { get; set; }
+        public SetRepresentativeRes SetRepresentativeRes { get; set; }
+        public SetRoleForcePacket SetRoleForcePacket { get; set; }
+        public SetTeamPacket SetTeamPacket { get; set; }
+        public SetTeamRes SetTeamRes { get; set; }
         public SetUseTeamIDPacket SetUseTeamIDPacket { get; set; }
+        public SetUseTeamIDRes SetUseTeamIDRes { get; set; }
+        public SnExchangePacket SnExchangePacket { get; set; }
+        public SnExchangeRes SnExchangeRes { get; set; }
+        public StartYimoBattlePacket StartYimoBattlePacket { get; set; }
+        public StartYimoBattleRes StartYimoBattleRes { get; set; }
+        public StoreNewProductBC StoreNewProductBC { get; set; }
+        public StoreResetPacket StoreResetPacket { get; set; }
+        public StoreResetRes StoreResetRes { get; set; }
+        public SubscriptionListPacket SubscriptionListPacket { get; set; }
+        public SubscriptionListRes SubscriptionListRes { get; set; }
+        public SubscriptionPacket SubscriptionPacket { get; set; }
+        public SubscriptionRes SubscriptionRes { get; set; }
+        public SummonGoddessPacket SummonGoddessPacket { get; set; }
+        public SummonGoddessRes SummonGoddessRes { get; set; }
+        public SummonRoleByShredPacket SummonRoleByShredPacket { get; set; }
         public SummonRoleByShredRes SummonRoleByShredRes { get; set; }
+        public SweepSectionPacket SweepSectionPacket { get; set; }
+        public SweepSectionRes SweepSectionRes { get; set; }
+        public SwitchShowMySocialIconPacket SwitchShowMySocialIconPacket { get; set; }
+        public SyncGoddessWishPacket SyncGoddessWishPacket { get; set; }
+        public SyncGoddessWishRes SyncGoddessWishRes { get; set; }
+        public SystemActivitiesBC SystemActivitiesBC { get; set; }
+        public SystemOpenBC SystemOpenBC { get; set; }
+        public TeachingPreGetObjPacket TeachingPreGetObjPacket { get; set; }
+        public TeachingPreGetObjPacketRes TeachingPreGetObjPacketRes { get; set; }
+        public TeachingRecordPacket TeachingRecordPacket { get; set; }
+        public TeachingRecordRes TeachingRecordRes { get; set; }
+        public TransferRolePacket TransferRolePacket { get; set; }
+        public TransferRoleRes TransferRoleRes { get; set; }
+        public TreasuerRefreshList TreasuerRefreshList { get; set; }
         public TreasureExchangeListPacket TreasureExchangeListPacket { get; set; }
         public TreasureExchangeListRes TreasureExchangeListRes { get; set; }
+        public TreasureExchangePacket TreasureExchangePacket { get; set; }
+        public TreasureExchangeRes TreasureExchangeRes { get; set; }
         public TreasureWholeServerCPPacket TreasureWholeServerCPPacket { get; set; }
         public TreasureWholeServerCPRes TreasureWholeServerCPRes { get; set; }
+        public TriggerTeachingCheckIDCompletePacket TriggerTeachingCheckIDCompletePacket { get; set; }
+        public TriggerTeachingCheckIDCompleteRes TriggerTeachingCheckIDCompleteRes { get; set; }
+        public TriggerTeachingCheckIDSkipPacket TriggerTeachingCheckIDSkipPacket { get; set; }
+        public TriggerTeachingCheckIDSkipRes TriggerTeachingCheckIDSkipRes { get; set; }
+        public UnloadEquipPacket UnloadEquipPacket { get; set; }
         public UnloadEquipRes UnloadEquipRes { get; set; }
+        public UpGoddessExpPacket UpGoddessExpPacket { get; set; }
+        public UpGoddessExpRes UpGoddessExpRes { get; set; }
+        public UpGoddessMoodPacket UpGoddessMoodPacket { get; set; }
+        public UpGoddessMoodRes UpGoddessMoodRes { get; set; }
         public UpgradeSkillPacket UpgradeSkillPacket { get; set; }
+        public UpgradeSkillRes UpgradeSkillRes { get; set; }
+        public UpRoleExpPacket UpRoleExpPacket { get; set; }
+        public UpRoleExpRes UpRoleExpRes { get; set; }
+        public UseGemPacket UseGemPacket { get; set; }
+        public UseGemRes UseGemRes { get; set; }
+        public UseItemPacket UseItemPacket { get; set; }
+        public UseItemRes UseItemRes { get; set; }
+        public UseStakePacket UseStakePacket { get; set; }
+        public UseStakeRes UseStakeRes { get; set; }
+        public VersionControlServerPacket VersionControlServerPacket { get; set; }
+        public VersionControlServerRes VersionControlServerRes { get; set; }
         public VIPDetailPacket VIPDetailPacket { get; set; }
         public VIPDetailRes VIPDetailRes { get; set; }
+        public WearEquipPacket WearEquipPacket { get; set; }
         public WearEquipRes WearEquipRes { get; set; }
+        public WorldBossBuffNoticeBC WorldBossBuffNoticeBC { get; set; }
+        public WorldBossChallengePacket WorldBossChallengePacket { get; set; }
+        public WorldBossChallengeRes WorldBossChallengeRes { get; set; }
         public WuDouBattleReportPacket WuDouBattleReportPacket { get; set; }
         public WuDouBattleReportRes WuDouBattleReportRes { get; set; }
         public WuDouChallengePacket WuDouChallengePacket { get; set; }
@@ -107,243 +358,7 @@ namespace com.teldatia.game.protobuf
         public WuDouResultPacket WuDouResultPacket { get; set; }
         public WuDouResultRes WuDouResultRes { get; set; }
         public WuDouTeamPowerPacket WuDouTeamPowerPacket { get; set; }
-        public AccountClientInfoLoginPacket AccountClientInfoLoginPacket { get; set; }
-        public Achievement Achievement { get; set; }
-        public AndroidSignCheckPacket AndroidSignCheckPacket { get; set; }
-        public BBQFriendsPacket BBQFriendsPacket { get; set; }
-        public BBQGetFriendListPacket BBQGetFriendListPacket { get; set; }
-        public BindingAccountPacket BindingAccountPacket { get; set; }
-        public BuyGoddessWishRewardPacket BuyGoddessWishRewardPacket { get; set; }
-        public BuyGrownUpProductPacket BuyGrownUpProductPacket { get; set; }
-        public BuyProductPacket BuyProductPacket { get; set; }
-        public BuyWorldBossCountPacket BuyWorldBossCountPacket { get; set; }
-        public BuyYimoCountPacket BuyYimoCountPacket { get; set; }
-        public CashItemListPacket CashItemListPacket { get; set; }
-        public ChallegneResultPacket ChallegneResultPacket { get; set; }
-        public ChatHistoryPacket ChatHistoryPacket { get; set; }
-        public ChatPacket ChatPacket { get; set; }
-        public CheckRoleAttributePacket CheckRoleAttributePacket { get; set; }
-        public ClientErrorLogPacket ClientErrorLogPacket { get; set; }
-        public ClientTeachingLogPacket ClientTeachingLogPacket { get; set; }
-        public CobattleDataPacket CobattleDataPacket { get; set; }
-        public ColiseumCountPacket ColiseumCountPacket { get; set; }
-        public DrawNewPacket DrawNewPacket { get; set; }
-        public ExperimentFightingResultPacket ExperimentFightingResultPacket { get; set; }
-        public ExperimentFightPacket ExperimentFightPacket { get; set; }
-        public ExperimentInfoPacket ExperimentInfoPacket { get; set; }
-        public ExperimentSectionListPacket ExperimentSectionListPacket { get; set; }
-        public ExperimentVersionPacket ExperimentVersionPacket { get; set; }
-        public FightingPacket FightingPacket { get; set; }
-        public GemBagPacket GemBagPacket { get; set; }
-        public GemEvolutionPacket GemEvolutionPacket { get; set; }
-        public GemLevelUpPacket GemLevelUpPacket { get; set; }
-        public GemPlateLevelUpPacket GemPlateLevelUpPacket { get; set; }
-        public GetAccountDataPacket GetAccountDataPacket { get; set; }
-        public GetActivityAreaPacket GetActivityAreaPacket { get; set; }
-        public GetActivityLoginRewards GetActivityLoginRewards { get; set; }
-        public GetAllItemPacket GetAllItemPacket { get; set; }
-        public GetAreaByDifficultyPacket GetAreaByDifficultyPacket { get; set; }
-        public GetCFRewardPacket GetCFRewardPacket { get; set; }
-        public GetDepositMissionPacket GetDepositMissionPacket { get; set; }
-        public GetDrawMachineDataNewPacket GetDrawMachineDataNewPacket { get; set; }
-        public GetGiftListPacket GetGiftListPacket { get; set; }
-        public GetGoddessExpPacket GetGoddessExpPacket { get; set; }
-        public GetGrownUpPacket GetGrownUpPacket { get; set; }
-        public GetHomePageRedDotPacket GetHomePageRedDotPacket { get; set; }
-        public GetLastSectionPacket GetLastSectionPacket { get; set; }
-        public GetLoginRewardPacket GetLoginRewardPacket { get; set; }
-        public GetQuestionPacket GetQuestionPacket { get; set; }
-        public GetRankingPacket GetRankingPacket { get; set; }
-        public GetRoleLibRewardPacket GetRoleLibRewardPacket { get; set; }
-        public GetSectionByAreaPacket GetSectionByAreaPacket { get; set; }
-        public GetStoreListPacket GetStoreListPacket { get; set; }
-        public GetTargetSectionPacket GetTargetSectionPacket { get; set; }
-        public GetWorldBossInfoPacket GetWorldBossInfoPacket { get; set; }
-        public GetYimoActivityPacket GetYimoActivityPacket { get; set; }
-        public GetYimoRankListPacket GetYimoRankListPacket { get; set; }
-        public GetYimoStatePacket GetYimoStatePacket { get; set; }
-        public GiftCodePacket GiftCodePacket { get; set; }
-        public HomepageBannerPacket HomepageBannerPacket { get; set; }
-        public KeepAlivePacket KeepAlivePacket { get; set; }
-        public KeepAliveRequestPacket KeepAliveRequestPacket { get; set; }
-        public LeaveYimoSystemPacket LeaveYimoSystemPacket { get; set; }
-        public LoginPacket LoginPacket { get; set; }
-        public MailGetListPacket MailGetListPacket { get; set; }
-        public MailOpenParcelPacket MailOpenParcelPacket { get; set; }
-        public MixItemsPacket MixItemsPacket { get; set; }
-        public OpenGemPlatePacket OpenGemPlatePacket { get; set; }
-        public OpenTrainingPacket OpenTrainingPacket { get; set; }
-        public OpenYimoRewardPacket OpenYimoRewardPacket { get; set; }
-        public PurchaseGiftPacket PurchaseGiftPacket { get; set; }
-        public PurchasePacket PurchasePacket { get; set; }
-        public PutQuestionPacket PutQuestionPacket { get; set; }
-        public ReceiveDepositRewardPacket ReceiveDepositRewardPacket { get; set; }
-        public ReceiveGrownUpRewardsPacket ReceiveGrownUpRewardsPacket { get; set; }
-        public ReceiveMapBonusPacket ReceiveMapBonusPacket { get; set; }
-        public RefreshLimitItemPacket RefreshLimitItemPacket { get; set; }
-        public RoleTrainingPacket RoleTrainingPacket { get; set; }
-        public SellGemPacket SellGemPacket { get; set; }
-        public SendWorldBossBuffPacket SendWorldBossBuffPacket { get; set; }
-        public SetNicknamePacket SetNicknamePacket { get; set; }
-        public SetRepresentativePacket SetRepresentativePacket { get; set; }
-        public SetRoleForcePacket SetRoleForcePacket { get; set; }
-        public SetTeamPacket SetTeamPacket { get; set; }
-        public SnExchangePacket SnExchangePacket { get; set; }
-        public StartYimoBattlePacket StartYimoBattlePacket { get; set; }
-        public StoreResetPacket StoreResetPacket { get; set; }
-        public SubscriptionListPacket SubscriptionListPacket { get; set; }
-        public SubscriptionPacket SubscriptionPacket { get; set; }
-        public SummonGoddessPacket SummonGoddessPacket { get; set; }
-        public SweepSectionPacket SweepSectionPacket { get; set; }
-        public SwitchShowMySocialIconPacket SwitchShowMySocialIconPacket { get; set; }
-        public SyncGoddessWishPacket SyncGoddessWishPacket { get; set; }
-        public TeachingPreGetObjPacket TeachingPreGetObjPacket { get; set; }
-        public TeachingRecordPacket TeachingRecordPacket { get; set; }
-        public TriggerTeachingCheckIDCompletePacket TriggerTeachingCheckIDCompletePacket { get; set; }
-        public TriggerTeachingCheckIDSkipPacket TriggerTeachingCheckIDSkipPacket { get; set; }
-        public UpGoddessExpPacket UpGoddessExpPacket { get; set; }
-        public UpGoddessMoodPacket UpGoddessMoodPacket { get; set; }
-        public UseGemPacket UseGemPacket { get; set; }
-        public VersionControlServerPacket VersionControlServerPacket { get; set; }
-        public WorldBossChallengePacket WorldBossChallengePacket { get; set; }
         public YimoBattleResultPacket YimoBattleResultPacket { get; set; }
-        public FightingRes FightingRes { get; set; }
-        public GetActivityAreaRes GetActivityAreaRes { get; set; }
-        public GetLastSectionRes GetLastSectionRes { get; set; }
-        public GetSectionByAreaRes GetSectionByAreaRes { get; set; }
-        public GetTargetSectionRes GetTargetSectionRes { get; set; }
-        public ReceiveMapBonusRes ReceiveMapBonusRes { get; set; }
-        public RefreshLimitItemRes RefreshLimitItemRes { get; set; }
-        public SweepSectionRes SweepSectionRes { get; set; }
-        public GetDepositMissionRes GetDepositMissionRes { get; set; }
-        public GetHomePageRedDotRes GetHomePageRedDotRes { get; set; }
-        public ReceiveDepositRewardRes ReceiveDepositRewardRes { get; set; }
-        public int packetID { get; set; }
-        public string token { get; set; }
-        public int teachingActionID { get; set; }
-        public int teachingCheckID { get; set; }
-        public AccountClientInfoLoginRes AccountClientInfoLoginRes { get; set; }
-        public AchievementRes AchievementRes { get; set; }
-        public AchievementSysDoneBC AchievementSysDoneBC { get; set; }
-        public AllianceBC AllianceBC { get; set; }
-        public AllianceDataToOtherSysRes AllianceDataToOtherSysRes { get; set; }
-        public AndroidSignCheckRes AndroidSignCheckRes { get; set; }
-        public BBQFriendsRes BBQFriendsRes { get; set; }
-        public BBQGetEventListBC BBQGetEventListBC { get; set; }
-        public BBQGetFriendListPacketRes BBQGetFriendListPacketRes { get; set; }
-        public BindingAccountRes BindingAccountRes { get; set; }
-        public BuyGoddessWishRewardRes BuyGoddessWishRewardRes { get; set; }
-        public BuyGrownUpProductRes BuyGrownUpProductRes { get; set; }
-        public BuyProductRes BuyProductRes { get; set; }
-        public BuyWorldBossCountRes BuyWorldBossCountRes { get; set; }
-        public BuyYimoCountRes BuyYimoCountRes { get; set; }
-        public CashItemListRes CashItemListRes { get; set; }
-        public CeremonyDoneBC CeremonyDoneBC { get; set; }
-        public CeremonyQuestRes CeremonyQuestRes { get; set; }
-        public ChallegneResultRes ChallegneResultRes { get; set; }
-        public ChatBC ChatBC { get; set; }
-        public ChatHistoryRes ChatHistoryRes { get; set; }
-        public ChatRes ChatRes { get; set; }
-        public CheckFunctionStateRes CheckFunctionStateRes { get; set; }
-        public CobattleDataBC CobattleDataBC { get; set; }
-        public CoFightAllStatusBC CoFightAllStatusBC { get; set; }
-        public CoFightCanUseSkillBC CoFightCanUseSkillBC { get; set; }
-        public CoFightUseSkillBC CoFightUseSkillBC { get; set; }
-        public ColiseumCountRes ColiseumCountRes { get; set; }
-        public CQRewardRes CQRewardRes { get; set; }
-        public CustomErrorStringRes CustomErrorStringRes { get; set; }
-        public DrawNewRes DrawNewRes { get; set; }
-        public ExperimentFightingResultRes ExperimentFightingResultRes { get; set; }
-        public ExperimentFightRes ExperimentFightRes { get; set; }
-        public ExperimentInfoRes ExperimentInfoRes { get; set; }
-        public ExperimentSectionListRes ExperimentSectionListRes { get; set; }
-        public ExperimentVersionRes ExperimentVersionRes { get; set; }
-        public FightingResultPacket FightingResultPacket { get; set; }
-        public FightingResultRes FightingResultRes { get; set; }
-        public GemBagRes GemBagRes { get; set; }
-        public GemEvolutionRes GemEvolutionRes { get; set; }
-        public GemLevelUpRes GemLevelUpRes { get; set; }
-        public GemPlateLevelUpRes GemPlateLevelUpRes { get; set; }
-        public GetAccountDataRes GetAccountDataRes { get; set; }
-        public GetActivityLoginRewardsRes GetActivityLoginRewardsRes { get; set; }
-        public GetAllEquipRes GetAllEquipRes { get; set; }
-        public GetAllItemRes GetAllItemRes { get; set; }
-        public GetAllRoleRes GetAllRoleRes { get; set; }
-        public GetAreaByDifficultyRes GetAreaByDifficultyRes { get; set; }
-        public GetCFRewardRes GetCFRewardRes { get; set; }
-        public GetDrawMachineDataNewRes GetDrawMachineDataNewRes { get; set; }
-        public GetGiftListRes GetGiftListRes { get; set; }
-        public GetGoddessExpRes GetGoddessExpRes { get; set; }
-        public GetGrownUpRes GetGrownUpRes { get; set; }
-        public GetLoginRewardRes GetLoginRewardRes { get; set; }
-        public GetQuestionRes GetQuestionRes { get; set; }
-        public GetRankingRes GetRankingRes { get; set; }
-        public GetRoleLibRewardRes GetRoleLibRewardRes { get; set; }
-        public GetStoreListRes GetStoreListRes { get; set; }
-        public GetWorldBossBuffBC GetWorldBossBuffBC { get; set; }
-        public GetWorldBossInfoRes GetWorldBossInfoRes { get; set; }
-        public GetYimoActivityRes GetYimoActivityRes { get; set; }
-        public GetYimoRankListRes GetYimoRankListRes { get; set; }
-        public GetYimoStateRes GetYimoStateRes { get; set; }
-        public GiftCodeRes GiftCodeRes { get; set; }
-        public HomepageBannerRes HomepageBannerRes { get; set; }
-        public LoginRes LoginRes { get; set; }
-        public LvUpReturnEnergyBC LvUpReturnEnergyBC { get; set; }
-        public MailGetListRes MailGetListRes { get; set; }
-        public MailOpenParcelRes MailOpenParcelRes { get; set; }
-        public MainMissionDoneBC MainMissionDoneBC { get; set; }
-        public MarqueesBC MarqueesBC { get; set; }
-        public MixItemsRes MixItemsRes { get; set; }
-        public OpenGemPlateRes OpenGemPlateRes { get; set; }
-        public OpenTrainingRes OpenTrainingRes { get; set; }
-        public OpenYimoRewardRes OpenYimoRewardRes { get; set; }
-        public OverfulfilRolePacket OverfulfilRolePacket { get; set; }
-        public OverfulfilRoleRes OverfulfilRoleRes { get; set; }
-        public PurchaseGiftRes PurchaseGiftRes { get; set; }
-        public PurchaseRes PurchaseRes { get; set; }
-        public PutQuestionRes PutQuestionRes { get; set; }
-        public ReceiveGrownUpRewardsRes ReceiveGrownUpRewardsRes { get; set; }
-        public RoleTrainingRes RoleTrainingRes { get; set; }
-        public SelectBoxPacket SelectBoxPacket { get; set; }
-        public SelectBoxRes SelectBoxRes { get; set; }
-        public SellGemRes SellGemRes { get; set; }
-        public SellPacket SellPacket { get; set; }
-        public SellRes SellRes { get; set; }
-        public SendWorldBossBuffRes SendWorldBossBuffRes { get; set; }
-        public ServerCloseBC ServerCloseBC { get; set; }
-        public ServerTimeRes ServerTimeRes { get; set; }
-        public SetNicknameRes SetNicknameRes { get; set; }
-        public SetRepresentativeRes SetRepresentativeRes { get; set; }
-        public SetTeamRes SetTeamRes { get; set; }
-        public SetUseTeamIDRes SetUseTeamIDRes { get; set; }
-        public SnExchangeRes SnExchangeRes { get; set; }
-        public StartYimoBattleRes StartYimoBattleRes { get; set; }
-        public StoreNewProductBC StoreNewProductBC { get; set; }
-        public StoreResetRes StoreResetRes { get; set; }
-        public SubscriptionListRes SubscriptionListRes { get; set; }
-        public SubscriptionRes SubscriptionRes { get; set; }
-        public SummonGoddessRes SummonGoddessRes { get; set; }
-        public SyncGoddessWishRes SyncGoddessWishRes { get; set; }
-        public SystemActivitiesBC SystemActivitiesBC { get; set; }
-        public SystemOpenBC SystemOpenBC { get; set; }
-        public TeachingPreGetObjPacketRes TeachingPreGetObjPacketRes { get; set; }
-        public TeachingRecordRes TeachingRecordRes { get; set; }
-        public TransferRoleRes TransferRoleRes { get; set; }
-        public TreasuerRefreshList TreasuerRefreshList { get; set; }
-        public TriggerTeachingCheckIDCompleteRes TriggerTeachingCheckIDCompleteRes { get; set; }
-        public TriggerTeachingCheckIDSkipRes TriggerTeachingCheckIDSkipRes { get; set; }
-        public UpGoddessExpRes UpGoddessExpRes { get; set; }
-        public UpGoddessMoodRes UpGoddessMoodRes { get; set; }
-        public UpgradeSkillRes UpgradeSkillRes { get; set; }
-        public UpRoleExpRes UpRoleExpRes { get; set; }
-        public UseGemRes UseGemRes { get; set; }
-        public UseItemPacket UseItemPacket { get; set; }
-        public UseItemRes UseItemRes { get; set; }
-        public UseStakePacket UseStakePacket { get; set; }
-        public UseStakeRes UseStakeRes { get; set; }
-        public VersionControlServerRes VersionControlServerRes { get; set; }
-        public WorldBossBuffNoticeBC WorldBossBuffNoticeBC { get; set; }
-        public WorldBossChallengeRes WorldBossChallengeRes { get; set; }
         public YimoBattleResultRes YimoBattleResultRes { get; set; }
     }
 }

@@ -114,6 +114,7 @@ namespace UnityEngine
 		}
 
 		public Object LoadAsset(string name) { return null; }
+		public T LoadAsset<T>(string name) where T : Object { return null; }
 		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
 	}
 

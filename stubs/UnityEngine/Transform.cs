@@ -81,7 +81,7 @@ namespace UnityEngine
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
-		internal Vector3 lossyScale
+		public Vector3 lossyScale
 		{
 			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
 		}
@@ -112,6 +112,7 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
+		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position); }  // the up axis is always the world's
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 _dir = worldPosition - position;

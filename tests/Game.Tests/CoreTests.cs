@@ -74,8 +74,9 @@ public class CoreTests
 		StartGame();
 
 		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Main_LanguageChoose_UIView), typeof(Login_Main_UIView)), 10f));
-		Assert.NotNull(GameObject.Find("Camera2D"));
-		Assert.NotNull(Singleton<CameraModule>.Ins.Camera2D);
+		// the scene's cameras were made and found by CameraModule
+		Assert.True(Singleton<CameraModule>.Ins.Camera2D != null && Singleton<CameraModule>.Ins.Camera3D != null);
+		Assert.True(Singleton<LoadingViewModule>.isSingletonExist());
 	}
 
 	[Fact]

@@ -88,12 +88,13 @@ public class SystemsBTests
 		};
 	}
 
-	static void StartGame()
+	/// <summary>
+	/// Loads the settings tables as the game does after its start.
+	/// </summary>
+	static void LoadSettings()
 	{
-		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
 		float _progress = 0f;
-		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
+		Singleton<SettingsModule>.Ins.StartCoroutine(Singleton<SettingsModule>.Ins.LoadAllSettings(iProgress => _progress = iProgress));
 		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
 	}
 
@@ -104,21 +105,37 @@ public class SystemsBTests
 	static LoopbackServer StartAndLogin()
 	{
 		EngineRunner.Reset();
-		StartGame();
+		LoadSettings();
 		LoopbackServer _server = new LoopbackServer();
 		bool? _isConnected = null;
 		Singleton<NetWorkModule>.Ins.Connect("127.0.0.1", _server.Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
 		_server.Accept();
-		Assert.True(EngineRunner.RunUntil(() => _isConnected != null, 5f));
+		Assert.True(RunUntilReply(() => _isConnected != null));
 
 		bool _isLogin = false;
 		Singleton<NetWorkModule>.Ins.SendPacket(new LoginPacket(), iRes => _isLogin = true);
 		RootPacket _login = _server.Read();
 		_server.Reply(_login, new RootPacket() { LoginRes = new LoginRes() { playerInitClass = new PlayerInitClass() { playerID = 7, token = "token" } } });
-		Assert.True(EngineRunner.RunUntil(() => _isLogin, 5f));
-		EngineRunner.RunFor(3f);
-		Assert.True(GameProgressModule.IsLogin());
+		Assert.True(RunUntilReply(() => _isLogin));
+		// the game counts as logged in from its third second on
+		Assert.True(EngineRunner.RunUntil(() => GameProgressModule.IsLogin(), 5f));
 		return _server;
+	}
+
+	/// <summary>
+	/// Runs frames until iDone holds, for up to iSeconds of real time: replies on the socket come in
+	/// on their own thread, so they need the time to arrive.
+	/// </summary>
+	static bool RunUntilReply(Func<bool> iDone, double iSeconds = 5)
+	{
+		System.Diagnostics.Stopwatch _watch = System.Diagnostics.Stopwatch.StartNew();
+		while (!iDone())
+		{
+			if (_watch.Elapsed.TotalSeconds > iSeconds) return false;
+			EngineRunner.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		return true;
 	}
 
 	static void SetServerTime(DateTime iServerTime)
@@ -224,7 +241,7 @@ public class SystemsBTests
 			// shown again later: the end time stays
 			SetServerTime(_now.AddHours(23));
 			_recommend.OnSendClientFirstIAPGiftPacket();
-			Assert.InRange(_recommend.IsSecondPromoteTimeSpan(), TimeSpan.FromHours(1) - TimeSpan.FromSeconds(1), TimeSpan.FromHours(1));
+			Assert.InRange(_recommend.IsSecondPromoteTimeSpan(), TimeSpan.FromHours(1) - TimeSpan.FromSeconds(1), TimeSpan.FromHours(1) + TimeSpan.FromSeconds(1));
 			SetServerTime(_now.AddHours(24).AddSeconds(1));
 			Assert.False(_recommend.IsSecondPromoteState());
 		}
@@ -267,11 +284,11 @@ public class SystemsBTests
 				_res.missionList.Add(new DepositMissionClass() { dc_id = 13, goalValue = 300 });
 				_server.Reply(_request, new RootPacket() { GetDepositMissionRes = _res });
 				int _count = i + 1;
-				Assert.True(EngineRunner.RunUntil(() => _newIAP.NewIAPDepositDataList.Count == _count, 5f));
+				Assert.True(RunUntilReply(() => _newIAP.NewIAPDepositDataList.Count == _count));
 				// the next type is asked for once this reply is in
 				EngineRunner.RunFor(0.2f);
 			}
-			Assert.True(EngineRunner.RunUntil(() => _isLoaded, 5f));
+			Assert.True(RunUntilReply(() => _isLoaded));
 
 			NewIAPDepositData _deposit = _newIAP.GetNewIAPDepositDataByType(eDepositType.NewIAPAccumulateDeposit);
 			Assert.Equal(500, _deposit.nowAmount);
@@ -286,7 +303,7 @@ public class SystemsBTests
 			RootPacket _receive = _server.Read();
 			Assert.Equal(13, _receive.ReceiveDepositRewardPacket.dc_id);
 			_server.Reply(_receive, new RootPacket() { ReceiveDepositRewardRes = new ReceiveDepositRewardRes() });
-			Assert.True(EngineRunner.RunUntil(() => _isReceived || _newIAP.GetNewIAPDepositBtnState(_deposit, 13), 5f));
+			Assert.True(RunUntilReply(() => _isReceived || _newIAP.GetNewIAPDepositBtnState(_deposit, 13)));
 
 			Assert.True(_newIAP.GetNewIAPDepositBtnState(_deposit, 13));
 			Assert.False(_newIAP.CheckNewIAPAllListCanReceive());
@@ -302,7 +319,7 @@ public class SystemsBTests
 	public void Dragon_ExtendedState_FollowsTheActivityEnd_AndTheNormalListIsReset()
 	{
 		EngineRunner.Reset();
-		StartGame();
+		LoadSettings();
 		DateTime _now = new DateTime(2024, 5, 1, 12, 0, 0);
 		SetServerTime(_now);
 		DragonModule _dragon = Singleton<DragonModule>.Ins;

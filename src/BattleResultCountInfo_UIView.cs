@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The statistics of the battle just fought: damage, healing and damage taken of every role of
+/// both teams, one line each.
+/// </summary>
+public class BattleResultCountInfo_UIView : MainUIBase
+{
+    public override void OnCreateUISend(params object[] iObjects)
+    {
+    }
+
+    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
+    {
+    }
+
+    public override void OnUIMessage(params object[] iObject)
+    {
+    }
+
+    public override void OnDirectlyCloseThisUI()
+    {
+        GameObject.Destroy(gameObject);
+    }
+
+    public override void OnEscKeyCalled()
+    {
+        DesrtoyUIView_MySelf();
+    }
+
+    public void InitBattleResultInfo(Dictionary<RoleMain, BattleCountData> iPlayer, Dictionary<RoleMain, BattleCountData> iEnemy, eBattleType iBattleType)
+    {
+        FillTeam("Player_Text", iPlayer);
+        FillTeam("Enemy_Text", iEnemy);
+        GameObject _close = GetGO("Btn_Close");
+        if (_close != null)
+        {
+            ExtendFunction.GetorAddComponent<BtnClickEvent>(_close).OnBtnClickCall = () => DesrtoyUIView_MySelf();
+        }
+    }
+
+    private void FillTeam(string iName, Dictionary<RoleMain, BattleCountData> iTeam)
+    {
+        GameObject _go = GetGO(iName);
+        if (_go == null || iTeam == null) return;
+        Text _text = _go.GetComponent<Text>();
+        if (_text == null) return;
+        List<string> _lines = new List<string>();
+        foreach (var _pair in iTeam)
+        {
+            _lines.Add(_pair.Key.RoleDataSetting.info.name + " " + _pair.Value.TotalDmg + " / " + _pair.Value.TotalHeal + " / " + _pair.Value.TotalTank);
+        }
+        _text.text = string.Join("\n", _lines.ToArray());
+    }
+}

@@ -1,0 +1,206 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A role icon: the role's head picture and its quality frame load separately, and the out
+/// callback fires once both have loaded for the current init. Stars, level, the shard and promote
+/// bars and the state marks are set by the callers afterwards.
+/// </summary>
+public class RoleMainIcon : IconBase
+{
+    private GameObject m_iconPictureRoot;
+    private GameObject m_qualityBoxRoot;
+
+    private RoleMain m_role;
+    private bool m_isOwnedRole;
+
+    private bool m_iconReady = false;
+    private bool m_qualityReady = false;
+
+    private Action<RoleMain, RoleMainIcon> m_outCallBack;
+
+    private string m_last_IconAssetID = string.Empty;
+    private string m_last_QualityAssetID = string.Empty;
+
+    private enum eRoleControls
+    {
+        Star,
+        LvText,
+        chip,
+        Bar_Yellow,
+        Bar_Green,
+        select_Status,
+        CheckStatus,
+        InTeam_Status,
+        Die_Status,
+        New_Status,
+        NotOwn_Status,
+    }
+
+    void Awake()
+    {
+        m_iconPictureRoot = GetGO(transform, "icon_img_root");
+        m_qualityBoxRoot = GetGO(transform, "icon_Qualitybox_root");
+        SetAllControls_Close();
+    }
+
+    private void SetAllControls_Close()
+    {
+        foreach (eRoleControls item in Enum.GetValues(typeof(eRoleControls)))
+        {
+            SetControl(item, false);
+        }
+    }
+
+    private GameObject SetControl(eRoleControls ieControl, bool iShow)
+    {
+        GameObject _go = GetGO(ieControl.ToString());
+        if (_go != null) { _go.SetActive(iShow); }
+        return _go;
+    }
+
+    private void CheckAllSubLoadReady_AndOutCallBack()
+    {
+        if (m_iconReady && m_qualityReady && m_outCallBack != null)
+        {
+            m_outCallBack(m_role, this);
+        }
+    }
+
+    /// <param name="iIsOwnedRole">false：角色不是玩家擁有的(獎勵、預覽)</param>
+    /// <param name="isGetTrans">true：以獲得(轉換)後的樣式顯示，只有圖片與外框</param>
+    public void InitRoleMainIcon(RoleMain iRoleMain, Action<RoleMain, RoleMainIcon> iOutCallBack = null, bool iIsOwnedRole = true, bool isGetTrans = false)
+    {
+        m_role = iRoleMain;
+        m_isOwnedRole = iIsOwnedRole;
+        m_outCallBack = iOutCallBack;
+        m_iconReady = false;
+        m_qualityReady = false;
+        SetAllControls_Close();
+
+        string _iconAssetID = RPSUtility.Logic.RoleMainData_ToIconAssetId(iRoleMain.RoleDataSetting);
+        CheckAndSet_IconDebugText(iRoleMain.RoleMainID.ToString(), _iconAssetID);
+        ChangePicture(_iconAssetID, m_iconPictureRoot, true);
+        ChangePicture(RPSUtility.Logic.GetGeneralFrameAssetID(iRoleMain.eQuality), m_qualityBoxRoot, false);
+
+        if (!isGetTrans)
+        {
+            SetStars(iRoleMain.StarLv);
+            SetRoleLv(iIsOwnedRole ? iRoleMain.Level : -1);
+        }
+
+        //長按功能
+        ExtendFunction.GetorAddComponent<Global_MainUI_LongPress_Tip>(this.gameObject).SetData(iRoleMain.RoleMainID, iRoleMain.serialID, null, null);
+    }
+
+    private void ChangePicture(string iAssetID, GameObject iRoot, bool iIsIcon)
+    {
+        if (iIsIcon) { m_last_IconAssetID = iAssetID; } else { m_last_QualityAssetID = iAssetID; }
+
+        Singleton<UIPrefabCreatorModule>.Ins.CreateSimplePrefab_withCustomObj(iAssetID, iAssetID, (GameObject iNewGO, string iCustomStr) =>
+        {
+            string _last = iIsIcon ? m_last_IconAssetID : m_last_QualityAssetID;
+            if (this == null || iCustomStr.ToLower() != _last.ToLower())
+            {
+                if (iNewGO != null) { UnityEngine.Object.Destroy(iNewGO); }
+                return;
+            }
+            if (iNewGO != null && iRoot != null)
+            {
+                Utility.AddChild_OnlyMe(iNewGO, iRoot);
+                if (!iIsIcon) { SetHighligtMaterial(iNewGO); }
+            }
+            if (iIsIcon) { m_iconReady = true; } else { m_qualityReady = true; }
+            CheckAllSubLoadReady_AndOutCallBack();
+        }, true);
+    }
+
+    /// <summary>星數，0 以下不顯示</summary>
+    public void SetStars(int iStarNum)
+    {
+        GameObject _star = SetControl(eRoleControls.Star, iStarNum > 0);
+        if (_star != null && iStarNum > 0)
+        {
+            ExtendFunction.GetorAddComponent<StarAll>(_star).SetStars(iStarNum);
+        }
+    }
+
+    /// <summary>等級，0 以下不顯示</summary>
+    public void SetRoleLv(int iLv)
+    {
+        GameObject _lvText = SetControl(eRoleControls.LvText, iLv > 0);
+        if (_lvText != null && iLv > 0)
+        {
+            _lvText.SetText(eGameText.UIPhrase.Global.lv_text, iLv);
+        }
+    }
+
+    /// <summary>角色樣式 (非碎片)，isDetail 時顯示升星進度</summary>
+    public void SetIconType_Role(bool isDetail = false)
+    {
+        SetControl(eRoleControls.chip, false);
+        SetControl(eRoleControls.Bar_Yellow, isDetail && m_isOwnedRole);
+    }
+
+    /// <summary>碎片樣式: the shards owned of those needed</summary>
+    public void SetIconType_Chip(int iOwnedAmount, int iReqAmount)
+    {
+        SetControl(eRoleControls.chip, true);
+        SetRoleProgressBar_Yellow(iOwnedAmount, iReqAmount);
+    }
+
+    /// <summary>升星(碎片)進度條</summary>
+    public void SetRoleProgressBar_Yellow(int iOwnedAmount, int iReqAmount)
+    {
+        GameObject _bar = SetControl(eRoleControls.Bar_Yellow, true);
+        if (_bar == null) { return; }
+        bool _isFull = iReqAmount <= 0;
+        float _rate = _isFull ? 1f : Mathf.Clamp01((float)iOwnedAmount / iReqAmount);
+        Image _img = _bar.GetComponentInChildren<Image>();
+        if (_img != null) { SetImageFillment(_img, _rate); }
+        Text _text = _bar.GetComponentInChildren<Text>();
+        if (_text != null)
+        {
+            _text.text = _isFull ? Singleton<SettingsModule>.Ins.GetGameText(eGameText.UIPhrase.Global.max_text)
+                                 : string.Format(Singleton<SettingsModule>.Ins.GetGameText(eGameText.UIPhrase.Global.fraction), iOwnedAmount, iReqAmount);
+        }
+    }
+
+    /// <summary>血量進度條 (0 到 1)</summary>
+    public void SetRoleProgressBar_Green(float iRate)
+    {
+        GameObject _bar = SetControl(eRoleControls.Bar_Green, true);
+        if (_bar == null) { return; }
+        Image _img = _bar.GetComponentInChildren<Image>();
+        if (_img != null) { SetImageFillment(_img, Mathf.Clamp01(iRate)); }
+    }
+
+    public void SetSelectStatus(bool iShow) { SetControl(eRoleControls.select_Status, iShow); }
+
+    public void SetCheckStatus(bool iShow) { SetControl(eRoleControls.CheckStatus, iShow); }
+
+    public void SetInTeamStatus(bool iShow) { SetControl(eRoleControls.InTeam_Status, iShow); }
+
+    public void SetDieStatus(bool iShow) { SetControl(eRoleControls.Die_Status, iShow); }
+
+    public void SetNewStatus(bool iShow) { SetControl(eRoleControls.New_Status, iShow); }
+
+    /// <summary>未擁有的角色: 灰階，不顯示等級</summary>
+    public void SetNotOwnRoleStatus()
+    {
+        SetControl(eRoleControls.NotOwn_Status, true);
+        SetRoleLv(-1);
+    }
+
+    /// <summary>長按時進入角色圖鑑</summary>
+    public void LongPressEnterLibary()
+    {
+        ExtendFunction.GetorAddComponent<Global_MainUI_LongPress_Tip>(this.gameObject).RoleIconLongPressEnterLibrary();
+    }
+
+    public void OffLongPressEnterLibrary()
+    {
+        ExtendFunction.GetorAddComponent<Global_MainUI_LongPress_Tip>(this.gameObject).SetEnterRoleLibrary(false);
+    }
+}

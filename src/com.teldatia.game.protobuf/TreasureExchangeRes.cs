@@ -1,0 +1,13 @@
+// Protocol class of the game server (namespace com.teldatia.game.protobuf): plain data with the
+// fields the client reads and writes; lists start empty, as protobuf-generated classes do.
+using System.Collections.Generic;
+
+namespace com.teldatia.game.protobuf
+{
+    public class TreasureExchangeRes
+    {
+        public List<GetObjClass> costList { get; set; } = new List<GetObjClass>();
+        public int errorCode { get; set; }
+        public List<GetObjClass> getList { get; set; } = new List<GetObjClass>();
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The mAtk_Up skill effect (made by TimeToEffect from the effect type's name): while it lasts the
+/// actor's stats and states are reckoned with it (ActorDoEffect).
+/// </summary>
+public class mAtk_UpEffect : ActorDoEffect
+{
+}

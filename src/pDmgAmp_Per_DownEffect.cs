@@ -1,0 +1,7 @@
+/// <summary>
+/// The pDmgAmp_Per_Down skill effect (made by TimeToEffect from the effect type's name): while it lasts the
+/// actor's stats and states are reckoned with it (ActorDoEffect).
+/// </summary>
+public class pDmgAmp_Per_DownEffect : ActorDoEffect
+{
+}

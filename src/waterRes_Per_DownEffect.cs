@@ -1,0 +1,7 @@
+/// <summary>
+/// The waterRes_Per_Down skill effect (made by TimeToEffect from the effect type's name): while it lasts the
+/// actor's stats and states are reckoned with it (ActorDoEffect).
+/// </summary>
+public class waterRes_Per_DownEffect : ActorDoEffect
+{
+}
