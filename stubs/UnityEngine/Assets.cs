@@ -1,5 +1,4 @@
 // Stand-in of the Unity engine: assets (text, art, sound, bundles); they keep their state and draw or play nothing.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

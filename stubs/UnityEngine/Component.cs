@@ -1,7 +1,6 @@
 // Stand-in of the Unity engine: Component, Behaviour and MonoBehaviour (messages, coroutines, Invoke).
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,7 +1,6 @@
 // Stand-in of the Unity engine: the frame runner (not Unity's API) for the player and the tests, and Time.
 // Time is simulated: each frame advances Time.time by frameSeconds * timeScale and the real time by frameSeconds.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in of the Unity engine: EventSystems (the handler interfaces and the event data; there is no pointer, so nothing raises them but code).
-using System;
 
 namespace UnityEngine.EventSystems
 {

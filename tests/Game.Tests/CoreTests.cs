@@ -225,4 +225,42 @@ public class CoreTests
 		Assert.Equal(new[] { 2, 0, 1 }, PlayerPrefsX.GetIntArray("core_test_ints", 9, 5));
 		Assert.Equal(new[] { "a,b", "c|d" }, PlayerPrefsX.GetStringArray("core_test_strings"));
 	}
+	[Fact]
+	public void SystemDialog_PositiveButtonRunsTheSecondCallBack_AndClosesTheDialog()
+	{
+		StartGame();
+		string _pressed = string.Empty;
+		Singleton<SystemDialogModule>.Ins.ShowSystemDialogUIView(false, "title", "content", "wait", "now", () => _pressed += "negative", () => _pressed += "positive");
+		Assert.True(Singleton<SystemDialogModule>.Ins.isShowDialogTextUIViewFull_exist());
+		// the content is set once the dialog is brought in
+		EngineRunner.RunFor(1f);
+
+		Global_TextDialog_UIView _dialog = UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>();
+		GameObject _okButton = _dialog.GetGO(_dialog.transform, "Btn_ok");
+		Assert.Equal("now", _dialog.GetGO(_okButton.transform, "Text").GetComponent<UnityEngine.UI.Text>().text);
+		_okButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineRunner.RunFrame();
+
+		Assert.Equal("positive", _pressed);
+		Assert.False(Singleton<SystemDialogModule>.Ins.isShowDialogTextUIViewFull_exist());
+	}
+
+	[Fact]
+	public void BtnClickEvent_OnAToggle_HandsBackItsStateAndTheCustomObject()
+	{
+		EngineRunner.Reset();
+		GameObject _go = new GameObject("Toggle_test");
+		UnityEngine.UI.Toggle _toggle = _go.AddComponent<UnityEngine.UI.Toggle>();
+		List<string> _clicks = new List<string>();
+		BtnClickEvent _event = _go.AddComponent<BtnClickEvent>();
+		_event.SetBtnClick_CallWithCustomObj(7, (bool iIsOn, int iCustom) => _clicks.Add(iIsOn + ":" + iCustom), "12_01");
+		_event.OnBtnClickCall = () => _clicks.Add("call");
+
+		_toggle.isOn = true;
+		_toggle.isOn = false;
+
+		Assert.Same(_toggle, _event.toggle);
+		Assert.Equal("12_01", _event.InputID);
+		Assert.Equal(new[] { "call", "True:7", "call", "False:7" }, _clicks.ToArray());
+	}
 }

@@ -1,5 +1,4 @@
 // Stand-in of the Unity engine: the UI graphics (Graphic, Text, Image, RawImage, mesh effects); they hold their values and draw nothing.
-using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 

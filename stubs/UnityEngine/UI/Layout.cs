@@ -1,6 +1,4 @@
 // Stand-in of the Unity engine: UI layout, scrolling and canvas parts; they hold their values and lay out nothing.
-using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
