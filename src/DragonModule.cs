@@ -54,11 +54,6 @@ public class DragonModule : DataModuleBase
         return m_dic_ExchangeItem.TryGetValue(iType, out _list) ? _list : new List<DragonExchangeClass>();
     }
 
-    public bool IsExistExchangeItemList(eDragonExchangeType iType)
-    {
-        return m_dic_ExchangeItem.ContainsKey(iType);
-    }
-
     /// <summary>
     /// 清除一般兌換清單，下次開啟時重新取得
     /// </summary>

@@ -340,7 +340,7 @@ public class SystemsBTests
 		Assert.Equal((int)eDragonExchangeStatus.haveExchange, _dragon.GetExchangeItemList(eDragonExchangeType.normal)[0].exchangeStatus);
 
 		_dragon.RestNormalExchangeItemList();
-		Assert.False(_dragon.IsExistExchangeItemList(eDragonExchangeType.normal));
+		Assert.Empty(_dragon.GetExchangeItemList(eDragonExchangeType.normal));
 		Assert.Single(_dragon.GetExchangeItemList(eDragonExchangeType.contribution));
 	}
 
