@@ -757,7 +757,7 @@ public class AllianceNetWorkModule : DataModuleBase
 
             RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.costList));
             GetObjClass _gain = RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.getList));
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, false);
             if (m_domain != null)
             {
                 m_domain.RemainCount_Donate = _res.remainDonateCount;

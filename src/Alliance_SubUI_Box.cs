@@ -82,7 +82,7 @@ public class Alliance_SubUI_Box : SubUIBase
         {
             Singleton<LoadingViewModule>.Ins.Loading(false, false);
             iClick_Open.SetActive(false);
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(iRewards), true, null);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(iRewards), false, null);
         });
     }
 

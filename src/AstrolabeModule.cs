@@ -59,9 +59,11 @@ public class AstrolabeModule : DataModuleBase
 	public void Rest_AstrolableBy(
 		com.teldatia.game.protobuf.OpenGemPlateRes iOpenGemPlateRes)
 	{
-		// Only the per-role map is rebuilt. m_totalAstrolabe keeps its old entries and gets the
-		// new ones appended to it.
+		// The per-role map, the sorted list and the cached role's plate are all rebuilt from the
+		// reply.
 		m_dic_AstrolabeOfAllRole = new Dictionary<int, List<Astrolabe>>();
+		m_totalAstrolabe = new List<Astrolabe>();
+		m_cache_TargetRole = null;
 		Add_AstrolabeBy(iOpenGemPlateRes.gemPlateList);
 	}
 	#endregion

@@ -167,8 +167,7 @@ public class Backpack_MainUI : MainUIBase
                 return;
             }
             Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemID = _item.itemID, itemSid = _item.serialID, itemAmount = _item.amount - 1 });
-            GetObjClass _gain = RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.addList));
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true, SetItemList);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(_res.addList), true, SetItemList);
         });
     }
 

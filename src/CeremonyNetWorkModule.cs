@@ -47,8 +47,7 @@ public class CeremonyNetWorkModule : DataModuleBase
                 return;
             }
 
-            GetObjClass _gain = RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.rewardList));
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(_res.rewardList), true);
             iCallBack();
         });
     }

@@ -75,7 +75,8 @@ public class ChatroomModule : DataModuleBase
     public bool AllianceChat_RedMode_Status = false;
 
     public bool SystemChat_RedMode_Status = false;
-    void Start()
+    // Awake: the first chat broadcast creates this module and adds its message in the same frame.
+    void Awake()
     {
         //--
         m_nowChannelType = eChatChannelType.World;

@@ -189,7 +189,7 @@ public class Compose_MainUI : MainUIBase
             GetObjClass _gain = RPSUtility.Logic.AddGetObjBeforeCostObj(_res.getList, _res.costList);
             _composeReq.OnSetResourceObjs();
             _composeReq.OnUpdateCount_ResultObj();
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true, SetResultList);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, false, SetResultList);
         });
     }
 }

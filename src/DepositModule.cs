@@ -111,9 +111,7 @@ public class DepositModule : DataModuleBase
                 _data.dcID.Add(iDcID);
             }
 
-            // 獎勵為背包的新總數，寫入後顯示實際獲得的
-            GetObjClass _gain = RPSUtility.Logic.SetToDataModule_ReturnDiff(_res.getList);
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true, iSuccessCallBack);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_res.getList, true, iSuccessCallBack);
         });
     }
 

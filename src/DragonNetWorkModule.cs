@@ -46,8 +46,7 @@ public class DragonNetWorkModule : DataModuleBase
             }
 
             RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.costList));
-            GetObjClass _gain = RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.getList));
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(_res.getList), true);
             iCallBack();
         });
     }

@@ -73,7 +73,7 @@ public class Gemstone : BagGoods
 
             // The loop ends once the level cap is reached, and the leftover exp stays in m_exp.
             if (IsPromoteToMaxLv(++promoteCount))
-                return;
+                break;
         }
 
         Lv += promoteCount;

@@ -79,6 +79,7 @@ public class Global_NoneStackUI_All_UIView : MainUIBase
 		m_Menu = GetGO("Menu");
 		m_Chat = GetGO("Chat");
 		m_ChatRedDot = GetGO(m_Chat.transform, "RedDot");
+		m_Chat.GetorAddComponent<BtnClickEvent>().OnBtnClickCall = OpenChatroom;
 		m_SystemName = GetGO("SystemName_Text");
 		m_ReturnBtnTemplate = GetGO("ReturnBtn");
 		m_HomeBtnTemplate = GetGO("HomeBtn");
@@ -163,9 +164,19 @@ public class Global_NoneStackUI_All_UIView : MainUIBase
 				break;
 			case eRoleGlobalUIMessage.ResetChatBounce:
 				m_IsChatBounce = true;
-				m_ChatRedDot.SetActive(false);
 				break;
 		}
+	}
+
+	/// <summary>
+	/// 點聊天泡泡(或好友的私聊)開啟聊天室；看過了就關掉泡泡的紅點。讀取畫面由聊天列表同步完訊息後關閉。
+	/// </summary>
+	public void OpenChatroom()
+	{
+		PlaySE("01_ClickInto");
+		m_ChatRedDot.SetActive(false);
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Chatroom_UIView>("Chatroom_Main", (Chatroom_UIView iChatroom) => { });
 	}
 
 	/// <summary>

@@ -65,8 +65,7 @@ public class MonthCardNetWorkModule : DataModuleBase
                 return;
             }
 
-            GetObjClass _gain = RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.getList));
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(_res.getList), true);
             iCallBack();
         });
     }

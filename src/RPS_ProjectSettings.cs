@@ -98,10 +98,14 @@ public static class RPS_ProjectSettings
 																PORT = 1689, };
 
 	#region 首次連線排程器Server IP
+	/// <summary> 設定時，首次連線排程器改連這個Host(例：本機的 Virtual Server)，不用下方的固定位址 </summary>
+	public static IP_PortClass FirstConnect_SchedulerServer_Host = null;
+
 	public static string FirstConnect_SchedulerServer_IP
 	{
 		get
 		{
+			if( FirstConnect_SchedulerServer_Host != null ) { return FirstConnect_SchedulerServer_Host.IP; }
 			// The Jp edition is checked first, so if both edition switches were true the Jp
 			// address would win.
 			if( isVersion_JpOnlyJ == true )
@@ -124,6 +128,7 @@ public static class RPS_ProjectSettings
 	{
 		get
 		{
+			if( FirstConnect_SchedulerServer_Host != null ) { return FirstConnect_SchedulerServer_Host.PORT; }
 			if( isVersion_JpOnlyJ == true )
 			{
 				return 1695;

@@ -15,7 +15,7 @@ public class RoleGrowthNetWorkModule : DataModuleBase
 
     /// <summary>
     /// A skill upgrade of one role: which skill and by how many levels. ResponseAction runs after
-    /// a successful reply and is then cleared.
+    /// a successful reply; any reply clears it.
     /// </summary>
     public class SkillUpgradeReq
     {
@@ -61,6 +61,8 @@ public class RoleGrowthNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(_packet, (RootPacket iRootPacket) =>
         {
             UpgradeSkillRes _res = iRootPacket.UpgradeSkillRes;
+            Action _responseAction = iReq.ResponseAction;
+            iReq.ResponseAction = null;
             if (IsError(_res.errorCode))
             {
                 return;
@@ -74,8 +76,6 @@ public class RoleGrowthNetWorkModule : DataModuleBase
                 iReq.Role.Skill_ImproveLv(iReq.SkillType);
             }
 
-            Action _responseAction = iReq.ResponseAction;
-            iReq.ResponseAction = null;
             if (_responseAction != null)
             {
                 _responseAction();
@@ -199,7 +199,7 @@ public class RoleGrowthNetWorkModule : DataModuleBase
             }
 
             GetObjClass _gain = Apply(iRootPacket.EquipBreakdownRes.costList, iRootPacket.EquipBreakdownRes.getList);
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, false);
         }, iCallBack);
     }
 

@@ -566,7 +566,7 @@ public class StageModule : DataModuleBase
                 if (_spSection != null) { _spSection.mapBonusState = (int)eMapRewardType.EndReceive; }
                 if (isActivity)
                 {
-                    Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_diff, true, null);
+                    Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_diff, false, null);
                 }
             }
             else

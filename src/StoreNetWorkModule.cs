@@ -220,13 +220,13 @@ public class StoreNetWorkModule : DataModuleBase
                 //恭喜獲得
                 Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(
                         RPSUtility.Convert.GetObjClassMany_to_One(iRootPacket.BuyProductRes.itemList), true, iCommand);
-                //刷新UI
-                iCallBack();
                 //本機端資料更新
                 Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(iRootPacket.BuyProductRes.costList));
                 //存購買次數
                 Singleton<StoreModule>.Ins.SetProductBuyCount(Singleton<StoreModule>.Ins.GetStoreTypeProductList(iStore.storeID), iStore.productSID,
                     iRootPacket.BuyProductRes.nowBuyCount);
+                //刷新UI
+                iCallBack();
 
 
                 break;

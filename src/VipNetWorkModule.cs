@@ -86,7 +86,7 @@ public class VipNetWorkModule : DataModuleBase
             }
 
             GetObjClass _gain = ApplyCostAndGain(_res.costList, _res.getList);
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, true);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, false);
             iCallBack();
         });
     }

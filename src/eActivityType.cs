@@ -6,7 +6,7 @@ public enum eActivityType
 	None = 0,
 	Eat,					// 吃烤肉
 	Training,				// 修練
-	DragonTreasure,			// 龍王寶藏
+	DragonTreasure = 7,		// 龍王寶藏 (Home_UIView and BroadcastResNetWorkModule ask for activity 7)
 	EveryDayDeposit,		// 每日儲值
 	EveryDayConsume,		// 每日消費
 	AccumulateDeposit,		// 累積儲值

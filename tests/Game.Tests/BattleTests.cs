@@ -99,3 +99,60 @@ public class BattleTests
         Assert.False(Singleton<SkillEffectManager>.Ins.CheckActorHasEffect(_actor, _under10));
     }
 }
+
+public class BattleScratch
+{
+	static BattleScratch()
+	{
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (UnityEngine.SceneManagement.Scene iScene, UnityEngine.SceneManagement.LoadSceneMode iMode) =>
+		{
+			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
+			{
+				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
+			}
+		};
+	}
+
+	[Fact]
+	public void Scratch()
+	{
+		System.IO.StreamWriter _log = new System.IO.StreamWriter("/tmp/battle2.log");
+		_log.AutoFlush = true;
+		Application.logMessageReceivedThreaded += (a, b, c) => { _log.WriteLine(UnityEngine.Time.time.ToString("F2") + " " + c + ": " + a); if (c != LogType.Log) _log.WriteLine(b); };
+		EngineRunner.Reset();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(SceneModule.const_FirstSceneName);
+		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
+		float _progress = 0f;
+		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
+		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
+		_log.WriteLine("==== settings loaded");
+		com.teldatia.game.protobuf.RoleClass _aria = new com.teldatia.game.protobuf.RoleClass() { roleSid = 1001, roleID = 130000001, roleStar = 2, roleExp = 400, skillsLV = new com.teldatia.game.protobuf.SkillClass() };
+		com.teldatia.game.protobuf.LoginRes _login = new com.teldatia.game.protobuf.LoginRes()
+		{
+			playerInitClass = new com.teldatia.game.protobuf.PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1 },
+			myIconInfo = new com.teldatia.game.protobuf.IconClass() { leaderRole = _aria },
+			goddessInitClass = new com.teldatia.game.protobuf.GoddessClass(),
+		};
+		_login.roleInitClass.Add(_aria);
+		_login.teamInitClass.Add(new com.teldatia.game.protobuf.TeamClass() { teamID = (int)TeamType.PVE1, teamUse = 1, rolesSid = new List<int>() { -1, 1001, -1, -1, -1 } });
+		Singleton<LoginModule>.Ins.InitPlayerProperty(new com.teldatia.game.protobuf.RootPacket() { LoginRes = _login });
+		_log.WriteLine("==== logged in");
+		bool _isConnected = false;
+		Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
+		Global_NoneStackUI_All_UIView _bar = null;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All", iView => { _bar = iView; Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>(); });
+		Singleton<SceneModule>.Ins.LoadLevel("s001_01", iScene => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = iScene);
+		Assert.True(EngineRunner.RunUntil(() => _bar != null && Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null, 10f));
+		EngineRunner.RunFor(2f);
+		_log.WriteLine("==== home");
+		bool? _win = null;
+		RoleMain[] _team = Singleton<TeamModule>.Ins.GetPVE_InUseTeam().GetAllMember();
+		Singleton<Battle>.Ins.PVE(101000001, 5, new List<com.teldatia.game.protobuf.GetObjClass>(), _team, (go, win, type) => _win = win);
+		for (int i = 0; i < 200 && _win == null; i++)
+		{
+			EngineRunner.RunFor(1f);
+			_log.WriteLine("==== t=" + i + " state=" + Singleton<BattleCenter>.Ins.GetBattleState());
+		}
+		_log.WriteLine("==== result " + _win);
+	}
+}
