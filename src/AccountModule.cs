@@ -383,7 +383,7 @@ public sealed class AccountModule : DataModuleBase
     /// </summary>
     public void DeleteVisitorAccount()
     {
-        if (Singleton<AccountModule>.Ins.GetLastSuccess_AccLogin_AccountInfo().AccountType == eAccountType.Visitor) {
+        if (Singleton<AccountModule>.Ins.GetLastSuccess_AccLogin_AccountInfo().AccountType == eAccountType.Guest) {
             // Saves a default record, whose AccountType is None.
             Singleton<AccountModule>.Ins.SetLastSuccess_AccLogin_AccountInfo(new AccountRecordInfo());
         }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// 成就(Achievment_Main)：依類別頁籤列出成就群組與其中的細項，已達成的細項(PlayerModule.AchievementRecord)標示完成；
 /// 沒達成時隱藏的群組(undoneHide)要有細項達成才顯示
 /// </summary>
-public class Achievment_UIView : MainUIBase
+public class Achievment_UIView : ClosableMainUIBase
 {
     private int m_nowCategoryID = -1;
     private GameObject m_listMain;
@@ -15,29 +15,6 @@ public class Achievment_UIView : MainUIBase
     private GameObject m_tabMain;
     private GameObject m_tabSample;
     private List<GameObject> m_lzt_TabBtn = new List<GameObject>();
-
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
 
     void Awake()
     {

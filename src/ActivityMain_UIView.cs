@@ -7,7 +7,7 @@ using UnityEngine;
 /// 活動頁面(Activity_Main)：左側為開放中的活動頁籤，右側放該活動的子介面(IActivitySubUI)
 /// OnCreateUISend 的第一個參數為一開始要開啟的活動(eActivityType)
 /// </summary>
-public class ActivityMain_UIView : MainUIBase
+public class ActivityMain_UIView : ClosableMainUIBase
 {
     /// <summary>
     /// 活動頁籤：活動類型與它的子介面
@@ -43,21 +43,6 @@ public class ActivityMain_UIView : MainUIBase
         {
             m_startActivityType = (eActivityType)iObject[0];
         }
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
     }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)

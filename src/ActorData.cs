@@ -17,7 +17,33 @@ public class ActorData
     /// <summary>Boss AI of an enemy whose elite data names one; null for everyone else.</summary>
     public ActorAI AI;
 
-    public int Hp;
+    private int mHp;
+    /// <summary>
+    /// The actor's HP. When it falls to 0 in the battle (after the actor's Init), the actor dies and
+    /// the battle looks at its side: all players dead is a loss, the wave's enemies all dead the
+    /// next wave or the win.
+    /// </summary>
+    public int Hp
+    {
+        get { return mHp; }
+        set
+        {
+            mHp = value;
+            if (mHp > 0 || mActor == null || !mActor.InitIsDone || mActor.IsDead)
+            {
+                return;
+            }
+            mActor.SetIsDead();
+            if (TeamType == eBattleTeam.T_Player)
+            {
+                Singleton<ActorController>.Ins.CheckPlayerAllDead();
+            }
+            else if (TeamType == eBattleTeam.T_Enemy)
+            {
+                Singleton<ActorController>.Ins.CheckEnemyAllDead();
+            }
+        }
+    }
     public int HP_Amp;
     public float HP_AmpPer;
 

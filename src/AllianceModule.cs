@@ -108,10 +108,10 @@ public class AllianceModule : DataModuleBase
 
 	// record whether player in alliance
 
-	private void Awake()
+	private void Start()
 	{
-		// Built in Awake: LoginModule's first call (SetAllianceState) creates this module and uses
-		// it in the same frame, before a Start would have run.
+		// Built in Start, so every member that reads m_allianceState throws NullReferenceException
+		// if called before Start has run.
 		m_allianceState = new AllianceState();
 	}
 

@@ -202,6 +202,8 @@ public class Alliance_MainUI : MainUIBase
             iDomain.SetSystemClickRedDot();
             iDomain.Require_DomainInfo(true, () =>
             {
+                // 捐獻與礦坑的紅點依領地資料的剩餘次數
+                iDomain.OnUpdateRedDotState();
                 iDomain.Require_AllianceLobby(OnSubUICreateEnd);
             });
         });

@@ -77,11 +77,12 @@ public class Alliance_SubUI_Donate : SubUIBase
 
         PlaySE("04_ClickToUse1");
         AllianceNetWorkModule.DonateReq _req = new AllianceNetWorkModule.DonateReq(iDonate.donateID);
+        m_domain.Require_Donate(_req);
+        // 領地先關掉沒有次數的紅點(加在它之後)，這裡再刷新
         _req.ResponseAction += () =>
         {
             UpdateRemainCount();
             m_domain.OnRedDotCheck_Donate();
         };
-        m_domain.Require_Donate(_req);
     }
 }

@@ -380,13 +380,12 @@ public class Astrolabe : IComparable<Astrolabe>
                 int findIdx = temp_AryProperties.BinarySearch(pro);
                 if (findIdx >= 0)
                 {
-                    // Adds into the stored entry. On first insert that entry is the gem's own
-                    // cached object, so later sums also change the gem's cache.
+                    // Adds into the stored entry, a copy, so the gems' own cached values stay.
                     temp_AryProperties[findIdx].value += pro.value;
                 }
                 else
                 {
-                    temp_AryProperties.Insert(~findIdx, pro);
+                    temp_AryProperties.Insert(~findIdx, new PropertyTypeWithValue() { id = pro.id, name = pro.name, value = pro.value });
                 }
             }
         }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// 背包(Role0_Backpack_New)：依頁籤列出背包內的道具，選取後顯示說明，可使用(開啟)或賣出
 /// </summary>
-public class Backpack_MainUI : MainUIBase
+public class Backpack_MainUI : ClosableMainUIBase
 {
     /// <summary>
     /// 頁籤與它包含的道具類型
@@ -27,25 +27,6 @@ public class Backpack_MainUI : MainUIBase
     private GameObject m_useBtn;
     private GameObject m_sellBtn;
     private GameObject[] m_tabBtns;
-
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
     {

@@ -1,31 +1,13 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// The statistics of the battle just fought: damage, healing and damage taken of every role of
-/// both teams, one line each.
+/// both teams, one line each; it closes back to the result.
 /// </summary>
-public class BattleResultCountInfo_UIView : MainUIBase
+public class BattleResultCountInfo_UIView : BattleResult_BaseUIView
 {
-    public override void OnCreateUISend(params object[] iObjects)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        GameObject.Destroy(gameObject);
-    }
-
     public override void OnEscKeyCalled()
     {
         DesrtoyUIView_MySelf();
@@ -35,11 +17,7 @@ public class BattleResultCountInfo_UIView : MainUIBase
     {
         FillTeam("Player_Text", iPlayer);
         FillTeam("Enemy_Text", iEnemy);
-        GameObject _close = GetGO("Btn_Close");
-        if (_close != null)
-        {
-            ExtendFunction.GetorAddComponent<BtnClickEvent>(_close).OnBtnClickCall = () => DesrtoyUIView_MySelf();
-        }
+        SetButton("Btn_Close", OnEscKeyCalled);
     }
 
     private void FillTeam(string iName, Dictionary<RoleMain, BattleCountData> iTeam)

@@ -1,70 +1,18 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// The loss screen of a stage battle; the back button returns to the map.
 /// </summary>
-public class BattleResult_Fail_UIView : MainUIBase
+public class BattleResult_Fail_UIView : BattleResult_BaseUIView
 {
-    private bool mIsLeaving = false;
+    protected override BattleResult_UIView.eBattleResultBackType BackType
+    {
+        get { return BattleResult_UIView.eBattleResultBackType.BackToMap; }
+    }
 
-    void Start()
+    protected override void Start()
     {
         SetText("Text_Time", Singleton<BattleResultModule>.Ins.Time);
         SetButton("Btn_Info", Singleton<BattleResultModule>.Ins.InitBattleCountView);
         SetButton("Btn_Back", OnBackClick);
-    }
-
-    public override void OnCreateUISend(params object[] iObjects)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        GameObject.Destroy(gameObject);
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        OnBackClick();
-    }
-
-    /// <summary>
-    /// Leaves the result: the view closes and the battle hands back to where it was started
-    /// (BattleResult_UIView.eBattleResultBackType.BackToMap).
-    /// </summary>
-    private void OnBackClick()
-    {
-        if (mIsLeaving) return;
-        mIsLeaving = true;
-        DesrtoyUIView_MySelf();
-        Singleton<BattleCenter>.Ins.ClearAsset(BattleResult_UIView.eBattleResultBackType.BackToMap);
-    }
-
-    private void SetText(string iName, string iText)
-    {
-        GameObject _go = GetGO(iName);
-        if (_go == null) return;
-        Text _text = _go.GetComponent<Text>();
-        if (_text != null) _text.text = iText;
-    }
-
-    private void SetButton(string iName, Action iOnClick)
-    {
-        GameObject _go = GetGO(iName);
-        if (_go != null)
-        {
-            ExtendFunction.GetorAddComponent<BtnClickEvent>(_go).OnBtnClickCall = iOnClick;
-        }
+        base.Start();
     }
 }

@@ -1,13 +1,11 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The win screen of a stage battle: the time, the stars won, the coin and experience gained and
-/// the map bonus; the battle statistics can be opened, and the back button returns to the map.
+/// the map bonus; the battle statistics can be opened, and the back button returns to the map
+/// (none after the tutorial's battle).
 /// </summary>
-public class BattleResult_UIView : MainUIBase
+public class BattleResult_UIView : BattleResult_BaseUIView
 {
     /// <summary>Where the battle hands back to when it ends.</summary>
     public enum eBattleResultBackType
@@ -17,29 +15,11 @@ public class BattleResult_UIView : MainUIBase
     }
 
     private bool mIsTorturial = false;
-    private bool mIsLeaving = false;
     private object mBonusData;
 
-    public override void OnCreateUISend(params object[] iObjects)
+    protected override eBattleResultBackType BackType
     {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        GameObject.Destroy(gameObject);
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        OnBackClick();
+        get { return mIsTorturial ? eBattleResultBackType.None : eBattleResultBackType.BackToMap; }
     }
 
     public void SetIsTorturial(bool iIsTorturial)
@@ -70,34 +50,5 @@ public class BattleResult_UIView : MainUIBase
         if (_bonus != null) _bonus.SetActive(mBonusData != null);
         SetButton("Btn_Info", Singleton<BattleResultModule>.Ins.InitBattleCountView);
         SetButton("Btn_Back", OnBackClick);
-    }
-
-    /// <summary>
-    /// Leaves the result: the view closes and the battle hands back to where it was started
-    /// (mIsTorturial ? eBattleResultBackType.None : eBattleResultBackType.BackToMap).
-    /// </summary>
-    private void OnBackClick()
-    {
-        if (mIsLeaving) return;
-        mIsLeaving = true;
-        DesrtoyUIView_MySelf();
-        Singleton<BattleCenter>.Ins.ClearAsset(mIsTorturial ? eBattleResultBackType.None : eBattleResultBackType.BackToMap);
-    }
-
-    private void SetText(string iName, string iText)
-    {
-        GameObject _go = GetGO(iName);
-        if (_go == null) return;
-        Text _text = _go.GetComponent<Text>();
-        if (_text != null) _text.text = iText;
-    }
-
-    private void SetButton(string iName, Action iOnClick)
-    {
-        GameObject _go = GetGO(iName);
-        if (_go != null)
-        {
-            ExtendFunction.GetorAddComponent<BtnClickEvent>(_go).OnBtnClickCall = iOnClick;
-        }
     }
 }

@@ -1,63 +1,8 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// The result of a Yimo boss fight: the score of this fight, the rank and the total.
 /// </summary>
-public class BattleResult_Yimo : MainUIBase
+public class BattleResult_Yimo : BattleResult_BaseUIView
 {
-    private bool mIsLeaving = false;
-
-    public override void OnCreateUISend(params object[] iObjects)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        GameObject.Destroy(gameObject);
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        OnBackClick();
-    }
-
-    /// <summary>Leaves the result: the view closes and the battle hands back.</summary>
-    private void OnBackClick()
-    {
-        if (mIsLeaving) return;
-        mIsLeaving = true;
-        DesrtoyUIView_MySelf();
-        Singleton<BattleCenter>.Ins.ClearAsset(BattleResult_UIView.eBattleResultBackType.None);
-    }
-
-    private void SetText(string iName, string iText)
-    {
-        GameObject _go = GetGO(iName);
-        if (_go == null) return;
-        Text _text = _go.GetComponent<Text>();
-        if (_text != null) _text.text = iText;
-    }
-
-    private void SetButton(string iName, Action iOnClick)
-    {
-        GameObject _go = GetGO(iName);
-        if (_go != null)
-        {
-            ExtendFunction.GetorAddComponent<BtnClickEvent>(_go).OnBtnClickCall = iOnClick;
-        }
-    }
-
     public void OpenResultUI(long iTopScore, long iNowScore, long iRank, long iTotalValue)
     {
         SetText("Text_NowScore", iNowScore.ToString());

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// The battle view's common part: the team's hero buttons and the actors' HP bars, the numbers,
 /// buff words, skill names, awake names and flow tips over the field, the boss bar, and what
 /// every battle view does with BattleCenter's messages (OnUIMessage). Each battle type's view
-/// derives from it and adds its own buttons.
+/// derives from it: built when it starts, closed with the battle, the return key pausing.
 /// </summary>
 public abstract partial class Battle_BaseUIView : MainUIBase
 {
@@ -101,10 +101,64 @@ public abstract partial class Battle_BaseUIView : MainUIBase
     public int VipLimit_X4 { get { return GetOtherSettingValue(eOtherSettings.BattleSpeedUp4_EnableVip); } }
     #endregion
 
+    #region 戰鬥介面
+    private bool mIsPause = false;
+
+    /// <summary>Whether the battle type's view shows the elite (boss) bar.</summary>
+    protected virtual bool NeedEliteBar { get { return true; } }
+
+    /// <summary>
+    /// A battle type's view (the co-battle's has its own): built when it starts, following the
+    /// battle each frame, and closed with the battle.
+    /// </summary>
+    void Start()
+    {
+        SetNeedEliteBar(NeedEliteBar);
+        InitBase(() =>
+        {
+            GetBC().AddEndBattleEvent(CloseWithTheBattle);
+            GetBC().HideEnemyInit();
+        });
+    }
+
+    void Update()
+    {
+        if (!GetIsCanUpdate()) return;
+        NeedUpdate();
+    }
+
+    private void CloseWithTheBattle()
+    {
+        DesrtoyUIView_MySelf();
+    }
+
+    public override void OnCreateUISend(params object[] iObjects)
+    {
+    }
+
+    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
+    {
+    }
+
+    public override void OnDirectlyCloseThisUI()
+    {
+        GameObject.Destroy(gameObject);
+    }
+
+    /// <summary>The return key pauses and resumes the fight.</summary>
+    public override void OnEscKeyCalled()
+    {
+        if (GetBC() == null || GetBC().GetBattleState() != BattleState.Fighting || GetBC().GetIsUseAwake()) return;
+        mIsPause = !mIsPause;
+        GetBC().SetIsPause(mIsPause);
+        GetBC().SetTimeScale(mIsPause ? 0f : GetBC().BattleUIRunSpeed, true);
+    }
+    #endregion
+
     #region 初始化
     /// <summary>
-    /// Builds the common battle UI on the loaded view, tells the battle the UI is there, and then
-    /// hands on to the view's own part (iCallBack).
+    /// Builds the common battle UI on the loaded view, tells the battle the UI is there, brings the
+    /// view in (UIInitEnd) and then hands on to the view's own part (iCallBack).
     /// </summary>
     public virtual void InitBase(Action iCallBack = null)
     {
@@ -157,6 +211,7 @@ public abstract partial class Battle_BaseUIView : MainUIBase
 
         mIsInitBase = true;
         mBC.IsLoadBattleUI = true;
+        UIInitEnd();
 
         if (iCallBack != null)
         {

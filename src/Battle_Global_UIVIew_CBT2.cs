@@ -1,62 +1,6 @@
-using System;
-using UnityEngine;
-
 /// <summary>
-/// The battle view of world boss (global) fights. It shows the common battle UI; the
-/// escape key pauses and resumes the battle, and the view closes with the battle.
+/// The battle view of world boss (global) fights: the common battle UI (Battle_BaseUIView).
 /// </summary>
 public class Battle_Global_UIVIew_CBT2 : Battle_BaseUIView
 {
-    private bool mIsPause = false;
-
-    public override void OnCreateUISend(params object[] iObjects)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        GameObject.Destroy(gameObject);
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        if (GetBC() == null || GetBC().GetBattleState() != BattleState.Fighting || GetBC().GetIsUseAwake()) return;
-        mIsPause = !mIsPause;
-        GetBC().SetIsPause(mIsPause);
-        GetBC().SetTimeScale(mIsPause ? 0f : GetBC().BattleUIRunSpeed, true);
-    }
-
-    void Start()
-    {
-        InitBase(null);
-    }
-
-    void Update()
-    {
-        if (!GetIsCanUpdate()) return;
-        NeedUpdate();
-    }
-
-    public override void InitBase(Action iCallBack = null)
-    {
-        SetNeedEliteBar(true);
-        base.InitBase(() =>
-        {
-            GetBC().AddEndBattleEvent(EndBattleWantToDo);
-            GetBC().HideEnemyInit();
-            if (iCallBack != null)
-            {
-                iCallBack();
-            }
-        });
-    }
-
-    private void EndBattleWantToDo()
-    {
-        DesrtoyUIView_MySelf();
-    }
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// 嘉年華(儀式，Carnival)：CeremonyNetWorkModule 取回的儀式任務，依天數頁籤列出任務、進度與獎勵，完成的任務可領取；
 /// 開啟後由呼叫端執行 OnInitialSetting
 /// </summary>
-public class Ceremony_MainUI : MainUIBase
+public class Ceremony_MainUI : ClosableMainUIBase
 {
     /// <summary>
     /// 任務獎勵已領取(CeremonyClass.gotReward)
@@ -19,25 +19,6 @@ public class Ceremony_MainUI : MainUIBase
     private GameObject m_listMain;
     private GameObject m_listSample;
     private GameObject[] m_dayBtns;
-
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
     {

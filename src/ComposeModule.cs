@@ -19,7 +19,7 @@ public class ComposeModule : DataModuleBase
         Debug.LogWarning("NOT IMPLEMENT");
     }
 
-    void Awake()
+    void Start()
     {
         // Caches recipe lists per compose type; built lazily on first request.
         m_dic_ComposeReview = new Dictionary<int, List<ComposeReview>>(10);

@@ -8,7 +8,7 @@ using UnityEngine;
 /// 合成(Combine_main)：依合成類型列出配方(ComposeModule)，選取配方後顯示材料的持有/需要數量，
 /// 選擇合成次數後送出合成，材料與結果更新到背包
 /// </summary>
-public class Compose_MainUI : MainUIBase
+public class Compose_MainUI : ClosableMainUIBase
 {
     private static readonly eComposeType[] const_Tabs = { eComposeType.General, eComposeType.Rare, eComposeType.Equip, eComposeType.RoleTransfer, eComposeType.Imporve };
 
@@ -22,25 +22,6 @@ public class Compose_MainUI : MainUIBase
     private GameObject m_resourceSample;
     private GameObject m_composeBtn;
     private GameObject[] m_tabBtns;
-
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
     {

@@ -8,7 +8,9 @@ using UnityEngine;
 /// 1. 建立場景的 2D/3D 攝影機(CameraModule 以名稱尋找)。
 /// 2. 依序建立資料模塊，每個模塊回報 InitComplete_OutCallBack 後才建立下一個(後面的模塊會用到前面的)。
 /// 3. 全部完成後開啟登入畫面：未選過語系時先開語系選擇，之後開登入背景與登入主畫面。
-/// 其他模塊在第一次使用 Singleton&lt;T&gt;.Ins 時建立。設定表於登入後由 CreateSettingsModule_and_LoadSettings 讀取。
+/// 4. 登入時 CreateSettingsModule_and_LoadSettings 讀取設定表，接著建立在 Start 讀表或準備資料的模塊(const_AfterSettingsModules)，
+///    等它們的 Start 執行過才回報完成，所以登入封包與首頁用到它們時都已準備好。
+/// 其他模塊在第一次使用 Singleton&lt;T&gt;.Ins 時建立。
 /// </summary>
 public class DataModuleManager : MonoBehaviour
 {
@@ -42,6 +44,26 @@ public class DataModuleManager : MonoBehaviour
 		() => Singleton<StoryPlayModule>.Ins,
 		() => Singleton<RolePrefabCreatorModule>.Ins,
 		() => Singleton<GameProgressModule>.Ins,
+	};
+
+	/// <summary>
+	/// 設定表讀取後建立的模塊：它們的 Start 讀取設定表或準備自己的資料，
+	/// 登入(LoginModule)與首頁在之後的幀才第一次用到它們。
+	/// </summary>
+	static readonly List<Func<DataModuleBase>> const_AfterSettingsModules = new List<Func<DataModuleBase>>()
+	{
+		() => Singleton<TeachingModule>.Ins,
+		() => Singleton<RoleMainModule>.Ins,
+		() => Singleton<RoleLibraryNetWorkModule>.Ins,
+		() => Singleton<AllianceModule>.Ins,
+		() => Singleton<ComposeModule>.Ins,
+		() => Singleton<PreviewModule>.Ins,
+		() => Singleton<GrownUpModule>.Ins,
+		() => Singleton<ChatroomModule>.Ins,
+		() => Singleton<IAPModule>.Ins,
+		() => Singleton<GiftPackageNetModule>.Ins,
+		() => Singleton<GemstoneNetWorkModule>.Ins,
+		() => Singleton<TrainingNetWorkModule>.Ins,
 	};
 
 	bool m_isAllModuleReady = false;
@@ -143,11 +165,28 @@ public class DataModuleManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 讀取全部設定表：iProgress 依讀取進度回報 0~1，完成時回報 1。
+	/// 讀取全部設定表並建立 const_AfterSettingsModules：iProgress 依讀取進度回報 0~1，模塊的 Start 執行過後回報 1。
 	/// </summary>
 	public void CreateSettingsModule_and_LoadSettings(Action<float> iProgress)
 	{
-		StartCoroutine(Singleton<SettingsModule>.Ins.LoadAllSettings(iProgress));
+		StartCoroutine(LoadSettings_AndCreateModules(iProgress));
+	}
+
+	IEnumerator LoadSettings_AndCreateModules(Action<float> iProgress)
+	{
+		yield return StartCoroutine(Singleton<SettingsModule>.Ins.LoadAllSettings((float iLoadProgress) =>
+		{
+			if (iLoadProgress < 1f) { iProgress(iLoadProgress); }
+		}));
+
+		foreach (Func<DataModuleBase> _create in const_AfterSettingsModules)
+		{
+			_create();
+		}
+
+		// Start 在下一幀的 Update 之前執行
+		yield return null;
+		iProgress(1f);
 	}
 
 	/// <summary>

@@ -51,13 +51,7 @@ public class DepositModule : DataModuleBase
 
     public void RequestDepositGetReceiveStatePacket(eDepositType iDepositType, Action iSuccessCallBack, Action iFailCallBack)
     {
-        RequestDepositMission(iDepositType, (NewIAPDepositData iData, List<DepositMissionClass> iMissions) =>
-        {
-            m_depositDataList.RemoveAll(_iData => _iData.depositType == iDepositType);
-            m_depositDataList.Add(iData);
-            m_dic_DepositMission[iDepositType] = iMissions;
-            iSuccessCallBack();
-        }, iFailCallBack);
+        RequestDepositMission(iDepositType, m_depositDataList, m_dic_DepositMission, iSuccessCallBack, iFailCallBack);
     }
 
     public void RequestDepositReceiveGiftPacket(eDepositType iDepositType, int iDcID, Action iSuccessCallBack, Action iFailCallBack)
@@ -73,9 +67,9 @@ public class DepositModule : DataModuleBase
     #region 共用：封包與規則
 
     /// <summary>
-    /// 取得一個類型的金額、已領取的目標與目標列表(依目標金額排序)
+    /// 取得一個類型的金額、已領取的目標與目標列表(依目標金額排序)，存入 iDataList 與 iDic_Mission
     /// </summary>
-    public void RequestDepositMission(eDepositType iDepositType, Action<NewIAPDepositData, List<DepositMissionClass>> iSuccessCallBack, Action iFailCallBack)
+    public void RequestDepositMission(eDepositType iDepositType, List<NewIAPDepositData> iDataList, Dictionary<eDepositType, List<DepositMissionClass>> iDic_Mission, Action iSuccessCallBack, Action iFailCallBack)
     {
         Singleton<NetWorkModule>.Ins.SendPacket(new GetDepositMissionPacket() { depositType = (int)iDepositType }, (RootPacket iRootPacket) =>
         {
@@ -86,8 +80,10 @@ public class DepositModule : DataModuleBase
                 return;
             }
 
-            NewIAPDepositData _data = new NewIAPDepositData(iDepositType, _res.nowAmount, new List<int>(_res.receivedID), GetDepositName(iDepositType));
-            iSuccessCallBack(_data, _res.missionList.OrderBy(_iMission => _iMission.goalValue).ToList());
+            iDataList.RemoveAll(_iData => _iData.depositType == iDepositType);
+            iDataList.Add(new NewIAPDepositData(iDepositType, _res.nowAmount, new List<int>(_res.receivedID), GetDepositName(iDepositType)));
+            iDic_Mission[iDepositType] = _res.missionList.OrderBy(_iMission => _iMission.goalValue).ToList();
+            iSuccessCallBack();
         });
     }
 

@@ -7,32 +7,13 @@ using UnityEngine;
 /// 龍王寶藏(ActivityDragon)：活動剩餘時間、我的貢獻度與全服貢獻度、一般兌換清單(以龍幣兌換)與下次刷新時間；
 /// 活動結束時提示並回到首頁
 /// </summary>
-public class DragonMain_UIView : MainUIBase
+public class DragonMain_UIView : ClosableMainUIBase
 {
     private DragonModule m_dragonModule;
     private GameObject m_listMain;
     private GameObject m_listSample;
     private GameObject m_timeText;
     private GameObject m_refreshTimeText;
-
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
     {

@@ -44,7 +44,7 @@ public class Friend_MainUI : MainUIBase
 
     void Awake()
     {
-        m_elmt_Template = GetGO("Friend_box_copy");
+        m_elmt_Template = GetGO(GetGO("Friend_List").transform, "Friend_box_copy");
         m_txt_NoFriend = GetGO("Text_NoFriend");
         m_input_PlayerID = GetGO("InputField").GetComponent<InputField>();
         m_loop_Friend = GetGO("Friend_List").AddComponent<LoopVerticalScrollRect>().InitLoopScrollRect(m_elmt_Template, OnUpdateScrollElement);
@@ -101,14 +101,13 @@ public class Friend_MainUI : MainUIBase
     /// <summary>開啟與該好友的私聊</summary>
     private void OnClick_Chat(FriendClass iFriend)
     {
-        PlaySE("01_ClickInto");
         Singleton<ChatroomModule>.Ins.OpenPrivateChatroom(new ChatMember
         {
             m_playerID = iFriend.playerID,
             playerIcon = iFriend.icon,
             m_guildName = string.Empty,
         });
-        Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Chatroom_UIView>("Chatroom_Main", (Chatroom_UIView iChatroom) => { });
+        Singleton<Global_NoneStackUI_All_UIView>.Ins.OpenChatroom();
     }
 
     private void OnClick_Delete(FriendClass iFriend)

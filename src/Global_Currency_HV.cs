@@ -1,34 +1,9 @@
-using RPSUtility;
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// Describe : VIP(榮譽)等級UI
 /// </summary>
-public class Global_Currency_HV : Global_Currency_Base
+public class Global_Currency_HV : Global_Currency_Level
 {
-    private void Awake()
-    {
-        InitBase();
-        Init();
-    }
+    protected override string TextName { get { return "Hv_Text"; } }
 
-    private void Update()
-    {
-        SetText();
-    }
-
-    private void Init()
-    {
-        m_text = GetGO(transform, "Hv_Text");
-        SetText();
-        InitPosScale();
-    }
-
-    public void SetText()
-    {
-        if (m_amount == m_playerModule.vip) { return; }
-        m_amount = m_playerModule.vip;
-        m_text.GetComponent<Text>().text = m_amount.ToString();
-    }
+    protected override int Level { get { return m_playerModule.vip; } }
 }

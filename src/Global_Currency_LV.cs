@@ -1,34 +1,9 @@
-using RPSUtility;
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// Describe : 玩家等級UI
 /// </summary>
-public class Global_Currency_LV : Global_Currency_Base
+public class Global_Currency_LV : Global_Currency_Level
 {
-    private void Awake()
-    {
-        InitBase();
-        Init();
-    }
+    protected override string TextName { get { return "Lv_Text"; } }
 
-    private void Update()
-    {
-        SetText();
-    }
-
-    private void Init()
-    {
-        m_text = GetGO(transform, "Lv_Text");
-        SetText();
-        InitPosScale();
-    }
-
-    public void SetText()
-    {
-        if (m_amount == m_playerModule.lv) { return; }
-        m_amount = m_playerModule.lv;
-        m_text.GetComponent<Text>().text = m_amount.ToString();
-    }
+    protected override int Level { get { return m_playerModule.lv; } }
 }

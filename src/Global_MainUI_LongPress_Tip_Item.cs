@@ -10,7 +10,7 @@ public class Global_MainUI_LongPress_Tip_Item : MainUIBase
 {
     string[] sTip = { "Item_name", "Item_num", "Item_content_2", "Click_img" };
     /// <summary>Order must match sTip.</summary>
-    enum eTipObj
+    protected enum eTipObj
     {
         Name,
         Amount,
@@ -73,14 +73,14 @@ public class Global_MainUI_LongPress_Tip_Item : MainUIBase
         SetData(iName, iOwnNum, iTipText, iIcon);
     }
 
-    void SetText(eTipObj ieObj, string iText)
+    protected void SetText(eTipObj ieObj, string iText)
     {
         GameObject _go = m_obj[(int)ieObj];
         if (_go != null) { _go.SetText(iText); }
     }
 
     /// <summary>放在按下的圖示位置</summary>
-    void FollowIcon(GameObject iIcon)
+    protected void FollowIcon(GameObject iIcon)
     {
         if (iIcon != null)
         {
@@ -88,7 +88,7 @@ public class Global_MainUI_LongPress_Tip_Item : MainUIBase
         }
     }
 
-    void SetClickClose()
+    protected void SetClickClose()
     {
         GameObject _plane = m_obj[(int)eTipObj.ClickPlane];
         if (_plane != null)

@@ -4,31 +4,8 @@ using UnityEngine;
 /// <summary>
 /// 規則說明視窗(Global_MainUI_Rule)：ShowRuleView 設定標題與內容，按關閉或背景關閉
 /// </summary>
-public class Global_MainUI_Rule : MainUIBase
+public class Global_MainUI_Rule : ClosableMainUIBase
 {
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-
     void Awake()
     {
         GetGO("Close_Btn").AddComponent<BtnClickEvent>().OnBtnClickCall = OnEscKeyCalled;

@@ -76,6 +76,7 @@ public class Global_NoneStackUI_All_UIView : MainUIBase
 	{
 		m_Upper = GetGO("Upper_Root");
 		m_PlayerInfo = GetGO("PlayerInfo");
+		m_PlayerInfo.GetorAddComponent<BtnClickEvent>().OnBtnClickCall = OpenAccountInfo;
 		m_Menu = GetGO("Menu");
 		m_Chat = GetGO("Chat");
 		m_ChatRedDot = GetGO(m_Chat.transform, "RedDot");
@@ -177,6 +178,16 @@ public class Global_NoneStackUI_All_UIView : MainUIBase
 		m_ChatRedDot.SetActive(false);
 		Singleton<LoadingViewModule>.Ins.Loading(true);
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Chatroom_UIView>("Chatroom_Main", (Chatroom_UIView iChatroom) => { });
+	}
+
+	/// <summary>
+	/// 點頭貼：開啟帳號資訊
+	/// </summary>
+	public void OpenAccountInfo()
+	{
+		PlaySE("01_ClickInto");
+		Singleton<LoadingViewModule>.Ins.Loading(true, false);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<AccountInfo_UIView>("Account_Main", (AccountInfo_UIView iAccountInfo) => { Singleton<LoadingViewModule>.Ins.Loading(false, false); });
 	}
 
 	/// <summary>

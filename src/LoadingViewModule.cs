@@ -65,7 +65,7 @@ public sealed class LoadingViewModule : DataModuleBase
         Loading(!m_isLoading);
     }
 
-    public void Loading(bool iShow = true, bool iIsAllBalck = false)
+    public void Loading(bool iShow, bool iIsAllBalck = false)
     {
         Debug.Log("呼叫Loading：" + iShow + ((iIsAllBalck == true) ? "(背景全黑)" : ""));
         if (m_isLoading == iShow) return;

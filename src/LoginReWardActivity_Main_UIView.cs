@@ -6,7 +6,7 @@ using UnityEngine;
 /// 活動簽到(ActivityLogin_Main)：顯示一個活動簽到(ActivityLoginRewardsData)的名稱與今日的領取狀態
 /// OnCreateUISend 的第一個參數為該活動簽到
 /// </summary>
-public class LoginReWardActivity_Main_UIView : MainUIBase
+public class LoginReWardActivity_Main_UIView : ClosableMainUIBase
 {
     private ActivityLoginRewardsData m_activityLoginRewardsData;
 
@@ -16,25 +16,6 @@ public class LoginReWardActivity_Main_UIView : MainUIBase
         {
             m_activityLoginRewardsData = iObject[0] as ActivityLoginRewardsData;
         }
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
     }
 
     void Awake()

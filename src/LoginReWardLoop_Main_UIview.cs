@@ -5,31 +5,8 @@ using UnityEngine;
 /// <summary>
 /// 循環簽到(CheckIn_15day_Main)：列出 LoginReWardLoopData 一輪的獎勵，依登入天數標示本輪已領取的天數(獎勵由Server在登入時發放)
 /// </summary>
-public class LoginReWardLoop_Main_UIview : MainUIBase
+public class LoginReWardLoop_Main_UIview : ClosableMainUIBase
 {
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-
     void Awake()
     {
         GetGO("LeaveBlackBG").AddComponent<BtnClickEvent>().OnBtnClickCall = OnEscKeyCalled;

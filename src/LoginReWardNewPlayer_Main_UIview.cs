@@ -5,31 +5,18 @@ using UnityEngine;
 /// <summary>
 /// 新手7日簽到(CheckIn_7day_Main)：列出 LoginReWardNewPlayerData 每一天的獎勵，登入天數內的標示為已領取(獎勵由Server在登入時發放)
 /// </summary>
-public class LoginReWardNewPlayer_Main_UIview : MainUIBase
+public class LoginReWardNewPlayer_Main_UIview : ClosableMainUIBase
 {
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
     public override void OnEscKeyCalled()
     {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
         OnCloseSetting();
-        this.DesrtoyUIView_MySelf();
+        base.OnEscKeyCalled();
     }
 
     public override void OnDirectlyCloseThisUI()
     {
         OnCloseSetting();
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
+        base.OnDirectlyCloseThisUI();
     }
 
     void Awake()

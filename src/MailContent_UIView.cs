@@ -6,7 +6,7 @@ using UnityEngine;
 /// 信件內容(Mail_close2)：寄件者、時間、標題、內文與附件，有附件時可領取
 /// OnCreateUISend：信件(Mail)、開啟它的信件列表(Mail_UIView)
 /// </summary>
-public class MailContent_UIView : MainUIBase
+public class MailContent_UIView : ClosableMainUIBase
 {
     private Mail m_mail;
     private Mail_UIView m_mailUI;
@@ -27,23 +27,14 @@ public class MailContent_UIView : MainUIBase
 
     public override void OnEscKeyCalled()
     {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
         OnCloseSetting();
-        this.DesrtoyUIView_MySelf();
+        base.OnEscKeyCalled();
     }
 
     public override void OnDirectlyCloseThisUI()
     {
         OnCloseSetting();
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
+        base.OnDirectlyCloseThisUI();
     }
 
     void Awake()

@@ -65,13 +65,7 @@ public class NewIAPModule : DataModuleBase
 
     public void RequestNewIAPGetReceiveStatePacket(eDepositType iDepositType, Action iSuccessCallBack, Action iFailCallBack)
     {
-        Singleton<DepositModule>.Ins.RequestDepositMission(iDepositType, (NewIAPDepositData iData, List<DepositMissionClass> iMissions) =>
-        {
-            m_newIAPDepositDataList.RemoveAll(_iData => _iData.depositType == iDepositType);
-            m_newIAPDepositDataList.Add(iData);
-            m_dic_NewIAPMission[iDepositType] = iMissions;
-            iSuccessCallBack();
-        }, iFailCallBack);
+        Singleton<DepositModule>.Ins.RequestDepositMission(iDepositType, m_newIAPDepositDataList, m_dic_NewIAPMission, iSuccessCallBack, iFailCallBack);
     }
 
     public void RequestNewIAPReceiveGiftPacket(eDepositType iDepositType, int iDcID, Action iSuccessCallBack, Action iFailCallBack)

@@ -84,22 +84,26 @@ public class PvP_MainUI : MainUIBase
         }
     }
 
-    /// <summary>首頁資料，畫面在 RT 鏡頭建好後才算初始化完成</summary>
+    /// <summary>畫面在 RT 鏡頭建好後才算初始化完成(競技場在開啟完成後才帶入首頁資料)</summary>
+    void Start()
+    {
+        Singleton<UIPrefabCreatorModule>.Ins.CreateRTCamera("RTCamera_PVP", (GameObject iCamera) =>
+        {
+            m_group_RTCamera = iCamera;
+            UIInitEnd();
+        });
+    }
+
+    /// <summary>首頁資料</summary>
     public void SetHomeInfoData(PvPNetWorkModule.HomeInfo iHomeInfo, Action iFinish)
     {
         m_homeInfo = iHomeInfo;
         ShowHomeInfo();
         CheckRedDot();
-
-        Singleton<UIPrefabCreatorModule>.Ins.CreateRTCamera("RTCamera_PVP", (GameObject iCamera) =>
+        if (iFinish != null)
         {
-            m_group_RTCamera = iCamera;
-            UIInitEnd();
-            if (iFinish != null)
-            {
-                iFinish();
-            }
-        });
+            iFinish();
+        }
     }
 
     public void OnActivityRTCamera()

@@ -47,7 +47,7 @@ public class Ranking_UIView : MainUIBase
 
     void Awake()
     {
-        m_elmt_Template = GetGO("Rank_box_copy");
+        m_elmt_Template = GetGO(GetGO("Rank_List").transform, "Rank_box_copy");
         m_elmt_MyRank = GetGO("Rank_box_MyRankInfo");
         m_txt_Icon = GetGO("Text_Icon");
         m_txt_Name = GetGO("Text_Name");
@@ -72,12 +72,13 @@ public class Ranking_UIView : MainUIBase
         tReturnBtn.GetComponent<ReturnBtnScript>().SetReturnBtnTitleName(eSystemIDData.Ranking);
         tReturnBtn.GetComponent<ReturnBtnScript>().AddReturnBtnCloseEvent(OnEscKeyCalled);
         ExtendFunction.SetText(GetGO("Text_Rank"), eGameText.UIPhrase.Ranking.ranking);
+        UIInitEnd();
     }
 
-    /// <summary>開啟時指定第一個顯示的分頁</summary>
+    /// <summary>開啟完成後指定第一個顯示的分頁</summary>
     public void RankInitPage(eRankType iRankType)
     {
-        SetPage(iRankType, UIInitEnd);
+        SetPage(iRankType);
     }
 
     private void OnClick_Page(bool iState, eRankType iRankType)
@@ -85,11 +86,11 @@ public class Ranking_UIView : MainUIBase
         PlaySE("03_SwitchPage");
         if (iRankType != m_nowRankType)
         {
-            SetPage(iRankType, null);
+            SetPage(iRankType);
         }
     }
 
-    private void SetPage(eRankType iRankType, Action iAfterShow)
+    private void SetPage(eRankType iRankType)
     {
         m_nowRankType = iRankType;
         SetTitle();
@@ -107,10 +108,6 @@ public class Ranking_UIView : MainUIBase
                 m_loop_Rank.totalCount = m_lzt_Rank.Count;
                 m_loop_Rank.RefillCells(0);
                 SetElement(m_elmt_MyRank.transform, iRes.GetRankingRes.myRank);
-            }
-            if (iAfterShow != null)
-            {
-                iAfterShow();
             }
         });
     }

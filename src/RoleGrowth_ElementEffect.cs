@@ -5,39 +5,9 @@ using UnityEngine;
 /// 屬性相剋說明: the element of the role under review, with its attack and defence rates against
 /// each element (RoleElementData).
 /// </summary>
-public class RoleGrowth_ElementEffect : MainUIBase
+public class RoleGrowth_ElementEffect : RoleGrowth_PopupBase
 {
-    #region MainUIBase Methods
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-    public override void OnEscKeyCalled()
-    {
-        PlaySE("02_ClickBack");
-        OnUIDismiss(() => { DesrtoyUIView_MySelf(); });
-    }
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
-    }
-    #endregion
-
-    void Awake()
-    {
-        GameObject _close = GetGO("Btn_Close");
-        if (_close != null)
-        {
-            _close.AddComponent<BtnClickEvent>().OnBtnClickCall = OnEscKeyCalled;
-        }
-    }
-
-    void Start()
+    protected override void Start()
     {
         RoleElementData _element = Singleton<UIPreferecneModule>.Ins.getClickRoleMainData().RoleDataSetting.element;
         SetText("Element_Name", _element.elementName);

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 使用經驗書: the exp books in the bag, each with the exp it gives the role under review (more
-/// when the book's job matches the role's), and a click that uses one of them.
+/// 使用經驗書: the exp books in the bag; a click uses one of them on the role under review.
 /// </summary>
-public class RoleGrowth_ExpBook : MainUIBase
+public class RoleGrowth_ExpBook : RoleGrowth_PopupBase
 {
     private ParticleSystem m_particle;
     private Action m_onRoleImproveLevelEvent;
@@ -15,41 +14,11 @@ public class RoleGrowth_ExpBook : MainUIBase
     private GameObject m_root_Books;
     private GameObject m_txt_Lv;
 
-    #region MainUIBase Methods
-    public override void OnCreateUISend(params object[] iObject)
+    protected override void Awake()
     {
-    }
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-    public override void OnEscKeyCalled()
-    {
-        PlaySE("02_ClickBack");
-        OnUIDismiss(() => { DesrtoyUIView_MySelf(); });
-    }
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
-    }
-    #endregion
-
-    void Awake()
-    {
+        base.Awake();
         m_root_Books = GetGO("Root_Books");
         m_txt_Lv = GetGO("Txt_Lv");
-        GameObject _close = GetGO("Btn_Close");
-        if (_close != null)
-        {
-            _close.AddComponent<BtnClickEvent>().OnBtnClickCall = OnEscKeyCalled;
-        }
-    }
-
-    void Start()
-    {
-        UIInitEnd();
     }
 
     public void SetVFX_forUseExpBook(ParticleSystem iParticle)

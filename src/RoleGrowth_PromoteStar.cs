@@ -5,10 +5,9 @@ using UnityEngine;
 /// 角色升星: the role's stars now and after, the shards owned of those needed and the coin cost; the
 /// promote button hands over to the role growth view's promote request.
 /// </summary>
-public class RoleGrowth_PromoteStar : MainUIBase
+public class RoleGrowth_PromoteStar : RoleGrowth_PopupBase
 {
     private Action m_onClickPromoteStarEvent;
-    private RoleMainWithShred m_roleWithShred;
 
     private GameObject m_star_Now;
     private GameObject m_star_Next;
@@ -16,29 +15,9 @@ public class RoleGrowth_PromoteStar : MainUIBase
     private GameObject m_txt_Cost;
     private GameObject m_btn_Promote;
 
-    #region MainUIBase Methods
-    public override void OnCreateUISend(params object[] iObject)
+    protected override void Awake()
     {
-    }
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
-    }
-    public override void OnEscKeyCalled()
-    {
-        PlaySE("02_ClickBack");
-        OnUIDismiss(() => { DesrtoyUIView_MySelf(); });
-    }
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
-    }
-    #endregion
-
-    void Awake()
-    {
+        base.Awake();
         m_star_Now = GetGO("Star_Now");
         m_star_Next = GetGO("Star_Next");
         m_txt_Shred = GetGO("Txt_Shred");
@@ -48,16 +27,6 @@ public class RoleGrowth_PromoteStar : MainUIBase
         {
             m_btn_Promote.AddComponent<BtnClickEvent>().OnBtnClickCall = OnClick_Promote;
         }
-        GameObject _close = GetGO("Btn_Close");
-        if (_close != null)
-        {
-            _close.AddComponent<BtnClickEvent>().OnBtnClickCall = OnEscKeyCalled;
-        }
-    }
-
-    void Start()
-    {
-        UIInitEnd();
     }
 
     public void SetOnClickPromoteStarEvent(Action iOnClickPromoteStarEvent)
@@ -67,7 +36,6 @@ public class RoleGrowth_PromoteStar : MainUIBase
 
     public void OnSettingLayout(RoleMainWithShred iRoleWithShred)
     {
-        m_roleWithShred = iRoleWithShred;
         int _star = iRoleWithShred.GetStar();
         bool _isFull = iRoleWithShred.IsFullStar();
 

@@ -7,21 +7,10 @@ using UnityEngine.UI;
 /// callback fires once both have loaded for the current init. Stars, level, the shard and promote
 /// bars and the state marks are set by the callers afterwards.
 /// </summary>
-public class RoleMainIcon : IconBase
+public class RoleMainIcon : IconBase_PictureFrame
 {
-    private GameObject m_iconPictureRoot;
-    private GameObject m_qualityBoxRoot;
-
     private RoleMain m_role;
     private bool m_isOwnedRole;
-
-    private bool m_iconReady = false;
-    private bool m_qualityReady = false;
-
-    private Action<RoleMain, RoleMainIcon> m_outCallBack;
-
-    private string m_last_IconAssetID = string.Empty;
-    private string m_last_QualityAssetID = string.Empty;
 
     private enum eRoleControls
     {
@@ -38,34 +27,20 @@ public class RoleMainIcon : IconBase
         NotOwn_Status,
     }
 
-    void Awake()
+    protected override void Awake()
     {
-        m_iconPictureRoot = GetGO(transform, "icon_img_root");
-        m_qualityBoxRoot = GetGO(transform, "icon_Qualitybox_root");
+        base.Awake();
         SetAllControls_Close();
     }
 
     private void SetAllControls_Close()
     {
-        foreach (eRoleControls item in Enum.GetValues(typeof(eRoleControls)))
-        {
-            SetControl(item, false);
-        }
+        SetControls_Close(typeof(eRoleControls));
     }
 
     private GameObject SetControl(eRoleControls ieControl, bool iShow)
     {
-        GameObject _go = GetGO(ieControl.ToString());
-        if (_go != null) { _go.SetActive(iShow); }
-        return _go;
-    }
-
-    private void CheckAllSubLoadReady_AndOutCallBack()
-    {
-        if (m_iconReady && m_qualityReady && m_outCallBack != null)
-        {
-            m_outCallBack(m_role, this);
-        }
+        return SetControl(ieControl.ToString(), iShow);
     }
 
     /// <param name="iIsOwnedRole">false：角色不是玩家擁有的(獎勵、預覽)</param>
@@ -74,15 +49,14 @@ public class RoleMainIcon : IconBase
     {
         m_role = iRoleMain;
         m_isOwnedRole = iIsOwnedRole;
-        m_outCallBack = iOutCallBack;
-        m_iconReady = false;
-        m_qualityReady = false;
         SetAllControls_Close();
 
         string _iconAssetID = RPSUtility.Logic.RoleMainData_ToIconAssetId(iRoleMain.RoleDataSetting);
         CheckAndSet_IconDebugText(iRoleMain.RoleMainID.ToString(), _iconAssetID);
-        ChangePicture(_iconAssetID, m_iconPictureRoot, true);
-        ChangePicture(RPSUtility.Logic.GetGeneralFrameAssetID(iRoleMain.eQuality), m_qualityBoxRoot, false);
+        LoadPictureAndFrame(_iconAssetID, RPSUtility.Logic.GetGeneralFrameAssetID(iRoleMain.eQuality), () =>
+        {
+            if (iOutCallBack != null) { iOutCallBack(m_role, this); }
+        });
 
         if (!isGetTrans)
         {
@@ -92,38 +66,6 @@ public class RoleMainIcon : IconBase
 
         //長按功能
         ExtendFunction.GetorAddComponent<Global_MainUI_LongPress_Tip>(this.gameObject).SetData(iRoleMain.RoleMainID, iRoleMain.serialID, null, null);
-    }
-
-    private void ChangePicture(string iAssetID, GameObject iRoot, bool iIsIcon)
-    {
-        if (iIsIcon) { m_last_IconAssetID = iAssetID; } else { m_last_QualityAssetID = iAssetID; }
-
-        Singleton<UIPrefabCreatorModule>.Ins.CreateSimplePrefab_withCustomObj(iAssetID, iAssetID, (GameObject iNewGO, string iCustomStr) =>
-        {
-            string _last = iIsIcon ? m_last_IconAssetID : m_last_QualityAssetID;
-            if (this == null || iCustomStr.ToLower() != _last.ToLower())
-            {
-                if (iNewGO != null) { UnityEngine.Object.Destroy(iNewGO); }
-                return;
-            }
-            if (iNewGO != null && iRoot != null)
-            {
-                Utility.AddChild_OnlyMe(iNewGO, iRoot);
-                if (!iIsIcon) { SetHighligtMaterial(iNewGO); }
-            }
-            if (iIsIcon) { m_iconReady = true; } else { m_qualityReady = true; }
-            CheckAllSubLoadReady_AndOutCallBack();
-        }, true);
-    }
-
-    /// <summary>星數，0 以下不顯示</summary>
-    public void SetStars(int iStarNum)
-    {
-        GameObject _star = SetControl(eRoleControls.Star, iStarNum > 0);
-        if (_star != null && iStarNum > 0)
-        {
-            ExtendFunction.GetorAddComponent<StarAll>(_star).SetStars(iStarNum);
-        }
     }
 
     /// <summary>等級，0 以下不顯示</summary>

@@ -35,10 +35,10 @@ public class RoleMainModule : DataModuleBase {
 
     #region Initial
     /// <summary>
-    /// Collections are created when the module is made, so the first call (the login's roles) finds
-    /// them.
+    /// Collections are created here rather than at declaration, so any call that reaches them
+    /// before Start runs throws a null reference.
     /// </summary>
-    private void Awake() {        
+    private void Start() {        
         m_hashSet_RoleInfoID = new HashSet<int>();
         m_hashSet_RoleMainID = new HashSet<int>();
         m_hashSet_RoleSID = new HashSet<int>();

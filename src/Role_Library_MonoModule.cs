@@ -44,8 +44,7 @@ public class RoleLibraryNetWorkModule : DataModuleBase
         Error_Qualification =3,
     }
 
-    // Awake: LoginModule's SetLoginInitial creates this module and uses it in the same frame.
-    void Awake()
+    void Start()
     {
         m_roleModule = Singleton<RoleMainModule>.Ins;
         //讀取表格

@@ -50,25 +50,34 @@ public class RoomInCameraCtrl : MonoBehaviour
     {
         BattleCenter _bc = Singleton<BattleCenter>.Ins;
         UIPrefabCreatorModule _creator = Singleton<UIPrefabCreatorModule>.Ins;
+        Singleton<LoadingViewModule>.Ins.Loading(true);
         switch (_bc.thisBattleType)
         {
             case eBattleType.PVE:
-                _creator.CreateUI_OnStack<Battle_PVEUIView>(BattleCenter.PVE_UI, null);
+                _creator.CreateUI_OnStack<Battle_PVEUIView>(BattleCenter.PVE_UI, BattleViewOpened);
                 break;
             case eBattleType.PVP:
             case eBattleType.WuDouPVP:
-                _creator.CreateUI_OnStack<Battle_PVPUIView>(BattleCenter.PVP_UI, null);
+                _creator.CreateUI_OnStack<Battle_PVPUIView>(BattleCenter.PVP_UI, BattleViewOpened);
                 break;
             case eBattleType.Global_Attack:
             case eBattleType.Global_Defense:
-                _creator.CreateUI_OnStack<Battle_Global_UIVIew_CBT2>(BattleCenter.Global_Battle_UI, null);
+                _creator.CreateUI_OnStack<Battle_Global_UIVIew_CBT2>(BattleCenter.Global_Battle_UI, BattleViewOpened);
                 break;
             case eBattleType.Experiment:
-                _creator.CreateUI_OnStack<Battle_ExperimentUIView>(BattleCenter.Experiment_UI, null);
+                _creator.CreateUI_OnStack<Battle_ExperimentUIView>(BattleCenter.Experiment_UI, BattleViewOpened);
                 break;
             case eBattleType.YiMoBattle:
-                _creator.CreateUI_OnStack<Battle_YimoUIView>(BattleCenter.YimoBattle_UI, null);
+                _creator.CreateUI_OnStack<Battle_YimoUIView>(BattleCenter.YimoBattle_UI, BattleViewOpened);
+                break;
+            default:
+                Singleton<LoadingViewModule>.Ins.Loading(false);
                 break;
         }
+    }
+
+    private static void BattleViewOpened(Battle_BaseUIView iView)
+    {
+        Singleton<LoadingViewModule>.Ins.Loading(false);
     }
 }

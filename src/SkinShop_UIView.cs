@@ -91,7 +91,7 @@ public class SkinShop_UIView : MainUIBase
             GetGO(_listObj.transform, "Name_Text").SetText(_costume.CostumesDataSetting.name);
             GetGO(_listObj.transform, "Price_Text").SetText(_costume.GetSaleCost().ToString());
 
-            bool _isHave = m_costumeModule.GetPlayerCostumeAmount(_costume.costumeID) > 0;
+            bool _isHave = _costume.costumeState == eCostumeState.have || _costume.costumeState == eCostumeState.used;
             bool _isUsed = _usedCostume != null && _usedCostume.costumeID == _costume.costumeID;
             GetGO(_listObj.transform, "Have").SetActive(_isHave);
             GetGO(_listObj.transform, "Used").SetActive(_isUsed);

@@ -336,8 +336,10 @@ public class StageModule : DataModuleBase
     public void OpenSectionReadyUI(StageSectionData iSection, SectionReady_OB.eStage_OpenFrom iOpenFrom = SectionReady_OB.eStage_OpenFrom.None)
     {
         nowSection = iSection;
+        Singleton<LoadingViewModule>.Ins.Loading(true);
         Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<SectionReady_OB>(const_SectionReadyUI, (SectionReady_OB iReadyUI) =>
         {
+            Singleton<LoadingViewModule>.Ins.Loading(false);
             iReadyUI.ShowSectionInfo(iSection);
         }, iOpenFrom);
     }
@@ -654,7 +656,8 @@ public class StageModule : DataModuleBase
 
     /// <summary>
     /// 挑戰關卡: the server gives the battle token and the possible rewards, then the battle of
-    /// the team in use starts.
+    /// the team in use starts. When the battle hands back, the loading it left closes, and back to
+    /// the map the team editor and the section's ready view close.
     /// </summary>
     public void SyncFightingRequest(int iSectionID, Action<int> iCallBack)
     {
@@ -665,7 +668,15 @@ public class StageModule : DataModuleBase
             {
                 RoleMain[] _team = Singleton<TeamModule>.Ins.GetPVE_InUseTeam().GetAllMember();
                 Singleton<Battle>.Ins.PVE(iSectionID, _res.token, _res.rewardList, _team,
-                    (GameObject iBattleSceneGObj, bool iIsWin, BattleResult_UIView.eBattleResultBackType iType) => { });
+                    (GameObject iBattleSceneGObj, bool iIsWin, BattleResult_UIView.eBattleResultBackType iType) =>
+                    {
+                        Singleton<LoadingViewModule>.Ins.Loading(false);
+                        if (iType == BattleResult_UIView.eBattleResultBackType.BackToMap)
+                        {
+                            Singleton<UIViewMessage>.Ins.SendUIMessageToActiveUI_AsyncOneToOne<CharacterGrowth_Steam_UIView>();
+                            Singleton<UIViewMessage>.Ins.SendUIMessageToActiveUI_AsyncOneToOne<SectionReady_OB>(eStageUIMessageType.DesrtoyUIView);
+                        }
+                    });
             }
             else
             {

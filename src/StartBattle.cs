@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sits in every battle scene (and the home backdrop scenes). When BattleCenter finds it in a
-/// loaded scene it starts the battle on that scene: the battle roots are made and the map's paths
+/// loaded scene it starts the battle on that scene: the battle roots (and the actors' roots) are made and the map's paths
 /// are read, which hands on to the camera and the actors. It also tells the UI colour of the
 /// scene and which scene objects must stop with the battle's time.
 /// </summary>
@@ -17,6 +17,7 @@ public class StartBattle : MonoBehaviour
     {
         GameObject _scene = transform.root.gameObject;
         Singleton<BattleCenter>.Ins.CreatBattleResRoot(_scene);
+        Singleton<ActorController>.Ins.CreatRoleRoot();
         Singleton<BattleMapSystem>.Ins.MapInit(_scene);
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// 商店的購買確認(Store_MessageBox)：商品圖示、名稱、說明與價格，確認後購買並更新商品列的購買次數
 /// OnCreateUISend：商品(Store)、商品列(StoreContent_UIView)
 /// </summary>
-public class StoreBuyDetail_UIView : MainUIBase
+public class StoreBuyDetail_UIView : ClosableMainUIBase
 {
     private Store m_store;
     private StoreContent_UIView m_storeContent;
@@ -20,25 +20,6 @@ public class StoreBuyDetail_UIView : MainUIBase
         {
             m_storeContent = iObject[1] as StoreContent_UIView;
         }
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
-    {
     }
 
     void Awake()

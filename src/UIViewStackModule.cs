@@ -197,11 +197,35 @@ public class UIViewStackModule : DataModuleBase
 	}
 
 	/// <summary>
-	/// 開關整個堆疊UI(劇情、戰鬥時關閉)
+	/// Views that SwitchUISytem(false) hid, shown again by SwitchUISytem(true).
+	/// </summary>
+	List<MainUIBase> m_HiddenBySwitch = new List<MainUIBase>();
+
+	/// <summary>
+	/// 開關整個堆疊UI(劇情、戰鬥時關閉)：the views in the stack are hidden, and shown again when it
+	/// opens; a view opened meanwhile (the battle's, the story's) shows, and the module keeps taking
+	/// the return key.
 	/// </summary>
 	public void SwitchUISytem(bool iIsOpen)
 	{
-		gameObject.SetActive(iIsOpen);
+		RemoveDestroyed();
+		if (iIsOpen)
+		{
+			foreach (MainUIBase _view in m_HiddenBySwitch)
+			{
+				if (_view != null) _view.gameObject.SetActive(true);
+			}
+			m_HiddenBySwitch.Clear();
+			return;
+		}
+		foreach (MainUIBase _view in m_UIViewStack)
+		{
+			if (_view.gameObject.activeSelf)
+			{
+				_view.gameObject.SetActive(false);
+				m_HiddenBySwitch.Add(_view);
+			}
+		}
 	}
 
 	MainUIBase GetToppestView()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using com.teldatia.game.protobuf;
 
 /// <summary>
@@ -32,14 +33,7 @@ public class VipNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(new PointGoldPacket { buyTimes = iBuyTimes }, (RootPacket iRootPacket) =>
         {
             PointGoldRes _res = iRootPacket.PointGoldRes;
-            if (IsError(_res.errorCode, Singleton<LoadingViewModule>.Ins.LoadingCount_Sub))
-            {
-                return;
-            }
-
-            SetBuyCount(_res.buyEnergyCount, _res.pointGoldCount, _res.buySkillCount);
-            ApplyCostAndGain(_res.costList, _res.getList);
-            iCallBack();
+            OnBuyRes(_res.errorCode, _res.buyEnergyCount, _res.pointGoldCount, _res.buySkillCount, _res.costList, _res.getList, iCallBack);
         });
     }
 
@@ -48,14 +42,7 @@ public class VipNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(new BuyEnergyPacket(), (RootPacket iRootPacket) =>
         {
             BuyEnergyRes _res = iRootPacket.BuyEnergyRes;
-            if (IsError(_res.errorCode, Singleton<LoadingViewModule>.Ins.LoadingCount_Sub))
-            {
-                return;
-            }
-
-            SetBuyCount(_res.buyEnergyCount, _res.pointGoldCount, _res.buySkillCount);
-            ApplyCostAndGain(_res.costList, _res.getList);
-            iCallBack();
+            OnBuyRes(_res.errorCode, _res.buyEnergyCount, _res.pointGoldCount, _res.buySkillCount, _res.costList, _res.getList, iCallBack);
         });
     }
 
@@ -64,14 +51,7 @@ public class VipNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(new BuySkillPacket(), (RootPacket iRootPacket) =>
         {
             BuySkillRes _res = iRootPacket.BuySkillRes;
-            if (IsError(_res.errorCode, Singleton<LoadingViewModule>.Ins.LoadingCount_Sub))
-            {
-                return;
-            }
-
-            SetBuyCount(_res.buyEnergyCount, _res.pointGoldCount, _res.buySkillCount);
-            ApplyCostAndGain(_res.costList, _res.getList);
-            iCallBack();
+            OnBuyRes(_res.errorCode, _res.buyEnergyCount, _res.pointGoldCount, _res.buySkillCount, _res.costList, _res.getList, iCallBack);
         });
     }
 
@@ -89,6 +69,21 @@ public class VipNetWorkModule : DataModuleBase
             Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(_gain, false);
             iCallBack();
         });
+    }
+
+    /// <summary>
+    /// A coin, energy or skill point purchase: the new counts, the cost and the gain.
+    /// </summary>
+    void OnBuyRes(int iErrorCode, int iBuyEnergyCount, int iPointGoldCount, int iBuySkillCount, List<GetObjClass> iCostList, List<GetObjClass> iGetList, Action iCallBack)
+    {
+        if (IsError(iErrorCode, Singleton<LoadingViewModule>.Ins.LoadingCount_Sub))
+        {
+            return;
+        }
+
+        SetBuyCount(iBuyEnergyCount, iPointGoldCount, iBuySkillCount);
+        ApplyCostAndGain(iCostList, iGetList);
+        iCallBack();
     }
 
     /// <summary>
@@ -116,7 +111,7 @@ public class VipNetWorkModule : DataModuleBase
         return true;
     }
 
-    GetObjClass ApplyCostAndGain(System.Collections.Generic.List<GetObjClass> iCostList, System.Collections.Generic.List<GetObjClass> iGetList)
+    GetObjClass ApplyCostAndGain(List<GetObjClass> iCostList, List<GetObjClass> iGetList)
     {
         RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(iCostList));
         return RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(iGetList));

@@ -6,30 +6,11 @@ using UnityEngine;
 /// VIP(榮譽)介面(Honor_Main)：一次顯示一個VIP等級的說明與等級禮包，左右切換等級；
 /// 玩家目前VIP等級與到下一級的經驗
 /// </summary>
-public class Vip_UIView : MainUIBase
+public class Vip_UIView : ClosableMainUIBase
 {
     private VipModule m_vipModule;
     private List<Vip> m_vipList;
     private int m_showIndex;
-
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
     {
@@ -47,10 +28,10 @@ public class Vip_UIView : MainUIBase
         }
         m_vipList = m_vipModule.GetVipList();
 
-        CreateReturnButton_AndAutoAddParent();
         GetGO("Left_Btn").AddComponent<BtnClickEvent>().OnBtnClickCall = () => { OnChangePage(-1); };
         GetGO("Right_Btn").AddComponent<BtnClickEvent>().OnBtnClickCall = () => { OnChangePage(1); };
         GetGO("Buy_Btn").AddComponent<BtnClickEvent>().OnBtnClickCall = OnBuyGiftClick;
+        CreateReturnButton_AndAutoAddParent();
     }
 
     void Start()

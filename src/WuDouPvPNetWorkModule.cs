@@ -78,6 +78,7 @@ public class WuDouPvPNetWorkModule : DataModuleBase
     int m_fightToken;
     bool m_isChallengeNPC;
     int m_rankBeforeFight;
+    int m_rankAtLastList;
 
     public int MyCurrentRank { get; private set; }
 
@@ -135,8 +136,10 @@ public class WuDouPvPNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(new WuDouPlayerListPacket(), (RootPacket iRootPacket) =>
         {
             WuDouPlayerListRes _res = iRootPacket.WuDouPlayerListRes;
-            MyLastEnterRank = MyCurrentRank;
-            MyCurrentRank = _res.myRank;
+            // Against the rank the list showed last time, not the homepage's or a fight's: a drop
+            // while away is shown on the next visit.
+            MyLastEnterRank = m_rankAtLastList;
+            MyCurrentRank = m_rankAtLastList = _res.myRank;
             m_lzt_ChallengePlayer = ToChallengePlayers(_res.challengeList);
             iCallBack();
         });

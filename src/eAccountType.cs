@@ -9,5 +9,4 @@ public enum eAccountType
 	TeldatiaAccount,
 	TestAccount,
 	CustomSelect,
-	Visitor,
 }

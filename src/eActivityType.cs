@@ -6,11 +6,11 @@ public enum eActivityType
 	None = 0,
 	Eat,					// 吃烤肉
 	Training,				// 修練
-	DragonTreasure = 7,		// 龍王寶藏 (Home_UIView and BroadcastResNetWorkModule ask for activity 7)
 	EveryDayDeposit,		// 每日儲值
 	EveryDayConsume,		// 每日消費
 	AccumulateDeposit,		// 累積儲值
 	AccumulateConsume,		// 累積消費
+	DragonTreasure = 7,		// 龍王寶藏 (Home_UIView and BroadcastResNetWorkModule ask for activity 7)
 	Deposit,				// 儲值
 	MonthCard,				// 月卡
 	GiftPackage,			// 禮包

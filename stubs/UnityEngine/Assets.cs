@@ -87,20 +87,41 @@ namespace UnityEngine
 		public float length { get; internal set; }
 	}
 
+	// its states are its clips, by name; the first is the default state
 	public class RuntimeAnimatorController : Object
 	{
-		public AnimationClip[] animationClips { get { return new AnimationClip[0]; } }
+		internal AnimationClip[] m_Clips = new AnimationClip[0];
+		public AnimationClip[] animationClips { get { return m_Clips; } }
 	}
 
+	// a clip file (.anim) in its plainest form: a line "length|seconds", and a line "event|seconds|functionName" per event
 	public class AnimationClip : Object
 	{
+		internal AnimationEvent[] m_Events = new AnimationEvent[0];
 		public float length { get; internal set; }
-		public AnimationEvent[] events { get { return new AnimationEvent[0]; } }
+		public AnimationEvent[] events { get { return m_Events; } }
+
+		internal static AnimationClip Read(string iText)
+		{
+			AnimationClip _clip = new AnimationClip();
+			List<AnimationEvent> _events = new List<AnimationEvent>();
+			foreach (string _line in iText.Split('\n'))
+			{
+				string[] _cells = _line.Trim().Split('|');
+				if (_cells[0] == "length" && _cells.Length > 1) _clip.length = float.Parse(_cells[1], System.Globalization.CultureInfo.InvariantCulture);
+				if (_cells[0] == "event" && _cells.Length > 2)
+					_events.Add(new AnimationEvent { time = float.Parse(_cells[1], System.Globalization.CultureInfo.InvariantCulture), functionName = _cells[2] });
+			}
+			_events.Sort((a, b) => a.time.CompareTo(b.time));
+			_clip.m_Events = _events.ToArray();
+			return _clip;
+		}
 	}
 
 	public class AnimationEvent
 	{
 		public string functionName { get; set; }
+		public float time { get; set; }
 	}
 
 	// bundles are not read: loading one fails as Unity's does for a file it cannot read

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine: rendering, animation, sound, camera and physics parts; they keep their state and draw,
-// animate, play and hit nothing (there are no clips: a state lasts no time).
+// play and hit nothing; an animator plays the clips it holds only for their time and events.
 using System;
 using System.Collections.Generic;
 
@@ -66,8 +66,9 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal int m_Hash;
+		internal float m_Length;
 		public bool IsName(string name) { return Animator.StringToHash(name) == m_Hash; }
-		public float length { get { return 0f; } }
+		public float length { get { return m_Length; } }
 		public float speed { get { return 1f; } }
 	}
 
@@ -76,30 +77,78 @@ namespace UnityEngine
 		public AnimationClip clip { get { return null; } }
 	}
 
-	// keeps the state last played and the parameters set
+	// keeps the state last played and the parameters set; a state whose clip its controller holds plays
+	// that clip (once, at the animator's speed, on scaled time) and sends the clip's events to the
+	// object's behaviours as Unity's does; other states last no time
 	public class Animator : Behaviour
 	{
 		string m_State = "";
+		AnimationClip m_Clip;
+		float m_ClipTime;
+		bool m_ClipDone;
+		RuntimeAnimatorController m_Controller;
 		readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		// setting it starts its default state, as in Unity
+		public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; PlayDefault(); } }
 		public float speed { get; set; } = 1f;
 
 		public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
 
-		public void Play(string stateName) { m_State = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { m_State = stateName; }
-		public void CrossFade(string stateName, float normalizedTransitionDuration) { m_State = stateName; }
-		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { m_State = stateName; }
+		public void Play(string stateName) { PlayState(stateName); }
+		public void Play(string stateName, int layer, float normalizedTime) { PlayState(stateName); }
+		public void CrossFade(string stateName, float normalizedTransitionDuration) { PlayState(stateName); }
+		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { PlayState(stateName); }
 		public bool HasState(int layerIndex, int stateID) { return false; }
-		public void Rebind() { m_State = ""; }
+		public void Rebind() { m_State = ""; PlayDefault(); }
 
 		public void SetBool(string name, bool value) { m_Parameters[name] = value; }
 		public void SetFloat(string name, float value) { m_Parameters[name] = value; }
 		public void SetTrigger(string name) { m_Parameters[name] = true; }
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Hash = StringToHash(m_State) }; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Hash = StringToHash(m_State), m_Length = m_Clip != null ? m_Clip.length : 0f }; }
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+
+		// the placeholder of a missing prefab holds the clips that ship in the folder of its name
+		internal void TakeClipsOf(string iAssetPath)
+		{
+			AnimationClip[] _clips = Resources.LoadAll<AnimationClip>(iAssetPath);
+			if (_clips.Length > 0) runtimeAnimatorController = new RuntimeAnimatorController { m_Clips = _clips };
+		}
+
+		void OnEnable() { PlayDefault(); }
+
+		void PlayDefault()
+		{
+			if (m_Controller != null && m_Controller.m_Clips.Length > 0) PlayState(m_Controller.m_Clips[0].name);
+		}
+
+		void PlayState(string iState)
+		{
+			m_State = iState;
+			m_Clip = m_Controller == null ? null : Array.Find(m_Controller.m_Clips, c => c.name == iState);
+			m_ClipTime = 0f;
+			m_ClipDone = false;
+		}
+
+		void Update()
+		{
+			if (m_Clip == null || m_ClipDone) return;
+			AnimationClip _clip = m_Clip;
+			float _to = m_ClipTime + Time.deltaTime * speed;
+			bool _end = _to >= _clip.length;
+			foreach (AnimationEvent _e in _clip.events)
+			{
+				if (_e.time >= m_ClipTime && (_e.time < _to || (_end && _e.time <= _clip.length)))
+				{
+					foreach (Component _c in gameObject.m_Components.ToArray())
+						if (_c is MonoBehaviour _mb && !_mb.m_Destroyed) Engine.CallMessage(_mb, _e.functionName);
+				}
+				if (m_Clip != _clip) return;
+			}
+			m_ClipTime = _to;
+			m_ClipDone = _end;
+		}
 	}
 
 	public sealed class Animation : Behaviour

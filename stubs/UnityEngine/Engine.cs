@@ -145,7 +145,11 @@ namespace UnityEngine
 		internal static Component AddForPlaceholder(GameObject iGo, Type iType)
 		{
 			if (!typeof(Component).IsAssignableFrom(iType) || iType.IsAbstract || iType.IsInterface) return null;
-			return AddComponent(iGo, iType);
+			Component _c = AddComponent(iGo, iType);
+			if (_c is Animator _animator && iGo.m_AssetPath != null) _animator.TakeClipsOf(iGo.m_AssetPath);
+			// a placeholder's scroll view scrolls a placeholder content, as a made view's does
+			if (_c is UI.ScrollRect _scroll) _scroll.content = MakePlaceholderPath(iGo.transform, "Content") as RectTransform;
+			return _c;
 		}
 
 		internal static Transform MakePlaceholderPath(Transform iFrom, string iPath)
@@ -404,6 +408,7 @@ namespace UnityEngine
 			GameObject _go = new GameObject(iSrc.name, false, iSrc.transform is RectTransform);
 			_go.m_ActiveSelf = iSrc.m_ActiveSelf;
 			_go.m_IsPlaceholder = iSrc.m_IsPlaceholder;
+			_go.m_AssetPath = iSrc.m_AssetPath;
 			_go.layer = iSrc.layer;
 			ioMap[iSrc] = _go;
 			ioMap[iSrc.transform] = _go.transform;

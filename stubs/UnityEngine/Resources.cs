@@ -2,8 +2,10 @@
 // copies src/Resources there), found as Unity finds it, without regard to case. Its extension gives its kind, as Unity's
 // importers do: .prefab a GameObject, an image a Texture2D (or Sprite), a sound an AudioClip, .mixer an AudioMixer, .mat a
 // Material, .controller an animator controller, .anim an AnimationClip; any other file is a TextAsset of its bytes.
-// Art is not read: a file of art is a blank asset of its kind. Missing art or a missing prefab answers a blank placeholder
-// of its name, not null (see GameObject.cs): of the asked type, or a GameObject (not in any scene) when no type is asked.
+// Art is not read: a file of art is a blank asset of its kind, but for an animation clip (.anim, its length and events, see
+// AnimationClip). Missing art or a missing prefab answers a blank placeholder of its name, not null (see GameObject.cs): of
+// the asked type, or a GameObject (not in any scene) when no type is asked; the animator of a missing prefab holds the clips
+// in the folder of the prefab's name (Resources/<path>/*.anim), the first its default state.
 // A missing TextAsset is null: text is not art.
 using System;
 using System.Collections.Generic;
@@ -25,6 +27,7 @@ namespace UnityEngine
 			string _file = FindFile(path);
 			Object _asset = _file == null ? Blank(systemTypeInstance, null) : Blank(systemTypeInstance, _file);
 			if (_asset == null) return null;
+			if (_file == null && _asset is GameObject _placeholder) _placeholder.m_AssetPath = path;
 			_asset.name = _file == null ? Path.GetFileName(path) : Path.GetFileNameWithoutExtension(_file);
 			s_Cache[_key] = _asset;
 			return _asset;
@@ -34,12 +37,13 @@ namespace UnityEngine
 		{
 			List<T> _result = new List<T>();
 			string _dir = FindDirectory(path);
-			if (_dir != null)
-				foreach (string _file in Directory.GetFiles(_dir))
-				{
-					T _asset = Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(_file)));
-					if (_asset != null) _result.Add(_asset);
-				}
+			string[] _files = _dir == null ? new string[0] : Directory.GetFiles(_dir);
+			Array.Sort(_files, StringComparer.Ordinal);
+			foreach (string _file in _files)
+			{
+				T _asset = Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(_file)));
+				if (_asset != null) _result.Add(_asset);
+			}
 			return _result.ToArray();
 		}
 
@@ -93,6 +97,7 @@ namespace UnityEngine
 			if (_kind == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), Vector2.zero);
 			if (_kind == typeof(Texture) || _kind == typeof(Texture2D)) return new Texture2D(1, 1);
 			if (_kind == typeof(Material)) return new Material(null);
+			if (_kind == typeof(AnimationClip) && iFile != null) return AnimationClip.Read(File.ReadAllText(iFile));
 			if (_kind == typeof(AudioClip) || _kind == typeof(Audio.AudioMixer) || _kind == typeof(RuntimeAnimatorController)
 				|| _kind == typeof(AnimationClip) || _kind == typeof(Font))
 				return (Object)Activator.CreateInstance(_kind, true);

@@ -1,16 +1,185 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using com.teldatia.game.protobuf;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The battle's numbers as the battle reckons them: an attack's damage through BattleFormula on the
-/// effect the battle hands it, and the HP conditions of skill effects.
+/// The battle as the stage flow starts it: two teams made from settings rows fight frame by frame
+/// through BattleCenter to a result, which the battle reports to the server; and the battle's
+/// numbers as the battle reckons them: an attack's damage through BattleFormula on the effect the
+/// battle hands it, and the HP conditions of skill effects.
 /// </summary>
 public class BattleTests
 {
+    /// <summary>Stage sections (StageSectionData): one Bern, a Bern that hits ten times harder, a Bern that neither falls nor hurts.</summary>
+    public const int const_WinSection = 101000001;
+    const int const_FallSection = 101000002;
+    const int const_TimeOutSection = 101000003;
+    public const int const_AriaSid = 1001;
+
+    /// <summary>The map of the sections (StageSectionData.mapAssetID), also the home's scene.</summary>
+    const string const_MapScene = "s001_01";
+
+    /// <summary>
+    /// The first scene's root holds the start component, as the player makes it; the root of a
+    /// battle map holds its StartBattle, as the map's scene does (the views look for it with
+    /// FindObjectOfType before any battle has asked the map for it).
+    /// </summary>
+    static BattleTests()
+    {
+        SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
+        {
+            if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
+            {
+                iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
+            }
+            if (iScene.name == const_MapScene)
+            {
+                iScene.GetRootGameObjects()[0].AddComponent<StartBattle>();
+            }
+        };
+    }
+
     public BattleTests()
     {
         EngineRunner.Reset();
+    }
+
+    /// <summary>
+    /// Where the stage flow starts: the game started, the settings loaded, the login reply handed
+    /// to LoginModule (Aria alone in the PVE team in use), on the Virtual Server, with the parts of
+    /// the home that the flow leans on as Home_UIView makes them (the global bar, the home scene).
+    /// </summary>
+    public static void StartAtHome()
+    {
+        EngineRunner.Reset();
+        SceneManager.LoadScene(SceneModule.const_FirstSceneName);
+        Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
+        float _progress = 0f;
+        DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
+        Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
+
+        RoleClass _aria = new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 1, roleExp = 0, skillsLV = new SkillClass() };
+        LoginRes _login = new LoginRes()
+        {
+            playerInitClass = new PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1 },
+            myIconInfo = new IconClass() { leaderRole = _aria },
+            goddessInitClass = new GoddessClass(),
+        };
+        _login.roleInitClass.Add(_aria);
+        _login.itemInitClass.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 5000 });
+        _login.teamInitClass.Add(new TeamClass() { teamID = (int)TeamType.PVE1, teamUse = 1, rolesSid = new List<int>() { -1, const_AriaSid, -1, -1, -1 } });
+        Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
+
+        bool _isConnected = false;
+        Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
+        Assert.True(_isConnected);
+
+        Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All",
+            iView => Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>());
+        Singleton<SceneModule>.Ins.LoadLevel(const_MapScene, iScene => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = iScene);
+        Assert.True(EngineRunner.RunUntil(() => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null, 10f));
+    }
+
+    /// <summary>
+    /// Runs frames until NetWorkModule waits for the reply to a request of type T, and answers
+    /// it: the reply goes through NetWorkModule's own receive path to the request's callback.
+    /// Returns the request as it was sent.
+    /// </summary>
+    public static T ServerAnswers<T>(RootPacket iReply, float iMaxSeconds = 10f) where T : class
+    {
+        NetWorkModule _net = Singleton<NetWorkModule>.Ins;
+        FieldInfo _request = typeof(NetWorkModule).GetField("m_lastSendSubPacket_WitchWaittingForRes", BindingFlags.Instance | BindingFlags.NonPublic);
+        FieldInfo _callBack = typeof(NetWorkModule).GetField("m_Server_CallBack", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.True(EngineRunner.RunUntil(() => _request.GetValue(_net) is T && _callBack.GetValue(_net) != null, iMaxSeconds), "no " + typeof(T).Name + " was sent");
+        T _sent = (T)_request.GetValue(_net);
+        iReply.packetID = (int)Enum.Parse(typeof(ePacketFormat_RPS), typeof(T).Name) + 1;
+        _net.OnReceive_Virtual_RootPacket(iReply);
+        EngineRunner.RunFrame();
+        return _sent;
+    }
+
+    /// <summary>The stage flow's start of a battle (the team editor's start button): the server gives the token, the battle of the team in use starts.</summary>
+    static void StartStageBattle(int iSectionID)
+    {
+        Singleton<StageModule>.Ins.nowStageDifficulty = eStageDifficulty.Normal;
+        Singleton<StageModule>.Ins.nowSection = Singleton<StageModule>.Ins.GetSectionBySectionID(iSectionID);
+        Singleton<StageModule>.Ins.SyncFightingRequest(iSectionID, null);
+        FightingPacket _sent = ServerAnswers<FightingPacket>(new RootPacket() { FightingRes = new FightingRes() { errorCode = 0, token = 77 } });
+        Assert.Equal(iSectionID, _sent.sectionID);
+    }
+
+    static Actor OnlyActor(eTargetTeam iTeam)
+    {
+        Actor[] _actors = Singleton<ActorController>.Ins.GetActorsByTeamType(eBattleTeam.T_Player, iTeam);
+        Assert.Single(_actors);
+        return _actors[0];
+    }
+
+    [Fact]
+    public void StageBattle_TwoTeamsFromSettings_FightFrameByFrame_ToAWin_ThatIsReported()
+    {
+        StartAtHome();
+        StartStageBattle(const_WinSection);
+        BattleCenter _bc = Singleton<BattleCenter>.Ins;
+
+        // The map loads, the actors are made from the team and the section's enemy group, the
+        // opening shot plays and the fight begins.
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+        Actor _aria = OnlyActor(eTargetTeam.Our);
+        Actor _bern = OnlyActor(eTargetTeam.Them);
+        Assert.Equal(const_AriaSid, _aria.memberData.RoleMain.serialID);
+        Assert.Equal(130000011, _bern.memberData.RoleMain.RoleMainID);
+        Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Battle_PVEUIView)));
+
+        // Blow by blow (the hits land on the skill effects' check points) until Bern falls.
+        Assert.True(EngineRunner.RunUntil(() => _bern.actorData.Hp < _bern.actorData.MaxHP, 10f));
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
+        Assert.True(_bern.IsDead);
+        Assert.Equal(0, _bern.actorData.Hp);
+        Assert.False(_aria.IsDead);
+        Assert.InRange(_aria.actorData.Hp, 1, _aria.actorData.MaxHP - 1);
+        Assert.True(_bc.WinTheBattle);
+        Assert.Same(_aria, _bc.LastShotActor);
+
+        // The result goes to the server: a win (1) with the three stars met (Aria lived, no one
+        // fell, well within 60 s), under the token of the fight.
+        FightingResultPacket _result = ServerAnswers<FightingResultPacket>(new RootPacket() { FightingResultRes = new FightingResultRes() { errorCode = 0 } }, 15f);
+        Assert.Equal(77, _result.fightToken);
+        Assert.Equal(1, _result.winLose);
+        Assert.Equal(new List<int>() { 1, 1, 1 }, _result.starCount);
+        Assert.InRange(_result.timeCostSec, 1, 60);
+    }
+
+    [Fact]
+    public void StageBattle_Lost_WhenTheTeamFalls_OrWhenTheTimeRunsOut_IsReportedAsSuch()
+    {
+        StartAtHome();
+        StartStageBattle(const_FallSection);
+        BattleCenter _bc = Singleton<BattleCenter>.Ins;
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
+        Assert.True(OnlyActor(eTargetTeam.Our).IsDead);
+        Assert.False(_bc.WinTheBattle);
+        // The team fell (fail type 1): reported as -2, and the stars of survival not met.
+        FightingResultPacket _fell = ServerAnswers<FightingResultPacket>(new RootPacket() { FightingResultRes = new FightingResultRes() { errorCode = 0 } }, 15f);
+        Assert.Equal(-2, _fell.winLose);
+        Assert.Equal(new List<int>() { 0, 0, 1 }, _fell.starCount);
+
+        StartAtHome();
+        StartStageBattle(const_TimeOutSection);
+        _bc = Singleton<BattleCenter>.Ins;
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+        // Nobody falls: the battle ends when its time (BattleLimitTime, 180 s) is up (fail type 2).
+        Assert.False(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 170f));
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 20f));
+        Assert.False(OnlyActor(eTargetTeam.Our).IsDead);
+        Assert.False(OnlyActor(eTargetTeam.Them).IsDead);
+        FightingResultPacket _timeOut = ServerAnswers<FightingResultPacket>(new RootPacket() { FightingResultRes = new FightingResultRes() { errorCode = 0 } }, 15f);
+        Assert.Equal(-3, _timeOut.winLose);
+        Assert.Equal(180, _timeOut.timeCostSec);
     }
 
     /// <summary>
@@ -98,61 +267,4 @@ public class BattleTests
         Assert.True(Singleton<SkillEffectManager>.Ins.CheckActorHasEffect(_actor, _under50));
         Assert.False(Singleton<SkillEffectManager>.Ins.CheckActorHasEffect(_actor, _under10));
     }
-}
-
-public class BattleScratch
-{
-	static BattleScratch()
-	{
-		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (UnityEngine.SceneManagement.Scene iScene, UnityEngine.SceneManagement.LoadSceneMode iMode) =>
-		{
-			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
-			{
-				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
-			}
-		};
-	}
-
-	[Fact]
-	public void Scratch()
-	{
-		System.IO.StreamWriter _log = new System.IO.StreamWriter("/tmp/battle2.log");
-		_log.AutoFlush = true;
-		Application.logMessageReceivedThreaded += (a, b, c) => { _log.WriteLine(UnityEngine.Time.time.ToString("F2") + " " + c + ": " + a); if (c != LogType.Log) _log.WriteLine(b); };
-		EngineRunner.Reset();
-		UnityEngine.SceneManagement.SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
-		float _progress = 0f;
-		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
-		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
-		_log.WriteLine("==== settings loaded");
-		com.teldatia.game.protobuf.RoleClass _aria = new com.teldatia.game.protobuf.RoleClass() { roleSid = 1001, roleID = 130000001, roleStar = 2, roleExp = 400, skillsLV = new com.teldatia.game.protobuf.SkillClass() };
-		com.teldatia.game.protobuf.LoginRes _login = new com.teldatia.game.protobuf.LoginRes()
-		{
-			playerInitClass = new com.teldatia.game.protobuf.PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1 },
-			myIconInfo = new com.teldatia.game.protobuf.IconClass() { leaderRole = _aria },
-			goddessInitClass = new com.teldatia.game.protobuf.GoddessClass(),
-		};
-		_login.roleInitClass.Add(_aria);
-		_login.teamInitClass.Add(new com.teldatia.game.protobuf.TeamClass() { teamID = (int)TeamType.PVE1, teamUse = 1, rolesSid = new List<int>() { -1, 1001, -1, -1, -1 } });
-		Singleton<LoginModule>.Ins.InitPlayerProperty(new com.teldatia.game.protobuf.RootPacket() { LoginRes = _login });
-		_log.WriteLine("==== logged in");
-		bool _isConnected = false;
-		Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
-		Global_NoneStackUI_All_UIView _bar = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All", iView => { _bar = iView; Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>(); });
-		Singleton<SceneModule>.Ins.LoadLevel("s001_01", iScene => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = iScene);
-		Assert.True(EngineRunner.RunUntil(() => _bar != null && Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null, 10f));
-		EngineRunner.RunFor(2f);
-		_log.WriteLine("==== home");
-		bool? _win = null;
-		RoleMain[] _team = Singleton<TeamModule>.Ins.GetPVE_InUseTeam().GetAllMember();
-		Singleton<Battle>.Ins.PVE(101000001, 5, new List<com.teldatia.game.protobuf.GetObjClass>(), _team, (go, win, type) => _win = win);
-		for (int i = 0; i < 200 && _win == null; i++)
-		{
-			EngineRunner.RunFor(1f);
-			_log.WriteLine("==== t=" + i + " state=" + Singleton<BattleCenter>.Ins.GetBattleState());
-		}
-		_log.WriteLine("==== result " + _win);
-	}
 }

@@ -48,20 +48,32 @@ public class EconomyTests
 	}
 
 	/// <summary>
-	/// LoginModule fills the modules from a login reply holding one role and the given items.
+	/// The login reply (one role and the given items, the day's first login) comes back through
+	/// NetWorkModule with the player's token, and LoginModule fills the modules from it; from then on
+	/// the player's local records (PlayerPrefsModule) are kept.
 	/// </summary>
 	static void Login(GetObjClass iItems)
 	{
+		// the game counts as logged in from its third second on
+		Assert.True(EngineRunner.RunUntil(() => Time.time >= 3f, 5f));
 		RoleClass _leader = new RoleClass() { roleSid = 1001, roleID = 130000001, roleStar = 1, skillsLV = new SkillClass() };
 		LoginRes _login = new LoginRes()
 		{
-			playerInitClass = new PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1 },
+			playerInitClass = new PlayerInitClass() { playerID = 7, token = "token", loginDays = 1, isTodayFristLogin = 0 },
 			myIconInfo = new IconClass() { leaderRole = _leader },
 			goddessInitClass = new GoddessClass(),
 		};
 		_login.roleInitClass.Add(_leader);
 		_login.itemInitClass.AddRange(iItems.itemList);
-		Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
+
+		bool _isLogin = false;
+		Singleton<NetWorkModule>.Ins.SendPacket(new LoginPacket(), iRootPacket =>
+		{
+			Singleton<LoginModule>.Ins.InitPlayerProperty(iRootPacket);
+			_isLogin = true;
+		});
+		ServerAnswers(ePacketFormat_RPS.LoginRes, iReply => iReply.LoginRes = _login);
+		WaitFor(() => _isLogin && GameProgressModule.IsLogin());
 	}
 
 	/// <summary>
@@ -91,6 +103,26 @@ public class EconomyTests
 		RootPacket _reply = new RootPacket() { packetID = (int)iPacketID };
 		iSetReply(_reply);
 		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(_reply);
+	}
+
+	/// <summary>
+	/// The global bars (currency, return button) that the home view puts up for the views opened
+	/// from it.
+	/// </summary>
+	static void OpenGlobalUI()
+	{
+		bool _isOpen = false;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All", iView =>
+		{
+			Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>();
+			_isOpen = true;
+		});
+		WaitFor(() => _isOpen);
+	}
+
+	static void Click(Component iView, string iButton)
+	{
+		iView.transform.Find(iButton).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 	}
 
 	static void WaitFor(Func<bool> iDone)
@@ -172,6 +204,370 @@ public class EconomyTests
 	}
 	#endregion
 
+	#region Mail
+	static MailClass Mail(int iMailID, GetObjClass iAttachment)
+	{
+		MailClass _mail = new MailClass() { mailID = iMailID, sendTime = "2024-05-01", isRead = 0, message = new MailMessageClass() { from = "GM", subject = "S" + iMailID, body = "B" } };
+		if (iAttachment != null)
+		{
+			_mail.message.addList.Add(iAttachment);
+		}
+		return _mail;
+	}
+
+	[Fact]
+	public void Mail_ClaimAll_PutsTheAttachmentsInTheBag_AndMarksThoseMailsRead()
+	{
+		Login(Items(RPS_Const.COINS_ID, 100));
+		Singleton<MailNetWorkModule>.Ins.OpenMailUI();
+		ServerAnswers(ePacketFormat_RPS.MailGetListRes, iReply =>
+		{
+			iReply.MailGetListRes = new MailGetListRes();
+			iReply.MailGetListRes.mailList.Add(Mail(31, Items(RPS_Const.COINS_ID, 500)));
+			iReply.MailGetListRes.mailList.Add(Mail(32, null));
+		});
+		WaitFor(() => UnityEngine.Object.FindObjectOfType<Mail_UIView>() != null);
+		Mail _withCoins = Singleton<MailModule>.Ins.GetMail(31);
+		Assert.True(_withCoins.HasAnnex());
+		Assert.Equal(500, _withCoins.GetItemListAnnex().Single().amount);
+		EngineRunner.RunFor(0.5f);
+
+		Mail_UIView _view = UnityEngine.Object.FindObjectOfType<Mail_UIView>();
+		Click(_view, "OneKey_Btn");
+		ServerAnswers(ePacketFormat_RPS.MailOpenParcelRes, iReply =>
+		{
+			iReply.MailOpenParcelRes = new MailOpenParcelRes();
+			iReply.MailOpenParcelRes.addList.Add(Items(RPS_Const.COINS_ID, 600));
+		});
+		WaitFor(() => _withCoins.IsRead);
+
+		Assert.Equal(600, Amount(RPS_Const.COINS_ID));
+		Assert.False(Singleton<MailModule>.Ins.GetMail(32).IsRead);
+		List<Mail> _left;
+		Assert.False(Singleton<MailModule>.Ins.GetAllAnnex(out _left));
+	}
+	#endregion
+
+	#region Missions
+	static DailyMissionListClass DailyMission(int iMisID, int iCompletedTimes)
+	{
+		return new DailyMissionListClass() { misID = iMisID, completedTimes = iCompletedTimes };
+	}
+
+	[Fact]
+	public void DailyMission_OneKeyClaim_GivesTheRewards_AndMarksTheCompletedOnes()
+	{
+		Login(Items(RPS_Const.COINS_ID, 100));
+		DailyMis_AchieveNetWorkModule _missions = Singleton<DailyMis_AchieveNetWorkModule>.Ins;
+		bool _isListed = false;
+		_missions.RequestDailyDataFormServer(() => _isListed = true);
+		ServerAnswers(ePacketFormat_RPS.DailyMissionListRes, iReply =>
+		{
+			iReply.DailyMissionListRes = new DailyMissionListRes();
+			// the lively mission counts the points of the completed ones (20 of 20), not its own times
+			iReply.DailyMissionListRes.dailyMissionList.Add(DailyMission(990213, 0));
+			iReply.DailyMissionListRes.dailyMissionList.Add(DailyMission(990212, 1));
+			iReply.DailyMissionListRes.dailyMissionList.Add(DailyMission(990211, 1));
+		});
+		WaitFor(() => _isListed);
+		// receivable first, in the table's order, then the rest
+		Assert.Equal(new[] { 990211, 990213, 990212 }, _missions.Lzt_DailyMission.Select(x => x.ID));
+
+		OpenGlobalUI();
+		DailyMission_UIView _view = null;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<DailyMission_UIView>("Mission_Main", iView => _view = iView);
+		WaitFor(() => _view != null);
+		EngineRunner.RunFor(0.5f);
+		Assert.True(DailyMission_UIView.Mission.IsExistCanReceiveReward(DailyMission_UIView.eType.Daily));
+
+		Click(_view, "Btn_Allreceive");
+		ServerAnswers(ePacketFormat_RPS.DailyMissionRewardRes, iReply =>
+		{
+			iReply.DailyMissionRewardRes = new DailyMissionRewardRes();
+			iReply.DailyMissionRewardRes.getList.Add(Items(RPS_Const.COINS_ID, 300));
+		});
+		WaitFor(() => !DailyMission_UIView.Mission.IsExistCanReceiveReward(DailyMission_UIView.eType.Daily));
+
+		Assert.Equal(300, Amount(RPS_Const.COINS_ID));
+		Assert.Equal(new[] { true, true, false }, _missions.Lzt_DailyMission.Select(x => x.IsReceive()));
+	}
+	[Fact]
+	public void Achievement_ListShowsTheDoneCounts_AndABroadcastDoneOneWaitsWhileBroadcastsArePaused()
+	{
+		Login(Items());
+		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
+		// the home page's achievement button: the records, then the view
+		Achievment_UIView _view = null;
+		Singleton<NetWorkModule>.Ins.SendPacket(new Achievement(), iRootPacket =>
+		{
+			Singleton<PlayerModule>.Ins.SetAchievementRecrod(iRootPacket.AchievementRes.AchievementList);
+			Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Achievment_UIView>("Achievment_Main", iView => _view = iView);
+		});
+		OpenGlobalUI();
+		ServerAnswers(ePacketFormat_RPS.AchievementRes, iReply =>
+		{
+			iReply.AchievementRes = new AchievementRes();
+			iReply.AchievementRes.AchievementList.Add(990921);
+		});
+		WaitFor(() => _view != null);
+		EngineRunner.RunFrame();
+		// the group hidden until one of its achievements is done is left out
+		Transform _list = _view.transform.Find("Achievment_Mask/content");
+		Assert.Equal(1, _list.childCount);
+		Assert.Equal("1/2", _list.GetChild(0).Find("NumText").GetComponent<UnityEngine.UI.Text>().text);
+
+		// done during a paused broadcast (a draw's reveal): recorded once the broadcasts show again
+		ServerAnswers(ePacketFormat_RPS.BC_AchievementSystemDoneBC, iReply => iReply.AchievementSysDoneBC = new AchievementSysDoneBC() { subID = 990923 });
+		EngineRunner.RunFor(0.2f);
+		Assert.DoesNotContain(990923, Singleton<PlayerModule>.Ins.AchievementRecord);
+		Singleton<BroadcastResNetWorkModule>.Ins.ShowBroadcast();
+		Assert.Contains(990923, Singleton<PlayerModule>.Ins.AchievementRecord);
+	}
+	#endregion
+
+	#region Login reward
+	[Fact]
+	public void LoginReward_NewDay_ShowsEachPopupOnce_InTurn()
+	{
+		// the day's first login: the popups' once-a-day marks are cleared
+		Login(Items());
+		LoginReWardModule _loginReward = Singleton<LoginReWardModule>.Ins;
+		bool _isLoaded = false;
+		_loginReward.RequestGetActivityLoginRewardsPacket(() => _loginReward.RequestGetLoginRewardPacket(() => _isLoaded = true));
+		ServerAnswers(ePacketFormat_RPS.GetActivityLoginRewardsRes, iReply =>
+		{
+			iReply.GetActivityLoginRewardsRes = new GetActivityLoginRewardsRes();
+			iReply.GetActivityLoginRewardsRes.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 1 });
+			iReply.GetActivityLoginRewardsRes.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "B", getStatus = 2 });
+		});
+		EngineRunner.RunFrame();
+		ServerAnswers(ePacketFormat_RPS.GetLoginRewardRes, iReply => iReply.GetLoginRewardRes = new GetLoginRewardRes() { days = 2 });
+		WaitFor(() => _isLoaded);
+		Assert.Equal(2, Singleton<PlayerModule>.Ins.loginDays);
+
+		// the claimable activity, the new player's 7 days (day 2 of 2), the 15-day loop
+		foreach (Type _view in new[] { typeof(LoginReWardActivity_Main_UIView), typeof(LoginReWardNewPlayer_Main_UIview), typeof(LoginReWardLoop_Main_UIview) })
+		{
+			Assert.Equal(0, _loginReward.isTodayFristOpen);
+			_loginReward.ShowLoginReWard();
+			WaitFor(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(_view));
+		}
+		Assert.Equal(1, _loginReward.isTodayFristOpen);
+		Assert.Equal(2, _loginReward.m_ActivityLoginRewardsDataList[0].getStatus);
+
+		// asked again the same day: nothing is shown twice
+		_isLoaded = false;
+		_loginReward.RequestGetActivityLoginRewardsPacket(() => _isLoaded = true);
+		ServerAnswers(ePacketFormat_RPS.GetActivityLoginRewardsRes, iReply =>
+		{
+			iReply.GetActivityLoginRewardsRes = new GetActivityLoginRewardsRes();
+			iReply.GetActivityLoginRewardsRes.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 2 });
+		});
+		WaitFor(() => _isLoaded);
+		Assert.Empty(_loginReward.m_LoginReWardPopUpViewList);
+	}
+	#endregion
+
+	#region VIP
+	[Fact]
+	public void Vip_Gift_IsBoughtOnceAtTheReachedLevel_AndNotAboveIt()
+	{
+		// 150 VIP exp: level 1 (level 2 from 500)
+		Login(Items(const_DiamondID, 1000, RPS_Const.PLAYER_HV_EXP_ID, 150));
+		Assert.Equal(1, Singleton<PlayerModule>.Ins.vip);
+		OpenGlobalUI();
+		Vip_UIView _view = null;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Vip_UIView>("Honor_Main", iView => _view = iView);
+		WaitFor(() => _view != null);
+		Assert.Equal("VIP1", _view.transform.Find("Title_Text").GetComponent<UnityEngine.UI.Text>().text);
+
+		Click(_view, "Buy_Btn");
+		ServerAnswers(ePacketFormat_RPS.BuyVipGiftRes, iReply =>
+		{
+			iReply.BuyVipGiftRes = new BuyVipGiftRes();
+			iReply.BuyVipGiftRes.costList.Add(Items(const_DiamondID, 800));
+			iReply.BuyVipGiftRes.getList.Add(Items(const_ShardID, 10));
+		});
+		WaitFor(() => _view.transform.Find("HaveBuy").gameObject.activeSelf);
+		Assert.Equal(800, Amount(const_DiamondID));
+		Assert.Equal(10, Amount(const_ShardID));
+		Assert.False(_view.transform.Find("Buy_Btn").gameObject.activeSelf);
+
+		// the VIP 2 gift: nothing is asked for
+		Click(_view, "Right_Btn");
+		Assert.Equal("VIP2", _view.transform.Find("Title_Text").GetComponent<UnityEngine.UI.Text>().text);
+		Click(_view, "Buy_Btn");
+		ServerAnswers(ePacketFormat_RPS.BuyVipGiftRes, iReply =>
+		{
+			iReply.BuyVipGiftRes = new BuyVipGiftRes();
+			iReply.BuyVipGiftRes.costList.Add(Items(const_DiamondID, 400));
+		});
+		EngineRunner.RunFor(0.5f);
+		Assert.Equal(800, Amount(const_DiamondID));
+		Assert.True(_view.transform.Find("Buy_Btn").gameObject.activeSelf);
+	}
+	#endregion
+
+	#region Activities
+	static SystemActivitiesClass OpenActivity(eActivityType iType, int iHours)
+	{
+		DateTime _now = Singleton<TimeModule>.Ins.ServerTime;
+		return new SystemActivitiesClass() { activityID = (int)iType, startDateTime = 1, endDateTime = Utility.DateTimeToServerLong(_now.AddHours(iHours)) };
+	}
+
+	[Fact]
+	public void MonthCard_InTheActivityPage_TakesTodaysReward_AndTheRedDotGoes()
+	{
+		Login(Items(const_DiamondID, 10));
+		Singleton<ActivityModule>.Ins.setSystemActivitiesList(new List<SystemActivitiesClass>() { OpenActivity(eActivityType.MonthCard, 24) });
+		OpenGlobalUI();
+		ActivityMain_UIView _view = null;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<ActivityMain_UIView>("Activity_Main", iView => _view = iView, eActivityType.MonthCard);
+		WaitFor(() => _view != null);
+
+		// the month card page asks for the cards: the big one is active and not taken today
+		ServerAnswers(ePacketFormat_RPS.GetMonthInfoListRes, iReply =>
+		{
+			iReply.GetMonthInfoListRes = new GetMonthInfoListRes();
+			iReply.GetMonthInfoListRes.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990701 });
+			iReply.GetMonthInfoListRes.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990702, isActivity = 1, days = 12 });
+			iReply.GetMonthInfoListRes.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990799, isActivity = 1 });
+		});
+		MonthCardModule _monthCard = Singleton<MonthCardModule>.Ins;
+		WaitFor(() => _monthCard.GetMonthInfoClassList().Count > 0);
+		EngineRunner.RunFor(0.5f);
+		// in the table's list order; a card the table lacks is left out
+		Assert.Equal(new[] { 990702, 990701 }, _monthCard.GetMonthInfoClassList().Select(x => x.monthInfoID));
+		Assert.Equal(eRedDotState.On, _monthCard.IsCanReceiveStauts());
+		Assert.Equal(1, Singleton<ActivityModule>.Ins.GetActivityRedDotValue((int)eActivityType.MonthCard, 1));
+		Assert.True(Singleton<RedDotModule>.Ins.IsNeedRedDot_HomePage(eSystemIDData.MonthCard));
+
+		MonthCardMain_UIView _page = UnityEngine.Object.FindObjectOfType<MonthCardMain_UIView>();
+		Transform _bigCard = _page.transform.Find("MonthCard_Mask/content").GetChild(0);
+		Assert.Equal("大月卡", _bigCard.Find("Title_Text").GetComponent<UnityEngine.UI.Text>().text);
+		Click(_bigCard, "Btn_On");
+		ServerAnswers(ePacketFormat_RPS.GetMonthInfoReceiveRes, iReply =>
+		{
+			iReply.GetMonthInfoReceiveRes = new GetMonthInfoReceiveRes();
+			iReply.GetMonthInfoReceiveRes.getList.Add(Items(const_DiamondID, 110));
+		});
+		WaitFor(() => _monthCard.GetMonthInfoClassList()[0].isReceive == 1);
+
+		Assert.Equal(110, Amount(const_DiamondID));
+		Assert.Equal(eRedDotState.Off, _monthCard.IsCanReceiveStauts());
+		Assert.Equal(0, Singleton<ActivityModule>.Ins.GetActivityRedDotValue((int)eActivityType.MonthCard, 1));
+	}
+	[Fact]
+	public void Ceremony_OnTheVirtualServer_ListsTheQuestsByDay_AndATakenRewardIsAddedToTheBag()
+	{
+		Login(Items(const_DiamondID, 100));
+		bool _isListed = false;
+		Singleton<CeremonyNetWorkModule>.Ins.RequestAllCeremonyMission(() => _isListed = true);
+		WaitFor(() => _isListed);
+		CeremonyQuestRes _ceremony = Singleton<CeremonyNetWorkModule>.Ins.CeremonyQuestRes;
+		Assert.Equal(599000001, _ceremony.ceremonyID);
+		Assert.Equal(new[] { 1, 1, 2 }, _ceremony.quests.Select(x => x.day));
+
+		OpenGlobalUI();
+		Ceremony_MainUI _view = null;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Ceremony_MainUI>("Carnival", iView => { iView.OnInitialSetting(); _view = iView; });
+		WaitFor(() => _view != null);
+		EngineRunner.RunFrame();
+		Assert.Equal(2, _view.transform.Find("Quest_Mask/content").childCount);
+
+		// the Virtual Server grants the first quest's reward pack (10 diamonds) on its successes
+		UnityEngine.Random.InitState(2);
+		bool _isTaken = false;
+		Singleton<CeremonyNetWorkModule>.Ins.RequestCeremonyReward(598000001, () => _isTaken = true);
+		WaitFor(() => _isTaken);
+		Assert.Equal(110, Amount(const_DiamondID));
+	}
+	static void ServerBroadcasts(SystemActivitiesClass iActivity)
+	{
+		ServerAnswers(ePacketFormat_RPS.BC_BuyDragonCoinSucceed2, iReply => iReply.SystemActivitiesBC = new SystemActivitiesBC() { sysActClass = iActivity });
+		EngineRunner.RunFor(0.2f);
+	}
+
+	[Fact]
+	public void DragonTreasure_OpenedAndClosedByTheBroadcast_IsTheDragonModulesActivity()
+	{
+		Login(Items());
+		// the home page lets the broadcasts in
+		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
+		SystemActivitiesClass _open = OpenActivity(eActivityType.DragonTreasure, 2);
+		ServerBroadcasts(_open);
+		Assert.True(Singleton<ActivityModule>.Ins.getActivityOpenOrClose(7));
+		Assert.Equal(_open.endDateTime, Singleton<DragonModule>.Ins.GetDragonActivityEndTime());
+		Assert.False(Singleton<DragonModule>.Ins.checkExtendedState());
+
+		OpenGlobalUI();
+		DragonMain_UIView _view = null;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<DragonMain_UIView>("ActivityDragon", iView => _view = iView);
+		WaitFor(() => _view != null);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>());
+
+		// closed: the open dragon page tells the player so
+		ServerBroadcasts(new SystemActivitiesClass() { activityID = 7 });
+		Assert.False(Singleton<ActivityModule>.Ins.getActivityOpenOrClose((int)eActivityType.DragonTreasure));
+		WaitFor(() => UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>() != null);
+	}
+	[Fact]
+	public void GrownUp_TakeAll_TakesWhatTheLevelReached_AndARefusalLeavesItToTheNextSync()
+	{
+		Login(Items(const_DiamondID, 0));
+		GrownUpModule _grownUp = Singleton<GrownUpModule>.Ins;
+		EngineRunner.RunFrame();
+		_grownUp.IsAlreadyBuy = true;
+		_grownUp.IsNeedUpdate = false;
+		Assert.True(_grownUp.CanReceiveAll());
+
+		// level 1: the two level-1 rewards, not the level-10 one
+		bool _isRefused = false;
+		_grownUp.GetRewardAll(iErrorCode => _isRefused = iErrorCode != 0);
+		ServerAnswers(ePacketFormat_RPS.ReceiveGrownUpRewardsRes, iReply => iReply.ReceiveGrownUpRewardsRes = new ReceiveGrownUpRewardsRes() { errorCode = -3 });
+		WaitFor(() => _isRefused);
+		Assert.True(_grownUp.IsNeedUpdate);
+		Assert.Equal(0, Amount(const_DiamondID));
+		Assert.True(_grownUp.CanReceiveAll());
+
+		_grownUp.GetRewardAll(null);
+		ServerAnswers(ePacketFormat_RPS.ReceiveGrownUpRewardsRes, iReply =>
+		{
+			iReply.ReceiveGrownUpRewardsRes = new ReceiveGrownUpRewardsRes();
+			iReply.ReceiveGrownUpRewardsRes.gotList.Add(Items(const_DiamondID, 20));
+		});
+		WaitFor(() => Amount(const_DiamondID) == 20);
+		Assert.Equal(new[] { true, true, false }, _grownUp.grownUpDataList.Select(x => x.IsReceived));
+		Assert.False(_grownUp.CanReceiveAll());
+	}
+	#endregion
+
+	#region Auto recover
+	[Fact]
+	public void AutoRecover_Energy_CatchesUpTheMissedGaps_AndStopsAtTheLevelsLimit()
+	{
+		Login(Items(const_EnergyID, 10));
+		AutoRecoverModule _recover = Singleton<AutoRecoverModule>.Ins;
+		DateTime _now = Singleton<TimeModule>.Ins.ServerTime;
+		// the server's last recovery was two and a half gaps (360 s each) ago
+		Singleton<TimeModule>.Ins.LastEnergyRecoverTime = Utility.DateTimeToServerLong(_now.AddSeconds(-900));
+		_recover.SetLastServerEnergyRecoverTime();
+		EngineRunner.RunFor(0.5f);
+		Assert.Equal(12, Amount(const_EnergyID));
+		Assert.InRange(_recover.EnergyRecoverCountDown.TotalSeconds, 170, 180);
+
+		// one short of level 1's 50: the next gap fills it, and none come after
+		Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemID = const_EnergyID, itemAmount = 49 });
+		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now.AddSeconds(181)));
+		EngineRunner.RunFor(0.5f);
+		Assert.Equal(50, Amount(const_EnergyID));
+		Assert.False(_recover.IsExistEnergyRecoverTime());
+		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now.AddSeconds(3600)));
+		EngineRunner.RunFor(0.5f);
+		Assert.Equal(50, Amount(const_EnergyID));
+	}
+	#endregion
+
 	#region Purchase
 	[Fact]
 	public void IAP_UnpaidPurchase_IsRefused_AndGrantsNothing()
@@ -239,6 +635,33 @@ public class EconomyTests
 		Assert.Equal(1, _store.nowBuyCount);
 		// the row's refresh already sees the sold-out count
 		Assert.Equal(1, _shownBuyCount);
+	}
+	[Fact]
+	public void Store_Refresh_IsFreeOfferPricedByItsCount_ReplacesTheProducts_AndStopsWithoutPaidRows()
+	{
+		Login(Items(const_DiamondID, 100));
+		StoreModule _storeModule = Singleton<StoreModule>.Ins;
+		// refreshed twice today: the third of the three offers costs 20 + 2 x 10 diamonds
+		ListStore(new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1" });
+		Assert.False(_storeModule.GetOpenResetCountOffStates(const_StoreID));
+		Assert.Equal("40", _storeModule.GetResetCost(const_StoreID));
+
+		bool _isRefilled = false, _isDone = false;
+		Singleton<StoreNetWorkModule>.Ins.RequestResetStoreBuyCount(const_StoreID, () => _isRefilled = true, () => _isDone = true);
+		ServerAnswers(ePacketFormat_RPS.StoreResetRes, iReply =>
+		{
+			iReply.StoreResetRes = new StoreResetRes() { resetCount = 3 };
+			iReply.StoreResetRes.productList.Add(new ProductClass() { productSID = 12, itemID = const_ShardID, itemSet = 1, maxBuyCount = 3, currencyType = const_DiamondID, price = 10, condition = "-1" });
+			iReply.StoreResetRes.costList.Add(Items(const_DiamondID, 60));
+		});
+		WaitFor(() => _isDone);
+
+		Assert.True(_isRefilled);
+		Assert.Equal(60, Amount(const_DiamondID));
+		Assert.Equal(new[] { 12 }, _storeModule.GetStoreTypeProductList(const_StoreID).Select(x => x.productSID));
+		Assert.Equal(3, _storeModule.GetStoreHaveResetCount(const_StoreID));
+		// the offers are used up and this store sells no paid refreshes
+		Assert.True(_storeModule.GetOpenResetCountOffStates(const_StoreID));
 	}
 	#endregion
 }

@@ -1,0 +1,31 @@
+using System;
+
+/// <summary>
+/// 一般的堆疊介面：不帶開啟參數、不收訊息，返回鍵播放返回音效後關閉自己；
+/// 各介面只覆寫與此不同的部分
+/// </summary>
+public abstract class ClosableMainUIBase : MainUIBase
+{
+    public override void OnCreateUISend(params object[] iObject)
+    {
+    }
+
+    public override void OnEscKeyCalled()
+    {
+        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
+        this.DesrtoyUIView_MySelf();
+    }
+
+    public override void OnDirectlyCloseThisUI()
+    {
+        Destroy(this.gameObject);
+    }
+
+    public override void OnUIMessage(params object[] iObject)
+    {
+    }
+
+    public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)
+    {
+    }
+}

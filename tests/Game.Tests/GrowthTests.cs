@@ -1,0 +1,610 @@
+// Tests of role growth and what feeds it: the growth views and the requests they make, answered by
+// the Virtual Server where it answers and otherwise by the server's reply handed to NetWorkModule's
+// own receive path, and the modules that keep the state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using com.teldatia.game.protobuf;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class GrowthTests
+{
+	const int const_AriaSid = 1001;
+	const int const_BernSid = 1011;
+	const int const_SwordSid = 501;
+	const int const_SpareSwordSid = 502;
+	const int const_SkillPointID = 200000014;
+	const int const_ExpBookID = 200300001;
+	const int const_GiftBoxID = 200000006;
+	const int const_RedGemID = 400000001;
+	const int const_PlateID = 1;
+
+	/// <summary>
+	/// The first scene's root holds the start component, as the player makes it.
+	/// </summary>
+	static GrowthTests()
+	{
+		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
+		{
+			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
+			{
+				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
+			}
+		};
+	}
+
+	/// <summary>
+	/// Starts the game, loads the settings, hands LoginModule a login reply (Aria at star 2 with
+	/// 400 exp, Bern at star 1, coins, Aria's shards, improve dust, skill points, exp books and a
+	/// gift box, the sword worn by Aria and a spare one), opens the home's bar and connects to the
+	/// Virtual Server.
+	/// </summary>
+	static void StartAndLogin(Action<LoginRes> iMore = null)
+	{
+		EngineRunner.Reset();
+		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
+		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
+		float _progress = 0f;
+		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
+		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
+
+		RoleClass _aria = new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 400, skillsLV = new SkillClass() };
+		LoginRes _login = new LoginRes()
+		{
+			playerInitClass = new PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1 },
+			myIconInfo = new IconClass() { leaderRole = _aria },
+			goddessInitClass = new GoddessClass(),
+		};
+		_login.roleInitClass.Add(_aria);
+		_login.roleInitClass.Add(new RoleClass() { roleSid = const_BernSid, roleID = 130000011, roleStar = 1, roleExp = 0, skillsLV = new SkillClass() });
+		_login.itemInitClass.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 5000 });
+		_login.itemInitClass.Add(new ItemClass() { itemSid = 2, itemID = 200100001, itemAmount = 15 });
+		_login.itemInitClass.Add(new ItemClass() { itemSid = 3, itemID = RPS_Const.IMPROVE_DUST_ID, itemAmount = 100 });
+		_login.itemInitClass.Add(new ItemClass() { itemSid = 4, itemID = const_SkillPointID, itemAmount = 3 });
+		_login.itemInitClass.Add(new ItemClass() { itemSid = 5, itemID = const_ExpBookID, itemAmount = 2 });
+		_login.itemInitClass.Add(new ItemClass() { itemSid = 6, itemID = const_GiftBoxID, itemAmount = 1 });
+		_login.equipInitClass.Add(new EquipClass() { equipSid = const_SwordSid, equipID = 300000001, equipLV = 0, roleSid = const_AriaSid });
+		_login.equipInitClass.Add(new EquipClass() { equipSid = const_SpareSwordSid, equipID = 300000001, equipLV = 0, roleSid = 0 });
+		if (iMore != null)
+		{
+			iMore(_login);
+		}
+		Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
+
+		// the home's bar above the views, as Home_UIView opens it
+		Global_NoneStackUI_All_UIView _bar = null;
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All", iView => _bar = iView);
+		WaitFor(() => _bar != null);
+		Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>();
+
+		bool _isConnected = false;
+		Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
+		Assert.True(_isConnected);
+	}
+
+	static RoleMain Aria { get { return Singleton<RoleMainModule>.Ins.GetRoleBySerialID(const_AriaSid); } }
+
+	static int Amount(int iItemID)
+	{
+		return Singleton<ItemModule>.Ins.GetItem(iItemID).amount;
+	}
+
+	static Equip Piece(int iSerialID)
+	{
+		return Singleton<EquipModule>.Ins.GetAllEquip().Find(iEquip => iEquip.numberSerialID == iSerialID);
+	}
+
+	static void WaitFor(Func<bool> iDone)
+	{
+		Assert.True(EngineRunner.RunUntil(iDone, 5f));
+	}
+
+	/// <summary>
+	/// The game server answers the request that is waiting: the reply goes through NetWorkModule's
+	/// receive path to the module's callback.
+	/// </summary>
+	static void ServerAnswers(RootPacket iReply)
+	{
+		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iReply);
+		EngineRunner.RunFor(0.2f);
+	}
+
+	/// <summary>A network module that keeps the other modules it uses from its Start.</summary>
+	static T Module<T>() where T : DataModuleBase
+	{
+		T _module = Singleton<T>.Ins;
+		EngineRunner.RunFrame();
+		return _module;
+	}
+
+	static T OpenView<T>(string iAssetID, params object[] iArgs) where T : MainUIBase
+	{
+		T _view = null;
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<T>(iAssetID, iView => _view = iView, iArgs);
+		WaitFor(() => _view != null);
+		EngineRunner.RunFrame();
+		return _view;
+	}
+
+	static void Click(GameObject iButton)
+	{
+		iButton.GetComponent<Button>().onClick.Invoke();
+	}
+
+	static GetObjClass Items(params int[] iIdAndAmount)
+	{
+		GetObjClass _obj = new GetObjClass();
+		for (int i = 0; i < iIdAndAmount.Length; i += 2)
+		{
+			_obj.itemList.Add(new ItemClass() { itemSid = iIdAndAmount[i], itemID = iIdAndAmount[i], itemAmount = iIdAndAmount[i + 1] });
+		}
+		return _obj;
+	}
+
+	#region Role level up, skill upgrade, star promote, transfer
+	[Fact]
+	public void ExpBook_ClickedInItsView_IsUsedThroughTheServer_AndTheViewRefreshesOnTheReply()
+	{
+		StartAndLogin();
+		Singleton<UIPreferecneModule>.Ins.setClickRoleMainData(Aria);
+		RoleGrowth_ExpBook _view = OpenView<RoleGrowth_ExpBook>("Role1");
+		_view.OnInitialSetting();
+		Transform _books = _view.transform.Find("Root_Books");
+		Assert.Equal(1, _books.childCount);
+		Transform _cell = _books.GetChild(0);
+		WaitFor(() => _cell.GetComponentInChildren<ItemIcon>() != null);
+
+		Click(_cell.GetComponentInChildren<ItemIcon>().gameObject);
+		// the Virtual Server takes the book and reports no change; the view reads the bag again
+		WaitFor(() => _cell == null);
+		Assert.Equal(1, _books.childCount);
+		Assert.Equal(400, Aria.Exp);
+		Assert.Equal(2, Amount(const_ExpBookID));
+	}
+
+	[Fact]
+	public void SkillUpgrade_FromTheSkillRow_RaisesTheSkill_AndTakesTheSkillPoint()
+	{
+		StartAndLogin();
+		RoleMain _aria = Aria;
+		int _level = _aria.GetSkill(SkillEnum.eSkillType.active).Level;
+
+		// as RoleGrowth_Skill joins its rows: each row hands its request to the growth network
+		// module, with the row's reply handler
+		RoleGrowth_Skill.SkillElement.SetCurrenReviewRole(_aria);
+		List<RoleGrowth_Skill.SkillElement> _upgraded = new List<RoleGrowth_Skill.SkillElement>();
+		RoleGrowth_Skill.SkillElement.SetRequestImproveLvAction(iElement =>
+		{
+			RoleGrowthNetWorkModule.SkillUpgradeReq _req = iElement.ToReq();
+			_req.ResponseAction += () => _upgraded.Add(iElement);
+			Singleton<RoleGrowthNetWorkModule>.Ins.UpgradeSkill(_req);
+		});
+		// a row copied from the view's prefab (a blank placeholder here)
+		GameObject _rowGO = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Skill_Row"));
+		RoleGrowth_Skill.SkillElement _row = _rowGO.AddComponent<RoleGrowth_Skill.SkillElement>();
+		_row.SetSkill(_aria.GetSkill(SkillEnum.eSkillType.active));
+
+		Click(_row.transform.Find("Skill_Button").gameObject);
+		WaitFor(() => _upgraded.Count == 1);
+		Assert.Equal(_level + 1, _aria.GetSkill(SkillEnum.eSkillType.active).Level);
+		Assert.Equal(2, Amount(const_SkillPointID));
+
+		// the next click runs only its own handler once
+		Click(_row.transform.Find("Skill_Button").gameObject);
+		WaitFor(() => _upgraded.Count >= 2);
+		EngineRunner.RunFor(0.5f);
+		Assert.Equal(2, _upgraded.Count);
+		Assert.Equal(_level + 2, _aria.GetSkill(SkillEnum.eSkillType.active).Level);
+	}
+
+	[Fact]
+	public void PromoteStar_ShowsShardsAndCost_AndItsButtonSendsThePromoteRequest()
+	{
+		StartAndLogin();
+		RoleMain _aria = Aria;
+		RoleGrowth_PromoteStar _view = OpenView<RoleGrowth_PromoteStar>("Role1");
+		bool _isPromoted = false;
+		_view.SetOnClickPromoteStarEvent(() => Singleton<RoleGrowthNetWorkModule>.Ins.RequestPromoteRoleStar(_aria.serialID, () => _isPromoted = true));
+		RoleMainWithShred _withShred = new RoleMainWithShred(_aria);
+		_view.OnSettingLayout(_withShred);
+
+		// star 2 to 3 takes 20 of Aria's shards and 2000 coins (RoleStarUpData)
+		Assert.Equal(15, _withShred.GetAmount_PromoteItem());
+		Assert.Equal(20, _withShred.GetAmount_ReqPromoteItem());
+		Assert.Equal("2000", _view.transform.Find("Txt_Cost").GetComponent<Text>().text);
+
+		Click(_view.transform.Find("Btn_Promote").gameObject);
+		WaitFor(() => _isPromoted);
+		// the Virtual Server accepts and reports no change
+		Assert.Equal(2, _aria.StarLv);
+	}
+
+	[Fact]
+	public void Transfer_Request_AndTheTransferredRoleKeepsItsSerialID_UnderTheNewMainID()
+	{
+		StartAndLogin();
+		RoleMainModule _roles = Singleton<RoleMainModule>.Ins;
+		RoleMain _aria = Aria;
+		bool _isDone = false;
+		Singleton<RoleGrowthNetWorkModule>.Ins.RequestRoleOnTransfer(_aria, () => _isDone = true);
+		WaitFor(() => _isDone);
+		// the Virtual Server's reply carries no role: Aria stays as she was
+		Assert.Equal(130000001, _aria.RoleMainID);
+
+		// a reply with the transferred role: the same role object, the next main ID of the line
+		_roles.TargetRoleOnTransfer(_aria, new RoleClass() { roleSid = const_AriaSid, roleID = 130000002, roleStar = 2, roleExp = 400, skillsLV = new SkillClass() });
+		Assert.Same(_aria, _roles.GetRoleBySerialID(const_AriaSid));
+		Assert.Equal(130000002, _aria.RoleMainID);
+		Assert.True(_roles.IsOwnedRolebyMainID(130000002));
+		Assert.False(_roles.IsOwnedRolebyMainID(130000001));
+		Assert.Equal(2, _roles.GetAllRole().Count);
+	}
+	#endregion
+
+	#region Equipment
+	[Fact]
+	public void EquipEnhance_TheReplysTotalsReachTheBagAndThePiece_AndARefusalChangesNothing()
+	{
+		StartAndLogin();
+		RoleGrowthNetWorkModule _net = Module<RoleGrowthNetWorkModule>();
+		Equip _sword = Aria.GetRoleEquip(eEquipParts.Weapon);
+
+		bool? _isBest = null;
+		_net.RequestEquipImprove(_sword, 1, iIsBest => _isBest = iIsBest);
+		GetObjClass _cost = Items(RPS_Const.COINS_ID, 4900, RPS_Const.IMPROVE_DUST_ID, 90);
+		GetObjClass _get = new GetObjClass();
+		_get.equipList.Add(new EquipClass() { equipSid = const_SwordSid, equipID = 300000001, equipLV = 1, roleSid = const_AriaSid });
+		EquipImproveRes _res = new EquipImproveRes();
+		_res.costList.Add(_cost);
+		_res.getList.Add(_get);
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.EquipImproveRes, EquipImproveRes = _res });
+		WaitFor(() => _isBest != null);
+		Assert.Equal(1, _sword.equipLV);
+		Assert.Equal(4900, Amount(RPS_Const.COINS_ID));
+		Assert.Equal(90, Amount(RPS_Const.IMPROVE_DUST_ID));
+		// Aria wears it already
+		Assert.False(_isBest.Value);
+
+		_isBest = null;
+		_net.RequestEquipImprove(_sword, 1, iIsBest => _isBest = iIsBest);
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.EquipImproveRes, EquipImproveRes = new EquipImproveRes() { errorCode = -1 } });
+		Assert.Null(_isBest);
+		Assert.Equal(1, _sword.equipLV);
+		Assert.Equal(4900, Amount(RPS_Const.COINS_ID));
+	}
+
+	[Fact]
+	public void EquipBreakdown_RemovesThePieces_AndTheDustFollowsThePreview()
+	{
+		StartAndLogin();
+		RoleGrowthNetWorkModule _net = Module<RoleGrowthNetWorkModule>();
+		EquipModule _equips = Singleton<EquipModule>.Ins;
+		Equip _spare = Piece(const_SpareSwordSid);
+
+		// a green tier 1 piece at enhance level 0 gives 10 dust (EquipBreakPowderData)
+		BreakdownItem _preview = _equips.GetBreakdownEqReturnItem(_spare);
+		Assert.Equal(10, _preview.ImproveDustAmout);
+
+		bool _isDone = false;
+		_net.RequestEquipsBreakdown(new List<Equip>() { _spare }, () => _isDone = true);
+		EquipBreakdownRes _res = new EquipBreakdownRes();
+		_res.getList.Add(Items(RPS_Const.IMPROVE_DUST_ID, 110));
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.EquipBreakdownRes, EquipBreakdownRes = _res });
+		WaitFor(() => _isDone);
+		Assert.Null(Piece(const_SpareSwordSid));
+		Assert.NotNull(Piece(const_SwordSid));
+		Assert.Equal(110, Amount(RPS_Const.IMPROVE_DUST_ID));
+	}
+	#endregion
+
+	#region Training
+	[Fact]
+	public void Training_ARoleEntersTheOpenRoom_AndTakingItsExpEmptiesTheRoom()
+	{
+		StartAndLogin();
+		TrainingModule _training = Singleton<TrainingModule>.Ins;
+		TrainingNetWorkModule _net = Module<TrainingNetWorkModule>();
+		DateTime _now = new DateTime(2024, 5, 1, 12, 0, 0);
+		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now));
+
+		TrainingModule.TrainingPuppet[] _rooms = null;
+		_net.RequestOpenTrainingPacket(iRooms => _rooms = iRooms);
+		OpenTrainingRes _open = new OpenTrainingRes() { speedUpCount = 2 };
+		_open.stakeData.Add(new StakeClass() { stakeID = 1, stakeLV = 1 });
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.OpenTrainingRes, OpenTrainingRes = _open });
+		WaitFor(() => _rooms != null);
+		Assert.Single(_rooms);
+		Assert.Contains(Aria, _training.GetNoneTrainingRole());
+		Assert.Equal(2, _net.GetRemainCount_AccelerateTraining());
+		// room 2 is the next to open
+		Assert.Equal(2, _training.GetQueue_SealTrainingRoom().trainingID);
+
+		Action _closeLoading = null;
+		_net.RequestRoleTrainingPacket(const_AriaSid, 1, 1, iClose => _closeLoading = iClose);
+		RoleTrainingRes _train = new RoleTrainingRes();
+		_train.costList.Add(Items(RPS_Const.COINS_ID, 4900));
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.RoleTrainingRes, RoleTrainingRes = _train });
+		WaitFor(() => _closeLoading != null);
+		TrainingModule.TrainingPuppet _room = _training.FindTargetTrainingPuppet(1);
+		Assert.Same(Aria, _room.RegisterRole);
+		Assert.Equal(1, _room.TrainingType.trainingID);
+		// the basic training takes its 60 minutes from now
+		Assert.InRange((_room.NextTime - _now).TotalMinutes, 60, 61);
+		Assert.DoesNotContain(Aria, _training.GetNoneTrainingRole());
+		Assert.Equal(4900, Amount(RPS_Const.COINS_ID));
+
+		// taking the exp: the reply echoes the request and brings the role's new exp
+		int? _costDiamond = null;
+		_net.RequestUseStakePacket(TrainingNetWorkModule.eUseStake.GainExp, 1, (iCost, iClose) => _costDiamond = iCost);
+		UseStakeRes _gain = new UseStakeRes();
+		GetObjClass _role = new GetObjClass();
+		_role.roleList.Add(new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 1000, skillsLV = new SkillClass() });
+		_gain.addList.Add(_role);
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.UseStakeRes, UseStakeRes = _gain, UseStakePacket = new UseStakePacket() { actionType = 3, trainingSetDataID = 1 } });
+		WaitFor(() => _costDiamond != null);
+		Assert.Equal(1000, Aria.Exp);
+		Assert.Null(_room.RegisterRole);
+		Assert.Same(Aria, _training.TrainingOverRole);
+		Assert.Contains(Aria, _training.GetNoneTrainingRole());
+	}
+	#endregion
+
+	#region Gems and astrolabe
+	/// <summary>Aria's plate 1 at level 1: two empty slots of the red colour.</summary>
+	static GemPlateClass AriasPlate()
+	{
+		GemPlateClass _plate = new GemPlateClass() { gemPlateID = const_PlateID, gemPlateLV = 1, partnerID = 130000001, serialID = const_AriaSid, state = 1 };
+		_plate.gemOrder.Add(new GemOrderClass());
+		_plate.gemOrder.Add(new GemOrderClass());
+		return _plate;
+	}
+
+	/// <summary>The gem plate view's start: the plates and the gem bag from the server.</summary>
+	static GemstoneNetWorkModule OpenGemPlate(params GemClass[] iBag)
+	{
+		GemstoneNetWorkModule _net = Module<GemstoneNetWorkModule>();
+		bool _isOpen = false;
+		_net.RequestAllOfAstrolabeForRole(() => _isOpen = true);
+		OpenGemPlateRes _plates = new OpenGemPlateRes();
+		_plates.gemPlateList.Add(AriasPlate());
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.OpenGemPlateRes, OpenGemPlateRes = _plates });
+		WaitFor(() => _isOpen);
+
+		bool _isBag = false;
+		_net.RequestGemstonesInBag(() => _isBag = true);
+		GemBagRes _bag = new GemBagRes();
+		_bag.gemList.AddRange(iBag);
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemBagRes, GemBagRes = _bag });
+		WaitFor(() => _isBag);
+		return _net;
+	}
+
+	static int PAtk(PropertyTypeWithValue[] iProperties)
+	{
+		return iProperties.Where(iProperty => iProperty.id == 3).Sum(iProperty => iProperty.value);
+	}
+
+	static void Inlay(GemstoneNetWorkModule iNet, Gemstone iGem, int iPosition)
+	{
+		GemstoneNetWorkModule.UseGemData _use = new GemstoneNetWorkModule.UseGemData();
+		_use.SetConventionCodeAndGemstone(GemstoneNetWorkModule.UseGemData.eType.Equip, iGem);
+		_use.SetPosition_GemLocation(iPosition);
+		_use.SetRoleData(Aria, Singleton<AstrolabeModule>.Ins.GetEquipAstrolabeBy(Aria));
+		bool _isDone = false;
+		_use.ResponseAction += () => _isDone = true;
+		iNet.RequestUseGemstone(_use);
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.UseGemRes, UseGemRes = new UseGemRes() { unLoadGemData = new GemClass() } });
+		WaitFor(() => _isDone);
+	}
+
+	[Fact]
+	public void GemInlay_OnTheOpenedPlate_GivesTheRoleTheGemsAndThePlatesProperties()
+	{
+		StartAndLogin(iLogin => iLogin.gemPlateList.Add(AriasPlate()));
+		AstrolabeModule _astrolabes = Singleton<AstrolabeModule>.Ins;
+		Assert.Equal(0, PAtk(_astrolabes.GetGemPropertyBy(Aria)));
+		GemstoneNetWorkModule _net = OpenGemPlate(new GemClass() { serialID = 31, gemID = const_RedGemID, gemLV = 1 }, new GemClass() { serialID = 32, gemID = const_RedGemID, gemLV = 1 });
+		Gemstone[] _bag = Singleton<GemstoneModule>.Ins.GetGemstonesInGemstonePack();
+		Assert.Equal(2, _bag.Length);
+
+		// a red gem at level 1 gives 10 physical attack
+		Inlay(_net, _bag[0], 0);
+		Assert.Single(Singleton<GemstoneModule>.Ins.GetGemstonesInGemstonePack());
+		Assert.Same(_bag[0], _astrolabes.GetEquipAstrolabeBy(Aria).EquipGemstone[0]);
+		Assert.Equal(10, PAtk(_astrolabes.GetGemPropertyBy(Aria)));
+		Assert.Equal(0, PAtk(_astrolabes.GetAstrPropertyBy(Aria)));
+
+		// both level 1 slots red: the plate's level 1 property (50) lights up; the two gems add up
+		// to 20 however often the plate is read again
+		Inlay(_net, _bag[1], 1);
+		Assert.Equal(20, PAtk(_astrolabes.GetGemPropertyBy(Aria)));
+		Assert.Equal(50, PAtk(_astrolabes.GetAstrPropertyBy(Aria)));
+		Inlay(_net, _bag[1], 1);
+		Assert.Equal(20, PAtk(_astrolabes.GetGemPropertyBy(Aria)));
+		Assert.Equal(10, _bag[0].GetMainPropertyValue());
+	}
+
+	[Fact]
+	public void GemStrengthen_FeedsTheGemsExp_AndALevelReachingTheCapIsKept()
+	{
+		StartAndLogin();
+		GemstoneNetWorkModule _net = OpenGemPlate(
+			new GemClass() { serialID = 31, gemID = const_RedGemID, gemLV = 1 }, new GemClass() { serialID = 32, gemID = const_RedGemID, gemLV = 1 },
+			new GemClass() { serialID = 33, gemID = const_RedGemID, gemLV = 3, gemExp = 90 }, new GemClass() { serialID = 34, gemID = const_RedGemID, gemLV = 1 });
+		GemstoneModule _gems = Singleton<GemstoneModule>.Ins;
+		Gemstone[] _bag = _gems.GetGemstonesInGemstonePack();
+		Gemstone _first = _bag.First(iGem => iGem.SerialID == 31);
+		Gemstone _second = _bag.First(iGem => iGem.SerialID == 32);
+		Gemstone _high = _bag.First(iGem => iGem.SerialID == 33);
+		Gemstone _fourth = _bag.First(iGem => iGem.SerialID == 34);
+
+		// each red gem gives 60 exp, a level takes 100
+		Strengthen(_net, _first, _second);
+		Assert.Equal(1, _first.Lv);
+		Assert.DoesNotContain(_second, _gems.GetGemstonesInGemstonePack());
+		Assert.Equal(9, Amount(RPS_Const.COINS_ID) % 10);
+
+		// 90 + 60 + 60: two levels, from 3 to the cap of 5
+		Strengthen(_net, _high, _first, _fourth);
+		Assert.Equal(5, _high.Lv);
+		Assert.True(_high.IsMaxLv);
+		Assert.Equal(30, _high.GetMainPropertyValue());
+	}
+
+	static void Strengthen(GemstoneNetWorkModule iNet, Gemstone iGem, params Gemstone[] iFood)
+	{
+		GemstoneNetWorkModule.GemLevelUpData _levelUp = new GemstoneNetWorkModule.GemLevelUpData();
+		_levelUp.OnStrengthGemSetting(iGem, iFood.ToList());
+		bool _isDone = false;
+		_levelUp.ResponseAction += () => _isDone = true;
+		iNet.RequestGemstoneStrenght(_levelUp);
+		GemLevelUpRes _res = new GemLevelUpRes();
+		_res.itemList.Add(Items(RPS_Const.COINS_ID, Amount(RPS_Const.COINS_ID) - 10 * iFood.Length - 1));
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemLevelUpRes, GemLevelUpRes = _res });
+		WaitFor(() => _isDone);
+	}
+
+	[Fact]
+	public void Astrolabe_Upgrade_OpensTheNextLevelsSlot()
+	{
+		StartAndLogin(iLogin => iLogin.gemPlateList.Add(AriasPlate()));
+		GemstoneNetWorkModule _net = Module<GemstoneNetWorkModule>();
+		Astrolabe _plate = Singleton<AstrolabeModule>.Ins.GetEquipAstrolabeBy(Aria);
+		Assert.Equal(2, _plate.UnlockSlotCount);
+		// level 2 costs a skill point and 500 coins (AstrUnlockData)
+		Assert.Equal(500, _plate.GetUnlockSetting_AstrUpgrade().goldCost);
+
+		bool _isDone = false;
+		_net.RequestAstrolabeUpgrade(const_AriaSid, _plate, () => _isDone = true);
+		GemPlateLevelUpRes _res = new GemPlateLevelUpRes();
+		_res.itemList.Add(Items(RPS_Const.COINS_ID, 4500, const_SkillPointID, 2));
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemPlateLevelUpRes, GemPlateLevelUpRes = _res });
+		WaitFor(() => _isDone);
+		Assert.Equal(2, _plate.GetLevel());
+		Assert.Equal(3, _plate.UnlockSlotCount);
+		Assert.Equal(Gemstone.Empty, _plate.EquipGemstone[2]);
+		Assert.Equal(4500, Amount(RPS_Const.COINS_ID));
+
+		// a refusal leaves the plate
+		_isDone = false;
+		_net.RequestAstrolabeUpgrade(const_AriaSid, _plate, () => _isDone = true);
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemPlateLevelUpRes, GemPlateLevelUpRes = new GemPlateLevelUpRes() { errorCode = -5 } });
+		Assert.False(_isDone);
+		Assert.Equal(2, _plate.GetLevel());
+	}
+	#endregion
+
+	#region Costume, compose, items, role library
+	[Fact]
+	public void Costume_TheShopShowsOwnedAndOnShowCostumes_AndOnlyAnOwnedOneIsWorn()
+	{
+		StartAndLogin();
+		Module<CostumeNetworkModule>();
+		CostumeModule _costumes = Singleton<CostumeModule>.Ins;
+		_costumes.GoToCostumeView(Aria);
+		GetAllCostumeRes _all = new GetAllCostumeRes();
+		_all.costumeList.Add(new CostumeClass() { costumeID = 189000001, costumeSid = 71, roleSid = -1 });
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GetAllCostumeRes, GetAllCostumeRes = _all });
+		GetCostumeShowRes _show = new GetCostumeShowRes();
+		_show.costumeShowList.Add(189000002);
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GetCostumeShowRes, GetCostumeShowRes = _show });
+		WaitFor(() => UnityEngine.Object.FindObjectOfType<SkinShop_UIView>() != null);
+		EngineRunner.RunFrame();
+
+		Transform _list = UnityEngine.Object.FindObjectOfType<SkinShop_UIView>().transform.Find("SkinShop_Mask/content");
+		Assert.Equal(2, _list.childCount);
+		Transform _dress = _list.GetChild(0);
+		Transform _swim = _list.GetChild(1);
+		Assert.True(_dress.Find("Have").gameObject.activeSelf);
+		Assert.False(_swim.Find("Have").gameObject.activeSelf);
+
+		Click(_dress.gameObject);
+		Assert.Equal(189000001, _costumes.GetUsedCostume(Aria).costumeID);
+		// the costume on show is not Aria's to wear
+		Click(_swim.gameObject);
+		Assert.Equal(189000001, _costumes.GetUsedCostume(Aria).costumeID);
+		Assert.Equal(eCostumeState.onsale, _costumes.GetCostume(189000002).costumeState);
+	}
+
+	[Fact]
+	public void Compose_TheRecipeTakesItsMaterialsTimesTheCount_AndIsSentFromTheView()
+	{
+		StartAndLogin();
+		ComposeResult _recipe = (ComposeResult)Singleton<ComposeModule>.Ins.GetLzt_ComposeReviewBy(eComposeType.General).Single();
+		// two exp books make a gift box: the two owned allow one
+		Assert.Equal(1, _recipe.GetMaxComposeCount());
+		Assert.True(Singleton<ComposeModule>.Ins.IsRedDotBy(eComposeType.General));
+		Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemSid = 5, itemID = const_ExpBookID, itemAmount = 5 });
+		Assert.Equal(2, _recipe.GetMaxComposeCount());
+		MixItemsPacket _packet = new ComposeReq(_recipe, 2).Packet;
+		Assert.Equal(1, _packet.mixID);
+		Assert.Equal(2, _packet.times);
+		Assert.Equal(4, _packet.useItemList.Single(iItem => iItem.itemID == const_ExpBookID).itemAmount);
+
+		Compose_MainUI _view = OpenView<Compose_MainUI>("Combine_main");
+		Click(_view.transform.Find("Add_Btn").gameObject);
+		Click(_view.transform.Find("Add_Btn").gameObject);
+		// no more than the materials allow
+		Assert.Equal("2", _view.transform.Find("Count_Text").GetComponent<Text>().text);
+		Click(_view.transform.Find("Compose_Btn").gameObject);
+		WaitFor(() => !Singleton<LoadingViewModule>.Ins.isLoading);
+	}
+
+	[Fact]
+	public void Backpack_UsesTheGiftBox_AndSellsAnExpBook_OneAtATime()
+	{
+		StartAndLogin();
+		Backpack_MainUI _view = OpenView<Backpack_MainUI>("Role0_Backpack_New");
+		// the gift box is picked in the first tab's list; it can be opened, not sold
+		Transform _list = _view.transform.Find("Backpack_Mask/content");
+		Text _name = _view.transform.Find("Name_Text").GetComponent<Text>();
+		for (int i = 0; i < _list.childCount && _name.text != "GiftBox"; i++)
+		{
+			Click(_list.GetChild(i).gameObject);
+		}
+		Assert.Equal("GiftBox", _name.text);
+		Assert.True(_view.transform.Find("Use_Btn").gameObject.activeSelf);
+		Assert.False(_view.transform.Find("Sell_Btn").gameObject.activeSelf);
+		Click(_view.transform.Find("Use_Btn").gameObject);
+		WaitFor(() => Amount(const_GiftBoxID) == 0);
+		// the Virtual Server's box gives 2 energy
+		Assert.Equal(2, Amount(RPS_Const.ENERGY_ID));
+
+		Click(_view.transform.Find("Tab_1").gameObject);
+		Assert.Equal("ExpBook", _name.text);
+		Click(_view.transform.Find("Sell_Btn").gameObject);
+		WaitFor(() => Amount(const_ExpBookID) == 1);
+	}
+
+	[Fact]
+	public void RoleLibrary_OneKeyReceive_ClaimsTheReachedStarReward_AndAimsAtTheNextOne()
+	{
+		StartAndLogin(iLogin =>
+		{
+			iLogin.roleInitClass[0].roleStar = 6;
+			iLogin.roleInitClass[1].roleStar = 4;
+		});
+		RoleLibraryNetWorkModule _library = Singleton<RoleLibraryNetWorkModule>.Ins;
+		LibraryType _star = _library.ToRecrodType_Star();
+		// 6 + 4 stars reach the 10-star reward
+		Assert.True(_library.IsRedDot());
+		Assert.Equal(10, _star.CurrentValue);
+		Assert.Equal(10, _star.NextTargetValue);
+
+		bool _isDone = false;
+		_library.Request_OneKeyToRecevieReward(_star, () => _isDone = true);
+		GetRoleLibRewardRes _res = new GetRoleLibRewardRes();
+		_res.getList.Add(Items(RPS_Const.DIAMOND_ID, 10));
+		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GetRoleLibRewardRes, GetRoleLibRewardRes = _res });
+		WaitFor(() => _isDone);
+		Assert.Equal(10, Amount(RPS_Const.DIAMOND_ID));
+		Assert.Equal(20, _star.NextTargetValue);
+		Assert.False(_star.IsRedDot());
+		Assert.False(Singleton<LoadingViewModule>.Ins.isLoading);
+	}
+	#endregion
+}
