@@ -75,8 +75,7 @@ public class ChatroomModule : DataModuleBase
     public bool AllianceChat_RedMode_Status = false;
 
     public bool SystemChat_RedMode_Status = false;
-    // Awake: the first chat broadcast creates this module and adds its message in the same frame.
-    void Awake()
+    void Start()
     {
         //--
         m_nowChannelType = eChatChannelType.World;

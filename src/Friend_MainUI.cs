@@ -23,7 +23,6 @@ public class Friend_MainUI : MainUIBase
 
     public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
     {
-        RequestFriendList(null);
     }
 
     public override void OnEscKeyCalled()

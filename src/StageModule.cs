@@ -624,8 +624,6 @@ public class StageModule : DataModuleBase
                 {
                     RPSUtility.Logic.SetToDataModule_ReturnDiff(_reward);
                 }
-                StageSectionData _section = GetSectionBySectionID(iSectionID);
-                if (_section != null) { _section.limitItemCount += iTimes; }
             }
             if (iCallBack != null) { iCallBack(_res.errorCode); }
         });

@@ -53,7 +53,7 @@ public class BattleTests
     /// to LoginModule (Aria alone in the PVE team in use), on the Virtual Server, with the parts of
     /// the home that the flow leans on as Home_UIView makes them (the global bar, the home scene).
     /// </summary>
-    public static void StartAtHome()
+    public static void StartAtHome(Action<LoginRes> iMore = null)
     {
         EngineRunner.Reset();
         SceneManager.LoadScene(SceneModule.const_FirstSceneName);
@@ -72,6 +72,10 @@ public class BattleTests
         _login.roleInitClass.Add(_aria);
         _login.itemInitClass.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 5000 });
         _login.teamInitClass.Add(new TeamClass() { teamID = (int)TeamType.PVE1, teamUse = 1, rolesSid = new List<int>() { -1, const_AriaSid, -1, -1, -1 } });
+        if (iMore != null)
+        {
+            iMore(_login);
+        }
         Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
 
         bool _isConnected = false;
@@ -91,15 +95,21 @@ public class BattleTests
     /// </summary>
     public static T ServerAnswers<T>(RootPacket iReply, float iMaxSeconds = 10f) where T : class
     {
-        NetWorkModule _net = Singleton<NetWorkModule>.Ins;
-        FieldInfo _request = typeof(NetWorkModule).GetField("m_lastSendSubPacket_WitchWaittingForRes", BindingFlags.Instance | BindingFlags.NonPublic);
-        FieldInfo _callBack = typeof(NetWorkModule).GetField("m_Server_CallBack", BindingFlags.Instance | BindingFlags.NonPublic);
-        Assert.True(EngineRunner.RunUntil(() => _request.GetValue(_net) is T && _callBack.GetValue(_net) != null, iMaxSeconds), "no " + typeof(T).Name + " was sent");
-        T _sent = (T)_request.GetValue(_net);
+        Assert.True(EngineRunner.RunUntil(() => Asked<T>() != null, iMaxSeconds), "no " + typeof(T).Name + " was sent");
+        T _sent = Asked<T>();
         iReply.packetID = (int)Enum.Parse(typeof(ePacketFormat_RPS), typeof(T).Name) + 1;
-        _net.OnReceive_Virtual_RootPacket(iReply);
+        Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iReply);
         EngineRunner.RunFrame();
         return _sent;
+    }
+
+    /// <summary>The request of type T whose reply NetWorkModule waits for; null when there is none.</summary>
+    public static T Asked<T>() where T : class
+    {
+        NetWorkModule _net = Singleton<NetWorkModule>.Ins;
+        object _request = typeof(NetWorkModule).GetField("m_lastSendSubPacket_WitchWaittingForRes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_net);
+        object _callBack = typeof(NetWorkModule).GetField("m_Server_CallBack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_net);
+        return _callBack != null ? _request as T : null;
     }
 
     /// <summary>The stage flow's start of a battle (the team editor's start button): the server gives the token, the battle of the team in use starts.</summary>

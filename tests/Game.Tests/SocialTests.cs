@@ -27,8 +27,8 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// Starts the game, loads the settings, logs in with a small login reply (player 7, level 30,
-	/// one role) and connects to the Virtual Server.
+	/// Starts the game, loads the settings, logs in with a small login reply (player 7, one role)
+	/// and connects to the Virtual Server.
 	/// </summary>
 	public SocialTests()
 	{
@@ -39,6 +39,11 @@ public class SocialTests
 		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
 		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
 
+		// The account login before it answered the server list.
+		AccountClientInfoLoginRes _account = new AccountClientInfoLoginRes();
+		_account.allServerList.Add(new ServerListClass { serverID = 1, serverName = "S1" });
+		Singleton<AccountModule>.Ins.Set_LastRes_AccountClientInfoLoginRes(_account);
+
 		RoleClass _leader = new RoleClass() { roleSid = 1001, roleID = 130000001, roleStar = 1, skillsLV = new SkillClass() };
 		LoginRes _login = new LoginRes()
 		{
@@ -47,6 +52,11 @@ public class SocialTests
 			goddessInitClass = new GoddessClass(),
 		};
 		_login.roleInitClass.Add(_leader);
+		// The teams in use, the arena's defence team (PVE6) and Wu Dou's.
+		foreach (TeamType _team in new[] { TeamType.PVE1, TeamType.PVE6, TeamType.WuDouPVP })
+		{
+			_login.teamInitClass.Add(new TeamClass() { teamID = (int)_team, teamUse = _team == TeamType.PVE1 ? 1 : 0, rolesSid = new List<int>() { 1001, -1, -1, -1, -1 } });
+		}
 		Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
 
 		bool _isConnected = false;
@@ -62,6 +72,24 @@ public class SocialTests
 	{
 		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iReply);
 		EngineRunner.RunFor(0.2f);
+	}
+
+	/// <summary>
+	/// The request that waits for the server's reply.
+	/// </summary>
+	static T Sent<T>() where T : class
+	{
+		object _packet = typeof(NetWorkModule).GetField("m_lastSendSubPacket_WitchWaittingForRes", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Singleton<NetWorkModule>.Ins);
+		Assert.IsType<T>(_packet);
+		return (T)_packet;
+	}
+
+	/// <summary>
+	/// No request waits for a reply.
+	/// </summary>
+	static void NothingSent()
+	{
+		Assert.Equal(-1, (int)typeof(NetWorkModule).GetField("m_LastSendRequestID_waittingReturn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Singleton<NetWorkModule>.Ins));
 	}
 
 	static void WaitFor(Func<bool> iDone)
@@ -80,11 +108,22 @@ public class SocialTests
 		WaitFor(() => _global != null);
 		Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>();
 		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
+		Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = new GameObject("HomeBG");
+		new GameObject("home_hero").transform.SetParent(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.transform);
 		return _global;
 	}
 
+	/// <summary>
+	/// A tap: a toggle that the button's click event listens to turns on, a button is clicked.
+	/// </summary>
 	static void Click(GameObject iButton)
 	{
+		BtnClickEvent _click = iButton.GetComponents<BtnClickEvent>().FirstOrDefault();
+		if (_click != null && _click.toggle != null)
+		{
+			_click.toggle.isOn = true;
+			return;
+		}
 		iButton.GetComponent<Button>().onClick.Invoke();
 	}
 
@@ -92,6 +131,7 @@ public class SocialTests
 	{
 		T _view = null;
 		WaitFor(() => (_view = UnityEngine.Object.FindObjectOfType<T>()) != null);
+		EngineRunner.RunFor(0.2f);
 		return _view;
 	}
 
@@ -138,6 +178,7 @@ public class SocialTests
 		Click(Child(_global, "Chat"));
 		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
 		// The world channel asks for its history, newest first, and shows it oldest first.
+		Assert.Equal(-1, Sent<ChatHistoryPacket>().targetID);
 		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History(Message(8, "second"), Message(9, "first")) });
 		Assert.Equal(new[] { "first", "second" }, ShownMessages(_chat));
 
@@ -150,6 +191,723 @@ public class SocialTests
 		Assert.Equal(string.Empty, Child(_chat, "InputField").GetComponent<InputField>().text);
 		// A world message comes back to its sender by the broadcast, not by the reply.
 		Assert.Equal(new[] { "first", "second", "third" }, ShownMessages(_chat));
+	}
+
+	[Fact]
+	public void Chat_PrivateMessage_RaisesTheRedDots_AndTheReplyGoesToThatPlayer()
+	{
+		Global_NoneStackUI_All_UIView _global = OpenGlobalUI();
+		ChatroomModule _module = Singleton<ChatroomModule>.Ins;
+
+		// With the chat closed, a private message raises the bubble's dot and makes its sender the
+		// partner.
+		Broadcast(ChatroomModule.eChatChannelType.Private, Message(8, "psst"));
+		Assert.True(Child(_global, "RedDot").activeSelf);
+		Assert.True(_module.Private_RedMode_Status);
+		Assert.Equal(8, _module.m_nowPrivatePlayerID);
+		Assert.Equal(new[] { 8 }, _module.privatePlayers.Select(x => x.m_playerID));
+
+		Click(Child(_global, "Chat"));
+		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
+		Assert.False(Child(_global, "RedDot").activeSelf);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History() });
+
+		Click(Child(_chat, "Btn_Private"));
+		Assert.Equal(ChatroomModule.eChatChannelType.Private, _module.m_nowChannelType);
+		Assert.False(_module.Private_RedMode_Status);
+		// The private history is asked for with the partner's ID.
+		Assert.Equal(8, Sent<ChatHistoryPacket>().targetID);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History(Message(8, "psst"), Message(const_MyPlayerID, "hi")) });
+		Assert.Equal(new[] { "hi", "psst" }, ShownMessages(_chat));
+
+		Child(_chat, "InputField").GetComponent<InputField>().text = "ok";
+		Click(Child(_chat, "Btn_Send"));
+		Assert.Equal((int)ChatroomModule.eChatChannelType.Private, Sent<ChatPacket>().chatChannel);
+		Assert.Equal(8, Sent<ChatPacket>().targetID);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatRes, ChatRes = new ChatRes { errorCode = 0, message = "ok" } });
+		// My own private message is shown at once, in the conversation with the partner.
+		Assert.Equal(new[] { "hi", "psst", "ok" }, ShownMessages(_chat));
+	}
+	#endregion
+
+	#region Alliance
+	/// <summary>
+	/// Opens the alliance system as the home view's alliance button does.
+	/// </summary>
+	static Alliance_MainUI OpenAlliance()
+	{
+		Alliance_MainUI _alliance = null;
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Alliance_MainUI>("Alliance_MainUI", (Alliance_MainUI iAlliance_MainUI) =>
+		{
+			Singleton<GlobalSettingModule>.Ins.SetAllGlobalSetting(iAlliance_MainUI, eSettingState.OnStart);
+			Singleton<LoadingViewModule>.Ins.Loading();
+			_alliance = iAlliance_MainUI;
+		});
+		EngineRunner.RunFor(0.2f);
+		return UnityEngine.Object.FindObjectOfType<Alliance_MainUI>();
+	}
+
+	static AllianceClass AllianceRow(int iSid, string iName, int iMembers, int iRecruitLv)
+	{
+		return new AllianceClass { sid = iSid, name = iName, leaderName = "L" + iSid, lv = 1, members = iMembers, maxMembers = 20, recruitLv = iRecruitLv, recruitMessage = string.Empty, badgeID = 694000004 };
+	}
+
+	static AllianceListRes AllianceList(params AllianceClass[] iAlliances)
+	{
+		AllianceListRes _res = new AllianceListRes();
+		_res.allianceList.AddRange(iAlliances);
+		return _res;
+	}
+
+	/// <summary>The alliances the list shows, by name.</summary>
+	static string[] ShownAlliances()
+	{
+		EngineRunner.RunFrame();
+		return UnityEngine.Object.FindObjectsOfType<AllianceInfoHandler_UIComp>().Where(x => x.gameObject.activeInHierarchy)
+			.Select(x => Child(x, "Text_AllianceName").GetComponent<Text>().text).OrderBy(x => x).ToArray();
+	}
+
+	static void AddItem(int iItemID, int iAmount)
+	{
+		GetObjClass _get = new GetObjClass();
+		_get.itemList.Add(new ItemClass { itemSid = iItemID, itemID = iItemID, itemAmount = iAmount });
+		RPSUtility.Logic.SetToDataModule_ReturnDiff(_get);
+	}
+
+	[Fact]
+	public void Alliance_NotJoined_ListsAndAppliesAndSearches_ThenCreatesOne()
+	{
+		OpenGlobalUI();
+		Alliance_MainUI _main = OpenAlliance();
+		// Not in an alliance: the recommended list is asked for.
+		Assert.Equal(string.Empty, Sent<AllianceListPacket>().keyword);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceListRes, AllianceListRes = AllianceList(AllianceRow(11, "Open", 12, 1), AllianceRow(12, "Full", 20, 1), AllianceRow(13, "High", 5, 99)) });
+		Assert.Equal(new[] { "Full", "High", "Open" }, ShownAlliances());
+
+		// Only an alliance that is not full and whose level limit I reach can be applied to.
+		AllianceInfoHandler_UIComp _open = UnityEngine.Object.FindObjectsOfType<AllianceInfoHandler_UIComp>().First(x => x.gameObject.activeInHierarchy && Child(x, "Text_AllianceName").GetComponent<Text>().text == "Open");
+		Assert.True(Child(_open, "Btn_apply").activeSelf);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<AllianceInfoHandler_UIComp>(), x => x.gameObject.activeInHierarchy && Child(x, "Btn_apply").activeSelf);
+		Click(Child(_open, "Btn_apply"));
+		Assert.Equal(11, Sent<AllianceApplyPacket>().allianceSid);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceApplyRes, AllianceApplyRes = new AllianceApplyRes { errorCode = 0 } });
+		Assert.False(Child(_open, "Btn_apply").activeSelf);
+		Assert.True(Child(_open, "Btn_cancel").activeSelf);
+
+		// The filter hides full alliances without asking again.
+		Child(_main, "Toggle_NoneFull").GetComponent<Toggle>().isOn = true;
+		Click(Child(_main, "Toggle_NoneFull"));
+		Assert.Equal(new[] { "High", "Open" }, ShownAlliances());
+
+		// A search by name.
+		Click(Child(_main, "Btn_Search"));
+		GameObject _searchRoot = Child(_main, "Search_parent");
+		Child(_searchRoot.transform, "Bg_text").GetComponent<InputField>().text = "Op";
+		Click(Child(_searchRoot.transform, "Btn_Confirm"));
+		Assert.Equal("Op", Sent<AllianceListPacket>().keyword);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceListRes, AllianceListRes = AllianceList(AllianceRow(11, "Open", 12, 1)) });
+		Assert.Equal(new[] { "Open" }, ShownAlliances());
+
+		// Creating one: level 3 and 100 diamonds are needed.
+		AddItem(RPS_Const.PLAYER_EXP_ID, 600);
+		AddItem(RPS_Const.DIAMOND_ID, 150);
+		Click(Child(Child(_main, "Join_parent").transform, "Btn_Create"));
+		GameObject _createRoot = Child(_main, "Create_parent");
+		Child(_createRoot.transform, "InputField_Name").GetComponent<InputField>().text = "Mine";
+		Click(Child(_createRoot.transform, "Btn_Create"));
+		Assert.Equal("Mine", Sent<AllianceCreatePacket>().name);
+		Assert.Equal(694000001, Sent<AllianceCreatePacket>().badgeID);
+		AllianceCreateRes _created = new AllianceCreateRes { errorCode = 0, allianceSid = 21 };
+		_created.costList.Add(new GetObjClass());
+		_created.costList[0].itemList.Add(new ItemClass { itemSid = RPS_Const.DIAMOND_ID, itemID = RPS_Const.DIAMOND_ID, itemAmount = 50 });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceCreateRes, AllianceCreateRes = _created });
+
+		AllianceModule _alliance = Singleton<AllianceModule>.Ins;
+		Assert.True(_alliance.IsJoinAlliance);
+		Assert.Equal(21, _alliance.AllianceSID);
+		Assert.Equal("Mine", _alliance.AllianceName);
+		Assert.Equal(50, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		// The domain opens and asks for my alliance.
+		Assert.IsType<AllianceDomainPacket>(Sent<AllianceDomainPacket>());
+	}
+
+	static GetObjClass Items(params int[] iIDAndAmount)
+	{
+		GetObjClass _get = new GetObjClass();
+		for (int i = 0; i < iIDAndAmount.Length; i += 2)
+		{
+			_get.itemList.Add(new ItemClass { itemSid = iIDAndAmount[i], itemID = iIDAndAmount[i], itemAmount = iIDAndAmount[i + 1] });
+		}
+		return _get;
+	}
+
+	/// <summary>
+	/// In alliance 21 ("Mine", level 2, 150 exp): opens the alliance system and answers the domain
+	/// (2 donations, 1 box and 1 mining left, pit 2 being mined) and the lobby (me and one member).
+	/// </summary>
+	static Alliance_SubUI_Domain OpenMyAlliance()
+	{
+		Singleton<AllianceModule>.Ins.SetAllianceState(1);
+		OpenGlobalUI();
+		OpenAlliance();
+		Assert.True(Sent<AllianceDomainPacket>().isEnterFromHomepage);
+		AllianceClass _mine = AllianceRow(21, "Mine", 12, 1);
+		_mine.lv = 2;
+		_mine.maxMembers = 25;
+		AllianceDomainRes _domain = new AllianceDomainRes { myAlliance = _mine, exp = 150, rank = 3, boardContent = "hello", remainDonateCount = 2, remainSendBoxCount = 1, remainMiningCount = 1, isCanEditBoard = true };
+		_domain.miningPitList.Add(2);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = _domain });
+
+		Assert.IsType<AllianceLobbyPacket>(Sent<AllianceLobbyPacket>());
+		AllianceLobbyRes _lobby = new AllianceLobbyRes { myAlliance = _mine };
+		_lobby.memberList.Add(new AllianceMemberClass { playerID = const_MyPlayerID, vocation = 1, vocationName = "Leader", donateValue = 50, rank = 1, iconClass = new IconClass { accNickName = "Me" } });
+		_lobby.memberList.Add(new AllianceMemberClass { playerID = 8, vocation = 3, vocationName = "Member", donateValue = 20, rank = 2, iconClass = new IconClass { accNickName = "P8" } });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceLobbyRes, AllianceLobbyRes = _lobby });
+		return UnityEngine.Object.FindObjectOfType<Alliance_SubUI_Domain>();
+	}
+
+	[Fact]
+	public void Alliance_Domain_ShowsMyAlliance_AndADonationClearsItsRedDot()
+	{
+		Alliance_SubUI_Domain _domain = OpenMyAlliance();
+		Assert.Equal("hello", Child(Child(_domain, "Bg_Board").transform, "Text_content").GetComponent<Text>().text);
+		Assert.Equal("Mine", Child(Child(_domain, "Bg_Board").transform, "Text_Name").GetComponent<Text>().text);
+		Assert.Equal("12/25", Child(Child(_domain, "Bg_Board").transform, "Text_Num").GetComponent<Text>().text);
+		// Donations and mining are left, so their buttons show a dot.
+		Assert.True(Child(Child(_domain, "Btn_donate").transform, "NewTip").activeSelf);
+		Assert.True(Child(Child(_domain, "Btn_pit").transform, "NewTip").activeSelf);
+		Assert.False(Child(Child(_domain, "Btn_Box").transform, "NewTip").activeSelf);
+
+		// The lobby lists the members with their vocation.
+		Click(Child(_domain, "Btn_lobby"));
+		Alliance_SubUI_Lobby _lobby = FindView<Alliance_SubUI_Lobby>();
+		Assert.Equal(new[] { "Leader", "Member" }, _lobby.GetComponentsInChildren<Transform>().Where(x => x.name == "Text_Vocation").Select(x => x.GetComponent<Text>().text));
+		Assert.Equal("hello", Child(_lobby, "Text_Board").GetComponent<Text>().text);
+		Click(Child(UnityEngine.Object.FindObjectOfType<Alliance_MainUI>(), "Return_Btn"));
+
+		AddItem(RPS_Const.COINS_ID, 5000);
+		Click(Child(_domain, "Btn_donate"));
+		Alliance_SubUI_Donate _donate = FindView<Alliance_SubUI_Donate>();
+		Click(Child(Child(_donate, "Donate_List").transform, "Btn_Donate"));
+		Assert.Equal(692000001, Sent<AllianceDonatePacket>().donateID);
+		AllianceDonateRes _res = new AllianceDonateRes { errorCode = 0, remainDonateCount = 0, exp = 320 };
+		_res.costList.Add(Items(RPS_Const.COINS_ID, 4000));
+		_res.getList.Add(Items(RPS_Const.DIAMOND_ID, 5));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDonateRes, AllianceDonateRes = _res });
+
+		Assert.Equal(4000, Singleton<ItemModule>.Ins.GetItem(RPS_Const.COINS_ID).amount);
+		Assert.Equal(5, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		Assert.Equal(0, _domain.GetRemainCount_Donate());
+		// 320 exp reaches level 3 (300).
+		Assert.Equal(3, _domain.AllianceLV);
+		Assert.False(Child(Child(_domain, "Btn_donate").transform, "NewTip").activeSelf);
+
+		// With none left, another donation is not sent.
+		Click(Child(Child(_donate, "Donate_List").transform, "Btn_Donate"));
+		NothingSent();
+	}
+
+	static bool[] PitsBeingMined(Alliance_SubUI_Pit iPit)
+	{
+		return Child(iPit, "Pit_List").GetComponentsInChildren<Transform>(true).Where(x => x.name == "Mining").Select(x => x.gameObject.activeSelf).ToArray();
+	}
+
+	[Fact]
+	public void Alliance_MinePit_AndBonusBox_FollowTheRemainingCounts()
+	{
+		Alliance_SubUI_Domain _domain = OpenMyAlliance();
+
+		Click(Child(_domain, "Btn_pit"));
+		AlliancePitRes _pitState = new AlliancePitRes { remainMiningCount = 1 };
+		_pitState.miningPitList.Add(2);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AlliancePitRes, AlliancePitRes = _pitState });
+		Alliance_SubUI_Pit _pit = FindView<Alliance_SubUI_Pit>();
+		Assert.Equal(new[] { false, true, false }, PitsBeingMined(_pit));
+		Assert.False(Child(Child(_domain, "Btn_pit").transform, "NewTip").activeSelf);
+
+		Click(Child(_pit, "Pit_List").GetComponentsInChildren<Transform>(true).Where(x => x.name == "Btn_Mining").First().gameObject);
+		Assert.Equal(1, Sent<AllianceMiningPacket>().pitNumber);
+		AllianceMiningRes _mined = new AllianceMiningRes { errorCode = 0, remainMiningCount = 0 };
+		_mined.miningPitList.AddRange(new[] { 1, 2 });
+		_mined.getList.Add(Items(RPS_Const.COINS_ID, 10));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceMiningRes, AllianceMiningRes = _mined });
+		Assert.Equal(new[] { true, true, false }, PitsBeingMined(_pit));
+		Assert.Equal(10, Singleton<ItemModule>.Ins.GetItem(RPS_Const.COINS_ID).amount);
+		// No mining left: a click sends nothing.
+		Click(Child(_pit, "Pit_List").GetComponentsInChildren<Transform>(true).Where(x => x.name == "Btn_Mining").Last().gameObject);
+		NothingSent();
+		// Back on the domain, my alliance is asked for again.
+		Click(Child(UnityEngine.Object.FindObjectOfType<Alliance_MainUI>(), "Return_Btn"));
+		Assert.IsType<AllianceDomainPacket>(Sent<AllianceDomainPacket>());
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1), remainSendBoxCount = 1 } });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceLobbyRes, AllianceLobbyRes = new AllianceLobbyRes { myAlliance = AllianceRow(21, "Mine", 12, 1) } });
+
+		// A member sent a box: its button shows a dot until the boxes are seen.
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Alliance, AllianceBC = new AllianceBC { type = (int)AllianceModule.eState.HaveBox } });
+		Assert.True(Child(Child(_domain, "Btn_Box").transform, "NewTip").activeSelf);
+		Click(Child(_domain, "Btn_Box"));
+		AllianceBoxListRes _boxes = new AllianceBoxListRes();
+		_boxes.boxList.Add(new AllianceBoxClass { boxSid = 31, boxDataID = 693000001, senderName = "P8", isOpened = false });
+		_boxes.boxList.Add(new AllianceBoxClass { boxSid = 32, boxDataID = 693000001, senderName = "P9", isOpened = true });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxListRes, AllianceBoxListRes = _boxes });
+		Alliance_SubUI_Box _box = FindView<Alliance_SubUI_Box>();
+		Assert.False(Child(Child(_domain, "Btn_Box").transform, "NewTip").activeSelf);
+		GameObject[] _open = Child(_box, "Box_List").GetComponentsInChildren<Transform>(true).Where(x => x.name == "Btn_Open").Select(x => x.gameObject).ToArray();
+		Assert.Equal(new[] { true, false }, _open.Select(x => x.activeSelf));
+
+		Click(_open[0]);
+		Assert.Equal(31, Sent<AllianceBoxOpenPacket>().boxSid);
+		AllianceBoxOpenRes _opened = new AllianceBoxOpenRes { errorCode = 0 };
+		_opened.getList.Add(Items(RPS_Const.DIAMOND_ID, 20));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxOpenRes, AllianceBoxOpenRes = _opened });
+		Assert.False(_open[0].activeSelf);
+		Assert.Equal(20, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+
+		// One box may be sent today; after sending the domain and the list are asked for again.
+		Assert.True(Child(_box, "Btn_Send").activeSelf);
+		Click(Child(_box, "Btn_Send"));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxSendRes, AllianceBoxSendRes = new AllianceBoxSendRes { errorCode = 0 } });
+		Assert.False(Sent<AllianceDomainPacket>().isEnterFromHomepage);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1), remainSendBoxCount = 0 } });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxListRes, AllianceBoxListRes = _boxes });
+		Assert.False(Child(_box, "Btn_Send").activeSelf);
+	}
+
+	static string[] ShownRankNames(Alliance_SubUI_Rank iRank)
+	{
+		EngineRunner.RunFrame();
+		return Child(iRank, "Rank_List").GetComponentsInChildren<Transform>(false).Where(x => x.name == "Text_PlayerName").Select(x => x.GetComponent<Text>().text).ToArray();
+	}
+
+	[Fact]
+	public void Alliance_RankBoards_AndTheRecruitSetting()
+	{
+		Alliance_SubUI_Domain _domain = OpenMyAlliance();
+
+		// The rank opens on my alliance's contributions, with my own row from the member list.
+		Click(Child(_domain, "Btn_rank"));
+		Alliance_SubUI_Rank _rank = FindView<Alliance_SubUI_Rank>();
+		Assert.Equal((int)AllianceNetWorkModule.RankBoardReq.eRank.Member, Sent<AllianceRankPacket>().rankType);
+		AllianceRankRes _members = new AllianceRankRes();
+		_members.memberList.Add(new AllianceMemberClass { playerID = const_MyPlayerID, donateValue = 50, rank = 1, iconClass = new IconClass { accNickName = "Me" } });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceRankRes, AllianceRankRes = _members });
+		Assert.Equal(new[] { "Me" }, ShownRankNames(_rank));
+		Assert.Equal("50", Child(Child(_rank, "Rank_box_MyRankInfo").transform, "Text_Value").GetComponent<Text>().text);
+
+		Click(Child(_rank, "Btn_Toggle2"));
+		Assert.Equal((int)AllianceNetWorkModule.RankBoardReq.eRank.Alliance, Sent<AllianceRankPacket>().rankType);
+		AllianceRankRes _alliances = new AllianceRankRes { myAlliance = new AllianceRankClass { name = "Mine", exp = 150, rank = 2, badgeID = 694000004 } };
+		_alliances.rankList.Add(new AllianceRankClass { name = "Top", exp = 900, rank = 1, badgeID = 694000001 });
+		_alliances.rankList.Add(new AllianceRankClass { name = "Mine", exp = 150, rank = 2, badgeID = 694000004 });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceRankRes, AllianceRankRes = _alliances });
+		Assert.Equal(new[] { "Top", "Mine" }, ShownRankNames(_rank));
+		Assert.Equal("150", Child(Child(_rank, "Rank_box_MyRankInfo").transform, "Text_Value").GetComponent<Text>().text);
+		// The contributions were kept: going back asks nothing.
+		Click(Child(_rank, "Btn_Toggle1"));
+		NothingSent();
+		Assert.Equal(new[] { "Me" }, ShownRankNames(_rank));
+		Click(Child(UnityEngine.Object.FindObjectOfType<Alliance_MainUI>(), "Return_Btn"));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1) } });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceLobbyRes, AllianceLobbyRes = new AllianceLobbyRes { myAlliance = AllianceRow(21, "Mine", 12, 1) } });
+
+		// Recruiting: the level is kept between the join limit (2) and the level cap (3).
+		Click(Child(_domain, "Btn_lobby"));
+		Alliance_SubUI_Lobby _lobby = FindView<Alliance_SubUI_Lobby>();
+		Click(Child(_lobby, "Btn_Recruit"));
+		Alliance_SubUI_Recruit _recruit = FindView<Alliance_SubUI_Recruit>();
+		Click(Child(_recruit, "Less_btn"));
+		Assert.Equal("2", Child(_recruit, "Text_number").GetComponent<Text>().text);
+		Click(Child(_recruit, "plus_btn"));
+		Click(Child(_recruit, "plus_btn"));
+		Assert.Equal("3", Child(_recruit, "Text_number").GetComponent<Text>().text);
+		Click(Child(Child(_recruit, "prohibit").transform, "Btn"));
+		Click(Child(_recruit, "Confirm_btn"));
+		Assert.Equal((int)AllianceNetWorkModule.RecruitReq.eType.BanRecruit, Sent<AllianceRecruitPacket>().recruitCondition);
+		Assert.Equal(3, Sent<AllianceRecruitPacket>().recruitLv);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceRecruitRes, AllianceRecruitRes = new AllianceRecruitRes { errorCode = 0 } });
+		Assert.False(_recruit.gameObject.activeSelf);
+		Assert.Equal(AllianceNetWorkModule.RecruitReq.eType.BanRecruit, _lobby.RecruitReq.euType);
+		Assert.Equal(3, _lobby.RecruitReq.LimitLv);
+		// A closed alliance takes no applications.
+		Assert.False(_domain.MyAlliance.IsCanApply());
+	}
+
+	[Fact]
+	public void Alliance_KickedOut_LeavesTheSystem_AndTheOtherSystemsAskForMyAlliance()
+	{
+		OpenMyAlliance();
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Alliance, AllianceBC = new AllianceBC { type = (int)AllianceModule.eState.BeKickOut } });
+		Assert.False(Singleton<AllianceModule>.Ins.IsJoinAlliance);
+		Assert.Empty(Singleton<AllianceNetWorkModule>.Ins.GetLzt_Member());
+		// The alliance view tells the player and closes on OK.
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>());
+
+		// The account page asks the (virtual) server for my alliance: badge 694000004.
+		bool _isAnswered = false;
+		Singleton<AllianceNetWorkModule>.Ins.RequestAllianceDataToOtherSysPacket(() => _isAnswered = true);
+		WaitFor(() => _isAnswered);
+		Assert.True(Singleton<AllianceModule>.Ins.IsJoinAlliance);
+		Assert.Equal(50001, Singleton<AllianceModule>.Ins.AllianceSID);
+		Assert.Equal("Badge_04", Singleton<AllianceModule>.Ins.Badge.Resource);
+	}
+	#endregion
+
+	#region PvP
+	/// <summary>
+	/// Opens the coliseum as the home view does and answers its counts.
+	/// </summary>
+	static Coliseum_UIView OpenColiseum()
+	{
+		OpenGlobalUI();
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Coliseum_UIView>("Fight_Main", (Coliseum_UIView iColiseum) => Singleton<LoadingViewModule>.Ins.Loading());
+		Coliseum_UIView _coliseum = FindView<Coliseum_UIView>();
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ColiseumCountRes, ColiseumCountRes = new ColiseumCountRes { pvp_Count = 0, wudou_Count = 0 } });
+		return _coliseum;
+	}
+
+	static RoleClass Opponent()
+	{
+		return new RoleClass { roleSid = 9001, roleID = 130000001, roleStar = 1, skillsLV = new SkillClass() };
+	}
+
+	static string[] Texts(GameObject iRoot, string iName)
+	{
+		EngineRunner.RunFrame();
+		return iRoot.GetComponentsInChildren<Transform>(false).Where(x => x.name == iName).Select(x => x.GetComponent<Text>().text).ToArray();
+	}
+
+	[Fact]
+	public void PvP_Homepage_Reports_AndAChallengeWithItsScore()
+	{
+		Coliseum_UIView _coliseum = OpenColiseum();
+		Click(Child(_coliseum, "bounce_Btn02"));
+		Assert.IsType<PvPHomepagePacket>(Sent<PvPHomepagePacket>());
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPHomepageRes, PvPHomepageRes = new PvPHomepageRes { rank = 12, score = 340, remainCount = 0 } });
+		PvP_MainUI _pvp = FindView<PvP_MainUI>();
+		Assert.Equal("340", Child(_pvp, "Text_Score").GetComponent<Text>().text);
+		Assert.Equal("12", Child(_pvp, "Text_Rank").GetComponent<Text>().text);
+		// No free challenge left: a fight costs the arena's price.
+		int _cost;
+		Assert.True(Singleton<PvPNetWorkModule>.Ins.IsNeedBuyCountToStartFight(out _cost));
+		Assert.Equal(50, _cost);
+
+		Click(Child(_pvp, "Btn_Report"));
+		PvPBattleReportRes _reports = new PvPBattleReportRes();
+		_reports.reportList.Add(new PvPReportClass { isWin = true, fightingPower = 900, iconClass = new IconClass { accNickName = "P8" } });
+		_reports.reportList.Add(new PvPReportClass { isWin = false, fightingPower = 1200, iconClass = new IconClass { accNickName = "P9" } });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPBattleReportRes, PvPBattleReportRes = _reports });
+		Global_MainUI_BattleReport _reportView = FindView<Global_MainUI_BattleReport>();
+		Assert.Equal(new[] { "P8", "P9" }, Texts(_reportView.gameObject, "ReportName_Text"));
+
+		// The challenge pays with diamonds and gets the opponent's team and the fight's token.
+		AddItem(RPS_Const.DIAMOND_ID, 100);
+		RoleMain[] _opponents = null;
+		Singleton<PvPNetWorkModule>.Ins.Request_Challenge((bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) => _opponents = iOpponentTeam);
+		PvPChallengeRes _challenge = new PvPChallengeRes { errorCode = 0, remainCount = 0, token = 77 };
+		_challenge.costList.Add(Items(RPS_Const.DIAMOND_ID, 50));
+		_challenge.opponentTeam.Add(Opponent());
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPChallengeRes, PvPChallengeRes = _challenge });
+		Assert.Equal(new[] { 130000001 }, _opponents.Select(x => x.RoleMainID));
+		Assert.Equal(50, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+
+		// The won fight's result goes with that token, and the result shows the win's score.
+		Singleton<BattleResultModule>.Ins.SetBattleResulData_PVP(true);
+		Assert.Equal(77, Sent<PvPChallengeScorePacket>().fightToken);
+		Assert.Equal(1, Sent<PvPChallengeScorePacket>().winLose);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPChallengeScoreRes, PvPChallengeScoreRes = new PvPChallengeScoreRes { errorCode = 0 } });
+		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
+		Assert.Equal("30", Child(_result, "Text_Score").GetComponent<Text>().text);
+	}
+
+	static WuDouPlayerClass WuDouPlayer(int iPlayerID, int iRank)
+	{
+		return new WuDouPlayerClass { playerID = iPlayerID, rank = iRank, fightingPower = 1000 - iRank, iconClass = new IconClass { accNickName = "P" + iPlayerID }, serverName = "S1" };
+	}
+
+	/// <summary>From the coliseum into Wu Dou: the homepage, then the challenge list with my rank.</summary>
+	static WuDouPvP_MainUI EnterWuDouStage(int iMyRank)
+	{
+		Coliseum_UIView _coliseum = OpenColiseum();
+		Click(Child(_coliseum, "bounce_Btn03"));
+		WuDouHomepageRes _home = new WuDouHomepageRes { myRank = iMyRank, remainCount = 0, buyCount = 1, buyCost = 20 };
+		_home.topPlayerList.Add(WuDouPlayer(31, 1));
+		_home.topPlayerList.Add(WuDouPlayer(32, 2));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouHomepageRes, WuDouHomepageRes = _home });
+		WuDouPvP_MainUI _wuDou = FindView<WuDouPvP_MainUI>();
+
+		Click(Child(_wuDou, "Btn_PVP"));
+		WuDouPlayerListRes _list = new WuDouPlayerListRes { myRank = iMyRank };
+		_list.challengeList.Add(WuDouPlayer(41, iMyRank - 1));
+		_list.challengeList.Add(WuDouPlayer(42, iMyRank - 2));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouPlayerListRes, WuDouPlayerListRes = _list });
+		return _wuDou;
+	}
+
+	static void LeaveWuDou()
+	{
+		Singleton<UIViewStackModule>.Ins.Call_DirectlyDestroyUI(new List<Type> { typeof(WuDouPvP_MainUI), typeof(Coliseum_UIView) });
+		EngineRunner.RunFor(0.2f);
+	}
+
+	[Fact]
+	public void WuDou_ChallengeList_RankRewards_AndAChallengeWithItsRank()
+	{
+		WuDouPvP_MainUI _wuDou = EnterWuDouStage(8);
+		GameObject _stage = Child(_wuDou, "PVP_SubUI_Home");
+		Assert.Equal(new[] { "P41", "P42" }, Texts(_stage, "PlayerName_Text"));
+		Assert.Equal("8", Child(_stage.transform, "Text_MyRank").GetComponent<Text>().text);
+		// The first visit shows no rank drop.
+		Assert.False(Child(_wuDou, "Rank_down").activeSelf);
+		int _cost;
+		Assert.True(Singleton<WuDouPvPNetWorkModule>.Ins.IsNeedBuyCountToStartFight(out _cost));
+		Assert.Equal(20, _cost);
+
+		// The rank rewards: the top players and one row per rank range.
+		Click(Child(_wuDou, "Btn_Rank"));
+		WuDouPVP_MainUI_RankBonus _bonus = FindView<WuDouPVP_MainUI_RankBonus>();
+		Assert.Equal(new[] { "P31", "P32" }, Texts(_bonus.gameObject, "PlayerName_Text"));
+		Assert.Equal(new[] { "1", "2~10" }, Texts(_bonus.gameObject, "Text_Rank"));
+
+		// A challenge of the player ranked 7, won: the result shows the new rank and the climb.
+		WuDouPvPNetWorkModule.ChallengePlayer _target = Singleton<WuDouPvPNetWorkModule>.Ins.GetLzt_ChallengePlayer()[0];
+		Singleton<WuDouPvPNetWorkModule>.Ins.Request_Challenge(_target, (bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) => { });
+		Assert.Equal(41, Sent<WuDouChallengePacket>().targetPlayerID);
+		WuDouChallengeRes _challenge = new WuDouChallengeRes { errorCode = 0, token = 88 };
+		_challenge.opponentTeam.Add(Opponent());
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouChallengeRes, WuDouChallengeRes = _challenge });
+		Singleton<BattleResultModule>.Ins.SetBattleResulData_WuDouPVP(true);
+		EngineRunner.RunFor(0.2f);
+		Assert.Equal(88, Sent<WuDouResultPacket>().fightToken);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouResultRes, WuDouResultRes = new WuDouResultRes { errorCode = 0, myRank = 7 } });
+		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
+		Assert.Equal("7", Child(_result, "Text_Rank").GetComponent<Text>().text);
+		Assert.Equal("+1", Child(_result, "Text_RankDiff").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void WuDou_BeatenWhileAway_ShowsTheRankDrop_OnTheNextVisit()
+	{
+		EnterWuDouStage(8);
+		LeaveWuDou();
+		// Another player took my place; I come back from the coliseum.
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_PVPWD_MarQuee });
+		WuDouPvP_MainUI _wuDou = EnterWuDouStage(12);
+		GameObject _rankDown = Child(_wuDou, "Rank_down");
+		Assert.True(_rankDown.activeSelf);
+		Assert.Equal("8", Child(_rankDown.transform, "RankNumberOld_Text").GetComponent<Text>().text);
+		Assert.Equal("12", Child(_rankDown.transform, "RankNumberNew_Text").GetComponent<Text>().text);
+	}
+	#endregion
+
+	#region Friends
+	static FriendClass Friend(int iPlayerID, string iName, long iLastLogin, int iLv)
+	{
+		return new FriendClass { playerID = iPlayerID, name = iName, last_login_time = iLastLogin, player_lv = iLv, icon = new IconClass { accNickName = iName } };
+	}
+
+	[Fact]
+	public void Friends_ListedLastSeenFirst_DeletedOrChattedWith()
+	{
+		OpenGlobalUI();
+		Singleton<LoadingViewModule>.Ins.Loading(true, false);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Friend_MainUI>("Friends_main", (Friend_MainUI iFriendUIView) => Singleton<LoadingViewModule>.Ins.Loading());
+		EngineRunner.RunFor(0.2f);
+		FriendListRes _list = new FriendListRes();
+		_list.friendList.Add(Friend(8, "Old", 1000, 9));
+		_list.friendList.Add(Friend(9, "New", 5000, 1));
+		_list.friendList.Add(Friend(10, "SameTimeHigherLv", 1000, 20));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.FriendListRes, FriendListRes = _list });
+		Friend_MainUI _friends = FindView<Friend_MainUI>();
+		Assert.Equal(new[] { "New", "SameTimeHigherLv", "Old" }, Texts(_friends.gameObject, "name_Text"));
+
+		// Deleting asks the server, then the list again.
+		GameObject _oldRow = _friends.GetComponentsInChildren<Transform>().First(x => x.name == "name_Text" && x.GetComponent<Text>().text == "Old").parent.gameObject;
+		Click(Child(_oldRow.transform, "Btn_Delete"));
+		Click(Child(FindView<Global_TextDialog_UIView>(), "Btn_ok"));
+		Assert.Equal(8, Sent<DeleteFriendPacket>().playerID);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.DeleteFriendRes, DeleteFriendRes = new DeleteFriendRes { errorCode = 0 } });
+		Assert.IsType<FriendListPacket>(Sent<FriendListPacket>());
+
+		// Chatting opens the private channel with that friend.
+		GameObject _newRow = _friends.GetComponentsInChildren<Transform>().First(x => x.name == "name_Text" && x.GetComponent<Text>().text == "New").parent.gameObject;
+		Click(Child(_newRow.transform, "Btn_Chat"));
+		FindView<Chatroom_UIView>();
+		Assert.Equal(ChatroomModule.eChatChannelType.Private, Singleton<ChatroomModule>.Ins.m_nowChannelType);
+		Assert.Equal(9, Singleton<ChatroomModule>.Ins.m_nowPrivatePlayerID);
+	}
+
+	[Fact]
+	public void Friends_InvitedToEat_GiveEnergy_AndTheMealTimeIsUsedUp()
+	{
+		// Login put the player in the first meal time (eventDeadlineID 1).
+		Singleton<UIPreferecneModule>.Ins.BBQStatic = 1;
+		Singleton<UIPreferecneModule>.Ins.SetNowIsEatBBQTime();
+		OpenGlobalUI();
+		AddItem(RPS_Const.DIAMOND_ID, 100);
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<ActivityMain_UIView>("Activity_Main", (ActivityMain_UIView iActivityMainView) =>
+		{
+			iActivityMainView.OnGlobalSetting_forInitialSubUI();
+			Singleton<LoadingViewModule>.Ins.Loading();
+		}, eActivityType.Eat);
+		// The Virtual Server answers the friend list (ten friends).
+		BBQSystemMain_UIView _bbq = FindView<BBQSystemMain_UIView>();
+		EngineRunner.RunFor(0.5f);
+
+		// Invite all fills the four friend seats.
+		Click(Child(_bbq, "Btn_invitation_on"));
+		EngineRunner.RunFor(0.5f);
+		Click(Child(_bbq, "Btn_Eat"));
+		BBQFriendsPacket _eat = Sent<BBQFriendsPacket>();
+		Assert.Equal(4, _eat.bbqFriendList.Distinct().Count());
+		// The menu for a table of five.
+		Assert.Equal(696000005, _eat.menuID);
+		EngineRunner.RunFor(0.5f);
+
+		// Eaten: the next meal time is the second, and this one is used up.
+		Assert.Equal(-2, Singleton<UIPreferecneModule>.Ins.BBQStatic);
+		Assert.False(Child(_bbq, "Btn_Eat").activeSelf);
+	}
+	#endregion
+
+	#region Ranking
+	static GetRankingRes Ranking(RankingClass iMine, params RankingClass[] iRows)
+	{
+		GetRankingRes _res = new GetRankingRes { myRank = iMine };
+		_res.rankList.AddRange(iRows);
+		return _res;
+	}
+
+	[Fact]
+	public void Ranking_OpensOnTeamPower_AndThePagesAskTheirOwnBoard()
+	{
+		OpenGlobalUI();
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Ranking_UIView>("Rank_main", (Ranking_UIView iRankUIView) => iRankUIView.RankInitPage(eRankType.TeamPower));
+		EngineRunner.RunFor(0.5f);
+		Assert.Equal((int)eRankType.TeamPower, Sent<GetRankingPacket>().rankType);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetRankingRes, GetRankingRes = Ranking(
+			new RankingClass { ranking = 30, value = 100, iconClass = new IconClass { accNickName = "Me" } },
+			new RankingClass { ranking = 1, value = 900, iconClass = new IconClass { accNickName = "P8" } },
+			new RankingClass { ranking = 2, value = 800, iconClass = new IconClass { accNickName = "P9" } }) });
+		Ranking_UIView _rank = FindView<Ranking_UIView>();
+		Assert.Equal(new[] { "P8", "P9" }, Texts(Child(_rank, "Rank_List"), "Text_PlayerName"));
+		Assert.Equal("Me", Child(Child(_rank, "Rank_box_MyRankInfo").transform, "Text_PlayerName").GetComponent<Text>().text);
+
+		// The alliance page lists alliances by name; I am in none.
+		Click(Child(_rank, "Btn_Alliance"));
+		Assert.Equal((int)eRankType.Alliance, Sent<GetRankingPacket>().rankType);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetRankingRes, GetRankingRes = Ranking(null,
+			new RankingClass { ranking = 1, value = 25, allianceName = "Top", allianceBadgeID = 694000001 }) });
+		Assert.Equal(new[] { "Top" }, Texts(Child(_rank, "Rank_List"), "Text_PlayerName"));
+		Assert.False(Child(_rank, "Rank_box_MyRankInfo").activeSelf);
+	}
+	#endregion
+
+	#region Goddess
+	static Goddess_UIView OpenGoddess(int iExp)
+	{
+		OpenGlobalUI();
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Goddess_UIView>("Goddess_MainUI_CBT2", (Goddess_UIView gw) => Singleton<LoadingViewModule>.Ins.Loading());
+		EngineRunner.RunFor(0.5f);
+		Assert.IsType<GetGoddessExpPacket>(Sent<GetGoddessExpPacket>());
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetGoddessExpRes, GetGoddessExpRes = new GetGoddessExpRes { goddessExp = iExp } });
+		return FindView<Goddess_UIView>();
+	}
+
+	[Fact]
+	public void Goddess_ExpAndMood_RaiseTheLevelAndTheBuff()
+	{
+		Goddess_UIView _goddess = OpenGoddess(150);
+		GoddessModule _module = Singleton<GoddessModule>.Ins;
+		// 150 exp: past level 1's 100, so level 2 with 50 of its 200.
+		Assert.Equal(2, _module.GoddessLV);
+		Assert.Equal(50, _module.expCurrent);
+		Assert.Equal(200, _module.expRequire);
+
+		Click(Child(_goddess, "Btn_Exp"));
+		Assert.Equal((int)eGoddessExpType.one, Sent<UpGoddessExpPacket>().actionType);
+		UpGoddessExpRes _exp = new UpGoddessExpRes { errorCode = 0, goddessExp = 320 };
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.UpGoddessExpRes, UpGoddessExpRes = _exp });
+		Assert.Equal(3, _module.GoddessLV);
+		// A refused raise keeps the experience.
+		Click(Child(_goddess, "Btn_AutoExp"));
+		Assert.Equal((int)eGoddessExpType.auto, Sent<UpGoddessExpPacket>().actionType);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.UpGoddessExpRes, UpGoddessExpRes = new UpGoddessExpRes { errorCode = -1, goddessExp = 999 } });
+		Assert.Equal(320, _module.GoddessExpSum);
+
+		Assert.Equal(0, _module.GetGoddessMood().buffPercent);
+		Click(Child(_goddess, "Btn_Mood"));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.UpGoddessMoodRes, UpGoddessMoodRes = new UpGoddessMoodRes { errorCode = 0, moodBuffCount = 2 } });
+		Assert.Equal(20, _module.GetGoddessMood().buffPercent);
+		Assert.True(_module.isGetGoddessMoodMaximun());
+		// At the top mood nothing more is asked.
+		Click(Child(_goddess, "Btn_Mood"));
+		NothingSent();
+	}
+
+	[Fact]
+	public void Goddess_SummonsALockedForm_ThenChangesToIt()
+	{
+		// At login Aurora is in use; Luna was never summoned.
+		GoddessClass _login = new GoddessClass();
+		_login.goddessStateClass.Add(new GoddessStateClass { goddessID = 697000001, goddessSid = 51, useState = (int)eGoddessState.useing });
+		Singleton<GoddessModule>.Ins.SetGoddessFromServer(_login);
+		Goddess_UIView _view = OpenGoddess(0);
+		Goddess _aurora = Singleton<GoddessModule>.Ins.GetGoddess(697000001);
+		Goddess _luna = Singleton<GoddessModule>.Ins.GetGoddess(697000002);
+
+		// The form in use needs no summon.
+		Assert.False(Child(_view, "Btn_Summon").activeSelf);
+		Click(_view.GetComponentsInChildren<GoddessDataIcon>().First(x => x.GetGoddessData() == _luna).gameObject);
+		Assert.True(Child(_view, "Btn_Summon").activeSelf);
+
+		// A summon sends the table ID; the server gives the serial.
+		Click(Child(_view, "Btn_Summon"));
+		Assert.Equal((int)eGoddessActionType.summon, Sent<SummonGoddessPacket>().actionType);
+		Assert.Equal(697000002, Sent<SummonGoddessPacket>().goddessSid);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.SummonGoddessRes, SummonGoddessRes = new SummonGoddessRes { errorCode = 0, goddessSid = 52 } });
+		Assert.Equal(eGoddessState.unlock, _luna.goddessState);
+
+		// A change sends the serial; the old form is released.
+		Click(Child(_view, "Btn_Summon"));
+		Assert.Equal((int)eGoddessActionType.change, Sent<SummonGoddessPacket>().actionType);
+		Assert.Equal(52, Sent<SummonGoddessPacket>().goddessSid);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.SummonGoddessRes, SummonGoddessRes = new SummonGoddessRes { errorCode = 1 } });
+		Assert.Equal(eGoddessState.useing, _luna.goddessState);
+		Assert.Equal(eGoddessState.unlock, _aurora.goddessState);
+		Assert.False(Child(_view, "Btn_Summon").activeSelf);
+	}
+
+	[Fact]
+	public void GoddessWishPool_BuysStepByStep_UntilTheStepsRunOut()
+	{
+		OpenGlobalUI();
+		AddItem(RPS_Const.DIAMOND_ID, 120);
+		bool _isOpened = false;
+		Singleton<GoddessWishPoolModule>.Ins.OpenGoddessWishPoolWindow(() => _isOpened = true);
+		Assert.IsType<SyncGoddessWishPacket>(Sent<SyncGoddessWishPacket>());
+		// The server counts the next purchase from 1.
+		long _end = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddDays(2));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.SyncGoddessWishRes, SyncGoddessWishRes = new SyncGoddessWishRes { poolId = 698000001, count = 1, endTime = _end } });
+		WaitFor(() => _isOpened);
+		Global_MainUI_Goddess_Pool _pool = FindView<Global_MainUI_Goddess_Pool>();
+		Assert.Equal("50", Child(_pool, "Text_Cost").GetComponent<Text>().text);
+		Assert.Equal("2", Child(_pool, "Text_LastAmount").GetComponent<Text>().text);
+
+		Click(Child(_pool, "Btn_Wish"));
+		Assert.Equal(698000001, Sent<BuyGoddessWishRewardPacket>().poolId);
+		BuyGoddessWishRewardRes _bought = new BuyGoddessWishRewardRes { errorCode = 0 };
+		_bought.costList.Add(Items(RPS_Const.DIAMOND_ID, 70));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BuyGoddessWishRewardRes, BuyGoddessWishRewardRes = _bought });
+		Assert.Equal(70, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		// The second step costs 100: not enough diamonds, nothing is asked.
+		Assert.Equal("100", Child(_pool, "Text_Cost").GetComponent<Text>().text);
+		Click(Child(_pool, "Btn_Wish"));
+		NothingSent();
 	}
 	#endregion
 }

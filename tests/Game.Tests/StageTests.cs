@@ -1,0 +1,196 @@
+// Tests of the stage job: choosing an area and a section, the section's ready view, the team's
+// start, the battle, and the result the battle hands out (stars, rewards), driven as the game
+// drives them: the views' own buttons, requests through NetWorkModule on the Virtual Server, and
+// the server's replies handed back through NetWorkModule's own receive path (BattleTests.ServerAnswers).
+using System.Collections.Generic;
+using com.teldatia.game.protobuf;
+using UnityEngine;
+using Xunit;
+
+public class StageTests
+{
+	const int const_AreaID = 101000;
+
+	static void Click(GameObject iButton)
+	{
+		Assert.NotNull(iButton);
+		iButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineRunner.RunFrame();
+	}
+
+	/// <summary>Runs frames until the view is on the stack and its opening's loading is over.</summary>
+	static T WaitForView<T>() where T : MainUIBase
+	{
+		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(T)) && !Singleton<LoadingViewModule>.Ins.isGameLogicLoading, 10f), typeof(T).Name + " did not open");
+		return Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>
+	/// The adventure button opens the area map, which asks the server for the progress: the last
+	/// section reached, the areas of its region and the state of their sections.
+	/// </summary>
+	static Area_UIView_OB OpenTheMap(params SectionStateClass[] iSections)
+	{
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Area_UIView_OB>("Level_return_Main_new", iView => Singleton<LoadingViewModule>.Ins.Loading(false));
+		BattleTests.ServerAnswers<GetLastSectionPacket>(new RootPacket() { GetLastSectionRes = new GetLastSectionRes() { lastSectionID = BattleTests.const_WinSection } });
+		GetAreaByDifficultyRes _areas = new GetAreaByDifficultyRes();
+		_areas.areaStateList.Add(new AreaStateClass() { areaID = const_AreaID, areaState = (int)StageModule.eAreaStateType.NewOpen });
+		BattleTests.ServerAnswers<GetAreaByDifficultyPacket>(new RootPacket() { GetAreaByDifficultyRes = _areas });
+		GetSectionByAreaRes _sections = new GetSectionByAreaRes();
+		_sections.sectionStateList.AddRange(iSections);
+		BattleTests.ServerAnswers<GetSectionByAreaPacket>(new RootPacket() { GetSectionByAreaRes = _sections });
+		return WaitForView<Area_UIView_OB>();
+	}
+
+	static SectionStateClass Section(int iSectionID, StageModule.eSectionStateType iState, params int[] iStars)
+	{
+		SectionStateClass _state = new SectionStateClass() { sectionID = iSectionID, sectionState = (int)iState };
+		_state.starCount.AddRange(iStars);
+		return _state;
+	}
+
+	[Fact]
+	public void Stage_ChooseASection_GetReady_Fight_AndTheResultHandsOutStarsAndRewards()
+	{
+		BattleTests.StartAtHome();
+		StageModule _stage = Singleton<StageModule>.Ins;
+		Area_UIView_OB _map = OpenTheMap(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.NotClear),
+			Section(101000002, StageModule.eSectionStateType.Lock), Section(101000003, StageModule.eSectionStateType.Lock));
+		Assert.Equal(eStageDifficulty.Normal, _stage.nowStageDifficulty);
+		Assert.Equal(const_AreaID, _stage.nowArea.areaID);
+		Assert.Equal(new[] { BattleTests.const_WinSection }, _stage.GetOpenSectionListByAreaID(const_AreaID).ConvertAll(iSection => iSection.sectionID));
+
+		// The first section of the map, ready, and the team's start button.
+		Click(_map.GetGO(_map.transform, "Section/Level_01/Touch"));
+		SectionReady_OB _ready = WaitForView<SectionReady_OB>();
+		Assert.Equal(BattleTests.const_WinSection, _stage.nowSection.sectionID);
+		Click(_ready.GetGO(_ready.transform, "Ready_Btn"));
+		CharacterGrowth_Steam_UIView _team = WaitForView<CharacterGrowth_Steam_UIView>();
+		EngineRunner.RunFor(1f);
+		Click(_team.GetGO(_team.transform, "PVE_Btn"));
+		FightingPacket _fight = BattleTests.ServerAnswers<FightingPacket>(new RootPacket() { FightingRes = new FightingRes() { errorCode = 0, token = 77 } });
+		Assert.Equal(BattleTests.const_WinSection, _fight.sectionID);
+
+		// The battle is won; the server takes the result and gives the rewards and the next section.
+		Assert.True(EngineRunner.RunUntil(() => Singleton<BattleCenter>.Ins.GetBattleState() == BattleState.AfterBattle, 60f));
+		FightingResultRes _reply = new FightingResultRes() { errorCode = 0 };
+		_reply.newSections.Add(101000002);
+		GetObjClass _coins = new GetObjClass();
+		_coins.itemList.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 5300 });
+		_reply.rewardList.Add(_coins);
+		FightingResultPacket _result = BattleTests.ServerAnswers<FightingResultPacket>(new RootPacket() { FightingResultRes = _reply }, 15f);
+		Assert.Equal(77, _result.fightToken);
+
+		BattleResult_UIView _resultView = WaitForView<BattleResult_UIView>();
+		EngineRunner.RunFor(1f);
+		BattleResultModule _module = Singleton<BattleResultModule>.Ins;
+		Assert.Equal(new List<int>() { 1, 1, 1 }, _module.Stars);
+		Assert.Equal(300, _module.PlayerCoin);
+		Assert.Equal(5300, Singleton<PlayerModule>.Ins.coins.amount);
+		Assert.True(_resultView.GetGO(_resultView.transform, "Star_3").activeSelf);
+		Assert.Equal("300", _resultView.GetGO(_resultView.transform, "Text_Coin").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal(101000002, _stage.lastSection.sectionID);
+		Assert.Equal(101000002, _stage.NeedShowNewID);
+
+		// Back to the map: the battle is cleared, the team editor and the ready view close.
+		Click(_resultView.GetGO(_resultView.transform, "Btn_Back"));
+		EngineRunner.RunFor(3f);
+		Assert.Equal(BattleState.BeforeBattle, Singleton<BattleCenter>.Ins.GetBattleState());
+		Assert.False(Singleton<LoadingViewModule>.Ins.isGameLogicLoading);
+		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(BattleResult_UIView), typeof(CharacterGrowth_Steam_UIView), typeof(SectionReady_OB)));
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Area_UIView_OB)));
+	}
+
+	static SectionReady_OB OpenReady(int iSectionID)
+	{
+		StageModule _stage = Singleton<StageModule>.Ins;
+		_stage.OpenSectionReadyUI(_stage.GetSectionBySectionID(iSectionID));
+		SectionReady_OB _ready = WaitForView<SectionReady_OB>();
+		EngineRunner.RunFor(0.5f);
+		return _ready;
+	}
+
+	static void CloseReady(SectionReady_OB iReady)
+	{
+		Click(iReady.GetGO(iReady.transform, "Close_btn"));
+		Assert.True(EngineRunner.RunUntil(() => !Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(SectionReady_OB)), 5f));
+	}
+
+	[Fact]
+	public void Stage_ALockedSection_ShowsNoWayIn_AnOpenOneDoes()
+	{
+		BattleTests.StartAtHome();
+		OpenTheMap(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.NotClear),
+			Section(101000002, StageModule.eSectionStateType.Lock), Section(101000003, StageModule.eSectionStateType.CanNotPlay));
+
+		foreach (int _locked in new[] { 101000002, 101000003 })
+		{
+			SectionReady_OB _ready = OpenReady(_locked);
+			Assert.False(_ready.GetGO(_ready.transform, "Ready_Btn").activeSelf);
+			Assert.False(_ready.GetGO(_ready.transform, "OneSweep_Btn_Lock").activeSelf);
+			Assert.False(_ready.GetGO(_ready.transform, "TenSweep_Btn_Lock").activeSelf);
+			CloseReady(_ready);
+		}
+
+		SectionReady_OB _open = OpenReady(BattleTests.const_WinSection);
+		Assert.True(_open.GetGO(_open.transform, "Ready_Btn").activeSelf);
+	}
+
+	[Fact]
+	public void Stage_Sweep_NeedsEveryStar_TenNeedsTheVipLevel_RunsAreCutToTheEnergy_AndTheLimitedDropsCount()
+	{
+		// 25 energy, its next recovery a full gap away.
+		BattleTests.StartAtHome(iLogin =>
+		{
+			iLogin.itemInitClass.Add(new ItemClass() { itemSid = 2, itemID = RPS_Const.ENERGY_ID, itemAmount = 25 });
+			iLogin.energyRecoverTime = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime);
+		});
+		StageModule _stage = Singleton<StageModule>.Ins;
+		OpenTheMap(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.Clear, 1, 1, 1),
+			Section(101000002, StageModule.eSectionStateType.Clear, 1, 1, 0), Section(101000003, StageModule.eSectionStateType.NotClear));
+
+		// Two stars of three: the section cannot be swept (a dialog says so), nothing is asked.
+		SectionReady_OB _ready = OpenReady(101000002);
+		Click(_ready.GetGO(_ready.transform, "OneSweep_Btn_Lock"));
+		EngineRunner.RunFor(0.5f);
+		Assert.Null(BattleTests.Asked<SweepSectionPacket>());
+		Assert.NotNull(Object.FindObjectOfType<Global_TextDialog_UIView>());
+		CloseReady(_ready);
+
+		// Every star, but ten runs need VIP 2 (OtherSettingsData 7): a hint, nothing asked.
+		_ready = OpenReady(BattleTests.const_WinSection);
+		Assert.True(_ready.GetGO(_ready.transform, "TenSweep_Btn_Lock/Image").activeSelf);
+		Click(_ready.GetGO(_ready.transform, "TenSweep_Btn_Lock"));
+		EngineRunner.RunFor(0.5f);
+		Assert.Null(BattleTests.Asked<SweepSectionPacket>());
+		CloseReady(_ready);
+
+		// At VIP 2 ten runs are asked for, cut to what 25 energy pays at 6 each: 4. Two of the
+		// runs drop one of the section's limited item (Bern's shard): 2 of its 10 are taken.
+		RPSUtility.Logic.SetToDataModule_ReturnDiff(Items(RPS_Const.PLAYER_HV_EXP_ID, 600));
+		Assert.Equal(2, Singleton<PlayerModule>.Ins.vip);
+		_ready = OpenReady(BattleTests.const_WinSection);
+		Click(_ready.GetGO(_ready.transform, "TenSweep_Btn_Lock"));
+		SweepSectionRes _runs = new SweepSectionRes() { errorCode = 0 };
+		_runs.costList.Add(Items(RPS_Const.ENERGY_ID, 1));
+		_runs.rewardList.Add(Items(200100011, 1));
+		_runs.rewardList.Add(Items(RPS_Const.COINS_ID, 5100));
+		_runs.rewardList.Add(Items(200100011, 1));
+		_runs.rewardList.Add(Items(RPS_Const.COINS_ID, 5200));
+		SweepSectionPacket _sweep = BattleTests.ServerAnswers<SweepSectionPacket>(new RootPacket() { SweepSectionRes = _runs });
+		Assert.Equal(BattleTests.const_WinSection, _sweep.sectionID);
+		Assert.Equal(4, _sweep.times);
+		Assert.Equal(1, Singleton<PlayerModule>.Ins.energy.amount);
+		Assert.True(EngineRunner.RunUntil(() => _stage.GetSectionBySectionID(BattleTests.const_WinSection).limitItemCount > 0, 10f));
+		EngineRunner.RunFor(1f);
+		Assert.Equal(2, _stage.GetSectionBySectionID(BattleTests.const_WinSection).limitItemCount);
+	}
+
+	static GetObjClass Items(int iItemID, int iAmount)
+	{
+		GetObjClass _items = new GetObjClass();
+		_items.itemList.Add(new ItemClass() { itemSid = iItemID % 1000, itemID = iItemID, itemAmount = iAmount });
+		return _items;
+	}
+}
