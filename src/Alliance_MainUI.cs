@@ -167,6 +167,22 @@ public class Alliance_MainUI : MainUIBase
     }
     #endregion
 
+    /// <summary>徽章選擇(創建公會與大廳共用)：第一次在 iRoot 底下建立，之後沿用；iSetLayout 帶入開啟者</summary>
+    public static void OpenSelectBadge(Alliance_SubUI_SelectBadge iSelectBadgeUI, GameObject iRoot, Action<Alliance_SubUI_SelectBadge> iSetLayout)
+    {
+        if (iSelectBadgeUI != null)
+        {
+            iSetLayout(iSelectBadgeUI);
+            return;
+        }
+        Singleton<UIPrefabCreatorModule>.Ins.CreateSubUI("Alliance_SubUI_SelectBadge", (GameObject iViewGO) =>
+        {
+            Alliance_SubUI_SelectBadge _selectBadgeUI = iViewGO.AddComponent<Alliance_SubUI_SelectBadge>();
+            Utility.AddChild(iViewGO, iRoot, false);
+            iSetLayout(_selectBadgeUI);
+        });
+    }
+
     public void RemoveSystemRedDot()
     {
         Singleton<RedDotModule>.Ins.RemoveHomePageRedDot(eSystemIDData.Alliance);

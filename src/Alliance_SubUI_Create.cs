@@ -58,16 +58,10 @@ public class Alliance_SubUI_Create : SubUIBase
     private void OnClick_SelectBadge()
     {
         PlaySE("01_ClickInto");
-        if (m_selectBadgeUI != null)
+        Alliance_MainUI.OpenSelectBadge(m_selectBadgeUI, m_root_SelectBadge, (Alliance_SubUI_SelectBadge iSelectBadgeUI) =>
         {
-            m_selectBadgeUI.OnSettingLayout(this);
-            return;
-        }
-        Singleton<UIPrefabCreatorModule>.Ins.CreateSubUI("Alliance_SubUI_SelectBadge", (GameObject iViewGO) =>
-        {
-            m_selectBadgeUI = iViewGO.AddComponent<Alliance_SubUI_SelectBadge>();
-            Utility.AddChild(iViewGO, m_root_SelectBadge, false);
-            m_selectBadgeUI.OnSettingLayout(this);
+            m_selectBadgeUI = iSelectBadgeUI;
+            iSelectBadgeUI.OnSettingLayout(this);
         });
     }
 

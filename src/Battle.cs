@@ -46,6 +46,7 @@ public class Battle : DataModuleBase {
     private void SetMemberValue(int iStageSectionId, int iToken, List<GetObjClass> iRewardList, RoleMain[] iPlayerTeamData, Action<GameObject, bool, BattleResult_UIView.eBattleResultBackType> iPVE_complete_CallBack, bool iIsTorturial = false) {
         mIsTorturial = iIsTorturial;
         m_stageSectionId = iStageSectionId;
+        Singleton<UIPreferecneModule>.Ins.StageToFight_SectionID = iStageSectionId;
         m_token = iToken;
         m_rewardAmount = GetRewardAmout(iRewardList);
         m_playerTeamData = iPlayerTeamData;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// 聊天室：切換系統、世界、聯盟、私聊頻道，顯示該頻道的訊息並送出聊天。
 /// 訊息內容由 ChatMessageList_SubUI 依 ChatroomModule 目前的頻道顯示。
 /// </summary>
-public class Chatroom_UIView : MainUIBase
+public class Chatroom_UIView : ClosableMainUIBase
 {
     public enum eChatroomUIMessage
     {
@@ -37,19 +37,9 @@ public class Chatroom_UIView : MainUIBase
     private ChatroomModule m_chatroomModule;
 
     #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
     public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
     {
         RefreshMessage();
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack", string.Empty);
-        OnUIDismiss(() => DesrtoyUIView_MySelf());
     }
 
     public override void OnUIMessage(params object[] iObject)
@@ -81,11 +71,6 @@ public class Chatroom_UIView : MainUIBase
                 }
                 break;
         }
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
     }
     #endregion
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 研究所主畫面：目前的關卡、敵方剩餘血量、今日剩餘次數，挑戰按鈕進入研究所編隊。
 /// </summary>
-public class Experiment_Main_UIView : MainUIBase
+public class Experiment_Main_UIView : ClosableMainUIBase
 {
     private GameObject m_txt_Section;
     private GameObject m_txt_Progress;
@@ -13,10 +13,6 @@ public class Experiment_Main_UIView : MainUIBase
     private GameObject m_btn_Challenge;
 
     #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
     /// <summary>從戰鬥或編隊回來時重新取得進度</summary>
     public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
     {
@@ -31,18 +27,8 @@ public class Experiment_Main_UIView : MainUIBase
 
     public override void OnEscKeyCalled()
     {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack", string.Empty);
         Singleton<ExperimentModule>.Ins.GoBackMainUI = false;
-        OnUIDismiss(() => DesrtoyUIView_MySelf());
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
+        base.OnEscKeyCalled();
     }
     #endregion
 

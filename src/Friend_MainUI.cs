@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 好友：好友列表(最近上線的在前)，可私聊、刪除好友，或輸入玩家 ID 申請加好友。
 /// </summary>
-public class Friend_MainUI : MainUIBase
+public class Friend_MainUI : ClosableMainUIBase
 {
     private GameObject m_elmt_Template;
     private LoopVerticalScrollRect m_loop_Friend;
@@ -15,31 +15,6 @@ public class Friend_MainUI : MainUIBase
     private GameObject m_txt_NoFriend;
 
     private List<FriendClass> m_lzt_Friend = new List<FriendClass>();
-
-    #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack", string.Empty);
-        OnUIDismiss(() => DesrtoyUIView_MySelf());
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
-    }
-    #endregion
 
     void Awake()
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 女神許願池視窗：顯示下一次許願的花費、持有量、剩餘次數與活動剩餘時間，按下許願向伺服器購買獎勵。
 /// </summary>
-public class Global_MainUI_Goddess_Pool : MainUIBase
+public class Global_MainUI_Goddess_Pool : ClosableMainUIBase
 {
     private GameObject m_txt_Cost;
     private GameObject m_txt_Have;
@@ -14,28 +14,9 @@ public class Global_MainUI_Goddess_Pool : MainUIBase
     private GameObject m_btn_Wish;
 
     #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
     public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
     {
         ShowWishInfo();
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack", string.Empty);
-        DesrtoyUIView_MySelf();
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
     }
     #endregion
 

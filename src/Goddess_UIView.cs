@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 女神主畫面：女神化身列表、女神等級經驗與心情，可提升經驗、提升心情，以及召喚或切換化身。
 /// </summary>
-public class Goddess_UIView : MainUIBase
+public class Goddess_UIView : ClosableMainUIBase
 {
     private GameObject m_root_GoddessList;
     private GameObject m_txt_Lv;
@@ -19,28 +19,9 @@ public class Goddess_UIView : MainUIBase
     private List<GoddessDataIcon> m_icons = new List<GoddessDataIcon>();
 
     #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
     public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
     {
         ShowGoddessInfo();
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack", string.Empty);
-        OnUIDismiss(() => DesrtoyUIView_MySelf());
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
     }
     #endregion
 

@@ -79,18 +79,31 @@ public class PvPNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(new PvPChallengePacket(), (RootPacket iRootPacket) =>
         {
             PvPChallengeRes _res = iRootPacket.PvPChallengeRes;
-            if (_res.errorCode != 0)
+            if (_res.errorCode == 0)
             {
-                RPSUtility.Logic.UniversalErrorCode((eErrorCodeType)_res.errorCode);
-                iCallBack(false, 0, null);
-                return;
+                PvP_RemainChallengeCount = _res.remainCount;
+                m_fightToken = _res.token;
             }
-
-            RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.costList));
-            PvP_RemainChallengeCount = _res.remainCount;
-            m_fightToken = _res.token;
-            iCallBack(true, _res.token, ToTeam(_res.opponentTeam));
+            OnChallengeRes(_res.errorCode, _res.costList, _res.token, _res.opponentTeam, iCallBack);
         });
+    }
+
+    /// <summary>
+    /// A challenge's reply (arena or Wu Dou): an error goes to the shared error handler and
+    /// iCallBack is told it failed; otherwise the cost is paid and iCallBack gets the fight's token
+    /// and the opponent's team.
+    /// </summary>
+    public static void OnChallengeRes(int iErrorCode, List<GetObjClass> iCostList, int iToken, List<RoleClass> iOpponentTeam, Action<bool, int, RoleMain[]> iCallBack)
+    {
+        if (iErrorCode != 0)
+        {
+            RPSUtility.Logic.UniversalErrorCode((eErrorCodeType)iErrorCode);
+            iCallBack(false, 0, null);
+            return;
+        }
+
+        RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(iCostList));
+        iCallBack(true, iToken, ToTeam(iOpponentTeam));
     }
 
     /// <summary>
@@ -155,7 +168,7 @@ public class PvPNetWorkModule : DataModuleBase
     {
     }
 
-    static RoleMain[] ToTeam(List<RoleClass> iRoles)
+    public static RoleMain[] ToTeam(List<RoleClass> iRoles)
     {
         RoleMain[] _team = new RoleMain[iRoles.Count];
         for (int i = 0; i < iRoles.Count; i++)

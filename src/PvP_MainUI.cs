@@ -6,7 +6,7 @@ using UnityEngine;
 /// 爭霸賽主畫面：積分、名次與今日剩餘挑戰次數，可挑戰、編輯防守隊伍與查看戰報。
 /// 由競技場在取得首頁資料後開啟，資料以 SetHomeInfoData 帶入。
 /// </summary>
-public class PvP_MainUI : MainUIBase
+public class PvP_MainUI : ClosableMainUIBase
 {
     private enum eMain
     {
@@ -29,10 +29,6 @@ public class PvP_MainUI : MainUIBase
     }
 
     #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
     /// <summary>從編隊或戰鬥回來時重新要求首頁資料</summary>
     public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
     {
@@ -44,21 +40,6 @@ public class PvP_MainUI : MainUIBase
             ShowHomeInfo();
         };
         Singleton<PvPNetWorkModule>.Ins.RequestPvPHomepageInfo(_homeRequest);
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack", string.Empty);
-        DesrtoyUIView_MySelf();
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
     }
     #endregion
 
@@ -152,7 +133,17 @@ public class PvP_MainUI : MainUIBase
     /// <summary>挑戰：先在編隊畫面確認隊伍，按下開始後配對對手並進入戰鬥</summary>
     private void OnClick_Challenge()
     {
-        PlaySE("01_ClickInto");
+        OpenChallengeTeam(eEditTeamType.PVP, Singleton<PvPNetWorkModule>.Ins.Request_Challenge, Singleton<Battle>.Ins.PVP);
+    }
+
+    /// <summary>
+    /// 爭霸賽與武鬥大會的挑戰：編隊畫面按下開始後以 iRequestChallenge 向伺服器挑戰，
+    /// 成功時以使用中的隊伍與對手隊伍進入 iBattle
+    /// </summary>
+    public static void OpenChallengeTeam(eEditTeamType iTeamType, Action<Action<bool, int, RoleMain[]>> iRequestChallenge,
+        Action<int, RoleMain[], RoleMain[], Action<GameObject, bool, BattleResult_UIView.eBattleResultBackType>> iBattle)
+    {
+        Singleton<SoundModule>.Ins.PlaySE("01_ClickInto");
         Singleton<LoadingViewModule>.Ins.Loading(true, false);
         Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<CharacterGrowth_Steam_UIView>("Role0_team", (CharacterGrowth_Steam_UIView iTeamView) =>
         {
@@ -160,18 +151,18 @@ public class PvP_MainUI : MainUIBase
             iTeamView.OnPvPChallengeClick(() =>
             {
                 Singleton<LoadingViewModule>.Ins.Loading(true, false);
-                Singleton<PvPNetWorkModule>.Ins.Request_Challenge((bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) =>
+                iRequestChallenge((bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) =>
                 {
                     Singleton<LoadingViewModule>.Ins.Loading(false, false);
                     if (!iIsSuccess)
                     {
                         return;
                     }
-                    Singleton<Battle>.Ins.PVP(iToken, Singleton<TeamModule>.Ins.GetPVE_InUseTeam().GetAllMember(), iOpponentTeam,
+                    iBattle(iToken, Singleton<TeamModule>.Ins.GetPVE_InUseTeam().GetAllMember(), iOpponentTeam,
                         (GameObject iBattleSceneGObj, bool iIsWin, BattleResult_UIView.eBattleResultBackType iType) => { });
                 });
             });
-        }, eEditTeamType.PVP);
+        }, iTeamType);
     }
 
     private void OnClick_DefenceTeam()

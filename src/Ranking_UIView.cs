@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// 排行榜：依 eRankType 分頁向伺服器要求排行，列表顯示名次、玩家(或公會)與數值，最下方為自己的名次。
 /// 分頁按鈕以 eRankType 的名稱命名為 "Btn_" + 名稱。
 /// </summary>
-public class Ranking_UIView : MainUIBase
+public class Ranking_UIView : ClosableMainUIBase
 {
     private GameObject m_elmt_Template;
     private GameObject m_elmt_MyRank;
@@ -19,31 +19,6 @@ public class Ranking_UIView : MainUIBase
 
     private eRankType m_nowRankType;
     private List<RankingClass> m_lzt_Rank = new List<RankingClass>();
-
-    #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack", string.Empty);
-        OnUIDismiss(() => DesrtoyUIView_MySelf());
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
-    }
-    #endregion
 
     void Awake()
     {

@@ -8,20 +8,16 @@ using UnityEngine;
 /// 世界王編隊：「我的」頁編輯 WorldBossModule 保存的世界王隊伍，「好友」頁選一位好友支援，
 /// 開始挑戰後以目前魔王進入世界王戰鬥。
 /// </summary>
-public class WorldBoss_EditTeamUIView_CBT2 : EditTeamUIView_Base
+public class WorldBoss_EditTeamUIView_CBT2 : EditTeamUIView_MyTeamBase
 {
     void Start()
     {
-        GameObject tReturnBtn = CreateReturnButton_AndAutoAddParent();
-        tReturnBtn.AddComponent<ReturnBtnScript>();
-        tReturnBtn.GetComponent<ReturnBtnScript>().SetReturnBtnTitleName(eSystemIDData.WorldBoss);
-        tReturnBtn.GetComponent<ReturnBtnScript>().AddReturnBtnCloseEvent(OnEscKeyCalled);
-
         InitTeamEditGO(() =>
         {
             SetWorldBossTeamPageClick(eEditTeam.Btn_My);
             UIInitEnd();
         }, eEditTeamType.WorldBoss, RefreshPage, RefreshPage, OnClick_StartBattle, OnClick_TeamPage);
+        CreateReturnBtn(eSystemIDData.WorldBoss);
     }
 
     private void OnClick_TeamPage(eEditTeam iPage)
@@ -43,24 +39,7 @@ public class WorldBoss_EditTeamUIView_CBT2 : EditTeamUIView_Base
 
     private void RefreshRoleList()
     {
-        List<int> _team = Singleton<WorldBossModule>.Ins.MyTeam;
-        List<RoleMain> _roles = Singleton<RoleMainModule>.Ins.GetRoleMainOnlyOrder(Singleton<RoleMainModule>.Ins.GetAllRole(), NowCondition, NowOrder);
-        AddMyHeroContentForLoop(_roles, (Transform iTrans, int iNum) =>
-        {
-            if (iNum >= _roles.Count)
-            {
-                return;
-            }
-
-            MyHeroMember _member = iTrans.gameObject.GetorAddComponent<MyHeroMember>();
-            _member.RoleMain = _roles[iNum];
-            _member.FatherGo = iTrans.gameObject;
-            _member.InfoContents = GetGOs(iTrans, EnumToStringArray<eInfoContent>());
-            _member.FightPower = BattleValueInterFace.GetRolesPower(_roles[iNum]);
-            _member.SetTeamStatus(_team.Contains(_roles[iNum].serialID));
-            iTrans.gameObject.SetActive(true);
-            SetInfoContent(_member, OnClickRole);
-        });
+        ShowMyRoles(Singleton<WorldBossModule>.Ins.MyTeam, OnClickRole);
     }
 
     private void RefreshFriendList()
@@ -124,28 +103,9 @@ public class WorldBoss_EditTeamUIView_CBT2 : EditTeamUIView_Base
         WorldBossData _boss = _worldBoss.WorldBossData;
         WorldBossGroupData _group = _worldBoss.WorldBossGroupData;
 
-        List<RoleMain> _team = new List<RoleMain>();
-        foreach (int _sid in _worldBoss.MyTeam)
-        {
-            _team.Add(Singleton<RoleMainModule>.Ins.GetRoleBySerialID(_sid));
-        }
         WorldBossInvitedClass _friend = _worldBoss.FriendList.Find(x => x.playerID == _worldBoss.SupportFriendID);
-        if (_friend != null)
-        {
-            _team.Add(new RoleMain(_friend.detailClass.iconClassData.leaderRole));
-        }
-        RoleMain[] _player = Singleton<RoleMainModule>.Ins.GetSortPosForTeam(_team).ToArray();
-
-        int[] _skillLv = new int[9];
-        for (int i = 0; i < _skillLv.Length; i++)
-        {
-            _skillLv[i] = _boss.boss1_Lv;
-        }
-        RoleMain[] _enemy = new RoleMain[]
-        {
-            new RoleMain(RoleMain.GetDefault_Sid(), _boss.boss1_Info.roleMainID, _boss.boss1_StarRank, _boss.boss1_Lv, _skillLv,
-                new List<EnemyTypeData>() { _boss.boss1_EnemyType })
-        };
+        RoleMain[] _player = _friend != null ? ToBattleTeam(_worldBoss.MyTeam, new RoleMain(_friend.detailClass.iconClassData.leaderRole)) : ToBattleTeam(_worldBoss.MyTeam);
+        RoleMain[] _enemy = new RoleMain[] { CreateBoss(_boss.boss1_Info.roleMainID, _boss.boss1_StarRank, _boss.boss1_Lv, _boss.boss1_EnemyType) };
 
         PlaySE("01_ClickInto");
         Singleton<LoadingViewModule>.Ins.Loading(true);

@@ -1,40 +1,15 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// 武鬥大會排行獎勵：目前的前幾名玩家，以及各名次區間的獎勵。
 /// </summary>
-public class WuDouPVP_MainUI_RankBonus : MainUIBase
+public class WuDouPVP_MainUI_RankBonus : ClosableMainUIBase
 {
     private GameObject m_root_TopPlayer;
     private GameObject m_elmt_TopPlayer;
     private GameObject m_root_Reward;
     private GameObject m_elmt_Reward;
-
-    #region MainUIBase
-    public override void OnCreateUISend(params object[] iObject)
-    {
-    }
-
-    public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject)
-    {
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        DesrtoyUIView_MySelf();
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(gameObject);
-    }
-    #endregion
 
     void Awake()
     {
@@ -44,7 +19,7 @@ public class WuDouPVP_MainUI_RankBonus : MainUIBase
         m_elmt_Reward = GetGO("Reward_copy");
         m_elmt_TopPlayer.SetActive(false);
         m_elmt_Reward.SetActive(false);
-        GetGO("Close_Btn").GetorAddComponent<BtnClickEvent>().OnBtnClickCall = OnClick_Close;
+        GetGO("Close_Btn").GetorAddComponent<BtnClickEvent>().OnBtnClickCall = OnEscKeyCalled;
     }
 
     void Start()
@@ -83,11 +58,5 @@ public class WuDouPVP_MainUI_RankBonus : MainUIBase
                 ExtendFunction.SetText(GetGO(_row.transform, "Text_Reward"), _reward.attachReward.maxAmount.ToString());
             }
         }
-    }
-
-    private void OnClick_Close()
-    {
-        PlaySE("02_ClickBack");
-        OnEscKeyCalled();
     }
 }

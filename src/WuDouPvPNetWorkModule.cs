@@ -123,7 +123,7 @@ public class WuDouPvPNetWorkModule : DataModuleBase
                     Server = _player.serverName,
                     Rank = _player.rank,
                     FightingPower = _player.fightingPower,
-                    Team = ToTeam(_player.team)
+                    Team = PvPNetWorkModule.ToTeam(_player.team)
                 });
             }
 
@@ -187,18 +187,13 @@ public class WuDouPvPNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(new WuDouChallengePacket { targetPlayerID = iPlayer.PlayerID, targetRank = iPlayer.Rank }, (RootPacket iRootPacket) =>
         {
             WuDouChallengeRes _res = iRootPacket.WuDouChallengeRes;
-            if (_res.errorCode != 0)
+            if (_res.errorCode == 0)
             {
-                RPSUtility.Logic.UniversalErrorCode((eErrorCodeType)_res.errorCode);
-                iCallBack(false, 0, null);
-                return;
+                m_remainChallengeCount = _res.remainCount;
+                m_fightToken = _res.token;
+                m_isChallengeNPC = iPlayer.IsNPC;
             }
-
-            RPSUtility.Logic.SetToDataModule_ReturnDiff(RPSUtility.Convert.GetObjClassMany_to_One(_res.costList));
-            m_remainChallengeCount = _res.remainCount;
-            m_fightToken = _res.token;
-            m_isChallengeNPC = iPlayer.IsNPC;
-            iCallBack(true, _res.token, ToTeam(_res.opponentTeam));
+            PvPNetWorkModule.OnChallengeRes(_res.errorCode, _res.costList, _res.token, _res.opponentTeam, iCallBack);
         });
     }
 
@@ -274,7 +269,7 @@ public class WuDouPvPNetWorkModule : DataModuleBase
         {
             WuDouReportDetailRes _res = iRootPacket.WuDouReportDetailRes;
             Singleton<LoadingViewModule>.Ins.Loading(false, false);
-            iReport.OpponentTeam = ToTeam(_res.opponentTeam);
+            iReport.OpponentTeam = PvPNetWorkModule.ToTeam(_res.opponentTeam);
             iReport.Lzt_Numerical = _res.numericalList;
         });
     }
@@ -312,16 +307,5 @@ public class WuDouPvPNetWorkModule : DataModuleBase
         }
 
         return _players;
-    }
-
-    static RoleMain[] ToTeam(List<RoleClass> iRoles)
-    {
-        RoleMain[] _team = new RoleMain[iRoles.Count];
-        for (int i = 0; i < iRoles.Count; i++)
-        {
-            _team[i] = RPSUtility.Convert.ToLvConstruct(iRoles[i]);
-        }
-
-        return _team;
     }
 }

@@ -110,26 +110,7 @@ public class WuDouStage_SubUI : SubUIBase
     /// <summary>先在編隊畫面確認隊伍，按下開始後向伺服器挑戰該玩家並進入戰鬥</summary>
     private void OnClick_Challenge(WuDouPvPNetWorkModule.ChallengePlayer iPlayer)
     {
-        PlaySE("01_ClickInto");
-        Singleton<LoadingViewModule>.Ins.Loading(true, false);
-        Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<CharacterGrowth_Steam_UIView>("Role0_team", (CharacterGrowth_Steam_UIView iTeamView) =>
-        {
-            Singleton<LoadingViewModule>.Ins.Loading(false, false);
-            iTeamView.OnPvPChallengeClick(() =>
-            {
-                Singleton<LoadingViewModule>.Ins.Loading(true, false);
-                Singleton<WuDouPvPNetWorkModule>.Ins.Request_Challenge(iPlayer, (bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) =>
-                {
-                    Singleton<LoadingViewModule>.Ins.Loading(false, false);
-                    if (!iIsSuccess)
-                    {
-                        return;
-                    }
-                    Singleton<Battle>.Ins.WuDouPVP(iToken, Singleton<TeamModule>.Ins.GetPVE_InUseTeam().GetAllMember(), iOpponentTeam,
-                        (GameObject iBattleSceneGObj, bool iIsWin, BattleResult_UIView.eBattleResultBackType iType) => { });
-                });
-            });
-        }, eEditTeamType.WuDouPVP);
+        PvP_MainUI.OpenChallengeTeam(eEditTeamType.WuDouPVP, iCallBack => Singleton<WuDouPvPNetWorkModule>.Ins.Request_Challenge(iPlayer, iCallBack), Singleton<Battle>.Ins.WuDouPVP);
     }
 
     private void OnClick_Report()

@@ -228,6 +228,37 @@ public class SocialTests
 		// My own private message is shown at once, in the conversation with the partner.
 		Assert.Equal(new[] { "hi", "psst", "ok" }, ShownMessages(_chat));
 	}
+	[Fact]
+	public void Chat_ChannelRules_TheNewestMessagesOnly_AndAnAllianceChatOutOfTheAlliance()
+	{
+		Global_NoneStackUI_All_UIView _global = OpenGlobalUI();
+		Click(Child(_global, "Chat"));
+		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
+		// Only the newest 20 (the settings' limit) of 22 messages are shown.
+		ChatMessageClass[] _history = Enumerable.Range(1, 22).Reverse().Select(x => Message(8, "m" + x)).ToArray();
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History(_history) });
+		Assert.Equal(Enumerable.Range(3, 20).Select(x => "m" + x), ShownMessages(_chat));
+
+		// Nothing is said in the system channel, and the alliance channel needs an alliance.
+		Click(Child(_chat, "Btn_System"));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History() });
+		Child(_chat, "InputField").GetComponent<InputField>().text = "hi";
+		Click(Child(_chat, "Btn_Send"));
+		NothingSent();
+		Click(Child(_chat, "Btn_Alliance"));
+		Assert.Equal(ChatroomModule.eChatChannelType.System, Singleton<ChatroomModule>.Ins.m_nowChannelType);
+
+		// In an alliance the server may still answer that I am in none: my alliance is forgotten.
+		Singleton<AllianceModule>.Ins.SetAllianceState(1);
+		Singleton<AllianceModule>.Ins.AllianceSID = 21;
+		Click(Child(_chat, "Btn_Alliance"));
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History() });
+		Click(Child(_chat, "Btn_Send"));
+		Assert.Equal((int)ChatroomModule.eChatChannelType.Alliance, Sent<ChatPacket>().chatChannel);
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatRes, ChatRes = new ChatRes { errorCode = -4 } });
+		Assert.Equal(-1, Singleton<AllianceModule>.Ins.AllianceSID);
+		Assert.Equal("hi", Child(_chat, "InputField").GetComponent<InputField>().text);
+	}
 	#endregion
 
 	#region Alliance
@@ -908,6 +939,50 @@ public class SocialTests
 		Assert.Equal("100", Child(_pool, "Text_Cost").GetComponent<Text>().text);
 		Click(Child(_pool, "Btn_Wish"));
 		NothingSent();
+	}
+	#endregion
+
+	#region Experiment
+	/// <summary>The experiment's state: section 101, one reset left, my role 1001 at iHpRate.</summary>
+	static void ExperimentState(int iHpRate)
+	{
+		ExperimentTeamHpClass _mine = new ExperimentTeamHpClass();
+		_mine.key.Add(1001);
+		_mine.hpRate.Add(iHpRate);
+		Singleton<ExperimentModule>.Ins.SendExperimentInfoPacket(() => { });
+		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ExperimentInfoRes, ExperimentInfoRes = new ExperimentInfoRes { errorCode = 0, nowSectionID = 101, resetCount = 1, enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = _mine } });
+	}
+
+	static Experiment_Editor_UIView OpenExperimentEditor()
+	{
+		Experiment_Editor_UIView _editor = null;
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Experiment_Editor_UIView>("Experiment_Editor", (Experiment_Editor_UIView iUIView) =>
+		{
+			Singleton<LoadingViewModule>.Ins.Loading(false);
+			_editor = iUIView;
+		}, eEditTeamType.Experiment);
+		WaitFor(() => _editor != null);
+		return _editor;
+	}
+
+	[Fact]
+	public void Experiment_TheTeamLeavesOutTheFallen_AndTheFightIsAskedWithTheTeam()
+	{
+		OpenGlobalUI();
+		// My only role fell in the last fight: the team starts empty and cannot fight.
+		ExperimentState(0);
+		Experiment_Editor_UIView _editor = OpenExperimentEditor();
+		Click(Child(_editor, "Experiment_Btn"));
+		NothingSent();
+		UnityEngine.Object.Destroy(_editor.gameObject);
+
+		// With half its HP it is in the team that is sent.
+		ExperimentState(5000);
+		_editor = OpenExperimentEditor();
+		Click(Child(_editor, "Experiment_Btn"));
+		Assert.Equal(new[] { 1001 }, Sent<ExperimentFightPacket>().roleSid);
+		Assert.Equal(101, Sent<ExperimentFightPacket>().sectionID);
 	}
 	#endregion
 }

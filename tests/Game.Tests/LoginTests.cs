@@ -1,0 +1,426 @@
+// Tests of the start, the login, the home page, the account page, the tutorial and the story, driven
+// as the player drives them: the first scene starts the game, the login page runs from behind its
+// app-signature check, and the game server's replies go through NetWorkModule's own receive path.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using com.teldatia.game.protobuf;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Every test that reaches the login page connects where this machine answers: the scheduler and the
+/// default game server are the game's own Virtual Server, the UDP log goes to loopback.
+/// </summary>
+static class LoginTestsHosts
+{
+	[ModuleInitializer]
+	internal static void PointTheFixedAddressesAtThisMachine()
+	{
+		RPS_ProjectSettings.FirstConnect_SchedulerServer_Host = RPS_ProjectSettings.DefaultHost = ProjectSettings.IP_Port_HostList.Find(iHost => iHost.Name == "Virtual Server");
+		RPS_ProjectSettings.UDP_LogServer_ip = "127.0.0.1";
+	}
+}
+
+public class LoginTests
+{
+	const int const_AccountID = 31;
+	const int const_ServerID = 2;
+	const int const_AriaSid = 1001;
+
+	/// <summary>
+	/// The first scene's root holds the start component, as the player makes it.
+	/// </summary>
+	static LoginTests()
+	{
+		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
+		{
+			// also the load after a game restart, while the old scene's start component is still there
+			if (iScene.name == SceneModule.const_FirstSceneName && iScene.GetRootGameObjects()[0].GetComponent<DataModuleManager>() == null)
+			{
+				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
+			}
+		};
+	}
+
+	#region helpers
+	/// <summary>
+	/// The game server answers the waiting request: the reply goes on the RootPacket property named
+	/// after its class, under its packet ID. After the callback the RootPacket also carries the request.
+	/// </summary>
+	static RootPacket ServerAnswers(object iReply)
+	{
+		RootPacket _root = new RootPacket() { packetID = (int)Enum.Parse(typeof(ePacketFormat_RPS), iReply.GetType().Name) };
+		typeof(RootPacket).GetProperty(iReply.GetType().Name).SetValue(_root, iReply);
+		ServerSends(_root);
+		return _root;
+	}
+
+	static void ServerSends(RootPacket iPacket)
+	{
+		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iPacket);
+		EngineRunner.RunFor(0.5f);
+	}
+
+	/// <summary>
+	/// The request that waits for the server's reply.
+	/// </summary>
+	static object Sent()
+	{
+		return typeof(NetWorkModule).GetField("m_lastSendSubPacket_WitchWaittingForRes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Singleton<NetWorkModule>.Ins);
+	}
+
+	static bool IsOnTop(Type iView)
+	{
+		return Singleton<UIViewStackModule>.isSingletonExist() && Singleton<UIViewStackModule>.Ins.GetStackToppestMainUI() == iView;
+	}
+
+	static GameObject Child(Component iView, string iName)
+	{
+		return ((UIViewBase)iView).GetGO(iView.transform, iName);
+	}
+
+	static void Click(GameObject iButton)
+	{
+		iButton.GetComponent<Button>().onClick.Invoke();
+		EngineRunner.RunFor(0.5f);
+	}
+
+	static bool ADialogSays(string iText)
+	{
+		foreach (Global_TextDialog_UIView _dialog in UnityEngine.Object.FindObjectsOfType<Global_TextDialog_UIView>())
+		{
+			foreach (Text _text in _dialog.GetComponentsInChildren<Text>(true))
+			{
+				if (_text.text == iText) { return true; }
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Starts the game with the language chosen at an earlier start (iSavedBeforeTheStart: what else
+	/// the device kept): the login page comes up and sends the app-signature check.
+	/// </summary>
+	static Login_Main_UIView OpenTheLoginPage(Action iSavedBeforeTheStart = null)
+	{
+		EngineRunner.Reset();
+		LanguageModule.CurrentLanguageCodeEnum = eLanguageCode.zhtw;
+		if (iSavedBeforeTheStart != null) { iSavedBeforeTheStart(); }
+		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Login_Main_UIView)), 30f));
+		Assert.True(EngineRunner.RunUntil(() => Sent() is AndroidSignCheckPacket, 1f));
+		return UnityEngine.Object.FindObjectOfType<Login_Main_UIView>();
+	}
+
+	/// <summary>
+	/// The app-signature check never passes here (no app signature): the login page goes on from
+	/// behind it, with iAccount as the last account that logged in on this device.
+	/// </summary>
+	static Login_Main_UIView OpenTheLoginPage_BehindTheSignatureCheck(AccountRecordInfo iAccount, Action iSavedBeforeTheStart = null)
+	{
+		Login_Main_UIView _loginView = OpenTheLoginPage(iSavedBeforeTheStart);
+		Singleton<AccountModule>.Ins.SetLastSuccess_AccLogin_AccountInfo(iAccount);
+		typeof(Login_Main_UIView).GetMethod("Progress_VersionCheckServer_SetDefaultIP_Port", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_loginView, null);
+		EngineRunner.RunFor(0.5f);
+		return _loginView;
+	}
+
+	static AccountRecordInfo Tester { get { return new AccountRecordInfo() { AccountType = eAccountType.TestAccount, TeldatiaWebLoginAccountName = "tester" }; } }
+
+	/// <summary>
+	/// The scheduler's version check: the game server is the Virtual Server; every function is on.
+	/// </summary>
+	static void VersionCheckPasses()
+	{
+		RootPacket _version = new RootPacket() { packetID = (int)ePacketFormat_RPS.VersionControlServerRes };
+		_version.VersionControlServerRes = new VersionControlServerRes() { serverIP = NetWorkModule.VirtualServer_IP, serverPort = NetWorkModule.VirtualServer_Port, jsonInfo = "{}", settingsNodeId = -1, artNodeId = -1, translationNodeId = -1 };
+		_version.CheckFunctionStateRes = new CheckFunctionStateRes() { functionStateList = new List<int>() { 0, 1, 1, 1, 1, 1, 1, 1, 1 } };
+		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(_version);
+		EngineRunner.RunFor(0.5f);
+	}
+
+	/// <summary>
+	/// The terms can't be downloaded here (no web): the player agrees, and the terms page closes as
+	/// its agree toggle closes it.
+	/// </summary>
+	static void TermsAgreed()
+	{
+		Singleton<UIViewStackModule>.Ins.DesrtoyUI(UnityEngine.Object.FindObjectOfType<Login_Contract_Page_UIView>().gameObject);
+		EngineRunner.RunFor(0.5f);
+	}
+
+	static AccountClientInfoLoginRes AccountWithOneServer(int iServerState, string iServerNote = null)
+	{
+		AccountClientInfoLoginRes _account = new AccountClientInfoLoginRes() { accountID = const_AccountID, suggestedServer = new ServerListClass() { serverID = const_ServerID, serverName = "S2 north", serverState = iServerState, serverNote = iServerNote } };
+		_account.allServerList.Add(_account.suggestedServer);
+		return _account;
+	}
+
+	/// <summary>
+	/// From the login page to the server list: the version check, the terms, the account login and a
+	/// touch on the start page (no soft update to download).
+	/// </summary>
+	static Login_Main_serverlist_UIView OpenTheServerList(AccountClientInfoLoginRes iAccount, Action iSavedBeforeTheStart = null)
+	{
+		Login_Main_UIView _loginView = OpenTheLoginPage_BehindTheSignatureCheck(Tester, iSavedBeforeTheStart);
+		VersionCheckPasses();
+		TermsAgreed();
+		Assert.IsType<AccountClientInfoLoginPacket>(Sent());
+		ServerAnswers(iAccount);
+		Click(Child(_loginView, "AlphaCoverBG"));
+		Assert.True(EngineRunner.RunUntil(() => Child(UnityEngine.Object.FindObjectOfType<Login_Main_serverlist_UIView>(), "EnterGamePage").activeSelf, 5f));
+		return UnityEngine.Object.FindObjectOfType<Login_Main_serverlist_UIView>();
+	}
+
+	/// <summary>
+	/// A new player's login reply: level 1, Aria in team 1, the login token.
+	/// </summary>
+	static LoginRes NewPlayer()
+	{
+		RoleClass _aria = new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 400, skillsLV = new SkillClass() };
+		LoginRes _login = new LoginRes()
+		{
+			playerInitClass = new PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1, token = "token" },
+			myIconInfo = new IconClass() { leaderRole = _aria },
+			goddessInitClass = new GoddessClass(),
+		};
+		_login.roleInitClass.Add(_aria);
+		_login.teamInitClass.Add(new TeamClass() { teamID = (int)TeamType.PVE1, teamUse = 1, rolesSid = new List<int>() { -1, const_AriaSid, -1, -1, -1 } });
+		return _login;
+	}
+
+	/// <summary>
+	/// The home page's requests in the order it sends them, answered with nothing new; the home map
+	/// is the first section's.
+	/// </summary>
+	static void HomeRequestsAnswered()
+	{
+		foreach (object _reply in new object[] { new HomepageBannerRes(), new GetActivityAreaRes(), new GetDrawMachineDataNewRes(), new GetHomePageRedDotRes(), new SyncGoddessWishRes(), new GetActivityLoginRewardsRes(), new GetLastSectionRes() { lastSectionID = 101000001 } })
+		{
+			ServerAnswers(_reply);
+		}
+	}
+
+	/// <summary>
+	/// Logs in from the login page to the home page with iTeaching as the player's tutorial record
+	/// (iSavedBeforeTheStart: what the device kept from earlier starts).
+	/// </summary>
+	static Home_UIView LogIn(TeachingRecordRes iTeaching = null, Action iSavedBeforeTheStart = null)
+	{
+		Click(Child(OpenTheServerList(AccountWithOneServer(0), iSavedBeforeTheStart), "Btn_EnterGame"));
+		Assert.True(EngineRunner.RunUntil(() => Sent() is LoginPacket, 5f));
+		ServerAnswers(NewPlayer());
+		ServerAnswers(iTeaching ?? new TeachingRecordRes());
+		HomeRequestsAnswered();
+		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Home_UIView)), 5f));
+		return UnityEngine.Object.FindObjectOfType<Home_UIView>();
+	}
+	#endregion
+
+	#region login
+	[Fact]
+	public void Login_FromBehindTheSignatureCheck_ToHomeWithThePlayersData()
+	{
+		Login_Main_serverlist_UIView _serverList = OpenTheServerList(AccountWithOneServer(0));
+		// the scheduler named the game server; the account login's reply is kept
+		Assert.Equal(NetWorkModule.VirtualServer_IP, RPS_ProjectSettings.DefaultHost.IP);
+		Assert.Equal(const_AccountID, Singleton<AccountModule>.Ins.LastRes_AccountClientInfoLoginRes.accountID);
+		Assert.Equal("S2 north", Child(_serverList, "ServerText").GetComponent<Text>().text);
+
+		Click(Child(_serverList, "Btn_EnterGame"));
+		Assert.True(EngineRunner.RunUntil(() => Sent() is LoginPacket, 5f));
+		RootPacket _login = ServerAnswers(NewPlayer());
+		Assert.Equal(const_AccountID, _login.LoginPacket.accountID);
+		Assert.Equal(const_ServerID, _login.LoginPacket.serverID);
+		// the player's data is in the modules; the login page is gone
+		Assert.Equal(7, Singleton<PlayerModule>.Ins.playerID);
+		Assert.Equal("token", Singleton<NetWorkModule>.Ins.Login_Token);
+		Assert.Equal(const_ServerID, Singleton<GameProgressModule>.Ins.LastLoginGameServerID);
+		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Main_UIView), typeof(Login_Main_BG_UIView)));
+
+		Assert.IsType<TeachingRecordPacket>(Sent());
+		ServerAnswers(new TeachingRecordRes());
+		HomeRequestsAnswered();
+		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Home_UIView)), 5f));
+		// the team's first member stands on the home page with her name
+		RoleMain _aria = Singleton<RoleMainModule>.Ins.GetRoleBySerialID(const_AriaSid);
+		Home_UIView _home = UnityEngine.Object.FindObjectOfType<Home_UIView>();
+		Assert.Equal(_aria.Name, _home.GetGO(Child(_home, "Role1").transform, "Name_Text").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void Login_TheAppSignatureCheck_StaysInForce_WhateverTheServerAnswers()
+	{
+		OpenTheLoginPage();
+		ServerAnswers(new AndroidSignCheckRes() { keyStr = 0 });
+		EngineRunner.RunFor(1f);
+
+		// the app's own keystore number can't be read here: the page goes no further
+		Assert.IsType<AndroidSignCheckPacket>(Sent());
+		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Contract_Page_UIView)));
+	}
+
+	[Fact]
+	public void Login_AGuestRefusedByTheWebSignIn_SendsNoAccountLogin_AndSeesTheLoginError()
+	{
+		OpenTheLoginPage_BehindTheSignatureCheck(new AccountRecordInfo() { AccountType = eAccountType.Guest, TeldatiaWebLoginAccountName = "guest_1" });
+		VersionCheckPasses();
+		TermsAgreed();
+		EngineRunner.RunFor(1f);
+
+		Assert.IsNotType<AccountClientInfoLoginPacket>(Sent());
+		Assert.True(ADialogSays(GameText_BeforeLoadSettings.login_message_login_error));
+	}
+
+	[Fact]
+	public void ServerList_AServerUnderMaintenanceIsNotEntered_AHiddenOneShowsItsNoteAfterItsDelay()
+	{
+		Login_Main_serverlist_UIView _serverList = OpenTheServerList(AccountWithOneServer((int)ServerListClass.Types.ServerStatusType.ServerMAINTAINSSTATUS));
+		Click(Child(_serverList, "Btn_EnterGame"));
+		EngineRunner.RunFor(1f);
+		Assert.IsType<AccountClientInfoLoginPacket>(Sent());
+
+		_serverList = OpenTheServerList(AccountWithOneServer((int)ServerListClass.Types.ServerStatusType.ServerHIDDENSTATUS, "Closed tonight;2"));
+		Click(Child(_serverList, "Btn_EnterGame"));
+		EngineRunner.RunFor(1f);
+		Assert.False(ADialogSays("Closed tonight"));
+		EngineRunner.RunFor(1.5f);
+		Assert.True(ADialogSays("Closed tonight"));
+		Assert.IsType<AccountClientInfoLoginPacket>(Sent());
+	}
+
+	[Fact]
+	public void Login_ACustomErrorInTheLoginReply_IsShown_AndNoPlayerDataIsSet()
+	{
+		Click(Child(OpenTheServerList(AccountWithOneServer(0)), "Btn_EnterGame"));
+		Assert.True(EngineRunner.RunUntil(() => Sent() is LoginPacket, 5f));
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.LoginRes, LoginRes = NewPlayer(), CustomErrorStringRes = new CustomErrorStringRes() { CustomErrorMsg = "Server full" } });
+
+		Assert.True(ADialogSays("Server full"));
+		Assert.Equal(0, Singleton<PlayerModule>.Ins.playerID);
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Main_UIView)));
+	}
+	#endregion
+
+	#region home
+	[Fact]
+	public void Home_AnOpenSystemsButton_OpensItsView_AClosedSystemsButtonOpensNothing()
+	{
+		Home_UIView _home = LogIn();
+		LoadingViewModule _loading = Singleton<LoadingViewModule>.Ins;
+
+		// the alliance opens at level 2: the loading that the click opened closes again
+		Click(Child(_home, "Alliance_Btn"));
+		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Alliance_MainUI)));
+		Assert.False(_loading.isLoading);
+
+		// compose is open from level 1: its view comes up with the recipes of ComposeModule
+		Click(Child(_home, "Combine_Btn"));
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Compose_MainUI)), 5f));
+		Assert.False(_loading.isLoading);
+	}
+	#endregion
+
+	#region account
+	[Fact]
+	public void Account_MusicSwitchedOnInTheAccountPage_IsSaved_AndPlaysAtTheNextStart()
+	{
+		LogIn(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.PlayerBGM_Settings_Key, new bool[] { false }));
+		Assert.False(Singleton<SoundModule>.Ins.BGM_State);
+
+		// the avatar on the top bar opens the account page, which asks for the account's data
+		Click(Child(Singleton<Global_NoneStackUI_All_UIView>.Ins, "PlayerInfo"));
+		Assert.IsType<GetAccountDataPacket>(Sent());
+		ServerAnswers(new GetAccountDataRes() { nickname = "Mika", invitationCode = "K7" });
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(AccountInfo_UIView)), 5f));
+		AccountInfo_UIView _account = UnityEngine.Object.FindObjectOfType<AccountInfo_UIView>();
+		Assert.Equal("Mika", Child(_account, "Text_PlayerName").GetComponent<Text>().text);
+		GameObject _music = Child(_account, "Btn_GameMusic");
+		Assert.False(_music.GetComponent<Toggle>().isOn);
+
+		Click(_music);
+		Assert.True(_music.GetComponent<Toggle>().isOn);
+		Assert.True(Singleton<SoundModule>.Ins.BGM_State);
+		Assert.Equal(new[] { true }, PlayerPrefsX.GetBoolArray(RPS_Const.PlayerBGM_Settings_Key));
+
+		// the game restarts in a frame, as from a button of the game
+		Singleton<GameProgressModule>.Ins.Invoke("ReStartGame", 0f);
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Login_Main_UIView)), 30f));
+		Assert.True(Singleton<SoundModule>.Ins.BGM_State);
+	}
+
+	[Fact]
+	public void Account_ResettingTheGuestAccount_ForgetsTheGuestsLastLogin_ButNotAnotherAccounts()
+	{
+		EngineRunner.Reset();
+		AccountModule _account = Singleton<AccountModule>.Ins;
+		PlayerPrefs.SetString("PlayerPrefsGetVisitorAccountKey", "guest_1");
+
+		_account.SetLastSuccess_AccLogin_AccountInfo(new AccountRecordInfo() { AccountType = eAccountType.Guest, TeldatiaWebLoginAccountName = "guest_1" });
+		_account.DeleteVisitorAccount();
+		Assert.Equal(eAccountType.None, _account.GetLastSuccess_AccLogin_AccountInfo().AccountType);
+		Assert.False(PlayerPrefs.HasKey("PlayerPrefsGetVisitorAccountKey"));
+
+		_account.SetLastSuccess_AccLogin_AccountInfo(Tester);
+		_account.DeleteVisitorAccount();
+		Assert.Equal(eAccountType.TestAccount, _account.GetLastSuccess_AccLogin_AccountInfo().AccountType);
+	}
+	#endregion
+
+	#region tutorial and story
+	[Fact]
+	public void Tutorial_TheServersRecordIsKept_AndRepliesMoveItOn_UntilTheLastMainStepCompletesIt()
+	{
+		// first naming (890000001): main steps 891000001, 891000002 and the last, 891000003
+		TeachingRecordRes _record = new TeachingRecordRes();
+		_record.currentTeachingActionIDList.Add(891000001);
+		LogIn(_record);
+		TeachingModule _teaching = Singleton<TeachingModule>.Ins;
+		Assert.Equal(891000001, _teaching.GetNowTeachingActionID());
+
+		// any reply can carry the step the server recorded
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.KeepAliveRequestRes, teachingCheckID = 890000001, teachingActionID = 891000002 });
+		Assert.Equal(891000002, _teaching.GetNowTeachingActionID());
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.KeepAliveRequestRes, teachingCheckID = 890000001, teachingActionID = 891000003 });
+		Assert.Equal(0, _teaching.GetNowTeachingActionID());
+
+		// a record whose step is already the last main one counts as completed at the login
+		_record = new TeachingRecordRes();
+		_record.currentTeachingActionIDList.Add(891000003);
+		_teaching.SetServerTeachingRecord(new RootPacket() { TeachingRecordRes = _record });
+		Assert.Equal(0, _teaching.GetNowTeachingActionID());
+	}
+
+	[Fact]
+	public void Story_ATakeIsPlayedOnce_UnlessReplayIsOn_AndATakeWithoutItsArtEndsAtOnce()
+	{
+		// the player switched the replay off in the account page
+		LogIn(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.isShowStory_Key, new bool[] { false }));
+		// the battle of the first section is about to start (Battle sets it before its story)
+		Singleton<UIPreferecneModule>.Ins.StageToFight_SectionID = 101000001;
+		StoryPlayModule _story = Singleton<StoryPlayModule>.Ins;
+		int _ended = 0;
+
+		// the first time the take is loaded; its art is not in the project, so it is not played
+		_story.PlayStoryBeforeBattle("take_s001_01_a", () => _ended++);
+		Assert.Equal(0, _ended);
+		Assert.True(EngineRunner.RunUntil(() => _ended == 1, 2f));
+		Assert.False(_story.IsStoryPlaying());
+
+		// seen before: the battle goes on at once
+		_story.PlayStoryBeforeBattle("take_s001_01_a", () => _ended++);
+		Assert.Equal(2, _ended);
+
+		// the account page's replay setting plays it again
+		StoryPlayModule.IsReplayStory = true;
+		_story.PlayStoryBeforeBattle("take_s001_01_a", () => _ended++);
+		Assert.Equal(2, _ended);
+		Assert.True(EngineRunner.RunUntil(() => _ended == 3, 2f));
+	}
+	#endregion
+}
+
