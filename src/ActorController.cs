@@ -241,6 +241,7 @@ public class ActorController : DataModuleBase
 
     public void AddMana(int iMana, eBattleTeam iTeamType = eBattleTeam.T_Player)
     {
+        if (iMana < 0 && iTeamType == eBattleTeam.T_Player && Singleton<BattleCenter>.Ins.InfinitySP) return;
         // The energy before the gain is measured in whole cast units, so the code can tell below
         // whether this gain crossed into a new unit.
         var nPreValue = BattleFormula.FloatToInt(this.GetNowManaByCost(iTeamType));

@@ -21,13 +21,15 @@ public class ActorData
     /// <summary>
     /// The actor's HP. When it falls to 0 in the battle (after the actor's Init), the actor dies and
     /// the battle looks at its side: all players dead is a loss, the wave's enemies all dead the
-    /// next wave or the win.
+    /// next wave or the win. In the characters' infinite-HP mode (BattleCenter.InfinityHP) the
+    /// players' HP does not go down.
     /// </summary>
     public int Hp
     {
         get { return mHp; }
         set
         {
+            if (value < mHp && TeamType == eBattleTeam.T_Player && Singleton<BattleCenter>.Ins.InfinityHP) return;
             mHp = value;
             if (mHp > 0 || mActor == null || !mActor.InitIsDone || mActor.IsDead)
             {

@@ -21,7 +21,6 @@ public abstract partial class Battle_BaseUIView : MainUIBase
         X4,
     }
 
-    private const string mHeroBtnAID = "BattleHeroBtn_Root";
     private const string mActorHudAID = "CharacterBar_Main";
     private const string mNumberAID = "BattleNumber_Root";
     private const string mBuffTextAID = "BattleBuff_Root";

@@ -12,13 +12,22 @@ public abstract class ClosableMainUIBase : MainUIBase
 
     public override void OnEscKeyCalled()
     {
+        OnCloseSetting();
         Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
         this.DesrtoyUIView_MySelf();
     }
 
     public override void OnDirectlyCloseThisUI()
     {
+        OnCloseSetting();
         Destroy(this.gameObject);
+    }
+
+    /// <summary>
+    /// 關閉前(返回鍵或直接關閉)要做的事
+    /// </summary>
+    protected virtual void OnCloseSetting()
+    {
     }
 
     public override void OnUIMessage(params object[] iObject)

@@ -58,11 +58,6 @@ public class DepositMain_UIView : SubUIBase, IActivitySubUI
         SetTabBtn();
     }
 
-    public void ReSetUI()
-    {
-        ResetData();
-    }
-
     public void UpdateUI()
     {
         UpdateBtn();

@@ -5,14 +5,6 @@ public abstract class DrawMachineUI : SubUIBase
 {
     private DrawMachine m_drawMachine;
 
-    /// <summary>
-    /// 建立這個子介面的抽卡畫面指定它顯示的抽卡機
-    /// </summary>
-    public void SetDrawMachine(DrawMachine iDrawMachine)
-    {
-        m_drawMachine = iDrawMachine;
-    }
-
     protected DrawMachine GetDrawMachine()
     {
         return m_drawMachine;

@@ -4,29 +4,17 @@ using System.Collections.Generic;
 /// <summary>
 /// The strength type of one fighter in a battle (MemberData.EliteData), taken from its
 /// EnemyTypeData rows. A fighter without rows (every player role) gets no elite display, no
-/// scale, no rates, keeps all its skills and its own element.
+/// scale, no rates, keeps all its skills and its own element. The rates are the rows' merged
+/// (EnemyTypeData's fields); the row switches become the ones below.
 /// </summary>
-public class EnemyType
+public class EnemyType : EnemyTypeData
 {
-    public int enemyTypeID;
-    public int eliteDisplay;
-    public int eliteScale_per;
-    public int eliteHp_per;
-    public int eliteDmgAmp_per;
-    public int eliteDmgRdc_per;
-    public int eliteHeal_per;
-    public int eliteBarrier_per;
-    public int eliteManaAmp_per;
-    public int eliteCcRes_per;
-    public int eliteAtkHaste_per;
-    public int eliteCdHaste_per;
     /// <summary>Skill switches: below 0 keep the role's skill, 0 remove it, above 0 load it again.</summary>
     public int activeSkillSW = -1;
     public int loopSkillSW = -1;
     public int awakeSkillSW = -1;
     /// <summary>The element that replaces the role's own; null keeps the role's.</summary>
     public RoleElementData customEle;
-    public int aiNum;
 
     /// <summary>
     /// A fighter can carry several strength rows (its lineup's and its event's): the elite display

@@ -47,7 +47,7 @@ public class Global_CongratulationGet_UIView : MainUIBase
     {
         switch ((eDialogUIMessage)iObject[0])
         {
-            // Only the video-finished message is handled; any other message is ignored, and
+            // Only the destroy message is handled; any other message is ignored, and
             // iObject[0] must be an eDialogUIMessage or the cast throws.
             case eDialogUIMessage.DesrtoyUIView:
                 {

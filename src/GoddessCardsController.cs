@@ -99,7 +99,7 @@ public class GoddessCardsController : SubUIBase
         }
         else
         {
-            eQualityTypeData _qualityData = iBackGround.eQualityType;
+            eQualityTypeData _qualityData = RPSUtility.Convert.GeteQualityDataBy(iBackGround.eQualityType);
 
             if (iBackGround.IsEquip)
             {

@@ -8,9 +8,6 @@ public interface IActivitySubUI
     /// <summary>建立介面，iActivityParents 為活動頁面放子介面的位置</summary>
     void CreatUI(GameObject iActivityParents);
 
-    /// <summary>重置(活動資料更新時)</summary>
-    void ReSetUI();
-
     /// <summary>更新顯示</summary>
     void UpdateUI();
 }

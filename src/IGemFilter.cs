@@ -8,6 +8,4 @@ public interface IGemFilter
     Gemstone[] GetSortGemsBy(Gemstone[] iAry_NeedSortGems);
 
     List<Gemstone> GetListSortGemsBy(Gemstone[] iAry_NeedSortGems);
-
-    eFilterGem GetFilterType();
 }

@@ -3,5 +3,4 @@
 /// </summary>
 public interface ISetTargetGemFilter
 {
-    IGemFilter TargetGem(Gemstone iTargetGem);
 }

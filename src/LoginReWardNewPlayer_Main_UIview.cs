@@ -7,18 +7,6 @@ using UnityEngine;
 /// </summary>
 public class LoginReWardNewPlayer_Main_UIview : ClosableMainUIBase
 {
-    public override void OnEscKeyCalled()
-    {
-        OnCloseSetting();
-        base.OnEscKeyCalled();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        OnCloseSetting();
-        base.OnDirectlyCloseThisUI();
-    }
-
     void Awake()
     {
         GetGO("LeaveBlackBG").AddComponent<BtnClickEvent>().OnBtnClickCall = OnEscKeyCalled;
@@ -33,7 +21,7 @@ public class LoginReWardNewPlayer_Main_UIview : ClosableMainUIBase
     /// <summary>
     /// 開啟時關閉了首頁背景與玩家資訊，關閉時開回來
     /// </summary>
-    private void OnCloseSetting()
+    protected override void OnCloseSetting()
     {
         if (Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null)
         {

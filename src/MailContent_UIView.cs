@@ -25,18 +25,6 @@ public class MailContent_UIView : ClosableMainUIBase
         }
     }
 
-    public override void OnEscKeyCalled()
-    {
-        OnCloseSetting();
-        base.OnEscKeyCalled();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        OnCloseSetting();
-        base.OnDirectlyCloseThisUI();
-    }
-
     void Awake()
     {
         m_receiveBtn = GetGO("Receive_Btn");
@@ -68,7 +56,7 @@ public class MailContent_UIView : ClosableMainUIBase
     /// <summary>
     /// 關閉時更新信件列表的已讀狀態與按鈕
     /// </summary>
-    private void OnCloseSetting()
+    protected override void OnCloseSetting()
     {
         if (m_mailUI != null)
         {

@@ -40,8 +40,6 @@ public class MapPathMoveManager : MonoBehaviour
         }
     }
 
-    public int NowIndex { get { return mNowIndex; } }
-
     public void SetMapIndexCallBack(Action<int> iCallBack)
     {
         mIndexCallBack = iCallBack;

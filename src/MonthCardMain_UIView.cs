@@ -21,11 +21,6 @@ public class MonthCardMain_UIView : SubUIBase, IActivitySubUI
         ResetData();
     }
 
-    public void ReSetUI()
-    {
-        ResetData();
-    }
-
     public void UpdateUI()
     {
         SetListUI();

@@ -15,7 +15,6 @@ public class NewActorMoveController : MonoBehaviour
     {
         public float radius = 0.5f;
         public float speed = 3.5f;
-        public float angularSpeed = 360f;
         public bool enabled = true;
     }
 

@@ -6,7 +6,6 @@ public class OtherFriendList
     public class OtherFriend
     {
         public string id;
-        public string name;
     }
 
     public OtherFriend[] data = new OtherFriend[0];

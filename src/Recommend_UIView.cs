@@ -8,7 +8,7 @@ using UnityEngine;
 /// 二選一、混合型買了其中一個就結束這次推薦
 /// OnCreateUISend 的第一個參數為推薦(RecommendProgram)
 /// </summary>
-public class Recommend_UIView : MainUIBase
+public class Recommend_UIView : ClosableMainUIBase
 {
     private RecommendProgram m_recommendProgram;
     private GameObject m_timeText;
@@ -21,21 +21,6 @@ public class Recommend_UIView : MainUIBase
         {
             m_recommendProgram = iObject[0] as RecommendProgram;
         }
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
     }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)

@@ -38,13 +38,6 @@ public abstract class SettingsModuleBase : DataModuleBase
 	/// </summary>
 	Dictionary<Type, string> m_loadedTableText = new Dictionary<Type, string>();
 
-	bool m_isSettingsLoaded = false;
-
-	/// <summary>
-	/// True once every table has been read and linked.
-	/// </summary>
-	public bool isSettingsLoaded { get { return m_isSettingsLoaded; } }
-
 	/// <summary>
 	/// Reads every settings table, a few per frame, then links the references and fills the game
 	/// text dictionaries. iProgress gets the share of tables read (0 to 1) after each step and
@@ -52,7 +45,6 @@ public abstract class SettingsModuleBase : DataModuleBase
 	/// </summary>
 	public IEnumerator LoadAllSettings(Action<float> iProgress)
 	{
-		m_isSettingsLoaded = false;
 		m_AllSettingsHash = new Hashtable();
 		m_classFieldReferenceCache = new Hashtable();
 		m_loadedTableText = new Dictionary<Type, string>();
@@ -78,7 +70,6 @@ public abstract class SettingsModuleBase : DataModuleBase
 		SetGameTextDictionary();
 		m_loadedTableText.Clear();
 
-		m_isSettingsLoaded = true;
 		if (iProgress != null)
 		{
 			iProgress(1f);

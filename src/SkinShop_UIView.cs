@@ -7,7 +7,7 @@ using UnityEngine;
 /// 標示已擁有、穿著中；點選所選角色擁有的時裝可穿上或脫下
 /// OnCreateUISend 的第一個參數為所選的角色(可為 null)
 /// </summary>
-public class SkinShop_UIView : MainUIBase
+public class SkinShop_UIView : ClosableMainUIBase
 {
     private CostumeModule m_costumeModule;
     private GameObject m_listMain;
@@ -17,21 +17,6 @@ public class SkinShop_UIView : MainUIBase
     {
         m_costumeModule = Singleton<CostumeModule>.Ins;
         m_costumeModule.SelectRole = (iObject.Length > 0) ? iObject[0] as RoleMain : null;
-    }
-
-    public override void OnEscKeyCalled()
-    {
-        Singleton<SoundModule>.Ins.PlaySE("02_ClickBack");
-        this.DesrtoyUIView_MySelf();
-    }
-
-    public override void OnDirectlyCloseThisUI()
-    {
-        Destroy(this.gameObject);
-    }
-
-    public override void OnUIMessage(params object[] iObject)
-    {
     }
 
     public override void OnUpdateUI(Type iDestroyUIClassType, params object[] iObject)

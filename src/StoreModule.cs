@@ -568,9 +568,9 @@ public class StoreModule : DataModuleBase
     public bool IsAdCdTimeOn()
     {
         bool _temp = false;
-        // A missing, empty or "0" stored value means no ad cooldown. Any other value is read as a
-        // server time in CheckAdCdRedDot.
-        if (!string.IsNullOrEmpty(Singleton<PlayerPrefsModule>.Ins.GetString("isAdCdTime"))&& !Singleton<PlayerPrefsModule>.Ins.GetString("isAdCdTime").Equals("0"))
+        // An empty or "0" stored value means no ad cooldown. Any other value is read as a server
+        // time in CheckAdCdRedDot.
+        if (!Singleton<PlayerPrefsModule>.Ins.GetString("isAdCdTime").Equals(string.Empty)&& !Singleton<PlayerPrefsModule>.Ins.GetString("isAdCdTime").Equals("0"))
         {
             _temp = true;
         }

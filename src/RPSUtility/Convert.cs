@@ -188,6 +188,16 @@ namespace RPSUtility
             }
         }
 
+        /// <summary>品質的顏色: 各階(例 Purple_Two)歸到它的顏色(Purple)</summary>
+        public static eQualityTypeData GeteQualityDataBy(eQualityTypeData iQuality)
+        {
+            if (iQuality >= eQualityTypeData.Gold) return eQualityTypeData.Gold;
+            if (iQuality >= eQualityTypeData.Purple) return eQualityTypeData.Purple;
+            if (iQuality >= eQualityTypeData.Blue) return eQualityTypeData.Blue;
+            if (iQuality >= eQualityTypeData.Green) return eQualityTypeData.Green;
+            return eQualityTypeData.White;
+        }
+
         /// <summary>
         /// 抽卡結果的卡背: one per role (its rarity), equipment and item got; the draw's bonus item
         /// is not a card.

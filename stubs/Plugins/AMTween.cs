@@ -121,21 +121,7 @@ public class AMTween : MonoBehaviour
 	}
 }
 
-/// <summary>A take of the timeline: it plays for its length (numFrames at frameRate) and then calls
-/// the end given to Play.</summary>
+/// <summary>A take of the timeline (the story module keeps the one it plays).</summary>
 public class AMTake
 {
-	public string name;
-	public int frameRate = 24;
-	public int numFrames;
-
-	public float length { get { return (float)numFrames / frameRate; } }
-
-	/// <summary>A coroutine for a MonoBehaviour to start: waits the take's length, then calls iOnEnd.</summary>
-	public IEnumerator Play(Action<AMTake> iOnEnd)
-	{
-		yield return new WaitForSeconds(length);
-		if (iOnEnd != null)
-			iOnEnd(this);
-	}
 }

@@ -6,14 +6,12 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly string m_Text;
-		readonly byte[] m_Bytes;
 
 		public TextAsset() : this("") { }
-		public TextAsset(string text) { m_Text = text; m_Bytes = System.Text.Encoding.UTF8.GetBytes(text); }
-		internal TextAsset(byte[] iBytes) { m_Bytes = iBytes; m_Text = System.Text.Encoding.UTF8.GetString(iBytes); }
+		public TextAsset(string text) { m_Text = text; }
+		internal TextAsset(byte[] iBytes) { m_Text = System.Text.Encoding.UTF8.GetString(iBytes); }
 
 		public string text { get { return m_Text; } }
-		public byte[] bytes { get { return m_Bytes; } }
 		public override string ToString() { return m_Text; }
 	}
 

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine: rendering, animation, sound, camera and physics parts; they keep their state and draw,
-// play and hit nothing; an animator plays the clips it holds only for their time and events.
+// play and hit nothing; an animator plays the clips it holds only for their time and events (the animator of a missing
+// prefab's placeholder holds the .anim clip data in the folder of the prefab's path, src/Resources/<path>/*.anim).
 using System;
 using System.Collections.Generic;
 
@@ -164,7 +165,6 @@ namespace UnityEngine
 		public bool enableEmission { get; set; } = true;
 		public bool isStopped { get { return !m_Playing; } }
 		public void Play() { m_Playing = true; }
-		public void Stop() { m_Playing = false; }
 	}
 
 	public sealed class AudioSource : Behaviour

@@ -185,11 +185,6 @@ namespace UnityEngine
 				if (_e.m_Owner == (object)iOwner && (iMethod == null || _e.m_Method == iMethod)) _e.m_Cancelled = true;
 		}
 
-		internal static bool IsInvoking(MonoBehaviour iOwner, string iMethod)
-		{
-			return s_Invokes.Exists(e => !e.m_Cancelled && e.m_Owner == (object)iOwner && (iMethod == null || e.m_Method == iMethod));
-		}
-
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry _e in s_Invokes.ToArray())

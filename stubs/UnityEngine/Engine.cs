@@ -313,6 +313,11 @@ namespace UnityEngine
 				ScheduleDestroy(s_TimedDestroys[i].Key, 0f);
 				s_TimedDestroys.RemoveAt(i);
 			}
+			DestroyPending();
+		}
+
+		internal static void DestroyPending()
+		{
 			while (s_PendingDestroys.Count > 0)
 			{
 				Object[] _list = s_PendingDestroys.ToArray();

@@ -8,7 +8,8 @@ namespace UnityEngine
 	{
 		public static float frameSeconds = 1f / 30f;
 
-		// one frame: scene loads, Start for new behaviours, Update, Invoke and coroutines, LateUpdate, end-of-frame waits, destroys
+		// one frame: destroys asked for between frames (in Unity all code runs inside a frame), scene loads, Start for new
+		// behaviours, Update, Invoke and coroutines, LateUpdate, end-of-frame waits, destroys
 		public static void RunFrame() { Engine.RunFrame(frameSeconds); }
 
 		public static void RunFor(float iSeconds)
@@ -48,6 +49,7 @@ namespace UnityEngine
 			s_Unscaled += iSeconds;
 			s_Real += iSeconds;
 
+			DestroyPending();
 			ProcessSceneLoads();
 			RunStarts();
 			Each("FixedUpdate");
@@ -111,7 +113,6 @@ namespace UnityEngine
 		public static float unscaledTime { get { return (float)Engine.s_Unscaled; } }
 		public static float unscaledDeltaTime { get { return Engine.s_UnscaledDeltaTime; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.s_Real; } }
-		public static int frameCount { get { return Engine.s_FrameCount; } }
 		public static float timeScale { get { return Engine.s_TimeScale; } set { Engine.s_TimeScale = value; } }
 	}
 }

@@ -13,15 +13,12 @@ namespace UnityEngine.Events
 		[NonSerialized] internal readonly List<Delegate> m_Listeners = new List<Delegate>();
 
 		protected void Add(Delegate iCall) { if (iCall != null) m_Listeners.Add(iCall); }
-		protected void Remove(Delegate iCall) { m_Listeners.Remove(iCall); }
-		public void RemoveAllListeners() { m_Listeners.Clear(); }
 	}
 
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { Add(call); }
-		public void RemoveListener(UnityAction call) { Remove(call); }
 		public void Invoke() { foreach (Delegate _d in m_Listeners.ToArray()) ((UnityAction)_d)(); }
 	}
 
@@ -29,7 +26,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { Remove(call); }
 		public void Invoke(T0 arg0) { foreach (Delegate _d in m_Listeners.ToArray()) ((UnityAction<T0>)_d)(arg0); }
 	}
 }

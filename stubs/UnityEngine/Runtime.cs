@@ -124,18 +124,6 @@ namespace UnityEngine
 		public static void InitState(int seed) { s_Random = new System.Random(seed); }
 		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 _v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (_v.sqrMagnitude <= 1f) return _v;
-				}
-			}
-		}
 	}
 
 	// kept in memory for the run
@@ -148,7 +136,8 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { s_Values[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { return s_Values.TryGetValue(key, out object _v) && _v is int _i ? _i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return s_Values.TryGetValue(key, out object _v) && _v is float _f ? _f : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return s_Values.TryGetValue(key, out object _v) && _v is string _s ? _s : defaultValue; }
+		// a null default reads as "": Unity's native side holds no null string
+		public static string GetString(string key, string defaultValue = "") { return s_Values.TryGetValue(key, out object _v) && _v is string _s ? _s : defaultValue ?? ""; }
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { s_Values.Remove(key); }
 		public static void DeleteAll() { s_Values.Clear(); }

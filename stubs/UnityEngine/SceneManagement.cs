@@ -31,7 +31,6 @@ namespace UnityEngine.SceneManagement
 
 		public static int sceneCount { get { return Engine.s_Scenes.Count; } }
 
-		public static Scene GetActiveScene() { return new Scene(Engine.s_ActiveScene == null ? 0 : Engine.s_ActiveScene.m_Handle); }
 		public static Scene GetSceneAt(int index) { return new Scene(Engine.s_Scenes[index].m_Handle); }
 		public static Scene GetSceneByName(string name)
 		{

@@ -109,9 +109,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position); }  // the up axis is always the world's
 		public void LookAt(Vector3 worldPosition)
 		{

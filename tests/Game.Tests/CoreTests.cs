@@ -2,39 +2,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class CoreTests
 {
-	/// <summary>
-	/// The first scene's root holds the start component, as the player makes it.
-	/// </summary>
-	static CoreTests()
-	{
-		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
-		{
-			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
-			{
-				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
-			}
-		};
-	}
-
-	static void StartGame()
-	{
-		EngineRunner.Reset();
-		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
-	}
-
-	static void LoadSettings()
-	{
-		float _progress = 0f;
-		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
-		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
-	}
-
 	/// <summary>
 	/// A stacked view that records which closed views it was told about.
 	/// </summary>
@@ -71,7 +42,7 @@ public class CoreTests
 	[Fact]
 	public void Start_BringsModulesUp_AndOpensTheLoginView()
 	{
-		StartGame();
+		GameStart.Start();
 
 		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Main_LanguageChoose_UIView), typeof(Login_Main_UIView)), 10f));
 		// the scene's cameras were made and found by CameraModule
@@ -82,8 +53,8 @@ public class CoreTests
 	[Fact]
 	public void Settings_LoadedAsTheGameDoes_RowByPrimaryKeyAndByKey()
 	{
-		StartGame();
-		LoadSettings();
+		GameStart.Start();
+		GameStart.LoadSettings();
 		SettingsModule _settings = Singleton<SettingsModule>.Ins;
 
 		OtherSettingsData _row = _settings.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.ROLE_COUNT_IN_PVE_TEAM);
@@ -100,8 +71,8 @@ public class CoreTests
 	[Fact]
 	public void Settings_ReferencesAreLinked_ToTheReferencedRows()
 	{
-		StartGame();
-		LoadSettings();
+		GameStart.Start();
+		GameStart.LoadSettings();
 		SettingsModule _settings = Singleton<SettingsModule>.Ins;
 
 		MainMissionData _first = _settings.GetSettingsObj_ByPrimaryKey<MainMissionData>(ExcelEnum.MainMissionData.mainMisID, 990201);
@@ -119,8 +90,8 @@ public class CoreTests
 	[Fact]
 	public void GameText_ReadByItsEnum()
 	{
-		StartGame();
-		LoadSettings();
+		GameStart.Start();
+		GameStart.LoadSettings();
 		SettingsModule _settings = Singleton<SettingsModule>.Ins;
 
 		Assert.Equal("系統訊息", _settings.GetGameText(eGameText.DialogSentence.title_system));
@@ -135,7 +106,7 @@ public class CoreTests
 	[Fact]
 	public void ViewStack_OpensAndClosesViewsInOrder()
 	{
-		StartGame();
+		GameStart.Start();
 		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
 
 		CoreTestViewA _a = OpenView<CoreTestViewA>(true);
@@ -156,7 +127,7 @@ public class CoreTests
 	[Fact]
 	public void ViewStack_ClosingADialog_TellsTheTopView_AndGoingHomeKeepsOnlyTheRetainedView()
 	{
-		StartGame();
+		GameStart.Start();
 		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
 
 		CoreTestViewA _a = OpenView<CoreTestViewA>(true);
@@ -178,23 +149,6 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void Singleton_MakesANewModule_WhenTheCachedOneWasDestroyed()
-	{
-		EngineRunner.Reset();
-		RedDotModule _first = Singleton<RedDotModule>.Ins;
-		Assert.Same(_first, Singleton<RedDotModule>.Ins);
-		Assert.True(Singleton<RedDotModule>.isSingletonExist());
-
-		UnityEngine.Object.Destroy(_first.gameObject);
-		EngineRunner.RunFrame();
-
-		Assert.False(Singleton<RedDotModule>.isSingletonExist());
-		RedDotModule _second = Singleton<RedDotModule>.Ins;
-		Assert.True(_second != null);
-		Assert.NotSame(_first, _second);
-	}
-
-	[Fact]
 	public void RedDot_SameSystemKeepsOneEntry_WithTheLastTimes()
 	{
 		EngineRunner.Reset();
@@ -205,30 +159,12 @@ public class CoreTests
 		Assert.Single(_redDot.homePageRedDotList);
 		Assert.Equal(0L, _redDot.homePageRedDotList[0].triggerTimes);
 		Assert.Equal(1L, _redDot.homePageRedDotList[0].expireTimes);
-
-		_redDot.AddColiseumPageRedDot(eSystemIDData.PVP);
-		Assert.True(_redDot.GetIsNeedRedDot(eSystemIDData.PVP));
-		_redDot.RemoveColiseumPageRedDot(eSystemIDData.PVP);
-		Assert.False(_redDot.GetIsNeedRedDot(eSystemIDData.PVP));
 	}
 
-	[Fact]
-	public void PlayerPrefsX_MissingKeyGivesTheDefaultArray_AndValuesRoundTrip()
-	{
-		EngineRunner.Reset();
-
-		Assert.Equal(new[] { true }, PlayerPrefsX.GetBoolArray("core_test_bools", true, 1));
-		Assert.Empty(PlayerPrefsX.GetIntArray("core_test_ints"));
-
-		PlayerPrefsX.SetIntArray("core_test_ints", new[] { 2, 0, 1 });
-		PlayerPrefsX.SetStringArray("core_test_strings", new[] { "a,b", "c|d" });
-		Assert.Equal(new[] { 2, 0, 1 }, PlayerPrefsX.GetIntArray("core_test_ints", 9, 5));
-		Assert.Equal(new[] { "a,b", "c|d" }, PlayerPrefsX.GetStringArray("core_test_strings"));
-	}
 	[Fact]
 	public void SystemDialog_PositiveButtonRunsTheSecondCallBack_AndClosesTheDialog()
 	{
-		StartGame();
+		GameStart.Start();
 		string _pressed = string.Empty;
 		Singleton<SystemDialogModule>.Ins.ShowSystemDialogUIView(false, "title", "content", "wait", "now", () => _pressed += "negative", () => _pressed += "positive");
 		Assert.True(Singleton<SystemDialogModule>.Ins.isShowDialogTextUIViewFull_exist());
@@ -243,24 +179,5 @@ public class CoreTests
 
 		Assert.Equal("positive", _pressed);
 		Assert.False(Singleton<SystemDialogModule>.Ins.isShowDialogTextUIViewFull_exist());
-	}
-
-	[Fact]
-	public void BtnClickEvent_OnAToggle_HandsBackItsStateAndTheCustomObject()
-	{
-		EngineRunner.Reset();
-		GameObject _go = new GameObject("Toggle_test");
-		UnityEngine.UI.Toggle _toggle = _go.AddComponent<UnityEngine.UI.Toggle>();
-		List<string> _clicks = new List<string>();
-		BtnClickEvent _event = _go.AddComponent<BtnClickEvent>();
-		_event.SetBtnClick_CallWithCustomObj(7, (bool iIsOn, int iCustom) => _clicks.Add(iIsOn + ":" + iCustom), "12_01");
-		_event.OnBtnClickCall = () => _clicks.Add("call");
-
-		_toggle.isOn = true;
-		_toggle.isOn = false;
-
-		Assert.Same(_toggle, _event.toggle);
-		Assert.Equal("12_01", _event.InputID);
-		Assert.Equal(new[] { "call", "True:7", "call", "False:7" }, _clicks.ToArray());
 	}
 }

@@ -3,59 +3,24 @@
 using System.Collections.Generic;
 using com.teldatia.game.protobuf;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class DomainTests
 {
-	const int const_AriaSid = 1001;
-	const int const_BernSid = 1011;
-	const int const_SwordSid = 501;
+	const int const_AriaSid = GameStart.const_AriaSid;
+	public const int const_BernSid = 1011;
+	public const int const_SwordSid = 501;
 
 	/// <summary>
-	/// The first scene's root holds the start component, as the player makes it.
+	/// What the login reply gives besides Aria (star 2, 400 exp): Bern, coins, Aria's shards and
+	/// improve dust, the sword worn by Aria, and both roles in team 1, empty slots first.
 	/// </summary>
-	static DomainTests()
+	public static void TwoRolesAndTheSword(LoginRes iLogin)
 	{
-		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
-		{
-			if (iScene.name == SceneModule.const_FirstSceneName && Object.FindObjectOfType<DataModuleManager>() == null)
-			{
-				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
-			}
-		};
-	}
-
-	/// <summary>
-	/// Starts the game, loads the settings and hands LoginModule a login reply: two roles (Aria at
-	/// star 2 with 400 exp, Bern), coins, shards and improve dust, the sword worn by Aria, and team 1
-	/// with both roles, empty slots first.
-	/// </summary>
-	static void StartAndLogin()
-	{
-		EngineRunner.Reset();
-		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
-		float _progress = 0f;
-		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
-		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
-
-		RoleClass _aria = new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 400, skillsLV = new SkillClass() };
-		LoginRes _login = new LoginRes()
-		{
-			playerInitClass = new PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1 },
-			myIconInfo = new IconClass() { leaderRole = _aria },
-			goddessInitClass = new GoddessClass(),
-		};
-		_login.roleInitClass.Add(_aria);
-		_login.roleInitClass.Add(new RoleClass() { roleSid = const_BernSid, roleID = 130000011, roleStar = 1, roleExp = 0, skillsLV = new SkillClass() });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 5000 });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 2, itemID = 200100001, itemAmount = 15 });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 3, itemID = RPS_Const.IMPROVE_DUST_ID, itemAmount = 100 });
-		_login.equipInitClass.Add(new EquipClass() { equipSid = const_SwordSid, equipID = 300000001, equipLV = 0, roleSid = const_AriaSid });
-		_login.teamInitClass.Add(new TeamClass() { teamID = (int)TeamType.PVE1, teamUse = 1, rolesSid = new List<int>() { -1, const_AriaSid, -1, const_BernSid, -1 } });
-
-		Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
+		iLogin.roleInitClass.Add(new RoleClass() { roleSid = const_BernSid, roleID = 130000011, roleStar = 1, roleExp = 0, skillsLV = new SkillClass() });
+		iLogin.itemInitClass.AddRange(GameStart.Items(RPS_Const.COINS_ID, 5000, 200100001, 15, RPS_Const.IMPROVE_DUST_ID, 100).itemList);
+		iLogin.equipInitClass.Add(new EquipClass() { equipSid = const_SwordSid, equipID = 300000001, equipLV = 0, roleSid = const_AriaSid });
+		iLogin.teamInitClass[0].rolesSid = new List<int>() { -1, const_AriaSid, -1, const_BernSid, -1 };
 	}
 
 	static RoleMain Aria { get { return Singleton<RoleMainModule>.Ins.GetRoleBySerialID(const_AriaSid); } }
@@ -63,7 +28,7 @@ public class DomainTests
 	[Fact]
 	public void Login_RoleFromRoleClass_HasLevelStarAndPower()
 	{
-		StartAndLogin();
+		GameStart.LogIn(TwoRolesAndTheSword);
 		RoleMain _aria = Aria;
 
 		Assert.Equal(130000001, _aria.RoleMainID);
@@ -90,7 +55,7 @@ public class DomainTests
 	[Fact]
 	public void RoleLevel_FollowsExpThresholds_AndThePlayersRoleLevelCap()
 	{
-		StartAndLogin();
+		GameStart.LogIn(TwoRolesAndTheSword);
 		RoleMain _aria = Aria;
 
 		// the thresholds are the previous level's expSum times 1.25, rounded up
@@ -116,7 +81,7 @@ public class DomainTests
 	[Fact]
 	public void RoleModule_KeepsOneRolePerMainID_AndUpdatesOwnedRolesInPlace()
 	{
-		StartAndLogin();
+		GameStart.LogIn(TwoRolesAndTheSword);
 		RoleMainModule _roles = Singleton<RoleMainModule>.Ins;
 		RoleMain _aria = Aria;
 
@@ -143,7 +108,7 @@ public class DomainTests
 	[Fact]
 	public void Items_AddedAndUsed_AsTheServerReportsTheirTotals()
 	{
-		StartAndLogin();
+		GameStart.LogIn(TwoRolesAndTheSword);
 		ItemModule _items = Singleton<ItemModule>.Ins;
 		PlayerModule _player = Singleton<PlayerModule>.Ins;
 
@@ -183,7 +148,7 @@ public class DomainTests
 	[Fact]
 	public void Equipment_PutOnAndTakenOff_ChangesTheRolesProperties()
 	{
-		StartAndLogin();
+		GameStart.LogIn(TwoRolesAndTheSword);
 		RoleMain _aria = Aria;
 		RoleMain _bern = Singleton<RoleMainModule>.Ins.GetRoleBySerialID(const_BernSid);
 		Equip _sword = _aria.GetRoleEquip(eEquipParts.Weapon);
@@ -223,7 +188,7 @@ public class DomainTests
 	[Fact]
 	public void Equipment_EnhanceCost_AndTheOneKeyImprove_FollowTheTablesAndTheBag()
 	{
-		StartAndLogin();
+		GameStart.LogIn(TwoRolesAndTheSword);
 		EquipModule _equips = Singleton<EquipModule>.Ins;
 		Equip _sword = Aria.GetRoleEquip(eEquipParts.Weapon);
 
@@ -253,7 +218,7 @@ public class DomainTests
 	[Fact]
 	public void Team_SavedAndReadBack()
 	{
-		StartAndLogin();
+		GameStart.LogIn(TwoRolesAndTheSword);
 		TeamModule _teams = Singleton<TeamModule>.Ins;
 
 		// the login's team keeps its members packed to the front

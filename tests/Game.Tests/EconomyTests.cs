@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using com.teldatia.game.protobuf;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static GameStart;
 
 public class EconomyTests
 {
@@ -16,118 +16,10 @@ public class EconomyTests
 	const int const_ShardID = 200100011;
 	const int const_StoreID = 990501;
 
-	/// <summary>
-	/// The first scene's root holds the start component, as the player makes it.
-	/// </summary>
-	static EconomyTests()
+	/// <summary>Logs in (GameStart.LogIn) with these items: pairs of item ID and amount.</summary>
+	static void LogInWith(params int[] iIDAndAmount)
 	{
-		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
-		{
-			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
-			{
-				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
-			}
-		};
-	}
-
-	/// <summary>
-	/// Starts the game, loads the settings and connects to the Virtual Server.
-	/// </summary>
-	public EconomyTests()
-	{
-		EngineRunner.Reset();
-		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
-		float _progress = 0f;
-		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
-		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
-
-		bool _isConnected = false;
-		Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
-		Assert.True(_isConnected);
-	}
-
-	/// <summary>
-	/// The login reply (one role and the given items, the day's first login) comes back through
-	/// NetWorkModule with the player's token, and LoginModule fills the modules from it; from then on
-	/// the player's local records (PlayerPrefsModule) are kept.
-	/// </summary>
-	static void Login(GetObjClass iItems)
-	{
-		// the game counts as logged in from its third second on
-		Assert.True(EngineRunner.RunUntil(() => Time.time >= 3f, 5f));
-		RoleClass _leader = new RoleClass() { roleSid = 1001, roleID = 130000001, roleStar = 1, skillsLV = new SkillClass() };
-		LoginRes _login = new LoginRes()
-		{
-			playerInitClass = new PlayerInitClass() { playerID = 7, token = "token", loginDays = 1, isTodayFristLogin = 0 },
-			myIconInfo = new IconClass() { leaderRole = _leader },
-			goddessInitClass = new GoddessClass(),
-		};
-		_login.roleInitClass.Add(_leader);
-		_login.itemInitClass.AddRange(iItems.itemList);
-
-		bool _isLogin = false;
-		Singleton<NetWorkModule>.Ins.SendPacket(new LoginPacket(), iRootPacket =>
-		{
-			Singleton<LoginModule>.Ins.InitPlayerProperty(iRootPacket);
-			_isLogin = true;
-		});
-		ServerAnswers(ePacketFormat_RPS.LoginRes, iReply => iReply.LoginRes = _login);
-		WaitFor(() => _isLogin && GameProgressModule.IsLogin());
-	}
-
-	/// <summary>
-	/// Items as the server gives them: pairs of item ID and the new amount in the bag.
-	/// </summary>
-	static GetObjClass Items(params int[] iIDAndAmount)
-	{
-		GetObjClass _obj = new GetObjClass();
-		for (int i = 0; i < iIDAndAmount.Length; i += 2)
-		{
-			_obj.itemList.Add(new ItemClass() { itemSid = i + 1, itemID = iIDAndAmount[i], itemAmount = iIDAndAmount[i + 1] });
-		}
-		return _obj;
-	}
-
-	static int Amount(int iItemID)
-	{
-		return Singleton<ItemModule>.Ins.GetItem(iItemID).amount;
-	}
-
-	/// <summary>
-	/// The game server answers the request that is waiting: the reply goes through NetWorkModule's
-	/// receive path to the module's callback.
-	/// </summary>
-	static void ServerAnswers(ePacketFormat_RPS iPacketID, Action<RootPacket> iSetReply)
-	{
-		RootPacket _reply = new RootPacket() { packetID = (int)iPacketID };
-		iSetReply(_reply);
-		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(_reply);
-	}
-
-	/// <summary>
-	/// The global bars (currency, return button) that the home view puts up for the views opened
-	/// from it.
-	/// </summary>
-	static void OpenGlobalUI()
-	{
-		bool _isOpen = false;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All", iView =>
-		{
-			Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>();
-			_isOpen = true;
-		});
-		WaitFor(() => _isOpen);
-	}
-
-	static void Click(Component iView, string iButton)
-	{
-		iView.transform.Find(iButton).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-	}
-
-	static void WaitFor(Func<bool> iDone)
-	{
-		Assert.True(EngineRunner.RunUntil(iDone, 5f));
+		GameStart.LogIn(iLogin => iLogin.itemInitClass.AddRange(Items(iIDAndAmount).itemList));
 	}
 
 	#region Draw
@@ -137,11 +29,9 @@ public class EconomyTests
 	{
 		List<DrawMachine> _machines = null;
 		Singleton<DrawCardModule>.Ins.RequestDrawMachineData(iLzt => _machines = iLzt);
-		ServerAnswers(ePacketFormat_RPS.GetDrawMachineDataNewRes, iReply =>
-		{
-			iReply.GetDrawMachineDataNewRes = new GetDrawMachineDataNewRes();
-			iReply.GetDrawMachineDataNewRes.drawMachineDataClass.Add(iMachine);
-		});
+		GetDrawMachineDataNewRes _res = new GetDrawMachineDataNewRes();
+		_res.drawMachineDataClass.Add(iMachine);
+		ServerAnswers(_res);
 		WaitFor(() => _machines != null);
 		return _machines;
 	}
@@ -149,7 +39,7 @@ public class EconomyTests
 	[Fact]
 	public void Draw_TenDraw_SpendsTheDiamonds_AndGivesTheRolesAndItems()
 	{
-		Login(Items(const_DiamondID, 1000));
+		LogInWith(const_DiamondID, 1000);
 		DateTime _lastDraw = Singleton<TimeModule>.Ins.ServerTime.AddHours(-1);
 		DrawMachine _machine = LoadDrawMachines(new DrawMachineNewDataClass() { drawMachineID = const_DrawMachineID, drawCount = 0, lastDrawTime = Utility.DateTimeToServerLong(_lastDraw), targetCount = -1 })[0];
 		// today's free draw waits for its day to pass
@@ -159,15 +49,12 @@ public class EconomyTests
 		Assert.Equal(900, _expense.DrawCost);
 		GetObjClass _gain = null;
 		Singleton<DrawCardModule>.Ins.RequestDrawReward(_expense, iGain => _gain = iGain, () => { });
-		ServerAnswers(ePacketFormat_RPS.DrawNewRes, iReply =>
-		{
-			DrawNewRes _res = new DrawNewRes() { drawMachineDataClass = new DrawMachineNewDataClass() { drawMachineID = const_DrawMachineID, drawCount = 0, lastDrawTime = Utility.DateTimeToServerLong(_lastDraw), targetCount = -1 } };
-			GetObjClass _get = Items(const_ShardID, 30);
-			_get.roleList.Add(new RoleClass() { roleSid = 1011, roleID = 130000011, roleStar = 1, skillsLV = new SkillClass() });
-			_res.getList.Add(_get);
-			_res.costList.Add(Items(const_DiamondID, 100));
-			iReply.DrawNewRes = _res;
-		});
+		DrawNewRes _res = new DrawNewRes() { drawMachineDataClass = new DrawMachineNewDataClass() { drawMachineID = const_DrawMachineID, drawCount = 0, lastDrawTime = Utility.DateTimeToServerLong(_lastDraw), targetCount = -1 } };
+		GetObjClass _get = Items(const_ShardID, 30);
+		_get.roleList.Add(new RoleClass() { roleSid = 1011, roleID = 130000011, roleStar = 1, skillsLV = new SkillClass() });
+		_res.getList.Add(_get);
+		_res.costList.Add(Items(const_DiamondID, 100));
+		ServerAnswers(_res);
 		WaitFor(() => _gain != null);
 
 		Assert.Equal(100, Amount(const_DiamondID));
@@ -176,11 +63,17 @@ public class EconomyTests
 		Assert.Equal(1011, _gain.roleList.Single().roleSid);
 		Assert.Equal(30, _gain.itemList.Single(x => x.itemID == const_ShardID).itemAmount);
 		Assert.Equal(new[] { 130000011 }, _expense.UnknowBox.ToNewRoleLzt().Select(x => x.RoleMainID));
+		// the drawn role is reported to the recommended gifts as a first new role, once; the
+		// leader was not drawn
+		RecommendModule _recommend = Singleton<RecommendModule>.Ins;
+		Assert.False(_recommend.IsFirstGetNewRole(130000001));
+		Assert.True(_recommend.IsFirstGetNewRole(130000011));
+		Assert.False(_recommend.IsFirstGetNewRole(130000011));
 	}
 	[Fact]
 	public void Draw_FreeDraw_ShowsTheHomeRedDot_WhenLoadedFree_OrOnceItsCooldownEnds()
 	{
-		Login(Items(const_DiamondID, 0));
+		LogInWith(const_DiamondID, 0);
 		DateTime _now = Singleton<TimeModule>.Ins.ServerTime;
 		RedDotModule _redDot = Singleton<RedDotModule>.Ins;
 
@@ -218,14 +111,12 @@ public class EconomyTests
 	[Fact]
 	public void Mail_ClaimAll_PutsTheAttachmentsInTheBag_AndMarksThoseMailsRead()
 	{
-		Login(Items(RPS_Const.COINS_ID, 100));
+		LogInWith(RPS_Const.COINS_ID, 100);
 		Singleton<MailNetWorkModule>.Ins.OpenMailUI();
-		ServerAnswers(ePacketFormat_RPS.MailGetListRes, iReply =>
-		{
-			iReply.MailGetListRes = new MailGetListRes();
-			iReply.MailGetListRes.mailList.Add(Mail(31, Items(RPS_Const.COINS_ID, 500)));
-			iReply.MailGetListRes.mailList.Add(Mail(32, null));
-		});
+		MailGetListRes _list = new MailGetListRes();
+		_list.mailList.Add(Mail(31, Items(RPS_Const.COINS_ID, 500)));
+		_list.mailList.Add(Mail(32, null));
+		ServerAnswers(_list);
 		WaitFor(() => UnityEngine.Object.FindObjectOfType<Mail_UIView>() != null);
 		Mail _withCoins = Singleton<MailModule>.Ins.GetMail(31);
 		Assert.True(_withCoins.HasAnnex());
@@ -233,12 +124,10 @@ public class EconomyTests
 		EngineRunner.RunFor(0.5f);
 
 		Mail_UIView _view = UnityEngine.Object.FindObjectOfType<Mail_UIView>();
-		Click(_view, "OneKey_Btn");
-		ServerAnswers(ePacketFormat_RPS.MailOpenParcelRes, iReply =>
-		{
-			iReply.MailOpenParcelRes = new MailOpenParcelRes();
-			iReply.MailOpenParcelRes.addList.Add(Items(RPS_Const.COINS_ID, 600));
-		});
+		Click(Child(_view, "OneKey_Btn"));
+		MailOpenParcelRes _parcels = new MailOpenParcelRes();
+		_parcels.addList.Add(Items(RPS_Const.COINS_ID, 600));
+		ServerAnswers(_parcels);
 		WaitFor(() => _withCoins.IsRead);
 
 		Assert.Equal(600, Amount(RPS_Const.COINS_ID));
@@ -257,35 +146,31 @@ public class EconomyTests
 	[Fact]
 	public void DailyMission_OneKeyClaim_GivesTheRewards_AndMarksTheCompletedOnes()
 	{
-		Login(Items(RPS_Const.COINS_ID, 100));
+		LogInWith(RPS_Const.COINS_ID, 100);
 		DailyMis_AchieveNetWorkModule _missions = Singleton<DailyMis_AchieveNetWorkModule>.Ins;
 		bool _isListed = false;
 		_missions.RequestDailyDataFormServer(() => _isListed = true);
-		ServerAnswers(ePacketFormat_RPS.DailyMissionListRes, iReply =>
-		{
-			iReply.DailyMissionListRes = new DailyMissionListRes();
-			// the lively mission counts the points of the completed ones (20 of 20), not its own times
-			iReply.DailyMissionListRes.dailyMissionList.Add(DailyMission(990213, 0));
-			iReply.DailyMissionListRes.dailyMissionList.Add(DailyMission(990212, 1));
-			iReply.DailyMissionListRes.dailyMissionList.Add(DailyMission(990211, 1));
-		});
+		DailyMissionListRes _list = new DailyMissionListRes();
+		// the lively mission counts the points of the completed ones (20 of 20), not its own times
+		_list.dailyMissionList.Add(DailyMission(990213, 0));
+		_list.dailyMissionList.Add(DailyMission(990212, 1));
+		_list.dailyMissionList.Add(DailyMission(990211, 1));
+		ServerAnswers(_list);
 		WaitFor(() => _isListed);
 		// receivable first, in the table's order, then the rest
 		Assert.Equal(new[] { 990211, 990213, 990212 }, _missions.Lzt_DailyMission.Select(x => x.ID));
 
-		OpenGlobalUI();
+		OpenHomeBar();
 		DailyMission_UIView _view = null;
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<DailyMission_UIView>("Mission_Main", iView => _view = iView);
 		WaitFor(() => _view != null);
 		EngineRunner.RunFor(0.5f);
 		Assert.True(DailyMission_UIView.Mission.IsExistCanReceiveReward(DailyMission_UIView.eType.Daily));
 
-		Click(_view, "Btn_Allreceive");
-		ServerAnswers(ePacketFormat_RPS.DailyMissionRewardRes, iReply =>
-		{
-			iReply.DailyMissionRewardRes = new DailyMissionRewardRes();
-			iReply.DailyMissionRewardRes.getList.Add(Items(RPS_Const.COINS_ID, 300));
-		});
+		Click(Child(_view, "Btn_Allreceive"));
+		DailyMissionRewardRes _rewards = new DailyMissionRewardRes();
+		_rewards.getList.Add(Items(RPS_Const.COINS_ID, 300));
+		ServerAnswers(_rewards);
 		WaitFor(() => !DailyMission_UIView.Mission.IsExistCanReceiveReward(DailyMission_UIView.eType.Daily));
 
 		Assert.Equal(300, Amount(RPS_Const.COINS_ID));
@@ -294,7 +179,7 @@ public class EconomyTests
 	[Fact]
 	public void Achievement_ListShowsTheDoneCounts_AndABroadcastDoneOneWaitsWhileBroadcastsArePaused()
 	{
-		Login(Items());
+		GameStart.LogIn();
 		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
 		// the home page's achievement button: the records, then the view
 		Achievment_UIView _view = null;
@@ -303,12 +188,10 @@ public class EconomyTests
 			Singleton<PlayerModule>.Ins.SetAchievementRecrod(iRootPacket.AchievementRes.AchievementList);
 			Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Achievment_UIView>("Achievment_Main", iView => _view = iView);
 		});
-		OpenGlobalUI();
-		ServerAnswers(ePacketFormat_RPS.AchievementRes, iReply =>
-		{
-			iReply.AchievementRes = new AchievementRes();
-			iReply.AchievementRes.AchievementList.Add(990921);
-		});
+		OpenHomeBar();
+		AchievementRes _records = new AchievementRes();
+		_records.AchievementList.Add(990921);
+		ServerAnswers(_records);
 		WaitFor(() => _view != null);
 		EngineRunner.RunFrame();
 		// the group hidden until one of its achievements is done is left out
@@ -317,7 +200,7 @@ public class EconomyTests
 		Assert.Equal("1/2", _list.GetChild(0).Find("NumText").GetComponent<UnityEngine.UI.Text>().text);
 
 		// done during a paused broadcast (a draw's reveal): recorded once the broadcasts show again
-		ServerAnswers(ePacketFormat_RPS.BC_AchievementSystemDoneBC, iReply => iReply.AchievementSysDoneBC = new AchievementSysDoneBC() { subID = 990923 });
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.BC_AchievementSystemDoneBC, AchievementSysDoneBC = new AchievementSysDoneBC() { subID = 990923 } });
 		EngineRunner.RunFor(0.2f);
 		Assert.DoesNotContain(990923, Singleton<PlayerModule>.Ins.AchievementRecord);
 		Singleton<BroadcastResNetWorkModule>.Ins.ShowBroadcast();
@@ -329,19 +212,17 @@ public class EconomyTests
 	[Fact]
 	public void LoginReward_NewDay_ShowsEachPopupOnce_InTurn()
 	{
-		// the day's first login: the popups' once-a-day marks are cleared
-		Login(Items());
+		// the day's first login (0): the popups' once-a-day marks are cleared
+		GameStart.LogIn(iLogin => iLogin.playerInitClass.isTodayFristLogin = 0);
 		LoginReWardModule _loginReward = Singleton<LoginReWardModule>.Ins;
 		bool _isLoaded = false;
 		_loginReward.RequestGetActivityLoginRewardsPacket(() => _loginReward.RequestGetLoginRewardPacket(() => _isLoaded = true));
-		ServerAnswers(ePacketFormat_RPS.GetActivityLoginRewardsRes, iReply =>
-		{
-			iReply.GetActivityLoginRewardsRes = new GetActivityLoginRewardsRes();
-			iReply.GetActivityLoginRewardsRes.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 1 });
-			iReply.GetActivityLoginRewardsRes.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "B", getStatus = 2 });
-		});
+		GetActivityLoginRewardsRes _activities = new GetActivityLoginRewardsRes();
+		_activities.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 1 });
+		_activities.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "B", getStatus = 2 });
+		ServerAnswers(_activities);
 		EngineRunner.RunFrame();
-		ServerAnswers(ePacketFormat_RPS.GetLoginRewardRes, iReply => iReply.GetLoginRewardRes = new GetLoginRewardRes() { days = 2 });
+		ServerAnswers(new GetLoginRewardRes() { days = 2 });
 		WaitFor(() => _isLoaded);
 		Assert.Equal(2, Singleton<PlayerModule>.Ins.loginDays);
 
@@ -358,11 +239,9 @@ public class EconomyTests
 		// asked again the same day: nothing is shown twice
 		_isLoaded = false;
 		_loginReward.RequestGetActivityLoginRewardsPacket(() => _isLoaded = true);
-		ServerAnswers(ePacketFormat_RPS.GetActivityLoginRewardsRes, iReply =>
-		{
-			iReply.GetActivityLoginRewardsRes = new GetActivityLoginRewardsRes();
-			iReply.GetActivityLoginRewardsRes.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 2 });
-		});
+		_activities = new GetActivityLoginRewardsRes();
+		_activities.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 2 });
+		ServerAnswers(_activities);
 		WaitFor(() => _isLoaded);
 		Assert.Empty(_loginReward.m_LoginReWardPopUpViewList);
 	}
@@ -373,35 +252,31 @@ public class EconomyTests
 	public void Vip_Gift_IsBoughtOnceAtTheReachedLevel_AndNotAboveIt()
 	{
 		// 150 VIP exp: level 1 (level 2 from 500)
-		Login(Items(const_DiamondID, 1000, RPS_Const.PLAYER_HV_EXP_ID, 150));
+		LogInWith(const_DiamondID, 1000, RPS_Const.PLAYER_HV_EXP_ID, 150);
 		Assert.Equal(1, Singleton<PlayerModule>.Ins.vip);
-		OpenGlobalUI();
+		OpenHomeBar();
 		Vip_UIView _view = null;
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Vip_UIView>("Honor_Main", iView => _view = iView);
 		WaitFor(() => _view != null);
 		Assert.Equal("VIP1", _view.transform.Find("Title_Text").GetComponent<UnityEngine.UI.Text>().text);
 
-		Click(_view, "Buy_Btn");
-		ServerAnswers(ePacketFormat_RPS.BuyVipGiftRes, iReply =>
-		{
-			iReply.BuyVipGiftRes = new BuyVipGiftRes();
-			iReply.BuyVipGiftRes.costList.Add(Items(const_DiamondID, 800));
-			iReply.BuyVipGiftRes.getList.Add(Items(const_ShardID, 10));
-		});
+		Click(Child(_view, "Buy_Btn"));
+		BuyVipGiftRes _bought = new BuyVipGiftRes();
+		_bought.costList.Add(Items(const_DiamondID, 800));
+		_bought.getList.Add(Items(const_ShardID, 10));
+		ServerAnswers(_bought);
 		WaitFor(() => _view.transform.Find("HaveBuy").gameObject.activeSelf);
 		Assert.Equal(800, Amount(const_DiamondID));
 		Assert.Equal(10, Amount(const_ShardID));
 		Assert.False(_view.transform.Find("Buy_Btn").gameObject.activeSelf);
 
 		// the VIP 2 gift: nothing is asked for
-		Click(_view, "Right_Btn");
+		Click(Child(_view, "Right_Btn"));
 		Assert.Equal("VIP2", _view.transform.Find("Title_Text").GetComponent<UnityEngine.UI.Text>().text);
-		Click(_view, "Buy_Btn");
-		ServerAnswers(ePacketFormat_RPS.BuyVipGiftRes, iReply =>
-		{
-			iReply.BuyVipGiftRes = new BuyVipGiftRes();
-			iReply.BuyVipGiftRes.costList.Add(Items(const_DiamondID, 400));
-		});
+		Click(Child(_view, "Buy_Btn"));
+		BuyVipGiftRes _notBought = new BuyVipGiftRes();
+		_notBought.costList.Add(Items(const_DiamondID, 400));
+		ServerAnswers(_notBought);
 		EngineRunner.RunFor(0.5f);
 		Assert.Equal(800, Amount(const_DiamondID));
 		Assert.True(_view.transform.Find("Buy_Btn").gameObject.activeSelf);
@@ -418,21 +293,19 @@ public class EconomyTests
 	[Fact]
 	public void MonthCard_InTheActivityPage_TakesTodaysReward_AndTheRedDotGoes()
 	{
-		Login(Items(const_DiamondID, 10));
+		LogInWith(const_DiamondID, 10);
 		Singleton<ActivityModule>.Ins.setSystemActivitiesList(new List<SystemActivitiesClass>() { OpenActivity(eActivityType.MonthCard, 24) });
-		OpenGlobalUI();
+		OpenHomeBar();
 		ActivityMain_UIView _view = null;
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<ActivityMain_UIView>("Activity_Main", iView => _view = iView, eActivityType.MonthCard);
 		WaitFor(() => _view != null);
 
 		// the month card page asks for the cards: the big one is active and not taken today
-		ServerAnswers(ePacketFormat_RPS.GetMonthInfoListRes, iReply =>
-		{
-			iReply.GetMonthInfoListRes = new GetMonthInfoListRes();
-			iReply.GetMonthInfoListRes.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990701 });
-			iReply.GetMonthInfoListRes.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990702, isActivity = 1, days = 12 });
-			iReply.GetMonthInfoListRes.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990799, isActivity = 1 });
-		});
+		GetMonthInfoListRes _cards = new GetMonthInfoListRes();
+		_cards.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990701 });
+		_cards.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990702, isActivity = 1, days = 12 });
+		_cards.monthInfoList.Add(new MonthInfoClass() { monthInfoID = 990799, isActivity = 1 });
+		ServerAnswers(_cards);
 		MonthCardModule _monthCard = Singleton<MonthCardModule>.Ins;
 		WaitFor(() => _monthCard.GetMonthInfoClassList().Count > 0);
 		EngineRunner.RunFor(0.5f);
@@ -445,12 +318,10 @@ public class EconomyTests
 		MonthCardMain_UIView _page = UnityEngine.Object.FindObjectOfType<MonthCardMain_UIView>();
 		Transform _bigCard = _page.transform.Find("MonthCard_Mask/content").GetChild(0);
 		Assert.Equal("大月卡", _bigCard.Find("Title_Text").GetComponent<UnityEngine.UI.Text>().text);
-		Click(_bigCard, "Btn_On");
-		ServerAnswers(ePacketFormat_RPS.GetMonthInfoReceiveRes, iReply =>
-		{
-			iReply.GetMonthInfoReceiveRes = new GetMonthInfoReceiveRes();
-			iReply.GetMonthInfoReceiveRes.getList.Add(Items(const_DiamondID, 110));
-		});
+		Click(Child(_bigCard, "Btn_On"));
+		GetMonthInfoReceiveRes _taken = new GetMonthInfoReceiveRes();
+		_taken.getList.Add(Items(const_DiamondID, 110));
+		ServerAnswers(_taken);
 		WaitFor(() => _monthCard.GetMonthInfoClassList()[0].isReceive == 1);
 
 		Assert.Equal(110, Amount(const_DiamondID));
@@ -460,7 +331,7 @@ public class EconomyTests
 	[Fact]
 	public void Ceremony_OnTheVirtualServer_ListsTheQuestsByDay_AndATakenRewardIsAddedToTheBag()
 	{
-		Login(Items(const_DiamondID, 100));
+		LogInWith(const_DiamondID, 100);
 		bool _isListed = false;
 		Singleton<CeremonyNetWorkModule>.Ins.RequestAllCeremonyMission(() => _isListed = true);
 		WaitFor(() => _isListed);
@@ -468,7 +339,7 @@ public class EconomyTests
 		Assert.Equal(599000001, _ceremony.ceremonyID);
 		Assert.Equal(new[] { 1, 1, 2 }, _ceremony.quests.Select(x => x.day));
 
-		OpenGlobalUI();
+		OpenHomeBar();
 		Ceremony_MainUI _view = null;
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Ceremony_MainUI>("Carnival", iView => { iView.OnInitialSetting(); _view = iView; });
 		WaitFor(() => _view != null);
@@ -484,14 +355,13 @@ public class EconomyTests
 	}
 	static void ServerBroadcasts(SystemActivitiesClass iActivity)
 	{
-		ServerAnswers(ePacketFormat_RPS.BC_BuyDragonCoinSucceed2, iReply => iReply.SystemActivitiesBC = new SystemActivitiesBC() { sysActClass = iActivity });
-		EngineRunner.RunFor(0.2f);
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.BC_BuyDragonCoinSucceed2, SystemActivitiesBC = new SystemActivitiesBC() { sysActClass = iActivity } });
 	}
 
 	[Fact]
 	public void DragonTreasure_OpenedAndClosedByTheBroadcast_IsTheDragonModulesActivity()
 	{
-		Login(Items());
+		GameStart.LogIn();
 		// the home page lets the broadcasts in
 		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
 		SystemActivitiesClass _open = OpenActivity(eActivityType.DragonTreasure, 2);
@@ -499,8 +369,13 @@ public class EconomyTests
 		Assert.True(Singleton<ActivityModule>.Ins.getActivityOpenOrClose(7));
 		Assert.Equal(_open.endDateTime, Singleton<DragonModule>.Ins.GetDragonActivityEndTime());
 		Assert.False(Singleton<DragonModule>.Ins.checkExtendedState());
+		// past its end it is in its extended state
+		DateTime _now = Singleton<TimeModule>.Ins.ServerTime;
+		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now.AddHours(2).AddSeconds(1)));
+		Assert.True(Singleton<DragonModule>.Ins.checkExtendedState());
+		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now));
 
-		OpenGlobalUI();
+		OpenHomeBar();
 		DragonMain_UIView _view = null;
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<DragonMain_UIView>("ActivityDragon", iView => _view = iView);
 		WaitFor(() => _view != null);
@@ -514,7 +389,7 @@ public class EconomyTests
 	[Fact]
 	public void GrownUp_TakeAll_TakesWhatTheLevelReached_AndARefusalLeavesItToTheNextSync()
 	{
-		Login(Items(const_DiamondID, 0));
+		LogInWith(const_DiamondID, 0);
 		GrownUpModule _grownUp = Singleton<GrownUpModule>.Ins;
 		EngineRunner.RunFrame();
 		_grownUp.IsAlreadyBuy = true;
@@ -524,18 +399,16 @@ public class EconomyTests
 		// level 1: the two level-1 rewards, not the level-10 one
 		bool _isRefused = false;
 		_grownUp.GetRewardAll(iErrorCode => _isRefused = iErrorCode != 0);
-		ServerAnswers(ePacketFormat_RPS.ReceiveGrownUpRewardsRes, iReply => iReply.ReceiveGrownUpRewardsRes = new ReceiveGrownUpRewardsRes() { errorCode = -3 });
+		ServerAnswers(new ReceiveGrownUpRewardsRes() { errorCode = -3 });
 		WaitFor(() => _isRefused);
 		Assert.True(_grownUp.IsNeedUpdate);
 		Assert.Equal(0, Amount(const_DiamondID));
 		Assert.True(_grownUp.CanReceiveAll());
 
 		_grownUp.GetRewardAll(null);
-		ServerAnswers(ePacketFormat_RPS.ReceiveGrownUpRewardsRes, iReply =>
-		{
-			iReply.ReceiveGrownUpRewardsRes = new ReceiveGrownUpRewardsRes();
-			iReply.ReceiveGrownUpRewardsRes.gotList.Add(Items(const_DiamondID, 20));
-		});
+		ReceiveGrownUpRewardsRes _got = new ReceiveGrownUpRewardsRes();
+		_got.gotList.Add(Items(const_DiamondID, 20));
+		ServerAnswers(_got);
 		WaitFor(() => Amount(const_DiamondID) == 20);
 		Assert.Equal(new[] { true, true, false }, _grownUp.grownUpDataList.Select(x => x.IsReceived));
 		Assert.False(_grownUp.CanReceiveAll());
@@ -546,7 +419,7 @@ public class EconomyTests
 	[Fact]
 	public void AutoRecover_Energy_CatchesUpTheMissedGaps_AndStopsAtTheLevelsLimit()
 	{
-		Login(Items(const_EnergyID, 10));
+		LogInWith(const_EnergyID, 10);
 		AutoRecoverModule _recover = Singleton<AutoRecoverModule>.Ins;
 		DateTime _now = Singleton<TimeModule>.Ins.ServerTime;
 		// the server's last recovery was two and a half gaps (360 s each) ago
@@ -572,7 +445,7 @@ public class EconomyTests
 	[Fact]
 	public void IAP_UnpaidPurchase_IsRefused_AndGrantsNothing()
 	{
-		Login(Items(const_DiamondID, 100));
+		LogInWith(const_DiamondID, 100);
 		IAPModule _iap = Singleton<IAPModule>.Ins;
 		// the diamond pack as the store's list reply gives it, its first purchase doubled
 		_iap.SetCashItemClassList(new List<CashItemClass>() { new CashItemClass() { serialID = 5, identifier = "diamond_100", price = "30", price_nt = "30", amount = 100, isDouble = 1 } });
@@ -587,7 +460,7 @@ public class EconomyTests
 
 		bool _isUpdated = false, _isClosed = false;
 		Singleton<IAPStoreNetWorkModule>.Ins.RequestPurchasePacket(_pack, _confirm, _billing, () => _isUpdated = true, () => _isClosed = true);
-		ServerAnswers(ePacketFormat_RPS.PurchaseRes, iReply => iReply.PurchaseRes = new PurchaseRes() { errorCode = -2 });
+		ServerAnswers(new PurchaseRes() { errorCode = -2 });
 		WaitFor(() => _isClosed);
 		EngineRunner.RunFor(0.5f);
 
@@ -607,7 +480,7 @@ public class EconomyTests
 		Singleton<StoreNetWorkModule>.Ins.RequestStoreProductList(const_StoreID, () => _isListed = true);
 		GetStoreListRes _res = new GetStoreListRes() { resetCount = 2 };
 		_res.productList.AddRange(iProducts);
-		ServerAnswers(ePacketFormat_RPS.GetStoreListRes, iReply => iReply.GetStoreListRes = _res);
+		ServerAnswers(_res);
 		WaitFor(() => _isListed);
 		return Singleton<StoreModule>.Ins.GetStoreTypeProductList(const_StoreID)[0];
 	}
@@ -615,19 +488,17 @@ public class EconomyTests
 	[Fact]
 	public void Store_Buy_SpendsTheCoins_GivesTheItem_AndTheRowIsRefreshedWithTheNewCount()
 	{
-		Login(Items(RPS_Const.COINS_ID, 1000, const_EnergyID, 10));
+		LogInWith(RPS_Const.COINS_ID, 1000, const_EnergyID, 10);
 		Store _store = ListStore(new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1" });
 		Assert.Equal(2, Singleton<StoreModule>.Ins.GetStoreHaveResetCount(const_StoreID));
 
 		int _shownBuyCount = -1;
 		bool _isDone = false;
 		Singleton<StoreNetWorkModule>.Ins.RequestStoreBuyProductPacket(_store, () => _shownBuyCount = _store.nowBuyCount, null, () => _isDone = true);
-		ServerAnswers(ePacketFormat_RPS.BuyProductRes, iReply =>
-		{
-			iReply.BuyProductRes = new BuyProductRes() { nowBuyCount = 1 };
-			iReply.BuyProductRes.itemList.Add(Items(const_EnergyID, 15));
-			iReply.BuyProductRes.costList.Add(Items(RPS_Const.COINS_ID, 700));
-		});
+		BuyProductRes _bought = new BuyProductRes() { nowBuyCount = 1 };
+		_bought.itemList.Add(Items(const_EnergyID, 15));
+		_bought.costList.Add(Items(RPS_Const.COINS_ID, 700));
+		ServerAnswers(_bought);
 		WaitFor(() => _isDone);
 
 		Assert.Equal(700, Amount(RPS_Const.COINS_ID));
@@ -639,7 +510,7 @@ public class EconomyTests
 	[Fact]
 	public void Store_Refresh_IsFreeOfferPricedByItsCount_ReplacesTheProducts_AndStopsWithoutPaidRows()
 	{
-		Login(Items(const_DiamondID, 100));
+		LogInWith(const_DiamondID, 100);
 		StoreModule _storeModule = Singleton<StoreModule>.Ins;
 		// refreshed twice today: the third of the three offers costs 20 + 2 x 10 diamonds
 		ListStore(new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1" });
@@ -648,12 +519,10 @@ public class EconomyTests
 
 		bool _isRefilled = false, _isDone = false;
 		Singleton<StoreNetWorkModule>.Ins.RequestResetStoreBuyCount(const_StoreID, () => _isRefilled = true, () => _isDone = true);
-		ServerAnswers(ePacketFormat_RPS.StoreResetRes, iReply =>
-		{
-			iReply.StoreResetRes = new StoreResetRes() { resetCount = 3 };
-			iReply.StoreResetRes.productList.Add(new ProductClass() { productSID = 12, itemID = const_ShardID, itemSet = 1, maxBuyCount = 3, currencyType = const_DiamondID, price = 10, condition = "-1" });
-			iReply.StoreResetRes.costList.Add(Items(const_DiamondID, 60));
-		});
+		StoreResetRes _reset = new StoreResetRes() { resetCount = 3 };
+		_reset.productList.Add(new ProductClass() { productSID = 12, itemID = const_ShardID, itemSet = 1, maxBuyCount = 3, currencyType = const_DiamondID, price = 10, condition = "-1" });
+		_reset.costList.Add(Items(const_DiamondID, 60));
+		ServerAnswers(_reset);
 		WaitFor(() => _isDone);
 
 		Assert.True(_isRefilled);
@@ -662,6 +531,20 @@ public class EconomyTests
 		Assert.Equal(3, _storeModule.GetStoreHaveResetCount(const_StoreID));
 		// the offers are used up and this store sells no paid refreshes
 		Assert.True(_storeModule.GetOpenResetCountOffStates(const_StoreID));
+	}
+	[Fact]
+	public void Store_AdCooldown_IsOffUntilOneIsKept()
+	{
+		GameStart.LogIn();
+		StoreModule _store = Singleton<StoreModule>.Ins;
+		// nothing kept yet (a player who never watched an ad)
+		Assert.False(_store.IsAdCdTimeOn());
+
+		Singleton<PlayerPrefsModule>.Ins.SetString("isAdCdTime", Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddMinutes(5)).ToString());
+		Assert.True(_store.IsAdCdTimeOn());
+		// an ad product sold out ends the cooldown
+		Singleton<PlayerPrefsModule>.Ins.SetString("isAdCdTime", "0");
+		Assert.False(_store.IsAdCdTimeOn());
 	}
 	#endregion
 }

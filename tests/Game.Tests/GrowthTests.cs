@@ -6,15 +6,14 @@ using System.Collections.Generic;
 using System.Linq;
 using com.teldatia.game.protobuf;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static GameStart;
 
 public class GrowthTests
 {
-	const int const_AriaSid = 1001;
-	const int const_BernSid = 1011;
-	const int const_SwordSid = 501;
+	const int const_AriaSid = GameStart.const_AriaSid;
+	const int const_SwordSid = DomainTests.const_SwordSid;
 	const int const_SpareSwordSid = 502;
 	const int const_SkillPointID = 200000014;
 	const int const_ExpBookID = 200300001;
@@ -23,93 +22,30 @@ public class GrowthTests
 	const int const_PlateID = 1;
 
 	/// <summary>
-	/// The first scene's root holds the start component, as the player makes it.
-	/// </summary>
-	static GrowthTests()
-	{
-		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
-		{
-			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
-			{
-				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
-			}
-		};
-	}
-
-	/// <summary>
-	/// Starts the game, loads the settings, hands LoginModule a login reply (Aria at star 2 with
-	/// 400 exp, Bern at star 1, coins, Aria's shards, improve dust, skill points, exp books and a
-	/// gift box, the sword worn by Aria and a spare one), opens the home's bar and connects to the
-	/// Virtual Server.
+	/// Logs in with what DomainTests gives (Aria at star 2 with 400 exp, Bern, coins, Aria's shards,
+	/// improve dust, the sword worn by Aria) and skill points, exp books, a gift box and a spare
+	/// sword, and opens the home's bar.
 	/// </summary>
 	static void StartAndLogin(Action<LoginRes> iMore = null)
 	{
-		EngineRunner.Reset();
-		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
-		float _progress = 0f;
-		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
-		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
-
-		RoleClass _aria = new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 400, skillsLV = new SkillClass() };
-		LoginRes _login = new LoginRes()
+		GameStart.LogIn(iLogin =>
 		{
-			playerInitClass = new PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1 },
-			myIconInfo = new IconClass() { leaderRole = _aria },
-			goddessInitClass = new GoddessClass(),
-		};
-		_login.roleInitClass.Add(_aria);
-		_login.roleInitClass.Add(new RoleClass() { roleSid = const_BernSid, roleID = 130000011, roleStar = 1, roleExp = 0, skillsLV = new SkillClass() });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 5000 });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 2, itemID = 200100001, itemAmount = 15 });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 3, itemID = RPS_Const.IMPROVE_DUST_ID, itemAmount = 100 });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 4, itemID = const_SkillPointID, itemAmount = 3 });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 5, itemID = const_ExpBookID, itemAmount = 2 });
-		_login.itemInitClass.Add(new ItemClass() { itemSid = 6, itemID = const_GiftBoxID, itemAmount = 1 });
-		_login.equipInitClass.Add(new EquipClass() { equipSid = const_SwordSid, equipID = 300000001, equipLV = 0, roleSid = const_AriaSid });
-		_login.equipInitClass.Add(new EquipClass() { equipSid = const_SpareSwordSid, equipID = 300000001, equipLV = 0, roleSid = 0 });
-		if (iMore != null)
-		{
-			iMore(_login);
-		}
-		Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
-
-		// the home's bar above the views, as Home_UIView opens it
-		Global_NoneStackUI_All_UIView _bar = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All", iView => _bar = iView);
-		WaitFor(() => _bar != null);
-		Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>();
-
-		bool _isConnected = false;
-		Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
-		Assert.True(_isConnected);
+			DomainTests.TwoRolesAndTheSword(iLogin);
+			iLogin.itemInitClass.AddRange(Items(const_SkillPointID, 3, const_ExpBookID, 2, const_GiftBoxID, 1).itemList);
+			iLogin.equipInitClass.Add(new EquipClass() { equipSid = const_SpareSwordSid, equipID = 300000001, equipLV = 0, roleSid = 0 });
+			if (iMore != null)
+			{
+				iMore(iLogin);
+			}
+		});
+		OpenHomeBar();
 	}
 
 	static RoleMain Aria { get { return Singleton<RoleMainModule>.Ins.GetRoleBySerialID(const_AriaSid); } }
 
-	static int Amount(int iItemID)
-	{
-		return Singleton<ItemModule>.Ins.GetItem(iItemID).amount;
-	}
-
 	static Equip Piece(int iSerialID)
 	{
 		return Singleton<EquipModule>.Ins.GetAllEquip().Find(iEquip => iEquip.numberSerialID == iSerialID);
-	}
-
-	static void WaitFor(Func<bool> iDone)
-	{
-		Assert.True(EngineRunner.RunUntil(iDone, 5f));
-	}
-
-	/// <summary>
-	/// The game server answers the request that is waiting: the reply goes through NetWorkModule's
-	/// receive path to the module's callback.
-	/// </summary>
-	static void ServerAnswers(RootPacket iReply)
-	{
-		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iReply);
-		EngineRunner.RunFor(0.2f);
 	}
 
 	/// <summary>A network module that keeps the other modules it uses from its Start.</summary>
@@ -128,21 +64,6 @@ public class GrowthTests
 		WaitFor(() => _view != null);
 		EngineRunner.RunFrame();
 		return _view;
-	}
-
-	static void Click(GameObject iButton)
-	{
-		iButton.GetComponent<Button>().onClick.Invoke();
-	}
-
-	static GetObjClass Items(params int[] iIdAndAmount)
-	{
-		GetObjClass _obj = new GetObjClass();
-		for (int i = 0; i < iIdAndAmount.Length; i += 2)
-		{
-			_obj.itemList.Add(new ItemClass() { itemSid = iIdAndAmount[i], itemID = iIdAndAmount[i], itemAmount = iIdAndAmount[i + 1] });
-		}
-		return _obj;
 	}
 
 	#region Role level up, skill upgrade, star promote, transfer
@@ -261,7 +182,7 @@ public class GrowthTests
 		EquipImproveRes _res = new EquipImproveRes();
 		_res.costList.Add(_cost);
 		_res.getList.Add(_get);
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.EquipImproveRes, EquipImproveRes = _res });
+		ServerAnswers(_res);
 		WaitFor(() => _isBest != null);
 		Assert.Equal(1, _sword.equipLV);
 		Assert.Equal(4900, Amount(RPS_Const.COINS_ID));
@@ -271,7 +192,7 @@ public class GrowthTests
 
 		_isBest = null;
 		_net.RequestEquipImprove(_sword, 1, iIsBest => _isBest = iIsBest);
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.EquipImproveRes, EquipImproveRes = new EquipImproveRes() { errorCode = -1 } });
+		ServerAnswers(new EquipImproveRes() { errorCode = -1 });
 		Assert.Null(_isBest);
 		Assert.Equal(1, _sword.equipLV);
 		Assert.Equal(4900, Amount(RPS_Const.COINS_ID));
@@ -293,7 +214,7 @@ public class GrowthTests
 		_net.RequestEquipsBreakdown(new List<Equip>() { _spare }, () => _isDone = true);
 		EquipBreakdownRes _res = new EquipBreakdownRes();
 		_res.getList.Add(Items(RPS_Const.IMPROVE_DUST_ID, 110));
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.EquipBreakdownRes, EquipBreakdownRes = _res });
+		ServerAnswers(_res);
 		WaitFor(() => _isDone);
 		Assert.Null(Piece(const_SpareSwordSid));
 		Assert.NotNull(Piece(const_SwordSid));
@@ -315,7 +236,7 @@ public class GrowthTests
 		_net.RequestOpenTrainingPacket(iRooms => _rooms = iRooms);
 		OpenTrainingRes _open = new OpenTrainingRes() { speedUpCount = 2 };
 		_open.stakeData.Add(new StakeClass() { stakeID = 1, stakeLV = 1 });
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.OpenTrainingRes, OpenTrainingRes = _open });
+		ServerAnswers(_open);
 		WaitFor(() => _rooms != null);
 		Assert.Single(_rooms);
 		Assert.Contains(Aria, _training.GetNoneTrainingRole());
@@ -327,7 +248,7 @@ public class GrowthTests
 		_net.RequestRoleTrainingPacket(const_AriaSid, 1, 1, iClose => _closeLoading = iClose);
 		RoleTrainingRes _train = new RoleTrainingRes();
 		_train.costList.Add(Items(RPS_Const.COINS_ID, 4900));
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.RoleTrainingRes, RoleTrainingRes = _train });
+		ServerAnswers(_train);
 		WaitFor(() => _closeLoading != null);
 		TrainingModule.TrainingPuppet _room = _training.FindTargetTrainingPuppet(1);
 		Assert.Same(Aria, _room.RegisterRole);
@@ -337,14 +258,14 @@ public class GrowthTests
 		Assert.DoesNotContain(Aria, _training.GetNoneTrainingRole());
 		Assert.Equal(4900, Amount(RPS_Const.COINS_ID));
 
-		// taking the exp: the reply echoes the request and brings the role's new exp
+		// taking the exp: the reply brings the role's new exp
 		int? _costDiamond = null;
 		_net.RequestUseStakePacket(TrainingNetWorkModule.eUseStake.GainExp, 1, (iCost, iClose) => _costDiamond = iCost);
 		UseStakeRes _gain = new UseStakeRes();
 		GetObjClass _role = new GetObjClass();
 		_role.roleList.Add(new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 1000, skillsLV = new SkillClass() });
 		_gain.addList.Add(_role);
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.UseStakeRes, UseStakeRes = _gain, UseStakePacket = new UseStakePacket() { actionType = 3, trainingSetDataID = 1 } });
+		ServerAnswers(_gain);
 		WaitFor(() => _costDiamond != null);
 		Assert.Equal(1000, Aria.Exp);
 		Assert.Null(_room.RegisterRole);
@@ -371,14 +292,14 @@ public class GrowthTests
 		_net.RequestAllOfAstrolabeForRole(() => _isOpen = true);
 		OpenGemPlateRes _plates = new OpenGemPlateRes();
 		_plates.gemPlateList.Add(AriasPlate());
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.OpenGemPlateRes, OpenGemPlateRes = _plates });
+		ServerAnswers(_plates);
 		WaitFor(() => _isOpen);
 
 		bool _isBag = false;
 		_net.RequestGemstonesInBag(() => _isBag = true);
 		GemBagRes _bag = new GemBagRes();
 		_bag.gemList.AddRange(iBag);
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemBagRes, GemBagRes = _bag });
+		ServerAnswers(_bag);
 		WaitFor(() => _isBag);
 		return _net;
 	}
@@ -397,7 +318,7 @@ public class GrowthTests
 		bool _isDone = false;
 		_use.ResponseAction += () => _isDone = true;
 		iNet.RequestUseGemstone(_use);
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.UseGemRes, UseGemRes = new UseGemRes() { unLoadGemData = new GemClass() } });
+		ServerAnswers(new UseGemRes() { unLoadGemData = new GemClass() });
 		WaitFor(() => _isDone);
 	}
 
@@ -464,7 +385,7 @@ public class GrowthTests
 		iNet.RequestGemstoneStrenght(_levelUp);
 		GemLevelUpRes _res = new GemLevelUpRes();
 		_res.itemList.Add(Items(RPS_Const.COINS_ID, Amount(RPS_Const.COINS_ID) - 10 * iFood.Length - 1));
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemLevelUpRes, GemLevelUpRes = _res });
+		ServerAnswers(_res);
 		WaitFor(() => _isDone);
 	}
 
@@ -482,7 +403,7 @@ public class GrowthTests
 		_net.RequestAstrolabeUpgrade(const_AriaSid, _plate, () => _isDone = true);
 		GemPlateLevelUpRes _res = new GemPlateLevelUpRes();
 		_res.itemList.Add(Items(RPS_Const.COINS_ID, 4500, const_SkillPointID, 2));
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemPlateLevelUpRes, GemPlateLevelUpRes = _res });
+		ServerAnswers(_res);
 		WaitFor(() => _isDone);
 		Assert.Equal(2, _plate.GetLevel());
 		Assert.Equal(3, _plate.UnlockSlotCount);
@@ -492,7 +413,7 @@ public class GrowthTests
 		// a refusal leaves the plate
 		_isDone = false;
 		_net.RequestAstrolabeUpgrade(const_AriaSid, _plate, () => _isDone = true);
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GemPlateLevelUpRes, GemPlateLevelUpRes = new GemPlateLevelUpRes() { errorCode = -5 } });
+		ServerAnswers(new GemPlateLevelUpRes() { errorCode = -5 });
 		Assert.False(_isDone);
 		Assert.Equal(2, _plate.GetLevel());
 	}
@@ -508,10 +429,10 @@ public class GrowthTests
 		_costumes.GoToCostumeView(Aria);
 		GetAllCostumeRes _all = new GetAllCostumeRes();
 		_all.costumeList.Add(new CostumeClass() { costumeID = 189000001, costumeSid = 71, roleSid = -1 });
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GetAllCostumeRes, GetAllCostumeRes = _all });
+		ServerAnswers(_all);
 		GetCostumeShowRes _show = new GetCostumeShowRes();
 		_show.costumeShowList.Add(189000002);
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GetCostumeShowRes, GetCostumeShowRes = _show });
+		ServerAnswers(_show);
 		WaitFor(() => UnityEngine.Object.FindObjectOfType<SkinShop_UIView>() != null);
 		EngineRunner.RunFrame();
 
@@ -599,7 +520,7 @@ public class GrowthTests
 		_library.Request_OneKeyToRecevieReward(_star, () => _isDone = true);
 		GetRoleLibRewardRes _res = new GetRoleLibRewardRes();
 		_res.getList.Add(Items(RPS_Const.DIAMOND_ID, 10));
-		ServerAnswers(new RootPacket() { packetID = (int)ePacketFormat_RPS.GetRoleLibRewardRes, GetRoleLibRewardRes = _res });
+		ServerAnswers(_res);
 		WaitFor(() => _isDone);
 		Assert.Equal(10, Amount(RPS_Const.DIAMOND_ID));
 		Assert.Equal(20, _star.NextTargetValue);

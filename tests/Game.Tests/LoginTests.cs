@@ -4,89 +4,21 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using com.teldatia.game.protobuf;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-
-/// <summary>
-/// Every test that reaches the login page connects where this machine answers: the scheduler and the
-/// default game server are the game's own Virtual Server, the UDP log goes to loopback.
-/// </summary>
-static class LoginTestsHosts
-{
-	[ModuleInitializer]
-	internal static void PointTheFixedAddressesAtThisMachine()
-	{
-		RPS_ProjectSettings.FirstConnect_SchedulerServer_Host = RPS_ProjectSettings.DefaultHost = ProjectSettings.IP_Port_HostList.Find(iHost => iHost.Name == "Virtual Server");
-		RPS_ProjectSettings.UDP_LogServer_ip = "127.0.0.1";
-	}
-}
+using static GameStart;
 
 public class LoginTests
 {
 	const int const_AccountID = 31;
 	const int const_ServerID = 2;
-	const int const_AriaSid = 1001;
-
-	/// <summary>
-	/// The first scene's root holds the start component, as the player makes it.
-	/// </summary>
-	static LoginTests()
-	{
-		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
-		{
-			// also the load after a game restart, while the old scene's start component is still there
-			if (iScene.name == SceneModule.const_FirstSceneName && iScene.GetRootGameObjects()[0].GetComponent<DataModuleManager>() == null)
-			{
-				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
-			}
-		};
-	}
 
 	#region helpers
-	/// <summary>
-	/// The game server answers the waiting request: the reply goes on the RootPacket property named
-	/// after its class, under its packet ID. After the callback the RootPacket also carries the request.
-	/// </summary>
-	static RootPacket ServerAnswers(object iReply)
-	{
-		RootPacket _root = new RootPacket() { packetID = (int)Enum.Parse(typeof(ePacketFormat_RPS), iReply.GetType().Name) };
-		typeof(RootPacket).GetProperty(iReply.GetType().Name).SetValue(_root, iReply);
-		ServerSends(_root);
-		return _root;
-	}
-
-	static void ServerSends(RootPacket iPacket)
-	{
-		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iPacket);
-		EngineRunner.RunFor(0.5f);
-	}
-
-	/// <summary>
-	/// The request that waits for the server's reply.
-	/// </summary>
-	static object Sent()
-	{
-		return typeof(NetWorkModule).GetField("m_lastSendSubPacket_WitchWaittingForRes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Singleton<NetWorkModule>.Ins);
-	}
-
 	static bool IsOnTop(Type iView)
 	{
 		return Singleton<UIViewStackModule>.isSingletonExist() && Singleton<UIViewStackModule>.Ins.GetStackToppestMainUI() == iView;
-	}
-
-	static GameObject Child(Component iView, string iName)
-	{
-		return ((UIViewBase)iView).GetGO(iView.transform, iName);
-	}
-
-	static void Click(GameObject iButton)
-	{
-		iButton.GetComponent<Button>().onClick.Invoke();
-		EngineRunner.RunFor(0.5f);
 	}
 
 	static bool ADialogSays(string iText)
@@ -107,10 +39,11 @@ public class LoginTests
 	/// </summary>
 	static Login_Main_UIView OpenTheLoginPage(Action iSavedBeforeTheStart = null)
 	{
-		EngineRunner.Reset();
-		LanguageModule.CurrentLanguageCodeEnum = eLanguageCode.zhtw;
-		if (iSavedBeforeTheStart != null) { iSavedBeforeTheStart(); }
-		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
+		GameStart.Start(() =>
+		{
+			LanguageModule.CurrentLanguageCodeEnum = eLanguageCode.zhtw;
+			if (iSavedBeforeTheStart != null) { iSavedBeforeTheStart(); }
+		});
 		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Login_Main_UIView)), 30f));
 		Assert.True(EngineRunner.RunUntil(() => Sent() is AndroidSignCheckPacket, 1f));
 		return UnityEngine.Object.FindObjectOfType<Login_Main_UIView>();
@@ -139,8 +72,7 @@ public class LoginTests
 		RootPacket _version = new RootPacket() { packetID = (int)ePacketFormat_RPS.VersionControlServerRes };
 		_version.VersionControlServerRes = new VersionControlServerRes() { serverIP = NetWorkModule.VirtualServer_IP, serverPort = NetWorkModule.VirtualServer_Port, jsonInfo = "{}", settingsNodeId = -1, artNodeId = -1, translationNodeId = -1 };
 		_version.CheckFunctionStateRes = new CheckFunctionStateRes() { functionStateList = new List<int>() { 0, 1, 1, 1, 1, 1, 1, 1, 1 } };
-		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(_version);
-		EngineRunner.RunFor(0.5f);
+		ServerSends(_version);
 	}
 
 	/// <summary>
@@ -177,23 +109,6 @@ public class LoginTests
 	}
 
 	/// <summary>
-	/// A new player's login reply: level 1, Aria in team 1, the login token.
-	/// </summary>
-	static LoginRes NewPlayer()
-	{
-		RoleClass _aria = new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 400, skillsLV = new SkillClass() };
-		LoginRes _login = new LoginRes()
-		{
-			playerInitClass = new PlayerInitClass() { playerID = 7, loginDays = 1, isTodayFristLogin = 1, token = "token" },
-			myIconInfo = new IconClass() { leaderRole = _aria },
-			goddessInitClass = new GoddessClass(),
-		};
-		_login.roleInitClass.Add(_aria);
-		_login.teamInitClass.Add(new TeamClass() { teamID = (int)TeamType.PVE1, teamUse = 1, rolesSid = new List<int>() { -1, const_AriaSid, -1, -1, -1 } });
-		return _login;
-	}
-
-	/// <summary>
 	/// The home page's requests in the order it sends them, answered with nothing new; the home map
 	/// is the first section's.
 	/// </summary>
@@ -209,11 +124,11 @@ public class LoginTests
 	/// Logs in from the login page to the home page with iTeaching as the player's tutorial record
 	/// (iSavedBeforeTheStart: what the device kept from earlier starts).
 	/// </summary>
-	static Home_UIView LogIn(TeachingRecordRes iTeaching = null, Action iSavedBeforeTheStart = null)
+	static Home_UIView LogInFromTheLoginPage(TeachingRecordRes iTeaching = null, Action iSavedBeforeTheStart = null)
 	{
 		Click(Child(OpenTheServerList(AccountWithOneServer(0), iSavedBeforeTheStart), "Btn_EnterGame"));
 		Assert.True(EngineRunner.RunUntil(() => Sent() is LoginPacket, 5f));
-		ServerAnswers(NewPlayer());
+		ServerAnswers(GameStart.NewPlayer());
 		ServerAnswers(iTeaching ?? new TeachingRecordRes());
 		HomeRequestsAnswered();
 		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Home_UIView)), 5f));
@@ -233,7 +148,7 @@ public class LoginTests
 
 		Click(Child(_serverList, "Btn_EnterGame"));
 		Assert.True(EngineRunner.RunUntil(() => Sent() is LoginPacket, 5f));
-		RootPacket _login = ServerAnswers(NewPlayer());
+		RootPacket _login = ServerAnswers(GameStart.NewPlayer());
 		Assert.Equal(const_AccountID, _login.LoginPacket.accountID);
 		Assert.Equal(const_ServerID, _login.LoginPacket.serverID);
 		// the player's data is in the modules; the login page is gone
@@ -298,7 +213,7 @@ public class LoginTests
 	{
 		Click(Child(OpenTheServerList(AccountWithOneServer(0)), "Btn_EnterGame"));
 		Assert.True(EngineRunner.RunUntil(() => Sent() is LoginPacket, 5f));
-		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.LoginRes, LoginRes = NewPlayer(), CustomErrorStringRes = new CustomErrorStringRes() { CustomErrorMsg = "Server full" } });
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.LoginRes, LoginRes = GameStart.NewPlayer(), CustomErrorStringRes = new CustomErrorStringRes() { CustomErrorMsg = "Server full" } });
 
 		Assert.True(ADialogSays("Server full"));
 		Assert.Equal(0, Singleton<PlayerModule>.Ins.playerID);
@@ -310,7 +225,7 @@ public class LoginTests
 	[Fact]
 	public void Home_AnOpenSystemsButton_OpensItsView_AClosedSystemsButtonOpensNothing()
 	{
-		Home_UIView _home = LogIn();
+		Home_UIView _home = LogInFromTheLoginPage();
 		LoadingViewModule _loading = Singleton<LoadingViewModule>.Ins;
 
 		// the alliance opens at level 2: the loading that the click opened closes again
@@ -329,7 +244,7 @@ public class LoginTests
 	[Fact]
 	public void Account_MusicSwitchedOnInTheAccountPage_IsSaved_AndPlaysAtTheNextStart()
 	{
-		LogIn(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.PlayerBGM_Settings_Key, new bool[] { false }));
+		LogInFromTheLoginPage(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.PlayerBGM_Settings_Key, new bool[] { false }));
 		Assert.False(Singleton<SoundModule>.Ins.BGM_State);
 
 		// the avatar on the top bar opens the account page, which asks for the account's data
@@ -378,7 +293,7 @@ public class LoginTests
 		// first naming (890000001): main steps 891000001, 891000002 and the last, 891000003
 		TeachingRecordRes _record = new TeachingRecordRes();
 		_record.currentTeachingActionIDList.Add(891000001);
-		LogIn(_record);
+		LogInFromTheLoginPage(_record);
 		TeachingModule _teaching = Singleton<TeachingModule>.Ins;
 		Assert.Equal(891000001, _teaching.GetNowTeachingActionID());
 
@@ -399,7 +314,7 @@ public class LoginTests
 	public void Story_ATakeIsPlayedOnce_UnlessReplayIsOn_AndATakeWithoutItsArtEndsAtOnce()
 	{
 		// the player switched the replay off in the account page
-		LogIn(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.isShowStory_Key, new bool[] { false }));
+		LogInFromTheLoginPage(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.isShowStory_Key, new bool[] { false }));
 		// the battle of the first section is about to start (Battle sets it before its story)
 		Singleton<UIPreferecneModule>.Ins.StageToFight_SectionID = 101000001;
 		StoryPlayModule _story = Singleton<StoryPlayModule>.Ins;

@@ -11,6 +11,7 @@ using com.teldatia.game.protobuf;
 using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
+using static GameStart;
 
 public class ProtoTests
 {
@@ -140,11 +141,8 @@ public class ProtoTests
 	static NetWorkModule ConnectToVirtualServer()
 	{
 		EngineRunner.Reset();
-		NetWorkModule _net = Singleton<NetWorkModule>.Ins;
-		bool _isConnected = false;
-		_net.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
-		Assert.True(_isConnected);
-		return _net;
+		GameStart.ConnectToVirtualServer();
+		return Singleton<NetWorkModule>.Ins;
 	}
 
 	static NetWorkModule ConnectToLoopback(LoopbackServer iServer)
@@ -293,25 +291,21 @@ public class ProtoTests
 		Assert.Equal(0, _calls);
 
 		// A reply to another request, an odd ID and a send-only group ID are dropped.
-		_net.OnReceive_Virtual_RootPacket(new RootPacket { packetID = (int)ePacketFormat_RPS.GetAllItemRes });
-		_net.OnReceive_Virtual_RootPacket(new RootPacket { packetID = 1005 });
-		_net.OnReceive_Virtual_RootPacket(new RootPacket { packetID = 97004 });
-		EngineRunner.RunFor(0.5f);
+		ServerSends(new RootPacket { packetID = (int)ePacketFormat_RPS.GetAllItemRes });
+		ServerSends(new RootPacket { packetID = 1005 });
+		ServerSends(new RootPacket { packetID = 97004 });
 		Assert.Equal(0, _calls);
 
 		// A broadcast goes to the broadcast module and leaves the request waiting.
-		_net.OnReceive_Virtual_RootPacket(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_twoMidnightUpdateActivity });
-		EngineRunner.RunFor(0.5f);
+		ServerSends(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_twoMidnightUpdateActivity });
 		Assert.True(Singleton<LoginReWardModule>.Ins.isNewDay);
 		Assert.Equal(0, _calls);
 
-		_net.OnReceive_Virtual_RootPacket(new RootPacket { packetID = 1004, LoginRes = new LoginRes() });
-		EngineRunner.RunFor(0.5f);
+		ServerSends(new RootPacket { packetID = 1004, LoginRes = new LoginRes() });
 		Assert.Equal(1, _calls);
 
 		// The request is answered; a second 1004 finds nothing waiting.
-		_net.OnReceive_Virtual_RootPacket(new RootPacket { packetID = 1004, LoginRes = new LoginRes() });
-		EngineRunner.RunFor(0.5f);
+		ServerSends(new RootPacket { packetID = 1004, LoginRes = new LoginRes() });
 		Assert.Equal(1, _calls);
 	}
 
@@ -322,8 +316,7 @@ public class ProtoTests
 
 		int _calls = 0;
 		_net.SendPacket(new LoginPacket(), iRootPacket => _calls++);
-		_net.OnReceive_Virtual_RootPacket(new RootPacket { packetID = 99004 });
-		EngineRunner.RunFor(0.5f);
+		ServerSends(new RootPacket { packetID = 99004 });
 
 		Assert.Equal(0, _calls);
 		Assert.False(_net.isConnect);

@@ -7,94 +7,28 @@ using System.Collections.Generic;
 using System.Linq;
 using com.teldatia.game.protobuf;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static GameStart;
 
 public class SocialTests
 {
-	const int const_MyPlayerID = 7;
-
-	static SocialTests()
-	{
-		SceneManager.sceneLoaded += (Scene iScene, LoadSceneMode iMode) =>
-		{
-			if (iScene.name == SceneModule.const_FirstSceneName && UnityEngine.Object.FindObjectOfType<DataModuleManager>() == null)
-			{
-				iScene.GetRootGameObjects()[0].AddComponent<DataModuleManager>();
-			}
-		};
-	}
-
 	/// <summary>
-	/// Starts the game, loads the settings, logs in with a small login reply (player 7, one role)
-	/// and connects to the Virtual Server.
+	/// Logs in (GameStart.LogIn) with the arena's defence team (PVE6) and Wu Dou's, after the account
+	/// login that answered the server list.
 	/// </summary>
 	public SocialTests()
 	{
-		EngineRunner.Reset();
-		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
-		float _progress = 0f;
-		DataModuleManager.Ins.CreateSettingsModule_and_LoadSettings(iProgress => _progress = iProgress);
-		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
-
-		// The account login before it answered the server list.
+		GameStart.LogIn(iLogin =>
+		{
+			foreach (TeamType _team in new[] { TeamType.PVE6, TeamType.WuDouPVP })
+			{
+				iLogin.teamInitClass.Add(new TeamClass() { teamID = (int)_team, teamUse = 0, rolesSid = new List<int>() { const_AriaSid, -1, -1, -1, -1 } });
+			}
+		});
 		AccountClientInfoLoginRes _account = new AccountClientInfoLoginRes();
 		_account.allServerList.Add(new ServerListClass { serverID = 1, serverName = "S1" });
 		Singleton<AccountModule>.Ins.Set_LastRes_AccountClientInfoLoginRes(_account);
-
-		RoleClass _leader = new RoleClass() { roleSid = 1001, roleID = 130000001, roleStar = 1, skillsLV = new SkillClass() };
-		LoginRes _login = new LoginRes()
-		{
-			playerInitClass = new PlayerInitClass() { playerID = const_MyPlayerID },
-			myIconInfo = new IconClass() { accNickName = "Me", leaderRole = _leader },
-			goddessInitClass = new GoddessClass(),
-		};
-		_login.roleInitClass.Add(_leader);
-		// The teams in use, the arena's defence team (PVE6) and Wu Dou's.
-		foreach (TeamType _team in new[] { TeamType.PVE1, TeamType.PVE6, TeamType.WuDouPVP })
-		{
-			_login.teamInitClass.Add(new TeamClass() { teamID = (int)_team, teamUse = _team == TeamType.PVE1 ? 1 : 0, rolesSid = new List<int>() { 1001, -1, -1, -1, -1 } });
-		}
-		Singleton<LoginModule>.Ins.InitPlayerProperty(new RootPacket() { LoginRes = _login });
-
-		bool _isConnected = false;
-		Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
-		Assert.True(_isConnected);
-	}
-
-	/// <summary>
-	/// The game server answers the request that is waiting (or broadcasts): the packet goes through
-	/// NetWorkModule's receive path.
-	/// </summary>
-	static void ServerAnswers(RootPacket iReply)
-	{
-		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iReply);
-		EngineRunner.RunFor(0.2f);
-	}
-
-	/// <summary>
-	/// The request that waits for the server's reply.
-	/// </summary>
-	static T Sent<T>() where T : class
-	{
-		object _packet = typeof(NetWorkModule).GetField("m_lastSendSubPacket_WitchWaittingForRes", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Singleton<NetWorkModule>.Ins);
-		Assert.IsType<T>(_packet);
-		return (T)_packet;
-	}
-
-	/// <summary>
-	/// No request waits for a reply.
-	/// </summary>
-	static void NothingSent()
-	{
-		Assert.Equal(-1, (int)typeof(NetWorkModule).GetField("m_LastSendRequestID_waittingReturn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Singleton<NetWorkModule>.Ins));
-	}
-
-	static void WaitFor(Func<bool> iDone)
-	{
-		Assert.True(EngineRunner.RunUntil(iDone, 5f));
 	}
 
 	/// <summary>
@@ -103,28 +37,11 @@ public class SocialTests
 	/// </summary>
 	static Global_NoneStackUI_All_UIView OpenGlobalUI()
 	{
-		Global_NoneStackUI_All_UIView _global = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<Global_NoneStackUI_All_UIView>("Global_NoneStackUI_All", iView => _global = iView);
-		WaitFor(() => _global != null);
-		Singleton<Global_NoneStackUI_All_UIView>.InsertSingletonFromHierarchy<Global_NoneStackUI_All_UIView>();
+		Global_NoneStackUI_All_UIView _global = OpenHomeBar();
 		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
 		Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = new GameObject("HomeBG");
 		new GameObject("home_hero").transform.SetParent(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.transform);
 		return _global;
-	}
-
-	/// <summary>
-	/// A tap: a toggle that the button's click event listens to turns on, a button is clicked.
-	/// </summary>
-	static void Click(GameObject iButton)
-	{
-		BtnClickEvent _click = iButton.GetComponents<BtnClickEvent>().FirstOrDefault();
-		if (_click != null && _click.toggle != null)
-		{
-			_click.toggle.isOn = true;
-			return;
-		}
-		iButton.GetComponent<Button>().onClick.Invoke();
 	}
 
 	static T FindView<T>() where T : MonoBehaviour
@@ -133,11 +50,6 @@ public class SocialTests
 		WaitFor(() => (_view = UnityEngine.Object.FindObjectOfType<T>()) != null);
 		EngineRunner.RunFor(0.2f);
 		return _view;
-	}
-
-	static GameObject Child(Component iRoot, string iName)
-	{
-		return iRoot.GetComponentsInChildren<Transform>(true).First(x => x.name == iName).gameObject;
 	}
 
 	#region Chat
@@ -155,7 +67,7 @@ public class SocialTests
 
 	static void Broadcast(ChatroomModule.eChatChannelType iChannel, ChatMessageClass iMessage)
 	{
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Chat, ChatBC = new ChatBC { chatChannel = (int)iChannel, message = iMessage } });
+		ServerSends(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Chat, ChatBC = new ChatBC { chatChannel = (int)iChannel, message = iMessage } });
 	}
 
 	/// <summary>The texts the chat list shows, top to bottom.</summary>
@@ -179,7 +91,7 @@ public class SocialTests
 		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
 		// The world channel asks for its history, newest first, and shows it oldest first.
 		Assert.Equal(-1, Sent<ChatHistoryPacket>().targetID);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History(Message(8, "second"), Message(9, "first")) });
+		ServerAnswers(History(Message(8, "second"), Message(9, "first")));
 		Assert.Equal(new[] { "first", "second" }, ShownMessages(_chat));
 
 		Broadcast(ChatroomModule.eChatChannelType.World, Message(9, "third"));
@@ -187,7 +99,7 @@ public class SocialTests
 
 		Child(_chat, "InputField").GetComponent<InputField>().text = "mine";
 		Click(Child(_chat, "Btn_Send"));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatRes, ChatRes = new ChatRes { errorCode = 0, message = "mine" } });
+		ServerAnswers(new ChatRes { errorCode = 0, message = "mine" });
 		Assert.Equal(string.Empty, Child(_chat, "InputField").GetComponent<InputField>().text);
 		// A world message comes back to its sender by the broadcast, not by the reply.
 		Assert.Equal(new[] { "first", "second", "third" }, ShownMessages(_chat));
@@ -210,21 +122,21 @@ public class SocialTests
 		Click(Child(_global, "Chat"));
 		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
 		Assert.False(Child(_global, "RedDot").activeSelf);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History() });
+		ServerAnswers(History());
 
 		Click(Child(_chat, "Btn_Private"));
 		Assert.Equal(ChatroomModule.eChatChannelType.Private, _module.m_nowChannelType);
 		Assert.False(_module.Private_RedMode_Status);
 		// The private history is asked for with the partner's ID.
 		Assert.Equal(8, Sent<ChatHistoryPacket>().targetID);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History(Message(8, "psst"), Message(const_MyPlayerID, "hi")) });
+		ServerAnswers(History(Message(8, "psst"), Message(const_PlayerID, "hi")));
 		Assert.Equal(new[] { "hi", "psst" }, ShownMessages(_chat));
 
 		Child(_chat, "InputField").GetComponent<InputField>().text = "ok";
 		Click(Child(_chat, "Btn_Send"));
 		Assert.Equal((int)ChatroomModule.eChatChannelType.Private, Sent<ChatPacket>().chatChannel);
 		Assert.Equal(8, Sent<ChatPacket>().targetID);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatRes, ChatRes = new ChatRes { errorCode = 0, message = "ok" } });
+		ServerAnswers(new ChatRes { errorCode = 0, message = "ok" });
 		// My own private message is shown at once, in the conversation with the partner.
 		Assert.Equal(new[] { "hi", "psst", "ok" }, ShownMessages(_chat));
 	}
@@ -236,12 +148,12 @@ public class SocialTests
 		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
 		// Only the newest 20 (the settings' limit) of 22 messages are shown.
 		ChatMessageClass[] _history = Enumerable.Range(1, 22).Reverse().Select(x => Message(8, "m" + x)).ToArray();
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History(_history) });
+		ServerAnswers(History(_history));
 		Assert.Equal(Enumerable.Range(3, 20).Select(x => "m" + x), ShownMessages(_chat));
 
 		// Nothing is said in the system channel, and the alliance channel needs an alliance.
 		Click(Child(_chat, "Btn_System"));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History() });
+		ServerAnswers(History());
 		Child(_chat, "InputField").GetComponent<InputField>().text = "hi";
 		Click(Child(_chat, "Btn_Send"));
 		NothingSent();
@@ -252,10 +164,10 @@ public class SocialTests
 		Singleton<AllianceModule>.Ins.SetAllianceState(1);
 		Singleton<AllianceModule>.Ins.AllianceSID = 21;
 		Click(Child(_chat, "Btn_Alliance"));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatHistoryRes, ChatHistoryRes = History() });
+		ServerAnswers(History());
 		Click(Child(_chat, "Btn_Send"));
 		Assert.Equal((int)ChatroomModule.eChatChannelType.Alliance, Sent<ChatPacket>().chatChannel);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChatRes, ChatRes = new ChatRes { errorCode = -4 } });
+		ServerAnswers(new ChatRes { errorCode = -4 });
 		Assert.Equal(-1, Singleton<AllianceModule>.Ins.AllianceSID);
 		Assert.Equal("hi", Child(_chat, "InputField").GetComponent<InputField>().text);
 	}
@@ -301,9 +213,7 @@ public class SocialTests
 
 	static void AddItem(int iItemID, int iAmount)
 	{
-		GetObjClass _get = new GetObjClass();
-		_get.itemList.Add(new ItemClass { itemSid = iItemID, itemID = iItemID, itemAmount = iAmount });
-		RPSUtility.Logic.SetToDataModule_ReturnDiff(_get);
+		RPSUtility.Logic.SetToDataModule_ReturnDiff(Items(iItemID, iAmount));
 	}
 
 	[Fact]
@@ -313,7 +223,7 @@ public class SocialTests
 		Alliance_MainUI _main = OpenAlliance();
 		// Not in an alliance: the recommended list is asked for.
 		Assert.Equal(string.Empty, Sent<AllianceListPacket>().keyword);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceListRes, AllianceListRes = AllianceList(AllianceRow(11, "Open", 12, 1), AllianceRow(12, "Full", 20, 1), AllianceRow(13, "High", 5, 99)) });
+		ServerAnswers(AllianceList(AllianceRow(11, "Open", 12, 1), AllianceRow(12, "Full", 20, 1), AllianceRow(13, "High", 5, 99)));
 		Assert.Equal(new[] { "Full", "High", "Open" }, ShownAlliances());
 
 		// Only an alliance that is not full and whose level limit I reach can be applied to.
@@ -322,7 +232,7 @@ public class SocialTests
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<AllianceInfoHandler_UIComp>(), x => x.gameObject.activeInHierarchy && Child(x, "Btn_apply").activeSelf);
 		Click(Child(_open, "Btn_apply"));
 		Assert.Equal(11, Sent<AllianceApplyPacket>().allianceSid);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceApplyRes, AllianceApplyRes = new AllianceApplyRes { errorCode = 0 } });
+		ServerAnswers(new AllianceApplyRes { errorCode = 0 });
 		Assert.False(Child(_open, "Btn_apply").activeSelf);
 		Assert.True(Child(_open, "Btn_cancel").activeSelf);
 
@@ -337,7 +247,7 @@ public class SocialTests
 		Child(_searchRoot.transform, "Bg_text").GetComponent<InputField>().text = "Op";
 		Click(Child(_searchRoot.transform, "Btn_Confirm"));
 		Assert.Equal("Op", Sent<AllianceListPacket>().keyword);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceListRes, AllianceListRes = AllianceList(AllianceRow(11, "Open", 12, 1)) });
+		ServerAnswers(AllianceList(AllianceRow(11, "Open", 12, 1)));
 		Assert.Equal(new[] { "Open" }, ShownAlliances());
 
 		// Creating one: level 3 and 100 diamonds are needed.
@@ -352,7 +262,7 @@ public class SocialTests
 		AllianceCreateRes _created = new AllianceCreateRes { errorCode = 0, allianceSid = 21 };
 		_created.costList.Add(new GetObjClass());
 		_created.costList[0].itemList.Add(new ItemClass { itemSid = RPS_Const.DIAMOND_ID, itemID = RPS_Const.DIAMOND_ID, itemAmount = 50 });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceCreateRes, AllianceCreateRes = _created });
+		ServerAnswers(_created);
 
 		AllianceModule _alliance = Singleton<AllianceModule>.Ins;
 		Assert.True(_alliance.IsJoinAlliance);
@@ -361,16 +271,6 @@ public class SocialTests
 		Assert.Equal(50, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
 		// The domain opens and asks for my alliance.
 		Assert.IsType<AllianceDomainPacket>(Sent<AllianceDomainPacket>());
-	}
-
-	static GetObjClass Items(params int[] iIDAndAmount)
-	{
-		GetObjClass _get = new GetObjClass();
-		for (int i = 0; i < iIDAndAmount.Length; i += 2)
-		{
-			_get.itemList.Add(new ItemClass { itemSid = iIDAndAmount[i], itemID = iIDAndAmount[i], itemAmount = iIDAndAmount[i + 1] });
-		}
-		return _get;
 	}
 
 	/// <summary>
@@ -388,13 +288,13 @@ public class SocialTests
 		_mine.maxMembers = 25;
 		AllianceDomainRes _domain = new AllianceDomainRes { myAlliance = _mine, exp = 150, rank = 3, boardContent = "hello", remainDonateCount = 2, remainSendBoxCount = 1, remainMiningCount = 1, isCanEditBoard = true };
 		_domain.miningPitList.Add(2);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = _domain });
+		ServerAnswers(_domain);
 
 		Assert.IsType<AllianceLobbyPacket>(Sent<AllianceLobbyPacket>());
 		AllianceLobbyRes _lobby = new AllianceLobbyRes { myAlliance = _mine };
-		_lobby.memberList.Add(new AllianceMemberClass { playerID = const_MyPlayerID, vocation = 1, vocationName = "Leader", donateValue = 50, rank = 1, iconClass = new IconClass { accNickName = "Me" } });
+		_lobby.memberList.Add(new AllianceMemberClass { playerID = const_PlayerID, vocation = 1, vocationName = "Leader", donateValue = 50, rank = 1, iconClass = new IconClass { accNickName = "Me" } });
 		_lobby.memberList.Add(new AllianceMemberClass { playerID = 8, vocation = 3, vocationName = "Member", donateValue = 20, rank = 2, iconClass = new IconClass { accNickName = "P8" } });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceLobbyRes, AllianceLobbyRes = _lobby });
+		ServerAnswers(_lobby);
 		return UnityEngine.Object.FindObjectOfType<Alliance_SubUI_Domain>();
 	}
 
@@ -425,7 +325,7 @@ public class SocialTests
 		AllianceDonateRes _res = new AllianceDonateRes { errorCode = 0, remainDonateCount = 0, exp = 320 };
 		_res.costList.Add(Items(RPS_Const.COINS_ID, 4000));
 		_res.getList.Add(Items(RPS_Const.DIAMOND_ID, 5));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDonateRes, AllianceDonateRes = _res });
+		ServerAnswers(_res);
 
 		Assert.Equal(4000, Singleton<ItemModule>.Ins.GetItem(RPS_Const.COINS_ID).amount);
 		Assert.Equal(5, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
@@ -452,7 +352,7 @@ public class SocialTests
 		Click(Child(_domain, "Btn_pit"));
 		AlliancePitRes _pitState = new AlliancePitRes { remainMiningCount = 1 };
 		_pitState.miningPitList.Add(2);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AlliancePitRes, AlliancePitRes = _pitState });
+		ServerAnswers(_pitState);
 		Alliance_SubUI_Pit _pit = FindView<Alliance_SubUI_Pit>();
 		Assert.Equal(new[] { false, true, false }, PitsBeingMined(_pit));
 		Assert.False(Child(Child(_domain, "Btn_pit").transform, "NewTip").activeSelf);
@@ -462,7 +362,7 @@ public class SocialTests
 		AllianceMiningRes _mined = new AllianceMiningRes { errorCode = 0, remainMiningCount = 0 };
 		_mined.miningPitList.AddRange(new[] { 1, 2 });
 		_mined.getList.Add(Items(RPS_Const.COINS_ID, 10));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceMiningRes, AllianceMiningRes = _mined });
+		ServerAnswers(_mined);
 		Assert.Equal(new[] { true, true, false }, PitsBeingMined(_pit));
 		Assert.Equal(10, Singleton<ItemModule>.Ins.GetItem(RPS_Const.COINS_ID).amount);
 		// No mining left: a click sends nothing.
@@ -471,17 +371,17 @@ public class SocialTests
 		// Back on the domain, my alliance is asked for again.
 		Click(Child(UnityEngine.Object.FindObjectOfType<Alliance_MainUI>(), "Return_Btn"));
 		Assert.IsType<AllianceDomainPacket>(Sent<AllianceDomainPacket>());
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1), remainSendBoxCount = 1 } });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceLobbyRes, AllianceLobbyRes = new AllianceLobbyRes { myAlliance = AllianceRow(21, "Mine", 12, 1) } });
+		ServerAnswers(new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1), remainSendBoxCount = 1 });
+		ServerAnswers(new AllianceLobbyRes { myAlliance = AllianceRow(21, "Mine", 12, 1) });
 
 		// A member sent a box: its button shows a dot until the boxes are seen.
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Alliance, AllianceBC = new AllianceBC { type = (int)AllianceModule.eState.HaveBox } });
+		ServerSends(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Alliance, AllianceBC = new AllianceBC { type = (int)AllianceModule.eState.HaveBox } });
 		Assert.True(Child(Child(_domain, "Btn_Box").transform, "NewTip").activeSelf);
 		Click(Child(_domain, "Btn_Box"));
 		AllianceBoxListRes _boxes = new AllianceBoxListRes();
 		_boxes.boxList.Add(new AllianceBoxClass { boxSid = 31, boxDataID = 693000001, senderName = "P8", isOpened = false });
 		_boxes.boxList.Add(new AllianceBoxClass { boxSid = 32, boxDataID = 693000001, senderName = "P9", isOpened = true });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxListRes, AllianceBoxListRes = _boxes });
+		ServerAnswers(_boxes);
 		Alliance_SubUI_Box _box = FindView<Alliance_SubUI_Box>();
 		Assert.False(Child(Child(_domain, "Btn_Box").transform, "NewTip").activeSelf);
 		GameObject[] _open = Child(_box, "Box_List").GetComponentsInChildren<Transform>(true).Where(x => x.name == "Btn_Open").Select(x => x.gameObject).ToArray();
@@ -491,17 +391,17 @@ public class SocialTests
 		Assert.Equal(31, Sent<AllianceBoxOpenPacket>().boxSid);
 		AllianceBoxOpenRes _opened = new AllianceBoxOpenRes { errorCode = 0 };
 		_opened.getList.Add(Items(RPS_Const.DIAMOND_ID, 20));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxOpenRes, AllianceBoxOpenRes = _opened });
+		ServerAnswers(_opened);
 		Assert.False(_open[0].activeSelf);
 		Assert.Equal(20, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
 
 		// One box may be sent today; after sending the domain and the list are asked for again.
 		Assert.True(Child(_box, "Btn_Send").activeSelf);
 		Click(Child(_box, "Btn_Send"));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxSendRes, AllianceBoxSendRes = new AllianceBoxSendRes { errorCode = 0 } });
+		ServerAnswers(new AllianceBoxSendRes { errorCode = 0 });
 		Assert.False(Sent<AllianceDomainPacket>().isEnterFromHomepage);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1), remainSendBoxCount = 0 } });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceBoxListRes, AllianceBoxListRes = _boxes });
+		ServerAnswers(new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1), remainSendBoxCount = 0 });
+		ServerAnswers(_boxes);
 		Assert.False(Child(_box, "Btn_Send").activeSelf);
 	}
 
@@ -521,8 +421,8 @@ public class SocialTests
 		Alliance_SubUI_Rank _rank = FindView<Alliance_SubUI_Rank>();
 		Assert.Equal((int)AllianceNetWorkModule.RankBoardReq.eRank.Member, Sent<AllianceRankPacket>().rankType);
 		AllianceRankRes _members = new AllianceRankRes();
-		_members.memberList.Add(new AllianceMemberClass { playerID = const_MyPlayerID, donateValue = 50, rank = 1, iconClass = new IconClass { accNickName = "Me" } });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceRankRes, AllianceRankRes = _members });
+		_members.memberList.Add(new AllianceMemberClass { playerID = const_PlayerID, donateValue = 50, rank = 1, iconClass = new IconClass { accNickName = "Me" } });
+		ServerAnswers(_members);
 		Assert.Equal(new[] { "Me" }, ShownRankNames(_rank));
 		Assert.Equal("50", Child(Child(_rank, "Rank_box_MyRankInfo").transform, "Text_Value").GetComponent<Text>().text);
 
@@ -531,7 +431,7 @@ public class SocialTests
 		AllianceRankRes _alliances = new AllianceRankRes { myAlliance = new AllianceRankClass { name = "Mine", exp = 150, rank = 2, badgeID = 694000004 } };
 		_alliances.rankList.Add(new AllianceRankClass { name = "Top", exp = 900, rank = 1, badgeID = 694000001 });
 		_alliances.rankList.Add(new AllianceRankClass { name = "Mine", exp = 150, rank = 2, badgeID = 694000004 });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceRankRes, AllianceRankRes = _alliances });
+		ServerAnswers(_alliances);
 		Assert.Equal(new[] { "Top", "Mine" }, ShownRankNames(_rank));
 		Assert.Equal("150", Child(Child(_rank, "Rank_box_MyRankInfo").transform, "Text_Value").GetComponent<Text>().text);
 		// The contributions were kept: going back asks nothing.
@@ -539,8 +439,8 @@ public class SocialTests
 		NothingSent();
 		Assert.Equal(new[] { "Me" }, ShownRankNames(_rank));
 		Click(Child(UnityEngine.Object.FindObjectOfType<Alliance_MainUI>(), "Return_Btn"));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceDomainRes, AllianceDomainRes = new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1) } });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceLobbyRes, AllianceLobbyRes = new AllianceLobbyRes { myAlliance = AllianceRow(21, "Mine", 12, 1) } });
+		ServerAnswers(new AllianceDomainRes { myAlliance = AllianceRow(21, "Mine", 12, 1) });
+		ServerAnswers(new AllianceLobbyRes { myAlliance = AllianceRow(21, "Mine", 12, 1) });
 
 		// Recruiting: the level is kept between the join limit (2) and the level cap (3).
 		Click(Child(_domain, "Btn_lobby"));
@@ -556,7 +456,7 @@ public class SocialTests
 		Click(Child(_recruit, "Confirm_btn"));
 		Assert.Equal((int)AllianceNetWorkModule.RecruitReq.eType.BanRecruit, Sent<AllianceRecruitPacket>().recruitCondition);
 		Assert.Equal(3, Sent<AllianceRecruitPacket>().recruitLv);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.AllianceRecruitRes, AllianceRecruitRes = new AllianceRecruitRes { errorCode = 0 } });
+		ServerAnswers(new AllianceRecruitRes { errorCode = 0 });
 		Assert.False(_recruit.gameObject.activeSelf);
 		Assert.Equal(AllianceNetWorkModule.RecruitReq.eType.BanRecruit, _lobby.RecruitReq.euType);
 		Assert.Equal(3, _lobby.RecruitReq.LimitLv);
@@ -568,7 +468,7 @@ public class SocialTests
 	public void Alliance_KickedOut_LeavesTheSystem_AndTheOtherSystemsAskForMyAlliance()
 	{
 		OpenMyAlliance();
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Alliance, AllianceBC = new AllianceBC { type = (int)AllianceModule.eState.BeKickOut } });
+		ServerSends(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_Alliance, AllianceBC = new AllianceBC { type = (int)AllianceModule.eState.BeKickOut } });
 		Assert.False(Singleton<AllianceModule>.Ins.IsJoinAlliance);
 		Assert.Empty(Singleton<AllianceNetWorkModule>.Ins.GetLzt_Member());
 		// The alliance view tells the player and closes on OK.
@@ -594,7 +494,7 @@ public class SocialTests
 		Singleton<LoadingViewModule>.Ins.Loading(true);
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Coliseum_UIView>("Fight_Main", (Coliseum_UIView iColiseum) => Singleton<LoadingViewModule>.Ins.Loading());
 		Coliseum_UIView _coliseum = FindView<Coliseum_UIView>();
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ColiseumCountRes, ColiseumCountRes = new ColiseumCountRes { pvp_Count = 0, wudou_Count = 0 } });
+		ServerAnswers(new ColiseumCountRes { pvp_Count = 0, wudou_Count = 0 });
 		return _coliseum;
 	}
 
@@ -615,7 +515,7 @@ public class SocialTests
 		Coliseum_UIView _coliseum = OpenColiseum();
 		Click(Child(_coliseum, "bounce_Btn02"));
 		Assert.IsType<PvPHomepagePacket>(Sent<PvPHomepagePacket>());
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPHomepageRes, PvPHomepageRes = new PvPHomepageRes { rank = 12, score = 340, remainCount = 0 } });
+		ServerAnswers(new PvPHomepageRes { rank = 12, score = 340, remainCount = 0 });
 		PvP_MainUI _pvp = FindView<PvP_MainUI>();
 		Assert.Equal("340", Child(_pvp, "Text_Score").GetComponent<Text>().text);
 		Assert.Equal("12", Child(_pvp, "Text_Rank").GetComponent<Text>().text);
@@ -628,7 +528,7 @@ public class SocialTests
 		PvPBattleReportRes _reports = new PvPBattleReportRes();
 		_reports.reportList.Add(new PvPReportClass { isWin = true, fightingPower = 900, iconClass = new IconClass { accNickName = "P8" } });
 		_reports.reportList.Add(new PvPReportClass { isWin = false, fightingPower = 1200, iconClass = new IconClass { accNickName = "P9" } });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPBattleReportRes, PvPBattleReportRes = _reports });
+		ServerAnswers(_reports);
 		Global_MainUI_BattleReport _reportView = FindView<Global_MainUI_BattleReport>();
 		Assert.Equal(new[] { "P8", "P9" }, Texts(_reportView.gameObject, "ReportName_Text"));
 
@@ -639,7 +539,7 @@ public class SocialTests
 		PvPChallengeRes _challenge = new PvPChallengeRes { errorCode = 0, remainCount = 0, token = 77 };
 		_challenge.costList.Add(Items(RPS_Const.DIAMOND_ID, 50));
 		_challenge.opponentTeam.Add(Opponent());
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPChallengeRes, PvPChallengeRes = _challenge });
+		ServerAnswers(_challenge);
 		Assert.Equal(new[] { 130000001 }, _opponents.Select(x => x.RoleMainID));
 		Assert.Equal(50, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
 
@@ -647,7 +547,7 @@ public class SocialTests
 		Singleton<BattleResultModule>.Ins.SetBattleResulData_PVP(true);
 		Assert.Equal(77, Sent<PvPChallengeScorePacket>().fightToken);
 		Assert.Equal(1, Sent<PvPChallengeScorePacket>().winLose);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.PvPChallengeScoreRes, PvPChallengeScoreRes = new PvPChallengeScoreRes { errorCode = 0 } });
+		ServerAnswers(new PvPChallengeScoreRes { errorCode = 0 });
 		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
 		Assert.Equal("30", Child(_result, "Text_Score").GetComponent<Text>().text);
 	}
@@ -665,14 +565,14 @@ public class SocialTests
 		WuDouHomepageRes _home = new WuDouHomepageRes { myRank = iMyRank, remainCount = 0, buyCount = 1, buyCost = 20 };
 		_home.topPlayerList.Add(WuDouPlayer(31, 1));
 		_home.topPlayerList.Add(WuDouPlayer(32, 2));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouHomepageRes, WuDouHomepageRes = _home });
+		ServerAnswers(_home);
 		WuDouPvP_MainUI _wuDou = FindView<WuDouPvP_MainUI>();
 
 		Click(Child(_wuDou, "Btn_PVP"));
 		WuDouPlayerListRes _list = new WuDouPlayerListRes { myRank = iMyRank };
 		_list.challengeList.Add(WuDouPlayer(41, iMyRank - 1));
 		_list.challengeList.Add(WuDouPlayer(42, iMyRank - 2));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouPlayerListRes, WuDouPlayerListRes = _list });
+		ServerAnswers(_list);
 		return _wuDou;
 	}
 
@@ -707,11 +607,11 @@ public class SocialTests
 		Assert.Equal(41, Sent<WuDouChallengePacket>().targetPlayerID);
 		WuDouChallengeRes _challenge = new WuDouChallengeRes { errorCode = 0, token = 88 };
 		_challenge.opponentTeam.Add(Opponent());
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouChallengeRes, WuDouChallengeRes = _challenge });
+		ServerAnswers(_challenge);
 		Singleton<BattleResultModule>.Ins.SetBattleResulData_WuDouPVP(true);
 		EngineRunner.RunFor(0.2f);
 		Assert.Equal(88, Sent<WuDouResultPacket>().fightToken);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.WuDouResultRes, WuDouResultRes = new WuDouResultRes { errorCode = 0, myRank = 7 } });
+		ServerAnswers(new WuDouResultRes { errorCode = 0, myRank = 7 });
 		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
 		Assert.Equal("7", Child(_result, "Text_Rank").GetComponent<Text>().text);
 		Assert.Equal("+1", Child(_result, "Text_RankDiff").GetComponent<Text>().text);
@@ -723,7 +623,7 @@ public class SocialTests
 		EnterWuDouStage(8);
 		LeaveWuDou();
 		// Another player took my place; I come back from the coliseum.
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_PVPWD_MarQuee });
+		ServerSends(new RootPacket { packetID = (int)ePacketFormat_RPS.BC_PVPWD_MarQuee });
 		WuDouPvP_MainUI _wuDou = EnterWuDouStage(12);
 		GameObject _rankDown = Child(_wuDou, "Rank_down");
 		Assert.True(_rankDown.activeSelf);
@@ -749,7 +649,7 @@ public class SocialTests
 		_list.friendList.Add(Friend(8, "Old", 1000, 9));
 		_list.friendList.Add(Friend(9, "New", 5000, 1));
 		_list.friendList.Add(Friend(10, "SameTimeHigherLv", 1000, 20));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.FriendListRes, FriendListRes = _list });
+		ServerAnswers(_list);
 		Friend_MainUI _friends = FindView<Friend_MainUI>();
 		Assert.Equal(new[] { "New", "SameTimeHigherLv", "Old" }, Texts(_friends.gameObject, "name_Text"));
 
@@ -758,7 +658,7 @@ public class SocialTests
 		Click(Child(_oldRow.transform, "Btn_Delete"));
 		Click(Child(FindView<Global_TextDialog_UIView>(), "Btn_ok"));
 		Assert.Equal(8, Sent<DeleteFriendPacket>().playerID);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.DeleteFriendRes, DeleteFriendRes = new DeleteFriendRes { errorCode = 0 } });
+		ServerAnswers(new DeleteFriendRes { errorCode = 0 });
 		Assert.IsType<FriendListPacket>(Sent<FriendListPacket>());
 
 		// Chatting opens the private channel with that friend.
@@ -819,10 +719,10 @@ public class SocialTests
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Ranking_UIView>("Rank_main", (Ranking_UIView iRankUIView) => iRankUIView.RankInitPage(eRankType.TeamPower));
 		EngineRunner.RunFor(0.5f);
 		Assert.Equal((int)eRankType.TeamPower, Sent<GetRankingPacket>().rankType);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetRankingRes, GetRankingRes = Ranking(
+		ServerAnswers(Ranking(
 			new RankingClass { ranking = 30, value = 100, iconClass = new IconClass { accNickName = "Me" } },
 			new RankingClass { ranking = 1, value = 900, iconClass = new IconClass { accNickName = "P8" } },
-			new RankingClass { ranking = 2, value = 800, iconClass = new IconClass { accNickName = "P9" } }) });
+			new RankingClass { ranking = 2, value = 800, iconClass = new IconClass { accNickName = "P9" } }));
 		Ranking_UIView _rank = FindView<Ranking_UIView>();
 		Assert.Equal(new[] { "P8", "P9" }, Texts(Child(_rank, "Rank_List"), "Text_PlayerName"));
 		Assert.Equal("Me", Child(Child(_rank, "Rank_box_MyRankInfo").transform, "Text_PlayerName").GetComponent<Text>().text);
@@ -830,8 +730,8 @@ public class SocialTests
 		// The alliance page lists alliances by name; I am in none.
 		Click(Child(_rank, "Btn_Alliance"));
 		Assert.Equal((int)eRankType.Alliance, Sent<GetRankingPacket>().rankType);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetRankingRes, GetRankingRes = Ranking(null,
-			new RankingClass { ranking = 1, value = 25, allianceName = "Top", allianceBadgeID = 694000001 }) });
+		ServerAnswers(Ranking(null,
+			new RankingClass { ranking = 1, value = 25, allianceName = "Top", allianceBadgeID = 694000001 }));
 		Assert.Equal(new[] { "Top" }, Texts(Child(_rank, "Rank_List"), "Text_PlayerName"));
 		Assert.False(Child(_rank, "Rank_box_MyRankInfo").activeSelf);
 	}
@@ -845,7 +745,7 @@ public class SocialTests
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Goddess_UIView>("Goddess_MainUI_CBT2", (Goddess_UIView gw) => Singleton<LoadingViewModule>.Ins.Loading());
 		EngineRunner.RunFor(0.5f);
 		Assert.IsType<GetGoddessExpPacket>(Sent<GetGoddessExpPacket>());
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetGoddessExpRes, GetGoddessExpRes = new GetGoddessExpRes { goddessExp = iExp } });
+		ServerAnswers(new GetGoddessExpRes { goddessExp = iExp });
 		return FindView<Goddess_UIView>();
 	}
 
@@ -862,17 +762,17 @@ public class SocialTests
 		Click(Child(_goddess, "Btn_Exp"));
 		Assert.Equal((int)eGoddessExpType.one, Sent<UpGoddessExpPacket>().actionType);
 		UpGoddessExpRes _exp = new UpGoddessExpRes { errorCode = 0, goddessExp = 320 };
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.UpGoddessExpRes, UpGoddessExpRes = _exp });
+		ServerAnswers(_exp);
 		Assert.Equal(3, _module.GoddessLV);
 		// A refused raise keeps the experience.
 		Click(Child(_goddess, "Btn_AutoExp"));
 		Assert.Equal((int)eGoddessExpType.auto, Sent<UpGoddessExpPacket>().actionType);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.UpGoddessExpRes, UpGoddessExpRes = new UpGoddessExpRes { errorCode = -1, goddessExp = 999 } });
+		ServerAnswers(new UpGoddessExpRes { errorCode = -1, goddessExp = 999 });
 		Assert.Equal(320, _module.GoddessExpSum);
 
 		Assert.Equal(0, _module.GetGoddessMood().buffPercent);
 		Click(Child(_goddess, "Btn_Mood"));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.UpGoddessMoodRes, UpGoddessMoodRes = new UpGoddessMoodRes { errorCode = 0, moodBuffCount = 2 } });
+		ServerAnswers(new UpGoddessMoodRes { errorCode = 0, moodBuffCount = 2 });
 		Assert.Equal(20, _module.GetGoddessMood().buffPercent);
 		Assert.True(_module.isGetGoddessMoodMaximun());
 		// At the top mood nothing more is asked.
@@ -900,14 +800,14 @@ public class SocialTests
 		Click(Child(_view, "Btn_Summon"));
 		Assert.Equal((int)eGoddessActionType.summon, Sent<SummonGoddessPacket>().actionType);
 		Assert.Equal(697000002, Sent<SummonGoddessPacket>().goddessSid);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.SummonGoddessRes, SummonGoddessRes = new SummonGoddessRes { errorCode = 0, goddessSid = 52 } });
+		ServerAnswers(new SummonGoddessRes { errorCode = 0, goddessSid = 52 });
 		Assert.Equal(eGoddessState.unlock, _luna.goddessState);
 
 		// A change sends the serial; the old form is released.
 		Click(Child(_view, "Btn_Summon"));
 		Assert.Equal((int)eGoddessActionType.change, Sent<SummonGoddessPacket>().actionType);
 		Assert.Equal(52, Sent<SummonGoddessPacket>().goddessSid);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.SummonGoddessRes, SummonGoddessRes = new SummonGoddessRes { errorCode = 1 } });
+		ServerAnswers(new SummonGoddessRes { errorCode = 1 });
 		Assert.Equal(eGoddessState.useing, _luna.goddessState);
 		Assert.Equal(eGoddessState.unlock, _aurora.goddessState);
 		Assert.False(Child(_view, "Btn_Summon").activeSelf);
@@ -923,7 +823,7 @@ public class SocialTests
 		Assert.IsType<SyncGoddessWishPacket>(Sent<SyncGoddessWishPacket>());
 		// The server counts the next purchase from 1.
 		long _end = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddDays(2));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.SyncGoddessWishRes, SyncGoddessWishRes = new SyncGoddessWishRes { poolId = 698000001, count = 1, endTime = _end } });
+		ServerAnswers(new SyncGoddessWishRes { poolId = 698000001, count = 1, endTime = _end });
 		WaitFor(() => _isOpened);
 		Global_MainUI_Goddess_Pool _pool = FindView<Global_MainUI_Goddess_Pool>();
 		Assert.Equal("50", Child(_pool, "Text_Cost").GetComponent<Text>().text);
@@ -933,7 +833,7 @@ public class SocialTests
 		Assert.Equal(698000001, Sent<BuyGoddessWishRewardPacket>().poolId);
 		BuyGoddessWishRewardRes _bought = new BuyGoddessWishRewardRes { errorCode = 0 };
 		_bought.costList.Add(Items(RPS_Const.DIAMOND_ID, 70));
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.BuyGoddessWishRewardRes, BuyGoddessWishRewardRes = _bought });
+		ServerAnswers(_bought);
 		Assert.Equal(70, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
 		// The second step costs 100: not enough diamonds, nothing is asked.
 		Assert.Equal("100", Child(_pool, "Text_Cost").GetComponent<Text>().text);
@@ -950,7 +850,7 @@ public class SocialTests
 		_mine.key.Add(1001);
 		_mine.hpRate.Add(iHpRate);
 		Singleton<ExperimentModule>.Ins.SendExperimentInfoPacket(() => { });
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ExperimentInfoRes, ExperimentInfoRes = new ExperimentInfoRes { errorCode = 0, nowSectionID = 101, resetCount = 1, enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = _mine } });
+		ServerAnswers(new ExperimentInfoRes { errorCode = 0, nowSectionID = 101, resetCount = 1, enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = _mine });
 	}
 
 	static Experiment_Editor_UIView OpenExperimentEditor()

@@ -1,22 +1,16 @@
 // Tests of the stage job: choosing an area and a section, the section's ready view, the team's
 // start, the battle, and the result the battle hands out (stars, rewards), driven as the game
 // drives them: the views' own buttons, requests through NetWorkModule on the Virtual Server, and
-// the server's replies handed back through NetWorkModule's own receive path (BattleTests.ServerAnswers).
+// the server's replies handed back through NetWorkModule's own receive path (GameStart.ServerAnswers).
 using System.Collections.Generic;
 using com.teldatia.game.protobuf;
 using UnityEngine;
 using Xunit;
+using static GameStart;
 
 public class StageTests
 {
 	const int const_AreaID = 101000;
-
-	static void Click(GameObject iButton)
-	{
-		Assert.NotNull(iButton);
-		iButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		EngineRunner.RunFrame();
-	}
 
 	/// <summary>Runs frames until the view is on the stack and its opening's loading is over.</summary>
 	static T WaitForView<T>() where T : MainUIBase
@@ -33,13 +27,13 @@ public class StageTests
 	{
 		Singleton<LoadingViewModule>.Ins.Loading(true);
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Area_UIView_OB>("Level_return_Main_new", iView => Singleton<LoadingViewModule>.Ins.Loading(false));
-		BattleTests.ServerAnswers<GetLastSectionPacket>(new RootPacket() { GetLastSectionRes = new GetLastSectionRes() { lastSectionID = BattleTests.const_WinSection } });
+		ServerAnswers<GetLastSectionPacket>(new GetLastSectionRes() { lastSectionID = BattleTests.const_WinSection });
 		GetAreaByDifficultyRes _areas = new GetAreaByDifficultyRes();
 		_areas.areaStateList.Add(new AreaStateClass() { areaID = const_AreaID, areaState = (int)StageModule.eAreaStateType.NewOpen });
-		BattleTests.ServerAnswers<GetAreaByDifficultyPacket>(new RootPacket() { GetAreaByDifficultyRes = _areas });
+		ServerAnswers<GetAreaByDifficultyPacket>(_areas);
 		GetSectionByAreaRes _sections = new GetSectionByAreaRes();
 		_sections.sectionStateList.AddRange(iSections);
-		BattleTests.ServerAnswers<GetSectionByAreaPacket>(new RootPacket() { GetSectionByAreaRes = _sections });
+		ServerAnswers<GetSectionByAreaPacket>(_sections);
 		return WaitForView<Area_UIView_OB>();
 	}
 
@@ -69,18 +63,39 @@ public class StageTests
 		CharacterGrowth_Steam_UIView _team = WaitForView<CharacterGrowth_Steam_UIView>();
 		EngineRunner.RunFor(1f);
 		Click(_team.GetGO(_team.transform, "PVE_Btn"));
-		FightingPacket _fight = BattleTests.ServerAnswers<FightingPacket>(new RootPacket() { FightingRes = new FightingRes() { errorCode = 0, token = 77 } });
+		FightingPacket _fight = ServerAnswers<FightingPacket>(new FightingRes() { errorCode = 0, token = 77 });
 		Assert.Equal(BattleTests.const_WinSection, _fight.sectionID);
 
-		// The battle is won; the server takes the result and gives the rewards and the next section.
-		Assert.True(EngineRunner.RunUntil(() => Singleton<BattleCenter>.Ins.GetBattleState() == BattleState.AfterBattle, 60f));
+		// The map loads, the actors are made from the team and the section's enemy group, the
+		// opening shot plays and the fight begins.
+		BattleCenter _bc = Singleton<BattleCenter>.Ins;
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+		Actor _aria = BattleTests.OnlyActor(eTargetTeam.Our);
+		Actor _bern = BattleTests.OnlyActor(eTargetTeam.Them);
+		Assert.Equal(GameStart.const_AriaSid, _aria.memberData.RoleMain.serialID);
+		Assert.Equal(130000011, _bern.memberData.RoleMain.RoleMainID);
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Battle_PVEUIView)));
+
+		// Blow by blow (the hits land on the skill effects' check points) until Bern falls.
+		Assert.True(EngineRunner.RunUntil(() => _bern.actorData.Hp < _bern.actorData.MaxHP, 10f));
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
+		Assert.True(_bern.IsDead);
+		Assert.Equal(0, _bern.actorData.Hp);
+		Assert.InRange(_aria.actorData.Hp, 1, _aria.actorData.MaxHP - 1);
+		Assert.True(_bc.WinTheBattle);
+		Assert.Same(_aria, _bc.LastShotActor);
+
+		// The result goes to the server under the token of the fight: a win (1) with the three
+		// stars met (Aria lived, no one fell, well within 60 s). The server gives the rewards and
+		// the next section.
 		FightingResultRes _reply = new FightingResultRes() { errorCode = 0 };
 		_reply.newSections.Add(101000002);
-		GetObjClass _coins = new GetObjClass();
-		_coins.itemList.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 5300 });
-		_reply.rewardList.Add(_coins);
-		FightingResultPacket _result = BattleTests.ServerAnswers<FightingResultPacket>(new RootPacket() { FightingResultRes = _reply }, 15f);
+		_reply.rewardList.Add(Items(RPS_Const.COINS_ID, 5300));
+		FightingResultPacket _result = ServerAnswers<FightingResultPacket>(_reply, 15f);
 		Assert.Equal(77, _result.fightToken);
+		Assert.Equal(1, _result.winLose);
+		Assert.Equal(new List<int>() { 1, 1, 1 }, _result.starCount);
+		Assert.InRange(_result.timeCostSec, 1, 60);
 
 		BattleResult_UIView _resultView = WaitForView<BattleResult_UIView>();
 		EngineRunner.RunFor(1f);
@@ -141,11 +156,7 @@ public class StageTests
 	public void Stage_Sweep_NeedsEveryStar_TenNeedsTheVipLevel_RunsAreCutToTheEnergy_AndTheLimitedDropsCount()
 	{
 		// 25 energy, its next recovery a full gap away.
-		BattleTests.StartAtHome(iLogin =>
-		{
-			iLogin.itemInitClass.Add(new ItemClass() { itemSid = 2, itemID = RPS_Const.ENERGY_ID, itemAmount = 25 });
-			iLogin.energyRecoverTime = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime);
-		});
+		BattleTests.StartAtHome(25);
 		StageModule _stage = Singleton<StageModule>.Ins;
 		OpenTheMap(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.Clear, 1, 1, 1),
 			Section(101000002, StageModule.eSectionStateType.Clear, 1, 1, 0), Section(101000003, StageModule.eSectionStateType.NotClear));
@@ -154,7 +165,7 @@ public class StageTests
 		SectionReady_OB _ready = OpenReady(101000002);
 		Click(_ready.GetGO(_ready.transform, "OneSweep_Btn_Lock"));
 		EngineRunner.RunFor(0.5f);
-		Assert.Null(BattleTests.Asked<SweepSectionPacket>());
+		NothingSent();
 		Assert.NotNull(Object.FindObjectOfType<Global_TextDialog_UIView>());
 		CloseReady(_ready);
 
@@ -163,7 +174,7 @@ public class StageTests
 		Assert.True(_ready.GetGO(_ready.transform, "TenSweep_Btn_Lock/Image").activeSelf);
 		Click(_ready.GetGO(_ready.transform, "TenSweep_Btn_Lock"));
 		EngineRunner.RunFor(0.5f);
-		Assert.Null(BattleTests.Asked<SweepSectionPacket>());
+		NothingSent();
 		CloseReady(_ready);
 
 		// At VIP 2 ten runs are asked for, cut to what 25 energy pays at 6 each: 4. Two of the
@@ -178,19 +189,12 @@ public class StageTests
 		_runs.rewardList.Add(Items(RPS_Const.COINS_ID, 5100));
 		_runs.rewardList.Add(Items(200100011, 1));
 		_runs.rewardList.Add(Items(RPS_Const.COINS_ID, 5200));
-		SweepSectionPacket _sweep = BattleTests.ServerAnswers<SweepSectionPacket>(new RootPacket() { SweepSectionRes = _runs });
+		SweepSectionPacket _sweep = ServerAnswers<SweepSectionPacket>(_runs);
 		Assert.Equal(BattleTests.const_WinSection, _sweep.sectionID);
 		Assert.Equal(4, _sweep.times);
 		Assert.Equal(1, Singleton<PlayerModule>.Ins.energy.amount);
 		Assert.True(EngineRunner.RunUntil(() => _stage.GetSectionBySectionID(BattleTests.const_WinSection).limitItemCount > 0, 10f));
 		EngineRunner.RunFor(1f);
 		Assert.Equal(2, _stage.GetSectionBySectionID(BattleTests.const_WinSection).limitItemCount);
-	}
-
-	static GetObjClass Items(int iItemID, int iAmount)
-	{
-		GetObjClass _items = new GetObjClass();
-		_items.itemList.Add(new ItemClass() { itemSid = iItemID % 1000, itemID = iItemID, itemAmount = iAmount });
-		return _items;
 	}
 }

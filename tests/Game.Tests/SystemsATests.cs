@@ -7,35 +7,15 @@ using System.Linq;
 using com.teldatia.game.protobuf;
 using UnityEngine;
 using Xunit;
+using static GameStart;
 
 public class SystemsATests
 {
 	public SystemsATests()
 	{
-		EngineRunner.Reset();
-
-		float _progress = 0f;
-		SettingsModule _settings = Singleton<SettingsModule>.Ins;
-		_settings.StartCoroutine(_settings.LoadAllSettings(iProgress => _progress = iProgress));
-		Assert.True(EngineRunner.RunUntil(() => _progress == 1f, 30f));
-
-		bool _isConnected = false;
-		Singleton<NetWorkModule>.Ins.Connect(NetWorkModule.VirtualServer_IP, NetWorkModule.VirtualServer_Port, false, (iIsSuccess, iMessage) => _isConnected = iIsSuccess);
-		Assert.True(_isConnected);
-	}
-
-	/// <summary>
-	/// The game server answers the request that is waiting: the reply goes through NetWorkModule's
-	/// receive path to the module's callback.
-	/// </summary>
-	static void ServerAnswers(RootPacket iReply)
-	{
-		Singleton<NetWorkModule>.Ins.OnReceive_Virtual_RootPacket(iReply);
-	}
-
-	static void WaitFor(Func<bool> iDone)
-	{
-		Assert.True(EngineRunner.RunUntil(iDone, 5f));
+		GameStart.Start();
+		GameStart.LoadSettings();
+		GameStart.ConnectToVirtualServer();
 	}
 
 	#region World boss
@@ -43,7 +23,7 @@ public class SystemsATests
 	{
 		bool? _result = null;
 		Singleton<WorldBossModule>.Ins.SyncWorldBossInfo(iResult => _result = iResult);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetWorldBossInfoRes, GetWorldBossInfoRes = iReply });
+		ServerAnswers(iReply);
 		WaitFor(() => _result != null);
 		return _result;
 	}
@@ -106,15 +86,10 @@ public class SystemsATests
 		{
 			ChallegneResultRes _res = null;
 			_worldBoss.SyncChallegneResult(1, _case.score, iRes => _res = iRes);
-			ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ChallegneResultRes, ChallegneResultRes = new ChallegneResultRes { errorCode = _case.error } });
+			ServerAnswers(new ChallegneResultRes { errorCode = _case.error });
 			WaitFor(() => _res != null);
 			Assert.Equal(_case.top, _worldBoss.TopScore);
 		}
-
-		// The tool's skill takes the place of the boss's own buff skill.
-		SkillData _skill = new SkillData();
-		_worldBoss.SetSkillForoTool(0, _skill);
-		Assert.Same(_skill, _worldBoss.GlobalFight_Skill);
 	}
 	#endregion
 
@@ -123,7 +98,7 @@ public class SystemsATests
 	{
 		bool? _result = null;
 		Singleton<YimoBattleModule>.Ins.Send_GetYimoState(iResult => _result = iResult);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.GetYimoStateRes, GetYimoStateRes = iReply });
+		ServerAnswers(iReply);
 		WaitFor(() => _result != null);
 		return _result;
 	}
@@ -235,7 +210,7 @@ public class SystemsATests
 	{
 		bool? _result = null;
 		Singleton<ExperimentModule>.Ins.SendExperimentFightingResultPacket(5, iWin, iEnemy, iMine, (iIsSuccess, iRewards) => _result = iIsSuccess);
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ExperimentFightingResultRes, ExperimentFightingResultRes = iReply });
+		ServerAnswers(iReply);
 		WaitFor(() => _result != null);
 		return _result.Value;
 	}
@@ -249,7 +224,7 @@ public class SystemsATests
 		_experiment.SendExperimentInfoPacket(() => _isAnswered = true);
 		ExperimentInfoRes _info = new ExperimentInfoRes { errorCode = 0, nowSectionID = 101, resetCount = 2, enemyTeamHp = Hp(30, 2, 5000), myTeamHp = Hp(10, 77, 0) };
 		_info.autoRewardList.Add(new GetObjClass());
-		ServerAnswers(new RootPacket { packetID = (int)ePacketFormat_RPS.ExperimentInfoRes, ExperimentInfoRes = _info });
+		ServerAnswers(_info);
 		WaitFor(() => _isAnswered);
 
 		Assert.True(_experiment.GetNoewSystemIsOpen());

@@ -84,11 +84,9 @@ namespace UnityEngine.UI
 
 		string m_Text = "";
 		Graphic m_Placeholder;
-		int m_CharacterLimit;
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 
 		public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
-		public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = value; } }
 
 		// setting the text from code fires onValueChanged, as Unity's does
 		public string text

@@ -36,11 +36,6 @@ namespace Assets.Scripts.Battle.CoBattle.Controller
             mNotify += iHandler;
         }
 
-        public void RemoveNotify(EventHandler iHandler)
-        {
-            mNotify -= iHandler;
-        }
-
         /// <summary>Sends the team of a seat to the party.</summary>
         public void SendTeamData(int iPartyIndex, RoleMain[] iTeam)
         {
