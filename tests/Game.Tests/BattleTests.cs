@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using com.teldatia.game.protobuf;
 using UnityEngine;

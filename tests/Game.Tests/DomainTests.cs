@@ -2,7 +2,6 @@
 // modules from the login reply, and the rules those modules keep.
 using System.Collections.Generic;
 using com.teldatia.game.protobuf;
-using UnityEngine;
 using Xunit;
 
 public class DomainTests
@@ -116,9 +115,7 @@ public class DomainTests
 		Item _coins = _player.coins;
 
 		// spending: the server sends the new total, the diff is what was spent
-		GetObjClass _cost = new GetObjClass();
-		_cost.itemList.Add(new ItemClass() { itemSid = 1, itemID = RPS_Const.COINS_ID, itemAmount = 4200 });
-		GetObjClass _spent = RPSUtility.Logic.SetToDataModule_ReturnDiff(_cost);
+		GetObjClass _spent = RPSUtility.Logic.SetToDataModule_ReturnDiff(GameStart.Items(RPS_Const.COINS_ID, 4200));
 		Assert.Equal(-800, _spent.itemList[0].itemAmount);
 		Assert.Equal(4200, _player.coins.amount);
 		// the Item held before follows: the module keeps one object per item

@@ -260,15 +260,14 @@ public class SocialTests
 		Assert.Equal("Mine", Sent<AllianceCreatePacket>().name);
 		Assert.Equal(694000001, Sent<AllianceCreatePacket>().badgeID);
 		AllianceCreateRes _created = new AllianceCreateRes { errorCode = 0, allianceSid = 21 };
-		_created.costList.Add(new GetObjClass());
-		_created.costList[0].itemList.Add(new ItemClass { itemSid = RPS_Const.DIAMOND_ID, itemID = RPS_Const.DIAMOND_ID, itemAmount = 50 });
+		_created.costList.Add(Items(RPS_Const.DIAMOND_ID, 50));
 		ServerAnswers(_created);
 
 		AllianceModule _alliance = Singleton<AllianceModule>.Ins;
 		Assert.True(_alliance.IsJoinAlliance);
 		Assert.Equal(21, _alliance.AllianceSID);
 		Assert.Equal("Mine", _alliance.AllianceName);
-		Assert.Equal(50, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		Assert.Equal(50, Amount(RPS_Const.DIAMOND_ID));
 		// The domain opens and asks for my alliance.
 		Assert.IsType<AllianceDomainPacket>(Sent<AllianceDomainPacket>());
 	}
@@ -327,8 +326,8 @@ public class SocialTests
 		_res.getList.Add(Items(RPS_Const.DIAMOND_ID, 5));
 		ServerAnswers(_res);
 
-		Assert.Equal(4000, Singleton<ItemModule>.Ins.GetItem(RPS_Const.COINS_ID).amount);
-		Assert.Equal(5, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		Assert.Equal(4000, Amount(RPS_Const.COINS_ID));
+		Assert.Equal(5, Amount(RPS_Const.DIAMOND_ID));
 		Assert.Equal(0, _domain.GetRemainCount_Donate());
 		// 320 exp reaches level 3 (300).
 		Assert.Equal(3, _domain.AllianceLV);
@@ -364,7 +363,7 @@ public class SocialTests
 		_mined.getList.Add(Items(RPS_Const.COINS_ID, 10));
 		ServerAnswers(_mined);
 		Assert.Equal(new[] { true, true, false }, PitsBeingMined(_pit));
-		Assert.Equal(10, Singleton<ItemModule>.Ins.GetItem(RPS_Const.COINS_ID).amount);
+		Assert.Equal(10, Amount(RPS_Const.COINS_ID));
 		// No mining left: a click sends nothing.
 		Click(Child(_pit, "Pit_List").GetComponentsInChildren<Transform>(true).Where(x => x.name == "Btn_Mining").Last().gameObject);
 		NothingSent();
@@ -393,7 +392,7 @@ public class SocialTests
 		_opened.getList.Add(Items(RPS_Const.DIAMOND_ID, 20));
 		ServerAnswers(_opened);
 		Assert.False(_open[0].activeSelf);
-		Assert.Equal(20, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		Assert.Equal(20, Amount(RPS_Const.DIAMOND_ID));
 
 		// One box may be sent today; after sending the domain and the list are asked for again.
 		Assert.True(Child(_box, "Btn_Send").activeSelf);
@@ -541,7 +540,7 @@ public class SocialTests
 		_challenge.opponentTeam.Add(Opponent());
 		ServerAnswers(_challenge);
 		Assert.Equal(new[] { 130000001 }, _opponents.Select(x => x.RoleMainID));
-		Assert.Equal(50, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		Assert.Equal(50, Amount(RPS_Const.DIAMOND_ID));
 
 		// The won fight's result goes with that token, and the result shows the win's score.
 		Singleton<BattleResultModule>.Ins.SetBattleResulData_PVP(true);
@@ -834,7 +833,7 @@ public class SocialTests
 		BuyGoddessWishRewardRes _bought = new BuyGoddessWishRewardRes { errorCode = 0 };
 		_bought.costList.Add(Items(RPS_Const.DIAMOND_ID, 70));
 		ServerAnswers(_bought);
-		Assert.Equal(70, Singleton<ItemModule>.Ins.GetItem(RPS_Const.DIAMOND_ID).amount);
+		Assert.Equal(70, Amount(RPS_Const.DIAMOND_ID));
 		// The second step costs 100: not enough diamonds, nothing is asked.
 		Assert.Equal("100", Child(_pool, "Text_Cost").GetComponent<Text>().text);
 		Click(Child(_pool, "Btn_Wish"));

@@ -1,11 +1,9 @@
 // Tests of the game systems (first half): the world boss, Yimo and experiment modules, driven the way
 // the game drives them: a request through NetWorkModule on the Virtual Server, and the server's reply
 // handed back through NetWorkModule's own receive path.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.teldatia.game.protobuf;
-using UnityEngine;
 using Xunit;
 using static GameStart;
 
