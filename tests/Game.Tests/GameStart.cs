@@ -21,6 +21,8 @@ public static class GameStart
 	public const string const_MapScene = "s001_01";
 	public const int const_PlayerID = 7;
 	public const int const_AriaSid = 1001;
+	public const int const_AccountID = 31;
+	public const int const_ServerID = 2;
 
 	[ModuleInitializer]
 	internal static void SetUpThePlayersPart()
@@ -217,4 +219,130 @@ public static class GameStart
 	{
 		return Singleton<ItemModule>.Ins.GetItem(iItemID).amount;
 	}
+
+	#region from the login page to the home
+	public static bool IsOnTop(Type iView)
+	{
+		return Singleton<UIViewStackModule>.isSingletonExist() && Singleton<UIViewStackModule>.Ins.GetStackToppestMainUI() == iView;
+	}
+
+	public static bool ADialogSays(string iText)
+	{
+		foreach (Global_TextDialog_UIView _dialog in UnityEngine.Object.FindObjectsOfType<Global_TextDialog_UIView>())
+		{
+			foreach (Text _text in _dialog.GetComponentsInChildren<Text>(true))
+			{
+				if (_text.text == iText) { return true; }
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Starts the game with the language chosen at an earlier start (iSavedBeforeTheStart: what else
+	/// the device kept): the login page comes up and sends the app-signature check.
+	/// </summary>
+	public static Login_Main_UIView OpenTheLoginPage(Action iSavedBeforeTheStart = null)
+	{
+		GameStart.Start(() =>
+		{
+			LanguageModule.CurrentLanguageCodeEnum = eLanguageCode.zhtw;
+			if (iSavedBeforeTheStart != null) { iSavedBeforeTheStart(); }
+		});
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Login_Main_UIView)), 30f));
+		Assert.True(EngineRunner.RunUntil(() => Sent() is AndroidSignCheckPacket, 1f));
+		return UnityEngine.Object.FindObjectOfType<Login_Main_UIView>();
+	}
+
+	/// <summary>
+	/// The app-signature check never passes here (no app signature): the login page goes on from
+	/// behind it, with iAccount as the last account that logged in on this device.
+	/// </summary>
+	public static Login_Main_UIView OpenTheLoginPage_BehindTheSignatureCheck(AccountRecordInfo iAccount, Action iSavedBeforeTheStart = null)
+	{
+		Login_Main_UIView _loginView = OpenTheLoginPage(iSavedBeforeTheStart);
+		Singleton<AccountModule>.Ins.SetLastSuccess_AccLogin_AccountInfo(iAccount);
+		typeof(Login_Main_UIView).GetMethod("Progress_VersionCheckServer_SetDefaultIP_Port", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_loginView, null);
+		EngineRunner.RunFor(0.5f);
+		return _loginView;
+	}
+
+	public static AccountRecordInfo Tester { get { return new AccountRecordInfo() { AccountType = eAccountType.TestAccount, TeldatiaWebLoginAccountName = "tester" }; } }
+
+	/// <summary>
+	/// The scheduler's version check: the game server is the Virtual Server; every function is on.
+	/// </summary>
+	public static void VersionCheckPasses()
+	{
+		RootPacket _version = new RootPacket() { packetID = (int)ePacketFormat_RPS.VersionControlServerRes };
+		_version.VersionControlServerRes = new VersionControlServerRes() { serverIP = NetWorkModule.VirtualServer_IP, serverPort = NetWorkModule.VirtualServer_Port, jsonInfo = "{}", settingsNodeId = -1, artNodeId = -1, translationNodeId = -1 };
+		_version.CheckFunctionStateRes = new CheckFunctionStateRes() { functionStateList = new List<int>() { 0, 1, 1, 1, 1, 1, 1, 1, 1 } };
+		ServerSends(_version);
+	}
+
+	/// <summary>
+	/// The terms can't be downloaded here (no web): the player agrees, and the terms page closes as
+	/// its agree toggle closes it.
+	/// </summary>
+	public static void TermsAgreed()
+	{
+		Singleton<UIViewStackModule>.Ins.DesrtoyUI(UnityEngine.Object.FindObjectOfType<Login_Contract_Page_UIView>().gameObject);
+		EngineRunner.RunFor(0.5f);
+	}
+
+	public static AccountClientInfoLoginRes AccountWithOneServer(int iServerState, string iServerNote = null)
+	{
+		AccountClientInfoLoginRes _account = new AccountClientInfoLoginRes() { accountID = const_AccountID, suggestedServer = new ServerListClass() { serverID = const_ServerID, serverName = "S2 north", serverState = iServerState, serverNote = iServerNote } };
+		_account.allServerList.Add(_account.suggestedServer);
+		return _account;
+	}
+
+	/// <summary>
+	/// From the login page to the server list: the version check, the terms, the account login and a
+	/// touch on the start page (no soft update to download).
+	/// </summary>
+	public static Login_Main_serverlist_UIView OpenTheServerList(AccountClientInfoLoginRes iAccount, Action iSavedBeforeTheStart = null)
+	{
+		Login_Main_UIView _loginView = OpenTheLoginPage_BehindTheSignatureCheck(Tester, iSavedBeforeTheStart);
+		VersionCheckPasses();
+		TermsAgreed();
+		Assert.IsType<AccountClientInfoLoginPacket>(Sent());
+		ServerAnswers(iAccount);
+		Click(Child(_loginView, "AlphaCoverBG"));
+		Assert.True(EngineRunner.RunUntil(() => Child(UnityEngine.Object.FindObjectOfType<Login_Main_serverlist_UIView>(), "EnterGamePage").activeSelf, 5f));
+		return UnityEngine.Object.FindObjectOfType<Login_Main_serverlist_UIView>();
+	}
+
+	/// <summary>
+	/// The home page's requests in the order it sends them, answered with nothing new; the home map
+	/// is the first section's.
+	/// </summary>
+	public static void HomeRequestsAnswered()
+	{
+		foreach (object _reply in new object[] { new HomepageBannerRes(), new GetActivityAreaRes(), new GetDrawMachineDataNewRes(), new GetHomePageRedDotRes(), new SyncGoddessWishRes(), new GetActivityLoginRewardsRes(), new GetLastSectionRes() { lastSectionID = 101000001 } })
+		{
+			ServerAnswers(_reply);
+		}
+	}
+
+	/// <summary>
+	/// Logs in from the login page to the home page with iTeaching as the player's tutorial record
+	/// (iSavedBeforeTheStart: what the device kept from earlier starts; iMore: more in the login reply).
+	/// </summary>
+	public static Home_UIView LogInFromTheLoginPage(TeachingRecordRes iTeaching = null, Action iSavedBeforeTheStart = null, Action<LoginRes> iMore = null)
+	{
+		Click(Child(OpenTheServerList(AccountWithOneServer(0), iSavedBeforeTheStart), "Btn_EnterGame"));
+		Assert.True(EngineRunner.RunUntil(() => Sent() is LoginPacket, 5f));
+		LoginRes _login = NewPlayer();
+		if (iMore != null)
+		{
+			iMore(_login);
+		}
+		ServerAnswers(_login);
+		ServerAnswers(iTeaching ?? new TeachingRecordRes());
+		HomeRequestsAnswered();
+		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Home_UIView)), 5f));
+		return UnityEngine.Object.FindObjectOfType<Home_UIView>();
+	}
+	#endregion
 }
