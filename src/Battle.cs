@@ -248,7 +248,7 @@ public class Battle : DataModuleBase {
         _roleMains.Add(new RoleMain(130000003));
         _roleMains.Add(new RoleMain(130000002));
         PVE(_stageID, -1, new List<GetObjClass>(), _roleMains.ToArray(), iPVE_complete_CallBack, true);
-        Singleton<TrackingModule>.Ins.TrackNormalFbEvent(TrackingModule.EnumFacebookEvent.EVENT_NAME_START_TUTORIAL, null);
+        Singleton<TrackingModule>.Ins.TrackNormalFbEvent(TrackingModule.EnumFacebookEvent.EVENT_NAME_START_TUTORIAL);
     }
 
     /// <summary>

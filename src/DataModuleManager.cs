@@ -66,13 +66,6 @@ public class DataModuleManager : MonoBehaviour
 		() => Singleton<TrainingNetWorkModule>.Ins,
 	};
 
-	bool m_isAllModuleReady = false;
-
-	/// <summary>
-	/// True once every start module has reported its init.
-	/// </summary>
-	public bool isAllModuleReady { get { return m_isAllModuleReady; } }
-
 	void Awake()
 	{
 		if (Org_ScreenW == 0 || Org_ScreenH == 0)
@@ -109,7 +102,6 @@ public class DataModuleManager : MonoBehaviour
 			_module.InitComplete_OutCallBack = null;
 		}
 
-		m_isAllModuleReady = true;
 		Debug.Log("DataModuleManager：全部模塊初始化完成");
 
 		OpenLoginView();

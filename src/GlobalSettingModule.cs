@@ -81,7 +81,7 @@ public class GlobalSettingModule : DataModuleBase
             }
         }
         // 充能系統
-        else if (type == typeof(Area_UIView_OB).ToString() || type == typeof(Area_UIView_OB).ToString())
+        else if (type == typeof(Area_UIView_OB).ToString())
         {
             // The home backdrop is assumed non-null here; unlike the stage branch there is no null
             // check before SetActive.
@@ -412,9 +412,8 @@ public class GlobalSettingModule : DataModuleBase
               Global_NoneStackUI_All_UIView.eRoleGlobalUIMessage.SetUpperAllClose);
 
             // iObjects[0] is compared by its ToString, so a Type or its name both work; only these
-            // three callers restore the home backdrop.
+            // two callers restore the home backdrop.
             if(iObjects[0].ToString() == typeof(SectionReady_UIView).ToString() ||
-                iObjects[0].ToString() == typeof(DrawCard_New2UIView).ToString() ||
                 iObjects[0].ToString() == typeof(DrawCard_New2UIView).ToString())
             {
                 Singleton<SceneModule>.Ins.ChangeLighttingSettings(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.name);

@@ -137,7 +137,7 @@ public class NetWorkModule : DataModuleBase
     /// A request/reply packet needs a callback and a one-way packet must not have one; a breach is
     /// logged and the packet is not sent.
     /// </summary>
-    public void SendPacket(object iSubPacket, System.Action<RootPacket> iServer_CallBack = null, bool iUseVirtualServer = false)
+    public void SendPacket(object iSubPacket, System.Action<RootPacket> iServer_CallBack, bool iUseVirtualServer = false)
     {
         int _currentSendRequestID;
         string _currentPacketClassName;

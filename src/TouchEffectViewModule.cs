@@ -11,7 +11,6 @@ public class TouchEffectViewModule : DataModuleBase
         // Init complete is reported only once the TouchEffectManager UI has been created.
         Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<TouchEffectManager>("TouchEffectManager", (TouchEffectManager iloadingView) =>
         {
-            m_View = iloadingView;
             if (InitComplete_OutCallBack != null)
             {
                 InitComplete_OutCallBack.Invoke();

@@ -148,6 +148,7 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return true; }
+		// there is no movie player here: nothing is played
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return false; }
 	}
 }

@@ -55,7 +55,8 @@ public static class GameStart
 			iSavedBeforeTheStart();
 		}
 		SceneManager.LoadScene(SceneModule.const_FirstSceneName);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<DataModuleManager>.isSingletonExist() && DataModuleManager.Ins.isAllModuleReady, 30f));
+		// the modules are up when the game opens its first view
+		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.isSingletonExist() && Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Main_LanguageChoose_UIView)), 30f));
 	}
 
 	public static void LoadSettings()
