@@ -123,7 +123,7 @@ public class DrawCard_New2UIView : MainUIBase
                     {
                         RoleInfoArr[eRoleInfoObj.Go_SkillRoot1.GetHashCode() + numIdx].SetActive(false);
                     }
-                });
+                }, true);
             }
 
             //detail

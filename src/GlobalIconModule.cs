@@ -15,12 +15,12 @@ public class GlobalIconModule : DataModuleBase
 	public const string const_PlayerIconAssetID = "PlayerIcon";
 	public const string const_SkillIconAssetID = "SkillIcon";
 
-	void CreateIcon<T>(string iAssetID, Action<T> iInit) where T : Component
+	void CreateIcon<T>(string iAssetID, Action<T> iInit, bool iIsNullObjExcuteCallBack = false) where T : Component
 	{
 		Singleton<UIPrefabCreatorModule>.Ins.CreateSubUI(iAssetID, (GameObject iIconGO) =>
 		{
-			iInit(iIconGO.GetorAddComponent<T>());
-		});
+			iInit(iIconGO == null ? null : iIconGO.GetorAddComponent<T>());
+		}, iIsNullObjExcuteCallBack);
 	}
 
 	public void GetItemIcon(Item iItem, Action<Item, ItemIcon> iCallBack)
@@ -50,8 +50,13 @@ public class GlobalIconModule : DataModuleBase
 		CreateIcon<PlayerIcon>(const_PlayerIconAssetID, iIcon => iIcon.InitPlayerIcon(iIconClass, iePlayerIconType, iCallBack));
 	}
 
-	public void GetSkillIcon(Skill iSkill, RoleMain iRoleMain, Action<Skill, SkillIcon> iCallBack)
+	/// <param name="iIsNullObjExcuteCallBack">true：圖示建立不出來時也呼叫 iCallBack(技能, null)</param>
+	public void GetSkillIcon(Skill iSkill, RoleMain iRoleMain, Action<Skill, SkillIcon> iCallBack, bool iIsNullObjExcuteCallBack = false)
 	{
-		CreateIcon<SkillIcon>(const_SkillIconAssetID, iIcon => iIcon.InitSkillIcon(iSkill, iRoleMain, iCallBack));
+		CreateIcon<SkillIcon>(const_SkillIconAssetID, iIcon =>
+		{
+			if (iIcon == null) { iCallBack(iSkill, null); }
+			else { iIcon.InitSkillIcon(iSkill, iRoleMain, iCallBack); }
+		}, iIsNullObjExcuteCallBack);
 	}
 }

@@ -666,14 +666,14 @@ public class RoleGrowth_Transfer : SubUIBase {
 
             // Awake-type skills show the awakeSub skill's description when the role has one,
             // otherwise their own.
-            string _skillDescibe = m_newSkill.SkillData.N_Get_SkillDes(m_newSkill, m_nextQualityRole, true);
+            string _skillDescibe = m_newSkill.SkillData.N_Get_SkillDes(m_newSkill, m_nextQualityRole, isLevUp: true);
 
             if( m_newSkill.IsAwakeType() )
             {
                 Skill _subSkill = m_nextQualityRole.GetSkill(SkillEnum.eSkillType.awakeSub);
                 if (_subSkill != null)
                 {
-                    _skillDescibe = m_newSkill.SkillData.N_Get_SkillDes(_subSkill, m_nextQualityRole, true);
+                    _skillDescibe = m_newSkill.SkillData.N_Get_SkillDes(_subSkill, m_nextQualityRole, isLevUp: true);
                 }
             }
 

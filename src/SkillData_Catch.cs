@@ -118,11 +118,11 @@ public class SkillData_Catch
     }
 
     /// <summary>
-    /// The skill's description with the values of the given skill's effects, at its level, in
-    /// place of {0}, {1}...: a percent effect as "n%", else its value. iIsColor marks the values
-    /// in the description colour.
+    /// The skill's description with the values of the given skill's effects in place of {0},
+    /// {1}...: a percent effect as "n%", else its value. isLevUp: the values as the skill's level
+    /// has grown them; else the table's values at level 1.
     /// </summary>
-    public string N_Get_SkillDes(Skill iSkill, RoleMain iRole, bool iIsColor)
+    public string N_Get_SkillDes(Skill iSkill, RoleMain iRole, bool isLevUp)
     {
         SkillData_Catch _data = iSkill != null ? iSkill.SkillData : this;
         string _desc = _data.defSkillData != null ? _data.defSkillData.desc : string.Empty;
@@ -137,10 +137,10 @@ public class SkillData_Catch
             foreach (SkillEffect _effect in _effects)
             {
                 if (_effect == null) continue;
-                string _value = _effect.effectValuePercent != 0
-                    ? (Mathf.Abs(_effect.effectValuePercent) / 100f).ToString("0.##") + "%"
-                    : Mathf.Abs(_effect.effectValue).ToString();
-                _values.Add(iIsColor ? "<color=#FFD700>" + _value + "</color>" : _value);
+                int _percent = isLevUp ? _effect.effectValuePercent : _effect.DefeffectValuePercent;
+                _values.Add(_percent != 0
+                    ? (Mathf.Abs(_percent) / 100f).ToString("0.##") + "%"
+                    : Mathf.Abs(isLevUp ? _effect.effectValue : _effect.DefeffectValue).ToString());
             }
         }
         try
