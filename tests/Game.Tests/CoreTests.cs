@@ -100,7 +100,10 @@ public class CoreTests
 		Assert.Equal("關卡規則" + Environment.NewLine + "每日可挑戰", _settings.GetGameText(eGameText.GuideSentence.rule_stage));
 		// a dialog key asked for through the general overload is found in the dialog table
 		Assert.Equal("取消", _settings.GetGameText((object)eGameText.DialogSentence.btn_cancel));
-		Assert.Equal(string.Empty, _settings.GetGameText((object)eGameText.UIPhrase.Global.free));
+		// a member the game never reads has no row: the general overload gives an empty text
+		Assert.Equal(string.Empty, _settings.GetGameText((object)eGameText.UIPhrase.CharacterGrowth.equip_equip));
+		// a format text keeps the place its caller fills
+		Assert.Equal("剩餘3天", RPSUtility.Utility.GetFormatText(eGameText.UIPhrase.GoddessWishPool.wish_last_day_only, 3));
 	}
 
 	[Fact]
