@@ -103,6 +103,13 @@ public class ActivityMain_UIView : ClosableMainUIBase
         AddTab(eActivityType.GrownUp, (iView, iDone) => iView.CreateSubUI<VIPGrownUp_UIView>("VIPGrownUp", iDone));
         AddTab(eActivityType.EveryDayDeposit, (iView, iDone) => iView.CreateSubUI<DepositMain_UIView>("DepositMain", iDone));
         AddTab(eActivityType.MonthCard, (iView, iDone) => iView.CreateSubUI<MonthCardMain_UIView>("MonthCardMain", iDone));
+        // 橫幅指定的禮包類型在開啟完成後就清除，所以在這裡先記下
+        int _giftTypeID = Singleton<LoginReWardModule>.Ins.m_SelectGiftPackageTypeId;
+        AddTab(eActivityType.GiftPackage, (iView, iDone) => iView.CreateSubUI<GiftPackageMain_UIView>("GiftPackageMain", iSubUI =>
+        {
+            iSubUI.SetStartType(_giftTypeID);
+            iDone(iSubUI);
+        }));
     }
 
     /// <summary>

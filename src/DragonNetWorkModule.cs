@@ -3,9 +3,9 @@ using com.teldatia.game.protobuf;
 
 /// <summary>
 /// Dragon treasure requests: the whole server's contribution with its ranking exchange list, and
-/// an exchange list by eDragonExchangeType (0 normal, 1 personal contribution). The lists, the
-/// contribution and the normal list's next refresh time go to DragonModule. Also exchanging an
-/// entry.
+/// the normal exchange list (the home asks with type 1, the dragon coin broadcast with 0; either
+/// reply is the list the dragon view shows). The lists, the contribution and the normal list's
+/// next refresh time go to DragonModule. Also exchanging an entry.
 /// </summary>
 public class DragonNetWorkModule : DataModuleBase
 {
@@ -56,7 +56,7 @@ public class DragonNetWorkModule : DataModuleBase
         Singleton<NetWorkModule>.Ins.SendPacket(new TreasureExchangeListPacket { type = iType }, (RootPacket iRootPacket) =>
         {
             TreasureExchangeListRes _res = iRootPacket.TreasureExchangeListRes;
-            Singleton<DragonModule>.Ins.SetExchangeItemList((eDragonExchangeType)iType, _res.exchangeList);
+            Singleton<DragonModule>.Ins.SetExchangeItemList(eDragonExchangeType.normal, _res.exchangeList);
             Singleton<DragonModule>.Ins.SetRefreshTime(Utility.ServerLongToDateTime(_res.nextRefrshTime));
             iCallBack();
         });

@@ -181,7 +181,7 @@ public class GlobalUIModule : DataModuleBase
 	/// 恭喜獲得面板。isShowResourceData 為 true 時，iGetObj 是伺服器給的獲得 (新總數)：先寫入各模塊，面板顯示實際的差異，
 	/// 關閉面板後刷新上方的玩家資源顯示，再執行 iCallBackUpdateResourceData。已自行寫入模塊的呼叫端傳 false。
 	/// </summary>
-	public void CongratulationGetSomeThing_Frame(GetObjClass iGetObj, bool isShowResourceData = false, Action iCallBackUpdateResourceData = null,
+	public void CongratulationGetSomeThing_Frame(GetObjClass iGetObj, bool isShowResourceData = true, Action iCallBackUpdateResourceData = null,
 		List<bool> iLzt_ItemHighlight = null, eCongratutualType iType = eCongratutualType.CongratutualGet, bool iIsShowGacha = false, string iGachaTip = "")
 	{
 		CongratulationGetSomeThing_Frame(iGetObj, string.Empty, isShowResourceData, iCallBackUpdateResourceData, iLzt_ItemHighlight, iType, iIsShowGacha, iGachaTip);

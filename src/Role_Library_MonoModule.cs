@@ -169,7 +169,7 @@ public class RoleLibraryNetWorkModule : DataModuleBase
         m_getObj = new GetObjClass();   //單次請求獲得道具會被放入新物件中
         CheckIsRequestRecord(_que_RequestRecord, () => {
             Singleton<LoadingViewModule>.Ins.Loading(false);
-            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(m_getObj);
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(m_getObj, false);
             SortRecord_SetNextTrarget(iLibraryType);
             iSuccessEvent();
         });

@@ -291,6 +291,24 @@ public class EconomyTests
 	}
 
 	[Fact]
+	public void GiftPackage_TheInGameBannersGoTo_OpensTheActivityPageOnItsGiftTab()
+	{
+		LogInWith();
+		Singleton<ActivityModule>.Ins.setSystemActivitiesList(new List<SystemActivitiesClass>() { OpenActivity(eActivityType.GiftPackage, 24) });
+		OpenHomeBar();
+		// the banner of one gift type, as the login's pop-ups open it
+		InGameBannerData _banner = new InGameBannerData() { bannerAssetID = "-1", goToBtnShow = 1, goToBtnName = "-1", goToType = 1, goToInfoID = 797000501 };
+		Singleton<LoadingViewModule>.Ins.Loading(true);
+		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_InGame_Banner>("Global_InGame_Banner", iView => Singleton<LoadingViewModule>.Ins.Loading(false), _banner);
+		WaitFor(() => IsOnTop(typeof(Global_MainUI_InGame_Banner)));
+
+		Click(Child(UnityEngine.Object.FindObjectOfType<Global_MainUI_InGame_Banner>(), "GoTo_Btn"));
+		WaitFor(() => IsOnTop(typeof(ActivityMain_UIView)));
+		Assert.Equal(eActivityType.GiftPackage, UnityEngine.Object.FindObjectOfType<ActivityMain_UIView>().ActivityType);
+		WaitFor(() => UnityEngine.Object.FindObjectOfType<GiftPackageMain_UIView>() != null);
+	}
+
+	[Fact]
 	public void MonthCard_InTheActivityPage_TakesTodaysReward_AndTheRedDotGoes()
 	{
 		LogInWith(const_DiamondID, 10);
@@ -359,14 +377,10 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void DragonTreasure_OpenedAndClosedByTheBroadcast_IsTheDragonModulesActivity()
+	public void DragonTreasure_FromTheHomesButton_ShowsTheListItAskedFor_AndTheBroadcastClosesIt()
 	{
-		GameStart.LogIn();
-		// the home page lets the broadcasts in
-		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
-		SystemActivitiesClass _open = OpenActivity(eActivityType.DragonTreasure, 2);
-		ServerBroadcasts(_open);
-		Assert.True(Singleton<ActivityModule>.Ins.getActivityOpenOrClose(7));
+		SystemActivitiesClass _open = null;
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.sysActClass.Add(_open = OpenActivity(eActivityType.DragonTreasure, 2)));
 		Assert.Equal(_open.endDateTime, Singleton<DragonModule>.Ins.GetDragonActivityEndTime());
 		Assert.False(Singleton<DragonModule>.Ins.checkExtendedState());
 		// past its end it is in its extended state
@@ -375,10 +389,16 @@ public class EconomyTests
 		Assert.True(Singleton<DragonModule>.Ins.checkExtendedState());
 		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now));
 
-		OpenHomeBar();
-		DragonMain_UIView _view = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<DragonMain_UIView>("ActivityDragon", iView => _view = iView);
-		WaitFor(() => _view != null);
+		// the home asks for the exchange list (type 1): its two exchanges are the view's rows
+		Click(Child(_home, "Dragon_Btn"));
+		ServerAnswers<TreasureWholeServerCPPacket>(new TreasureWholeServerCPRes() { wholeServerCP = 300 });
+		TreasureExchangeListRes _list = new TreasureExchangeListRes();
+		_list.exchangeList.Add(new DragonExchangeClass() { exchangeID = 1, itemID = const_DiamondID, itemAmount = 10, costItemID = RPS_Const.COINS_ID, costAmount = 5 });
+		_list.exchangeList.Add(new DragonExchangeClass() { exchangeID = 2, itemID = const_EnergyID, itemAmount = 5, costItemID = RPS_Const.COINS_ID, costAmount = 5 });
+		Assert.Equal(1, ServerAnswers<TreasureExchangeListPacket>(_list).type);
+		WaitFor(() => IsOnTop(typeof(DragonMain_UIView)));
+		DragonMain_UIView _view = UnityEngine.Object.FindObjectOfType<DragonMain_UIView>();
+		Assert.Equal(2, _view.transform.Find("Exchange_Mask/content").childCount);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>());
 
 		// closed: the open dragon page tells the player so
@@ -417,9 +437,10 @@ public class EconomyTests
 
 	#region Auto recover
 	[Fact]
-	public void AutoRecover_Energy_CatchesUpTheMissedGaps_AndStopsAtTheLevelsLimit()
+	public void AutoRecover_EnergyAndSkillPoints_CatchUpTheMissedGaps_AndStopAtTheirLimits()
 	{
-		LogInWith(const_EnergyID, 10);
+		// skill points one short of their 20 (other setting 5): the login starts their recovery
+		LogInWith(const_EnergyID, 10, RPS_Const.SKILLPOINT_ID, 19);
 		AutoRecoverModule _recover = Singleton<AutoRecoverModule>.Ins;
 		DateTime _now = Singleton<TimeModule>.Ins.ServerTime;
 		// the server's last recovery was two and a half gaps (360 s each) ago
@@ -438,6 +459,8 @@ public class EconomyTests
 		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now.AddSeconds(3600)));
 		EngineRunner.RunFor(0.5f);
 		Assert.Equal(50, Amount(const_EnergyID));
+		// an hour holds six 10-minute ticks; the first fills the skill points
+		Assert.Equal(20, Amount(RPS_Const.SKILLPOINT_ID));
 	}
 	#endregion
 
