@@ -14,7 +14,7 @@ public class Backpack_MainUI : ClosableMainUIBase
     /// </summary>
     private static readonly eItemUseType[][] const_TabUseTypes =
     {
-        new eItemUseType[] { eItemUseType.normal, eItemUseType.use, eItemUseType.open, eItemUseType.playerExp, eItemUseType.playerHVExp },
+        new eItemUseType[] { eItemUseType.normal, eItemUseType.use, eItemUseType.open, eItemUseType.playerExp, eItemUseType.playerHVExp, eItemUseType.SelectedSelf },
         new eItemUseType[] { eItemUseType.expbooks, eItemUseType.composebooks },
         new eItemUseType[] { eItemUseType.pieces, eItemUseType.rolePieces },
     };
@@ -125,18 +125,23 @@ public class Backpack_MainUI : ClosableMainUIBase
     }
 
     /// <summary>
-    /// 使用一個：自選寶箱先選內容；其他直接使用，得到的物品加入背包並顯示
+    /// 使用一個：自選寶箱先在選擇視窗(Global_MainUI_Activity_Store)選內容；其他直接使用，得到的物品加入背包並顯示
     /// </summary>
     private void OnUseClick()
     {
         Singleton<SoundModule>.Ins.PlaySE("05_ClickToUse2");
-        if (m_selectItem.IsSelectedSelfBox())
+        Item _item = m_selectItem;
+        if (_item.IsSelectedSelfBox())
         {
-            HintViewMessge(eGameText.UIPhrase.Backpack.select_open_reward);
+            Singleton<LoadingViewModule>.Ins.Loading(true);
+            Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_Activity_Store>("Global_MainUI_Activity_Store", (iUIView) =>
+            {
+                iUIView.SetUIContent(_item, 1, (IconBase iIcon, int iAmount) => OpenSelectBox(_item, iIcon, iAmount));
+                Singleton<LoadingViewModule>.Ins.Loading(false);
+            });
             return;
         }
 
-        Item _item = m_selectItem;
         Singleton<LoadingViewModule>.Ins.Loading(true);
         Singleton<NetWorkModule>.Ins.SendPacket(new UseItemPacket() { itemID = _item.itemID }, (RootPacket iRootPacket) =>
         {
@@ -153,7 +158,29 @@ public class Backpack_MainUI : ClosableMainUIBase
     }
 
     /// <summary>
-    /// 賣出一個
+    /// 開啟自選寶箱，得到選擇的內容 (iIcon 為選擇視窗中選取的道具、裝備或角色)
+    /// </summary>
+    private void OpenSelectBox(Item iBox, IconBase iIcon, int iAmount)
+    {
+        int _objID = iIcon is RoleMainIcon ? ((RoleMainIcon)iIcon).GetRoleData().RoleMainID
+            : iIcon is EquipIcon ? ((EquipIcon)iIcon).GetEquipData().equipID : ((ItemIcon)iIcon).GetItemID();
+        Singleton<LoadingViewModule>.Ins.Loading(true);
+        Singleton<NetWorkModule>.Ins.SendPacket(new SelectBoxPacket() { amount = iAmount, getObjClass = new UseSelectBoxGetObj(_objID).AassignObj }, (RootPacket iRootPacket) =>
+        {
+            Singleton<LoadingViewModule>.Ins.Loading(false);
+            SelectBoxRes _res = iRootPacket.SelectBoxRes;
+            if (_res.errorCode < 0)
+            {
+                RPSUtility.Logic.UniversalErrorCode((eErrorCodeType)_res.errorCode);
+                return;
+            }
+            Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemID = iBox.itemID, itemSid = iBox.serialID, itemAmount = iBox.amount - iAmount });
+            Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(_res.addList), true, SetItemList);
+        });
+    }
+
+    /// <summary>
+    /// 賣出一個，得到它的售價
     /// </summary>
     private void OnSellClick()
     {
@@ -161,6 +188,7 @@ public class Backpack_MainUI : ClosableMainUIBase
         Item _item = m_selectItem;
         SellPacket _packet = new SellPacket();
         _packet.itemClass.Add(new ItemClass() { itemID = _item.itemID, itemSid = _item.serialID, itemAmount = 1 });
+        _item.BatchSellAmount = 1;
 
         Singleton<LoadingViewModule>.Ins.Loading(true);
         Singleton<NetWorkModule>.Ins.SendPacket(_packet, (RootPacket iRootPacket) =>
@@ -172,6 +200,8 @@ public class Backpack_MainUI : ClosableMainUIBase
                 return;
             }
             Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemID = _item.itemID, itemSid = _item.serialID, itemAmount = _item.amount - 1 });
+            Item _coin = Singleton<ItemModule>.Ins.GetItem(RPS_Const.COINS_ID);
+            Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemID = _coin.itemID, itemSid = _coin.serialID, itemAmount = _coin.amount + _item.BatchSellGainMoney() });
             SetItemList();
         });
     }

@@ -128,6 +128,11 @@ public class RoleMainIcon : IconBase_PictureFrame
 
     public void SetNewStatus(bool iShow) { SetControl(eRoleControls.New_Status, iShow); }
 
+    public RoleMain GetRoleData()
+    {
+        return m_role;
+    }
+
     /// <summary>未擁有的角色: 灰階，不顯示等級</summary>
     public void SetNotOwnRoleStatus()
     {

@@ -20,6 +20,7 @@ public class GrowthTests
 	const int const_GiftBoxID = 200000006;
 	const int const_RedGemID = 400000001;
 	const int const_PlateID = 1;
+	const int const_SelectBoxID = 200000501;	// choose Aria or Bern (ItemChangeData)
 
 	/// <summary>
 	/// Logs in with what DomainTests gives (Aria at star 2 with 400 exp, Bern, coins, Aria's shards,
@@ -125,11 +126,13 @@ public class GrowthTests
 	[Fact]
 	public void PromoteStar_ShowsShardsAndCost_AndItsButtonSendsThePromoteRequest()
 	{
-		StartAndLogin();
+		StartAndLogin(iLogin => iLogin.itemInitClass.AddRange(Items(200100011, 3).itemList));
 		RoleMain _aria = Aria;
 		RoleGrowth_PromoteStar _view = OpenView<RoleGrowth_PromoteStar>("Role1");
 		bool _isPromoted = false;
 		_view.SetOnClickPromoteStarEvent(() => Singleton<RoleGrowthNetWorkModule>.Ins.RequestPromoteRoleStar(_aria.serialID, () => _isPromoted = true));
+		// Bern's star 1 to 2 counts his own 3 shards, not Aria's 15
+		Assert.Equal(3, new RoleMainWithShred(Singleton<RoleMainModule>.Ins.GetRoleBySerialID(DomainTests.const_BernSid)).GetAmount_PromoteItem());
 		RoleMainWithShred _withShred = new RoleMainWithShred(_aria);
 		_view.OnSettingLayout(_withShred);
 
@@ -393,7 +396,7 @@ public class GrowthTests
 	public void Astrolabe_Upgrade_OpensTheNextLevelsSlot()
 	{
 		StartAndLogin(iLogin => iLogin.gemPlateList.Add(AriasPlate()));
-		GemstoneNetWorkModule _net = Module<GemstoneNetWorkModule>();
+		GemstoneNetWorkModule _net = OpenGemPlate(new GemClass() { serialID = 31, gemID = const_RedGemID, gemLV = 1 }, new GemClass() { serialID = 32, gemID = const_RedGemID, gemLV = 1 }, new GemClass() { serialID = 33, gemID = const_RedGemID, gemLV = 1 });
 		Astrolabe _plate = Singleton<AstrolabeModule>.Ins.GetEquipAstrolabeBy(Aria);
 		Assert.Equal(2, _plate.UnlockSlotCount);
 		// level 2 costs a skill point and 500 coins (AstrUnlockData)
@@ -409,6 +412,13 @@ public class GrowthTests
 		Assert.Equal(3, _plate.UnlockSlotCount);
 		Assert.Equal(Gemstone.Empty, _plate.EquipGemstone[2]);
 		Assert.Equal(4500, Amount(RPS_Const.COINS_ID));
+		// the three red slots light level 2's property (120) alone
+		Gemstone[] _bag = Singleton<GemstoneModule>.Ins.GetGemstonesInGemstonePack();
+		for (int i = 0; i < 3; i++)
+		{
+			Inlay(_net, _bag[i], i);
+		}
+		Assert.Equal(120, PAtk(Singleton<AstrolabeModule>.Ins.GetAstrPropertyBy(Aria)));
 
 		// a refusal leaves the plate
 		_isDone = false;
@@ -475,11 +485,19 @@ public class GrowthTests
 		WaitFor(() => !Singleton<LoadingViewModule>.Ins.isLoading);
 	}
 
+	/// <summary>From the login page to the home, with iIDAndAmount in the bag, and the home's backpack button.</summary>
+	static Backpack_MainUI OpenBackpackFromTheHome(params int[] iIDAndAmount)
+	{
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(iIDAndAmount).itemList));
+		Click(Child(_home, "backpack_Btn"));
+		WaitFor(() => IsOnTop(typeof(Backpack_MainUI)));
+		return UnityEngine.Object.FindObjectOfType<Backpack_MainUI>();
+	}
+
 	[Fact]
 	public void Backpack_UsesTheGiftBox_AndSellsAnExpBook_OneAtATime()
 	{
-		StartAndLogin();
-		Backpack_MainUI _view = OpenView<Backpack_MainUI>("Role0_Backpack_New");
+		Backpack_MainUI _view = OpenBackpackFromTheHome(const_ExpBookID, 2, const_GiftBoxID, 1);
 		// the gift box is picked in the first tab's list; it can be opened, not sold
 		Transform _list = _view.transform.Find("Backpack_Mask/content");
 		Text _name = _view.transform.Find("Name_Text").GetComponent<Text>();
@@ -499,6 +517,30 @@ public class GrowthTests
 		Assert.Equal("ExpBook", _name.text);
 		Click(_view.transform.Find("Sell_Btn").gameObject);
 		WaitFor(() => Amount(const_ExpBookID) == 1);
+		// the box's 200 coins and the book's price of 50
+		Assert.Equal(250, Amount(RPS_Const.COINS_ID));
+	}
+
+	[Fact]
+	public void SelectBox_TappedInTheBackpack_TheChosenRewardReachesTheBag()
+	{
+		Backpack_MainUI _view = OpenBackpackFromTheHome(const_SelectBoxID, 1);
+		Assert.Equal("SelectBox", _view.transform.Find("Name_Text").GetComponent<Text>().text);
+		// the choose window's row as its prefab holds it (prefabs are not written): its toggle first, the icon root in it
+		GameObject _toggle = new GameObject("Toggle", typeof(Toggle));
+		new GameObject("IconRoot").transform.SetParent(_toggle.transform);
+		_toggle.transform.SetParent(((GameObject)Resources.Load("UI/Global_MainUI_Activity_Store")).transform.Find("Box/List"));
+		Click(_view.transform.Find("Use_Btn").gameObject);
+		WaitFor(() => IsOnTop(typeof(Global_MainUI_Activity_Store)));
+		Global_MainUI_Activity_Store _choice = UnityEngine.Object.FindObjectOfType<Global_MainUI_Activity_Store>();
+		// Aria is chosen; she is owned, so she comes as 30 of her shards
+		RoleMainIcon _aria = null;
+		WaitFor(() => (_aria = _choice.GetComponentsInChildren<RoleMainIcon>().FirstOrDefault(iIcon => iIcon.GetRoleData().RoleMainID == 130000001)) != null);
+		_aria.transform.parent.parent.GetComponent<Toggle>().isOn = true;
+		Click(Child(_choice, "btn_yes"));
+		Assert.Equal(130000001, Sent<SelectBoxPacket>().getObjClass.roleList.Single().roleID);
+		WaitFor(() => Amount(200100001) == 30);
+		Assert.Equal(0, Amount(const_SelectBoxID));
 	}
 
 	[Fact]
@@ -508,6 +550,7 @@ public class GrowthTests
 		{
 			iLogin.roleInitClass[0].roleStar = 6;
 			iLogin.roleInitClass[1].roleStar = 4;
+			iLogin.itemInitClass.AddRange(Items(RPS_Const.DIAMOND_ID, 5).itemList);
 		});
 		RoleLibraryNetWorkModule _library = Singleton<RoleLibraryNetWorkModule>.Ins;
 		LibraryType _star = _library.ToRecrodType_Star();
@@ -519,10 +562,11 @@ public class GrowthTests
 		bool _isDone = false;
 		_library.Request_OneKeyToRecevieReward(_star, () => _isDone = true);
 		GetRoleLibRewardRes _res = new GetRoleLibRewardRes();
-		_res.getList.Add(Items(RPS_Const.DIAMOND_ID, 10));
+		// the reward's 10 diamonds: the server gives the new total
+		_res.getList.Add(Items(RPS_Const.DIAMOND_ID, 15));
 		ServerAnswers(_res);
 		WaitFor(() => _isDone);
-		Assert.Equal(10, Amount(RPS_Const.DIAMOND_ID));
+		Assert.Equal(15, Amount(RPS_Const.DIAMOND_ID));
 		Assert.Equal(20, _star.NextTargetValue);
 		Assert.False(_star.IsRedDot());
 		Assert.False(Singleton<LoadingViewModule>.Ins.isLoading);

@@ -669,19 +669,13 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void Friends_InvitedToEat_GiveEnergy_AndTheMealTimeIsUsedUp()
+	public void Friends_InvitedToEat_GiveTheMealsReward_AndTheMealTimeIsUsedUp()
 	{
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.DIAMOND_ID, 100).itemList));
 		// Login put the player in the first meal time (eventDeadlineID 1).
 		Singleton<UIPreferecneModule>.Ins.BBQStatic = 1;
 		Singleton<UIPreferecneModule>.Ins.SetNowIsEatBBQTime();
-		OpenGlobalUI();
-		AddItem(RPS_Const.DIAMOND_ID, 100);
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<ActivityMain_UIView>("Activity_Main", (ActivityMain_UIView iActivityMainView) =>
-		{
-			iActivityMainView.OnGlobalSetting_forInitialSubUI();
-			Singleton<LoadingViewModule>.Ins.Loading();
-		}, eActivityType.Eat);
+		Click(Child(_home, "Activity_Btn"));
 		// The Virtual Server answers the friend list (ten friends).
 		BBQSystemMain_UIView _bbq = FindView<BBQSystemMain_UIView>();
 		EngineRunner.RunFor(0.5f);
@@ -699,6 +693,8 @@ public class SocialTests
 		// Eaten: the next meal time is the second, and this one is used up.
 		Assert.Equal(-2, Singleton<UIPreferecneModule>.Ins.BBQStatic);
 		Assert.False(Child(_bbq, "Btn_Eat").activeSelf);
+		// The Virtual Server's meal gives 5000 coins.
+		Assert.Equal(5000, Amount(RPS_Const.COINS_ID));
 	}
 	#endregion
 
@@ -751,7 +747,9 @@ public class SocialTests
 	[Fact]
 	public void Goddess_ExpAndMood_RaiseTheLevelAndTheBuff()
 	{
-		Goddess_UIView _goddess = OpenGoddess(150);
+		Click(Child(LogInFromTheLoginPage(), "Goddess_Btn"));
+		ServerAnswers<GetGoddessExpPacket>(new GetGoddessExpRes { goddessExp = 150 });
+		Goddess_UIView _goddess = FindView<Goddess_UIView>();
 		GoddessModule _module = Singleton<GoddessModule>.Ins;
 		// 150 exp: past level 1's 100, so level 2 with 50 of its 200.
 		Assert.Equal(2, _module.GoddessLV);
@@ -762,7 +760,10 @@ public class SocialTests
 		Assert.Equal((int)eGoddessExpType.one, Sent<UpGoddessExpPacket>().actionType);
 		UpGoddessExpRes _exp = new UpGoddessExpRes { errorCode = 0, goddessExp = 320 };
 		ServerAnswers(_exp);
+		// level 3 of the cap's 4: 20 of its 300
 		Assert.Equal(3, _module.GoddessLV);
+		Assert.Equal(20, _module.expCurrent);
+		Assert.Equal(300, _module.expRequire);
 		// A refused raise keeps the experience.
 		Click(Child(_goddess, "Btn_AutoExp"));
 		Assert.Equal((int)eGoddessExpType.auto, Sent<UpGoddessExpPacket>().actionType);
