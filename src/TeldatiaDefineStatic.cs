@@ -107,7 +107,7 @@ public class TeldatiaDefineStatic : MonoBehaviour
 	}
 	public static bool RunInTeachingMode
 	{
-		get{return false;}
+		get{return m_RunInTeachingMode;}
 	}
 	public static bool StageArtTool
 	{
@@ -163,7 +163,7 @@ public class TeldatiaDefineStatic : MonoBehaviour
 		
 	}
 	/// <summary>
-	/// Awake sets this field to true, but the RunInTeachingMode property returns false either way.
+	/// Awake sets this field to true; RunInTeachingMode returns it, and the login's test switch flips it.
 	/// </summary>
 	public static bool m_RunInTeachingMode =true;
 	static float m_MaxDelay = 0.5f;

@@ -149,6 +149,8 @@ namespace UnityEngine
 			if (_c is Animator _animator && iGo.m_AssetPath != null) _animator.TakeClipsOf(iGo.m_AssetPath);
 			// a placeholder's scroll view scrolls a placeholder content, as a made view's does
 			if (_c is UI.ScrollRect _scroll) _scroll.content = MakePlaceholderPath(iGo.transform, "Content") as RectTransform;
+			// and a placeholder's input field shows its placeholder text in a placeholder child, as a made one does
+			if (_c is UI.InputField _input) _input.placeholder = MakePlaceholderPath(iGo.transform, "Placeholder").gameObject.GetComponent<UI.Text>();
 			return _c;
 		}
 

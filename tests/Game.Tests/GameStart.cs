@@ -327,8 +327,9 @@ public static class GameStart
 	}
 
 	/// <summary>
-	/// Logs in from the login page to the home page with iTeaching as the player's tutorial record
-	/// (iSavedBeforeTheStart: what the device kept from earlier starts; iMore: more in the login reply).
+	/// Logs in from the login page to the home page with iTeaching as the player's tutorial record, by
+	/// default one that has finished the tutorial (iSavedBeforeTheStart: what the device kept from
+	/// earlier starts; iMore: more in the login reply).
 	/// </summary>
 	public static Home_UIView LogInFromTheLoginPage(TeachingRecordRes iTeaching = null, Action iSavedBeforeTheStart = null, Action<LoginRes> iMore = null)
 	{
@@ -340,7 +341,7 @@ public static class GameStart
 			iMore(_login);
 		}
 		ServerAnswers(_login);
-		ServerAnswers(iTeaching ?? new TeachingRecordRes());
+		ServerAnswers(iTeaching ?? new TeachingRecordRes() { finishTriggerTeachingCheckIDList = { 890000001 } });
 		HomeRequestsAnswered();
 		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Home_UIView)), 5f));
 		return UnityEngine.Object.FindObjectOfType<Home_UIView>();

@@ -164,26 +164,46 @@ public class LoginTests
 
 	#region tutorial and story
 	[Fact]
-	public void Tutorial_TheServersRecordIsKept_AndRepliesMoveItOn_UntilTheLastMainStepCompletesIt()
+	public void Tutorial_ANewPlayer_IsNamed_TalkedTo_AndGuidedToTheAdventure_UntilTheServersReplyEndsIt()
 	{
-		// first naming (890000001): main steps 891000001, 891000002 and the last, 891000003
-		TeachingRecordRes _record = new TeachingRecordRes();
-		_record.currentTeachingActionIDList.Add(891000001);
-		LogInFromTheLoginPage(_record);
+		// a new player (empty record): the home asks for a name first, the first series follows it
+		Home_UIView _home = LogInFromTheLoginPage(new TeachingRecordRes());
 		TeachingModule _teaching = Singleton<TeachingModule>.Ins;
-		Assert.Equal(891000001, _teaching.GetNowTeachingActionID());
+		StoryPlayModule _story = Singleton<StoryPlayModule>.Ins;
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Global_MainUI_ChangeName)), 5f));
+		Assert.False(_teaching.GetTeachingStatus());
+		Global_MainUI_ChangeName _naming = UnityEngine.Object.FindObjectOfType<Global_MainUI_ChangeName>();
+		Child(_naming, "Bg_blackcontent").GetComponent<InputField>().text = "Kay";
+		Click(Child(_naming, "Btn_confirm"));
+		ServerAnswers<SetNicknamePacket>(new SetNicknameRes());
 
-		// any reply can carry the step the server recorded
-		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.KeepAliveRequestRes, teachingCheckID = 890000001, teachingActionID = 891000002 });
-		Assert.Equal(891000002, _teaching.GetNowTeachingActionID());
-		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.KeepAliveRequestRes, teachingCheckID = 890000001, teachingActionID = 891000003 });
-		Assert.Equal(0, _teaching.GetNowTeachingActionID());
+		// its talk plays, and only a tap on the talk (its dialog's button, InputID storybtn) goes on
+		Assert.True(EngineRunner.RunUntil(() => _story.IsStoryPlaying(), 5f));
+		Assert.True(_story.IsOnTutorial());
+		Assert.Equal("storybtn", _teaching.GetCurrentEnableTeachingInputID());
+		Assert.True(TeachingModule.InputID_Occur_GetTeachingInputResult_static("storybtn"));
+		_story.OnStoryUIClick();
+		Assert.False(_story.IsStoryPlaying());
 
-		// a record whose step is already the last main one counts as completed at the login
-		_record = new TeachingRecordRes();
-		_record.currentTeachingActionIDList.Add(891000003);
-		_teaching.SetServerTeachingRecord(new RootPacket() { TeachingRecordRes = _record });
-		Assert.Equal(0, _teaching.GetNowTeachingActionID());
+		// then it guides the adventure button: another home button opens nothing but the hint
+		Assert.Equal("25_01", _teaching.GetCurrentEnableTeachingInputID());
+		Click(Child(_home, "Combine_Btn"));
+		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Compose_MainUI)));
+		Assert.Equal("請依照教學操作", Child(UnityEngine.Object.FindObjectOfType<Global_MainUI_Simple_Hint_New>(), "Text").GetComponent<Text>().text);
+		Click(Child(_home, "Adventure_Btn"));
+		Assert.IsType<ExperimentVersionPacket>(Sent());
+		Assert.False(_teaching.GetTeachingStatus());
+
+		// the reply to the request that carried the step records it: the last main step ends the series
+		Assert.True(_teaching.isTeachingID_CanBeTrigger(890000001));
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.ExperimentVersionRes, ExperimentVersionRes = new ExperimentVersionRes(), teachingCheckID = 890000001, teachingActionID = 892000302 });
+		Assert.False(_teaching.isTeachingID_CanBeTrigger(890000001));
+
+		// a player whose record is complete gets no naming and no tutorial
+		LogInFromTheLoginPage();
+		EngineRunner.RunFor(1f);
+		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Global_MainUI_ChangeName)));
+		Assert.False(Singleton<TeachingModule>.Ins.GetTeachingStatus());
 	}
 
 	[Fact]
