@@ -6,39 +6,6 @@ using Xunit;
 
 public class CoreTests
 {
-	/// <summary>
-	/// A stacked view that records which closed views it was told about.
-	/// </summary>
-	public class CoreTestViewA : MainUIBase
-	{
-		public List<Type> m_UpdatedBy = new List<Type>();
-		public override void OnCreateUISend(params object[] iObject) { }
-		public override void OnUpdateUI(Type iDestroyUIClassTyps, params object[] iObject) { m_UpdatedBy.Add(iDestroyUIClassTyps); }
-		public override void OnEscKeyCalled() { }
-		public override void OnUIMessage(params object[] iObject) { }
-		public override void OnDirectlyCloseThisUI() { Destroy(gameObject); }
-		void Start() { UIInitEnd(); }
-	}
-
-	public class CoreTestViewB : CoreTestViewA { }
-
-	static T OpenView<T>(bool iIsOnStack) where T : MainUIBase
-	{
-		T _view = null;
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		if (iIsOnStack)
-		{
-			Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<T>("login_main_bg", iView => _view = iView);
-		}
-		else
-		{
-			Singleton<UIPrefabCreatorModule>.Ins.CreateUI_NoneStack<T>("login_main_bg", iView => _view = iView);
-		}
-		Assert.True(EngineRunner.RunUntil(() => _view != null, 5f));
-		Singleton<LoadingViewModule>.Ins.Loading(false);
-		return _view;
-	}
-
 	[Fact]
 	public void Start_BringsModulesUp_AndOpensTheLoginView()
 	{
@@ -107,48 +74,42 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void ViewStack_OpensAndClosesViewsInOrder()
+	public void ViewStack_ClosingTheTerms_TellsTheLoginPage_AndADirectlyClosedPageLeavesTheOneBelowOnTop()
 	{
-		GameStart.Start();
+		GameStart.OpenTheLoginPage_BehindTheSignatureCheck(GameStart.Tester);
 		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
+		GameStart.VersionCheckPasses();
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Login_Contract_Page_UIView>());
 
-		CoreTestViewA _a = OpenView<CoreTestViewA>(true);
-		CoreTestViewB _b = OpenView<CoreTestViewB>(true);
-		Assert.Equal(typeof(CoreTestViewB), _stack.GetStackToppestMainUI());
+		// the terms close as their agree toggle closes them: the login page below is told, and goes on
+		GameStart.TermsAgreed();
+		Assert.Equal(typeof(Login_Main_UIView), _stack.GetStackToppestMainUI());
+		Assert.IsType<com.teldatia.game.protobuf.AccountClientInfoLoginPacket>(GameStart.Sent());
 
-		_stack.DesrtoyUI(_b.gameObject, "closed");
+		_stack.Call_DirectlyDestroyUI(new List<Type> { typeof(Login_Main_UIView) });
 		EngineRunner.RunFrame();
-		Assert.True(_b == null);
-		Assert.Equal(typeof(CoreTestViewA), _stack.GetStackToppestMainUI());
-		Assert.Equal(new[] { typeof(CoreTestViewB) }, _a.m_UpdatedBy.ToArray());
-
-		_stack.Call_DirectlyDestroyUI(new List<Type> { typeof(CoreTestViewA) });
-		EngineRunner.RunFrame();
-		Assert.False(_stack.isExistThisUiType(typeof(CoreTestViewA)));
+		Assert.Equal(typeof(Login_Main_BG_UIView), _stack.GetStackToppestMainUI());
 	}
 
 	[Fact]
-	public void ViewStack_ClosingADialog_TellsTheTopView_AndGoingHomeKeepsOnlyTheRetainedView()
+	public void ViewStack_ADialogLeavesTheTopView_AndAViewsHomeButtonKeepsOnlyTheHome()
 	{
-		GameStart.Start();
+		Home_UIView _home = GameStart.LogInFromTheLoginPage();
 		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
+		GameStart.Click(GameStart.Child(_home, "Activity_Btn"));
+		Assert.True(EngineRunner.RunUntil(() => GameStart.IsOnTop(typeof(ActivityMain_UIView)), 5f));
 
-		CoreTestViewA _a = OpenView<CoreTestViewA>(true);
-		CoreTestViewB _dialog = OpenView<CoreTestViewB>(false);
-		Assert.True(_stack.isExistThisUiType(typeof(CoreTestViewB)));
-		Assert.Equal(typeof(CoreTestViewA), _stack.GetStackToppestMainUI());
+		Singleton<SystemDialogModule>.Ins.ShowSystemDialogUIView(false, "title", "content", "wait", "now", null, null);
+		Assert.True(EngineRunner.RunUntil(() => _stack.isExistThisUiType(typeof(Global_TextDialog_UIView)), 5f));
+		Assert.Equal(typeof(ActivityMain_UIView), _stack.GetStackToppestMainUI());
+		Assert.False(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.activeSelf);
 
-		_stack.DesrtoyUI(_dialog.gameObject);
-		EngineRunner.RunFrame();
-		Assert.Equal(new[] { typeof(CoreTestViewB) }, _a.m_UpdatedBy.ToArray());
-		Assert.False(_stack.isExistThisUiType(typeof(CoreTestViewB)));
-
-		CoreTestViewB _b = OpenView<CoreTestViewB>(true);
-		_stack.Call_RetainedUI_OthersDirectlyDestroy(new List<Type> { typeof(CoreTestViewA) });
-		EngineRunner.RunFrame();
-		Assert.True(_b == null);
-		Assert.Equal(typeof(CoreTestViewA), _stack.GetStackToppestMainUI());
-		Assert.Equal(typeof(CoreTestViewB), _a.m_UpdatedBy[_a.m_UpdatedBy.Count - 1]);
+		// the view's home button: every stacked view but the home goes; the home is told, shows its
+		// scene again and goes on with its own popups
+		GameStart.Click(GameStart.Child(UnityEngine.Object.FindObjectOfType<ActivityMain_UIView>(), "Home_Btn"));
+		Assert.False(_stack.isExistThisUiType(typeof(ActivityMain_UIView)));
+		Assert.True(_stack.isExistThisUiType(typeof(Home_UIView)));
+		Assert.True(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.activeSelf);
 	}
 
 	[Fact]

@@ -492,7 +492,7 @@ public class EconomyTests
 		// the first purchase's double diamonds and gift are still to come
 		Assert.True(_iap.OnFirstBuyStates(0));
 		Assert.Equal(0, _iap.isReceiveFristGift);
-		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Global_TextDialog_UIView)) || UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>() != null);
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Global_TextDialog_UIView)));
 	}
 	#endregion
 

@@ -91,35 +91,24 @@ public class GrowthTests
 	[Fact]
 	public void SkillUpgrade_FromTheSkillRow_RaisesTheSkill_AndTakesTheSkillPoint()
 	{
-		StartAndLogin();
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, const_SkillPointID, 3).itemList));
 		RoleMain _aria = Aria;
 		int _level = _aria.GetSkill(SkillEnum.eSkillType.active).Level;
 
-		// as RoleGrowth_Skill joins its rows: each row hands its request to the growth network
-		// module, with the row's reply handler
-		RoleGrowth_Skill.SkillElement.SetCurrenReviewRole(_aria);
-		List<RoleGrowth_Skill.SkillElement> _upgraded = new List<RoleGrowth_Skill.SkillElement>();
-		RoleGrowth_Skill.SkillElement.SetRequestImproveLvAction(iElement =>
-		{
-			RoleGrowthNetWorkModule.SkillUpgradeReq _req = iElement.ToReq();
-			_req.ResponseAction += () => _upgraded.Add(iElement);
-			Singleton<RoleGrowthNetWorkModule>.Ins.UpgradeSkill(_req);
-		});
-		// a row copied from the view's prefab (a blank placeholder here)
-		GameObject _rowGO = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Skill_Row"));
-		RoleGrowth_Skill.SkillElement _row = _rowGO.AddComponent<RoleGrowth_Skill.SkillElement>();
-		_row.SetSkill(_aria.GetSkill(SkillEnum.eSkillType.active));
-
-		Click(_row.transform.Find("Skill_Button").gameObject);
-		WaitFor(() => _upgraded.Count == 1);
-		Assert.Equal(_level + 1, _aria.GetSkill(SkillEnum.eSkillType.active).Level);
+		// the role's growth view from the home, on its skill page: the page makes and joins a row per skill
+		Click(Child(_home, "Role_Btn"));
+		RoleGrowth_UIView _view = null;
+		WaitFor(() => (_view = UnityEngine.Object.FindObjectOfType<RoleGrowth_UIView>()) != null);
+		Click(Child(_view, "Btn_Skill"));
+		RoleGrowth_Skill.SkillElement _row = null;
+		WaitFor(() => (_row = _view.GetComponentsInChildren<RoleGrowth_Skill.SkillElement>().FirstOrDefault(iRow => iRow.isActiveAndEnabled)) != null);
+		Click(Child(_row, "Skill_Button"));
+		WaitFor(() => _aria.GetSkill(SkillEnum.eSkillType.active).Level == _level + 1);
 		Assert.Equal(2, Amount(const_SkillPointID));
 
-		// the next click runs only its own handler once
-		Click(_row.transform.Find("Skill_Button").gameObject);
-		WaitFor(() => _upgraded.Count >= 2);
+		// the next click raises it once more
+		Click(Child(_row, "Skill_Button"));
 		EngineRunner.RunFor(0.5f);
-		Assert.Equal(2, _upgraded.Count);
 		Assert.Equal(_level + 2, _aria.GetSkill(SkillEnum.eSkillType.active).Level);
 	}
 

@@ -167,7 +167,6 @@ public class ProtoTests
 		_net.SendPacket(_request, iRootPacket => _reply = iRootPacket);
 
 		Assert.True(EngineRunner.RunUntil(() => _reply != null, 5f));
-		Assert.Equal((int)ePacketFormat_RPS.GetAllItemPacket + 1, _reply.packetID);
 		Assert.Equal((int)ePacketFormat_RPS.GetAllItemRes, _reply.packetID);
 		Assert.NotNull(_reply.GetAllItemRes);
 		// The request is put back on the reply, on the property named after its class.
