@@ -874,7 +874,7 @@ public class BattleCenter : DataModuleBase
             mThisBattleType = eBattleType.WuDouPVP;
             // WuDou uses its own map and elite rows. Its player and NPC elite data differ from
             // normal PVP.
-            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.Battle_WuDouPVP_MapID).value;
+            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.WuDouPVP_MAPID).value;
             
             _enemyID = GetBattleSettingValue(eBattleSettingsData.Battle_WuDuoPVP_player_enemyTypeID);
             _npcID = GetBattleSettingValue(eBattleSettingsData.Battle_WuDuoPVP_npc_enemyTypeID);
@@ -882,7 +882,7 @@ public class BattleCenter : DataModuleBase
         else
         {
             mThisBattleType = eBattleType.PVP;
-            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.Battle_PVP_MapID).value;
+            _battleID = (int)Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettings.PVP_MAPID).value;
 
             _enemyID = GetBattleSettingValue(eBattleSettingsData.Battle_PVP_player_enemyTypeID);
             _npcID = GetBattleSettingValue(eBattleSettingsData.Battle_PVP_npc_enemyTypeID);

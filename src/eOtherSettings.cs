@@ -213,6 +213,4 @@ public enum eOtherSettings
 	/// </summary>
 	YimoPopUp_MinRandomTime,//大地精挑戰宣告，隨機間隔時間下限(Minute)
 	YimoPopUp_MaxRandomTime,//大地精挑戰宣告，隨機間隔時間上限(Minute)
-	Battle_PVP_MapID, //擂台戰 戰鬥地圖ID
-	Battle_WuDouPVP_MapID, //無雙戰 戰鬥地圖ID
 }

@@ -13,19 +13,22 @@ using static GameStart;
 
 public class SocialTests
 {
+	/// <summary>The arena's defence team (PVE6) and Wu Dou's in the login reply.</summary>
+	static void ArenaTeams(LoginRes iLogin)
+	{
+		foreach (TeamType _team in new[] { TeamType.PVE6, TeamType.WuDouPVP })
+		{
+			iLogin.teamInitClass.Add(new TeamClass() { teamID = (int)_team, teamUse = 0, rolesSid = new List<int>() { const_AriaSid, -1, -1, -1, -1 } });
+		}
+	}
+
 	/// <summary>
-	/// Logs in (GameStart.LogIn) with the arena's defence team (PVE6) and Wu Dou's, after the account
-	/// login that answered the server list.
+	/// Logs in (GameStart.LogIn) with the arena's teams, after the account login that answered the
+	/// server list.
 	/// </summary>
 	public SocialTests()
 	{
-		GameStart.LogIn(iLogin =>
-		{
-			foreach (TeamType _team in new[] { TeamType.PVE6, TeamType.WuDouPVP })
-			{
-				iLogin.teamInitClass.Add(new TeamClass() { teamID = (int)_team, teamUse = 0, rolesSid = new List<int>() { const_AriaSid, -1, -1, -1, -1 } });
-			}
-		});
+		GameStart.LogIn(ArenaTeams);
 		AccountClientInfoLoginRes _account = new AccountClientInfoLoginRes();
 		_account.allServerList.Add(new ServerListClass { serverID = 1, serverName = "S1" });
 		Singleton<AccountModule>.Ins.Set_LastRes_AccountClientInfoLoginRes(_account);
@@ -485,21 +488,41 @@ public class SocialTests
 
 	#region PvP
 	/// <summary>
-	/// Opens the coliseum as the home view does and answers its counts.
+	/// The home page's coliseum button (logged in from the login page with the arena's teams, unless
+	/// the home is up) opens the coliseum, which asks for its counts.
 	/// </summary>
 	static Coliseum_UIView OpenColiseum()
 	{
-		OpenGlobalUI();
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Coliseum_UIView>("Fight_Main", (Coliseum_UIView iColiseum) => Singleton<LoadingViewModule>.Ins.Loading());
-		Coliseum_UIView _coliseum = FindView<Coliseum_UIView>();
-		ServerAnswers(new ColiseumCountRes { pvp_Count = 0, wudou_Count = 0 });
-		return _coliseum;
+		Home_UIView _home = UnityEngine.Object.FindObjectOfType<Home_UIView>() ?? LogInFromTheLoginPage(null, null, ArenaTeams);
+		Click(Child(_home, "Fight_Btn"));
+		ServerAnswers<ColiseumCountPacket>(new ColiseumCountRes());
+		return FindView<Coliseum_UIView>();
 	}
 
+	/// <summary>Bern, who falls to Aria.</summary>
 	static RoleClass Opponent()
 	{
-		return new RoleClass { roleSid = 9001, roleID = 130000001, roleStar = 1, skillsLV = new SkillClass() };
+		return new RoleClass { roleSid = 9001, roleID = 130000011, roleStar = 1, skillsLV = new SkillClass() };
+	}
+
+	/// <summary>
+	/// The team screen of a challenge: its start (paid, no free challenge left) asks for the fight,
+	/// the server answers iChallenge, and the battle with the opponent's team runs until Bern falls.
+	/// Returns the challenge sent.
+	/// </summary>
+	static TPacket FightFromTheTeamScreen<TPacket>(object iChallenge) where TPacket : class
+	{
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(CharacterGrowth_Steam_UIView)), 10f));
+		EngineRunner.RunFor(1f);
+		Click(Child(FindView<CharacterGrowth_Steam_UIView>(), "PVP_Money_Btn"));
+		TPacket _sent = ServerAnswers<TPacket>(iChallenge);
+		BattleCenter _bc = Singleton<BattleCenter>.Ins;
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Battle_PVPUIView)));
+		Assert.Equal(130000011, BattleTests.OnlyActor(eTargetTeam.Them).memberData.RoleMain.RoleMainID);
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
+		Assert.True(_bc.WinTheBattle);
+		return _sent;
 	}
 
 	static string[] Texts(GameObject iRoot, string iName)
@@ -531,22 +554,20 @@ public class SocialTests
 		Global_MainUI_BattleReport _reportView = FindView<Global_MainUI_BattleReport>();
 		Assert.Equal(new[] { "P8", "P9" }, Texts(_reportView.gameObject, "ReportName_Text"));
 
-		// The challenge pays with diamonds and gets the opponent's team and the fight's token.
+		// The challenge from the team screen pays with diamonds, gets the opponent's team and the
+		// fight's token, and fights.
 		AddItem(RPS_Const.DIAMOND_ID, 100);
-		RoleMain[] _opponents = null;
-		Singleton<PvPNetWorkModule>.Ins.Request_Challenge((bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) => _opponents = iOpponentTeam);
+		Click(Child(_pvp, "Btn_Challenge"));
 		PvPChallengeRes _challenge = new PvPChallengeRes { errorCode = 0, remainCount = 0, token = 77 };
 		_challenge.costList.Add(Items(RPS_Const.DIAMOND_ID, 50));
 		_challenge.opponentTeam.Add(Opponent());
-		ServerAnswers(_challenge);
-		Assert.Equal(new[] { 130000001 }, _opponents.Select(x => x.RoleMainID));
+		FightFromTheTeamScreen<PvPChallengePacket>(_challenge);
 		Assert.Equal(50, Amount(RPS_Const.DIAMOND_ID));
 
 		// The won fight's result goes with that token, and the result shows the win's score.
-		Singleton<BattleResultModule>.Ins.SetBattleResulData_PVP(true);
-		Assert.Equal(77, Sent<PvPChallengeScorePacket>().fightToken);
-		Assert.Equal(1, Sent<PvPChallengeScorePacket>().winLose);
-		ServerAnswers(new PvPChallengeScoreRes { errorCode = 0 });
+		PvPChallengeScorePacket _score = ServerAnswers<PvPChallengeScorePacket>(new PvPChallengeScoreRes { errorCode = 0 }, 15f);
+		Assert.Equal(77, _score.fightToken);
+		Assert.Equal(1, _score.winLose);
 		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
 		Assert.Equal("30", Child(_result, "Text_Score").GetComponent<Text>().text);
 	}
@@ -600,17 +621,13 @@ public class SocialTests
 		Assert.Equal(new[] { "P31", "P32" }, Texts(_bonus.gameObject, "PlayerName_Text"));
 		Assert.Equal(new[] { "1", "2~10" }, Texts(_bonus.gameObject, "Text_Rank"));
 
-		// A challenge of the player ranked 7, won: the result shows the new rank and the climb.
-		WuDouPvPNetWorkModule.ChallengePlayer _target = Singleton<WuDouPvPNetWorkModule>.Ins.GetLzt_ChallengePlayer()[0];
-		Singleton<WuDouPvPNetWorkModule>.Ins.Request_Challenge(_target, (bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) => { });
-		Assert.Equal(41, Sent<WuDouChallengePacket>().targetPlayerID);
+		// A challenge of the player ranked 7 from the team screen, won: the result shows the new
+		// rank and the climb.
+		Click(Child(_stage.transform, "Btn_Challenge"));
 		WuDouChallengeRes _challenge = new WuDouChallengeRes { errorCode = 0, token = 88 };
 		_challenge.opponentTeam.Add(Opponent());
-		ServerAnswers(_challenge);
-		Singleton<BattleResultModule>.Ins.SetBattleResulData_WuDouPVP(true);
-		EngineRunner.RunFor(0.2f);
-		Assert.Equal(88, Sent<WuDouResultPacket>().fightToken);
-		ServerAnswers(new WuDouResultRes { errorCode = 0, myRank = 7 });
+		Assert.Equal(41, FightFromTheTeamScreen<WuDouChallengePacket>(_challenge).targetPlayerID);
+		Assert.Equal(88, ServerAnswers<WuDouResultPacket>(new WuDouResultRes { errorCode = 0, myRank = 7 }, 15f).fightToken);
 		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
 		Assert.Equal("7", Child(_result, "Text_Rank").GetComponent<Text>().text);
 		Assert.Equal("+1", Child(_result, "Text_RankDiff").GetComponent<Text>().text);
