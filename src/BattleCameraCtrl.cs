@@ -43,26 +43,33 @@ public class BattleCameraCtrl : MonoBehaviour
         mFollowObj = _follow.transform;
         mFollowObj.SetParent(_bc.BattleResRoot);
 
-        GameObject _formationGo = CreateFromAsset(mFormationAID);
-        _formationGo.transform.SetParent(mFollowObj);
-        _formationGo.transform.localPosition = Vector3.zero;
-        BattleFormation _formation = _formationGo.GetComponent<BattleFormation>();
-        if (_formation == null)
-        {
-            _formation = _formationGo.AddComponent<BattleFormation>();
-        }
-        Singleton<ActorController>.Ins.ChangeAreaFormation = _formation;
+        Singleton<ActorController>.Ins.ChangeAreaFormation = CreateFormation(mFollowObj);
 
-        // World boss and Yimo fights also have the performance camera of the boss.
+        // World boss and Yimo fights also have the performance camera of the boss, and the
+        // formation their NPCs stand in, where the fight is.
         if (_bc.IsGlobalFight || _bc.thisBattleType == eBattleType.YiMoBattle)
         {
             _bc.OtherBattleCamera = gameObject.AddComponent<GlobalCameraCtrl>();
+            Singleton<ActorController>.Ins.NPCFormation = CreateFormation(_bc.BattleResRoot);
         }
 
         if (iCallBack != null)
         {
             iCallBack();
         }
+    }
+
+    private BattleFormation CreateFormation(Transform iParent)
+    {
+        GameObject _formationGo = CreateFromAsset(mFormationAID);
+        _formationGo.transform.SetParent(iParent);
+        _formationGo.transform.localPosition = Vector3.zero;
+        BattleFormation _formation = _formationGo.GetComponent<BattleFormation>();
+        if (_formation == null)
+        {
+            _formation = _formationGo.AddComponent<BattleFormation>();
+        }
+        return _formation;
     }
 
     private GameObject CreateFromAsset(string iAssetID)

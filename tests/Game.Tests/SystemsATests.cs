@@ -1,9 +1,13 @@
 // Tests of the game systems (first half): the world boss, Yimo and experiment modules, driven the way
-// the game drives them: a request through NetWorkModule on the Virtual Server, and the server's reply
-// handed back through NetWorkModule's own receive path.
+// the game drives them: from the home page's button and the views it opens, or the module; a request
+// through NetWorkModule on the Virtual Server, and the server's reply handed back through
+// NetWorkModule's own receive path.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.teldatia.game.protobuf;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static GameStart;
 
@@ -14,6 +18,36 @@ public class SystemsATests
 		GameStart.Start();
 		GameStart.LoadSettings();
 		GameStart.ConnectToVirtualServer();
+	}
+
+	/// <summary>
+	/// From the login page to the home, whose coliseum button opens the coliseum; it asks for its
+	/// counts: Yimo is open from an hour ago to an hour on.
+	/// </summary>
+	static Coliseum_UIView OpenColiseumFromTheHome()
+	{
+		Click(Child(LogInFromTheLoginPage(), "Fight_Btn"));
+		long _now = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime);
+		ServerAnswers<ColiseumCountPacket>(new ColiseumCountRes { yimo_StartDate = _now - 3600000, yimo_EndDate = _now + 3600000 });
+		return UnityEngine.Object.FindObjectOfType<Coliseum_UIView>();
+	}
+
+	/// <summary>Runs frames until a T is on top of the stack and its opening is over.</summary>
+	static T WaitForTop<T>() where T : MainUIBase
+	{
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(T)) && !Singleton<LoadingViewModule>.Ins.isGameLogicLoading, 10f), typeof(T).Name + " did not open");
+		EngineRunner.RunFor(1f);
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>The battle begins on the view of its kind (TBattleView) and runs to its end.</summary>
+	static void FightsToTheEnd<TBattleView>(Action iAtTheStart)
+	{
+		BattleCenter _bc = Singleton<BattleCenter>.Ins;
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(TBattleView)));
+		iAtTheStart();
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 200f));
 	}
 
 	#region World boss
@@ -27,24 +61,15 @@ public class SystemsATests
 	}
 
 	[Fact]
-	public void WorldBoss_KeepsTheTeamAndTheBossStateFromTheReply()
+	public void WorldBoss_KeepsTheBossStateFromTheReply_AndAChallengeFromTheColiseumReachesItsResult()
 	{
-		WorldBossModule _worldBoss = Singleton<WorldBossModule>.Ins;
-
-		// The leader joins at login; the team holds WorldBossTeamNum (3) different roles.
-		Assert.True(_worldBoss.AddMyTeam(11));
-		Assert.False(_worldBoss.AddMyTeam(11));
-		Assert.True(_worldBoss.AddMyTeam(12));
-		Assert.True(_worldBoss.AddMyTeam(13));
-		Assert.False(_worldBoss.AddMyTeam(14));
-		_worldBoss.RemoveMyTeam(12);
-		Assert.True(_worldBoss.AddMyTeam(14));
-		Assert.Equal(new List<int> { 11, 13, 14 }, _worldBoss.MyTeam);
-
+		// The coliseum's world boss button opens the boss's view, which asks for the boss's state.
+		Click(Child(OpenColiseumFromTheHome(), "bounce_Btn01"));
 		GetWorldBossInfoRes _reply = new GetWorldBossInfoRes { errorCode = 0, isOpen = true, bossGroupID = 684000001, bossIndex = 1, nowTimes = 2, topScore = 900 };
 		_reply.rankRoleSid.Add(13);
 		_reply.rankID.Add(690000001);
-		Assert.True(SyncWorldBossInfo(_reply));
+		ServerAnswers<GetWorldBossInfoPacket>(_reply);
+		WorldBossModule _worldBoss = Singleton<WorldBossModule>.Ins;
 
 		Assert.True(_worldBoss.IsOpenGlobalFight);
 		Assert.Equal(684000001, _worldBoss.WorldBossGroupData.bossGroupID);
@@ -58,12 +83,35 @@ public class SystemsATests
 		// Only roles in the social ranking get the ranking's strengthening.
 		Assert.Equal(690000001, _worldBoss.GetActorRankData(13).rankID);
 		Assert.Null(_worldBoss.GetActorRankData(11));
+
+		// The challenge opens the team editor; its start asks for the fight with the team, the
+		// leader who joined at login.
+		Click(Child(UnityEngine.Object.FindObjectOfType<WorldBoss_UIView_CBT2>(), "Btn_Challenge"));
+		Click(Child(WaitForTop<WorldBoss_EditTeamUIView_CBT2>(), "World_Btn"));
+		Assert.Equal(new[] { const_AriaSid }, ServerAnswers<WorldBossChallengePacket>(new WorldBossChallengeRes { errorCode = 0, nowTimes = 3, token = 55 }).roleSid);
+		Assert.Equal(3, _worldBoss.nowTimes);
+		// The boss of WorldBossData 688000002 is Bern; the score goes with the fight's token and the
+		// result view shows the rank.
+		FightsToTheEnd<Battle_Global_UIVIew_CBT2>(() => Assert.Equal(130000011, BattleTests.OnlyActor(eTargetTeam.Them).memberData.RoleMain.RoleMainID));
+		Assert.Equal(55, ServerAnswers<ChallegneResultPacket>(new ChallegneResultRes { errorCode = 0, rank = 4 }, 15f).token);
+		Assert.Equal("4", Child(WaitForTop<Global_BattleResult_UIVIew_CBT2>(), "Text_Rank").GetComponent<Text>().text);
 	}
 
 	[Fact]
-	public void WorldBoss_RefusedReply_ClosesTheFight_AndKeepsTheCounts_AndTheTopScoreOnlyRises()
+	public void WorldBoss_TheTeamLimit_ARefusedReply_ClosesTheFight_AndKeepsTheCounts_AndTheTopScoreOnlyRises()
 	{
 		WorldBossModule _worldBoss = Singleton<WorldBossModule>.Ins;
+
+		// The team holds WorldBossTeamNum (3) different roles.
+		Assert.True(_worldBoss.AddMyTeam(11));
+		Assert.False(_worldBoss.AddMyTeam(11));
+		Assert.True(_worldBoss.AddMyTeam(12));
+		Assert.True(_worldBoss.AddMyTeam(13));
+		Assert.False(_worldBoss.AddMyTeam(14));
+		_worldBoss.RemoveMyTeam(12);
+		Assert.True(_worldBoss.AddMyTeam(14));
+		Assert.Equal(new List<int> { 11, 13, 14 }, _worldBoss.MyTeam);
+
 		GetWorldBossInfoRes _reply = new GetWorldBossInfoRes { errorCode = 0, isOpen = true, bossGroupID = 684000001, bossIndex = 0, nowTimes = 3, topScore = 500, extraItemID = 200000001, extraItemAmount = 30 };
 		WorldBossInvitedClass _friend = new WorldBossInvitedClass { playerID = 77 };
 		_reply.friendList.Add(_friend);
@@ -111,15 +159,19 @@ public class SystemsATests
 	}
 
 	[Fact]
-	public void Yimo_KeepsTheBossStateFromTheReply()
+	public void Yimo_KeepsTheBossStateFromTheReply_AndAPartFromTheColiseumIsFoughtToItsResult()
 	{
+		// The coliseum's Yimo button opens its view, whose prefab has a slot for each part (made
+		// here: a placeholder has none); the view asks for the boss's state, the ranking and the
+		// activity. Part 11 is broken, part 12 has 40% left; part 13 belongs to another boss.
+		Click(Child(OpenColiseumFromTheHome(), "bounce_Btn04"));
+		Transform _partSlots = UnityEngine.Object.FindObjectOfType<Yimo_MainUI>().transform.Find("Root_BossInfoUI/Root_Part");
+		_partSlots.GetChild(1);
+		ServerAnswers<GetYimoStatePacket>(YimoState(1, 3, new[] { 11, 12 }, new[] { 0, 4000 }));
+		ServerAnswers<GetYimoRankListPacket>(new GetYimoRankListRes());
+		ServerAnswers<GetYimoActivityPacket>(new GetYimoActivityRes { bannerUrl = string.Empty });
 		YimoBattleModule _yimo = Singleton<YimoBattleModule>.Ins;
-		_yimo.isNeedUpdateStatePacket = true;
 
-		// Part 11 is broken, part 12 has 40% left; part 13 belongs to another boss.
-		Assert.True(SendYimoState(YimoState(1, 3, new[] { 11, 12 }, new[] { 0, 4000 })));
-
-		Assert.False(_yimo.isNeedUpdateStatePacket);
 		Assert.Equal(3, _yimo.RemainCount);
 		Assert.Equal(2, _yimo.BossNowLv);
 		Assert.Equal(7, _yimo.NowRank);
@@ -137,6 +189,24 @@ public class SystemsATests
 
 		// The second purchase costs the second step of the Yimo price table.
 		Assert.Equal(100, _yimo.ExtraCountItem.amount);
+
+		// The broken part is not fought; part 12 opens the team editor, whose start asks for the
+		// fight. Its boss is Bern with the part's 40% left; the result goes with the fight's token
+		// and, the boss fallen, the whole 40% taken.
+		Click(_partSlots.GetChild(0).gameObject);
+		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Yimo_EditTeam_MainUI)));
+		Click(_partSlots.GetChild(1).gameObject);
+		Click(Child(WaitForTop<Yimo_EditTeam_MainUI>(), "Experiment_Btn"));
+		ServerAnswers<StartYimoBattlePacket>(new StartYimoBattleRes { errorCode = 0, remainCount = 2, token = 66 });
+		FightsToTheEnd<Battle_YimoUIView>(() =>
+		{
+			Actor _boss = BattleTests.OnlyActor(eTargetTeam.Them);
+			Assert.Equal(130000011, _boss.memberData.RoleMain.RoleMainID);
+			Assert.Equal(BattleFormula.FloatToInt(_boss.actorData.MaxHP * 0.4f), _boss.actorData.Hp);
+		});
+		YimoBattleResultPacket _result = ServerAnswers<YimoBattleResultPacket>(new YimoBattleResultRes { errorCode = 0, rank = 5 }, 15f);
+		Assert.Equal(new[] { 66, 4000 }, new[] { _result.token, _result.percent });
+		Assert.Equal("5", Child(WaitForTop<BattleResult_Yimo>(), "Text_Rank").GetComponent<Text>().text);
 	}
 
 	[Fact]
