@@ -201,7 +201,8 @@ public class ActorData
             AI = new ActorAI(mActor);
         }
 
-        Hp = BattleFormula.FloatToInt(MaxHP * iHpRate);
+        // A rate below 0 is no kept rate (BattleCenter.GetExpHpRate): the HP is whole.
+        Hp = BattleFormula.FloatToInt(MaxHP * (iHpRate < 0f ? 1f : iHpRate));
         if (Hp <= 0 && iHpRate > 0)
         {
             Hp = 1;

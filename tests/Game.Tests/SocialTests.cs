@@ -859,46 +859,72 @@ public class SocialTests
 	#endregion
 
 	#region Experiment
-	/// <summary>The experiment's state: section 101, one reset left, my role 1001 at iHpRate.</summary>
-	static void ExperimentState(int iHpRate)
+	/// <summary>The lab's progress: section 701 with one try left, iMine my team's kept HP, no enemy HP kept.</summary>
+	static ExperimentInfoRes ExperimentState(ExperimentTeamHpClass iMine)
 	{
-		ExperimentTeamHpClass _mine = new ExperimentTeamHpClass();
-		_mine.key.Add(1001);
-		_mine.hpRate.Add(iHpRate);
-		Singleton<ExperimentModule>.Ins.SendExperimentInfoPacket(() => { });
-		ServerAnswers(new ExperimentInfoRes { errorCode = 0, nowSectionID = 101, resetCount = 1, enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = _mine });
+		return new ExperimentInfoRes { errorCode = 0, nowSectionID = 701, resetCount = 1, enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = iMine };
 	}
 
-	static Experiment_Editor_UIView OpenExperimentEditor()
+	/// <summary>The lab view's challenge opens the team editor.</summary>
+	static Experiment_Editor_UIView OpenExperimentEditor(Experiment_Main_UIView iMain)
 	{
-		Experiment_Editor_UIView _editor = null;
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Experiment_Editor_UIView>("Experiment_Editor", (Experiment_Editor_UIView iUIView) =>
-		{
-			Singleton<LoadingViewModule>.Ins.Loading(false);
-			_editor = iUIView;
-		}, eEditTeamType.Experiment);
-		WaitFor(() => _editor != null);
-		return _editor;
+		Click(Child(iMain, "Btn_Challenge"));
+		WaitFor(() => IsOnTop(typeof(Experiment_Editor_UIView)));
+		return FindView<Experiment_Editor_UIView>();
 	}
 
 	[Fact]
-	public void Experiment_TheTeamLeavesOutTheFallen_AndTheFightIsAskedWithTheTeam()
+	public void Experiment_FromTheStagePage_TheTeamLeavesOutTheFallen_AndTheFightReachesItsResult()
 	{
-		OpenGlobalUI();
-		// My only role fell in the last fight: the team starts empty and cannot fight.
-		ExperimentState(0);
-		Experiment_Editor_UIView _editor = OpenExperimentEditor();
+		// The home's adventure button asks for the lab's version, the week's sections, the progress
+		// (my only role fell in the last fight) and the day's area, and opens the stage page; its
+		// lab opens the lab's view.
+		ExperimentTeamHpClass _fallen = new ExperimentTeamHpClass();
+		_fallen.key.Add(const_AriaSid);
+		_fallen.hpRate.Add(0);
+		Click(Child(LogInFromTheLoginPage(), "Adventure_Btn"));
+		ServerAnswers<ExperimentVersionPacket>(new ExperimentVersionRes { systemStatic = true });
+		ExperimentSectionListRes _week = new ExperimentSectionListRes();
+		_week.sectionList.Add(new ExperimentSectionClass { sectionID = 701, lineupID = 701, buffID = 701 });
+		ServerAnswers<ExperimentSectionListPacket>(_week);
+		ServerAnswers<ExperimentInfoPacket>(ExperimentState(_fallen));
+		GetAreaByDifficultyRes _today = new GetAreaByDifficultyRes();
+		_today.areaStateList.Add(new AreaStateClass { areaID = 701 });
+		ServerAnswers<GetAreaByDifficultyPacket>(_today);
+		Click(Child(FindView<AdventureSystem_UIView>(), "Experiment"));
+		ServerAnswers<ExperimentInfoPacket>(ExperimentState(_fallen));
+		Experiment_Main_UIView _main = FindView<Experiment_Main_UIView>();
+
+		// The fallen role is left out: the team starts empty and cannot fight.
+		Experiment_Editor_UIView _editor = OpenExperimentEditor(_main);
 		Click(Child(_editor, "Experiment_Btn"));
 		NothingSent();
-		UnityEngine.Object.Destroy(_editor.gameObject);
 
-		// With half its HP it is in the team that is sent.
-		ExperimentState(5000);
-		_editor = OpenExperimentEditor();
-		Click(Child(_editor, "Experiment_Btn"));
-		Assert.Equal(new[] { 1001 }, Sent<ExperimentFightPacket>().roleSid);
-		Assert.Equal(101, Sent<ExperimentFightPacket>().sectionID);
+		// Back on the lab's view the progress is asked again: a new try keeps no HP, so the role is
+		// in the team that is sent.
+		Singleton<UIViewStackModule>.Ins.DesrtoyUI(_editor.gameObject);
+		ServerAnswers<ExperimentInfoPacket>(ExperimentState(new ExperimentTeamHpClass()));
+		Click(Child(OpenExperimentEditor(_main), "Experiment_Btn"));
+		Assert.Equal(new[] { const_AriaSid }, Sent<ExperimentFightPacket>().roleSid);
+		Assert.Equal(701, Sent<ExperimentFightPacket>().sectionID);
+		ServerAnswers(new ExperimentFightRes { errorCode = 0, token = 44 });
+
+		// Aria and the lineup's Bern, with no HP kept, fight whole until Bern falls.
+		BattleCenter _bc = Singleton<BattleCenter>.Ins;
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Battle_ExperimentUIView)));
+		Actor _aria = BattleTests.OnlyActor(eTargetTeam.Our);
+		Actor _bern = BattleTests.OnlyActor(eTargetTeam.Them);
+		Assert.Equal(new[] { _aria.actorData.MaxHP, _bern.actorData.MaxHP }, new[] { _aria.actorData.Hp, _bern.actorData.Hp });
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
+		Assert.True(_bc.WinTheBattle);
+
+		// The win goes with the fight's token; the result view shows the coins it gave.
+		ExperimentFightingResultRes _won = new ExperimentFightingResultRes { errorCode = 0, nextSectionID = -1 };
+		_won.rewardList.Add(Items(RPS_Const.COINS_ID, 100));
+		ExperimentFightingResultPacket _result = ServerAnswers<ExperimentFightingResultPacket>(_won, 15f);
+		Assert.Equal(new[] { 44, 1 }, new[] { _result.token, _result.win });
+		Assert.Equal("100", Child(FindView<BattleResult_ExperimentUIView>(), "Text_Coin").GetComponent<Text>().text);
 	}
 	#endregion
 }
