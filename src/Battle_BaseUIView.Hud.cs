@@ -8,15 +8,19 @@ using UnityEngine.UI;
 /// The battle view's common part: the team's hero buttons and the actors' HP bars, the numbers,
 /// buff words, skill names, awake names and flow tips over the field, the boss bar, and what
 /// every battle view does with BattleCenter's messages (OnUIMessage). Each battle type's view
-/// derives from it: built when it starts, closed with the battle, the return key pausing.
+/// derives from it: built when it starts with its auto and speed switches, closed with the battle,
+/// the return key pausing.
 /// </summary>
 public abstract partial class Battle_BaseUIView : MainUIBase
 {
-    /// <summary>The battle speed the player chose (BattleCenter.UI_Speed).</summary>
+    /// <summary>
+    /// The battle speed the player chose (BattleCenter.UI_Speed), kept as its int by
+    /// UIPreferecneModule.BattleSpeed, whose default 4 is 1倍速.
+    /// </summary>
     public enum eBattleSpeed
     {
         None = 0,
-        X1,
+        X1 = 4,
         X2,
         X4,
     }
@@ -100,6 +104,116 @@ public abstract partial class Battle_BaseUIView : MainUIBase
     public int VipLimit_X4 { get { return GetOtherSettingValue(eOtherSettings.BattleSpeedUp4_EnableVip); } }
     #endregion
 
+    #region 自動與速度
+    /// <summary>The speed buttons in the order a tap steps through them (X1 → X2 → X4 → X1): the one shown is the speed in use.</summary>
+    private static readonly string[] mSpeedBtnNames = { "Btn_X1Speed", "Btn_X2Speed", "Btn_X4Speed" };
+    private static readonly eBattleSpeed[] mSpeeds = { eBattleSpeed.X1, eBattleSpeed.X2, eBattleSpeed.X4 };
+    private GameObject mAutoOnBtn;
+    private GameObject[] mSpeedBtns;
+    /// <summary>The run speed of each step (BattleRunSpeedX1/X2/X3, stored scaled by 10000).</summary>
+    private float[] mRunSpeeds;
+
+    /// <summary>
+    /// The auto and speed buttons of every battle type (the co-battle's view has its own). A tutorial
+    /// hides them and runs at X1; otherwise the auto and speed kept for this battle type come back,
+    /// what the player's VIP does not open falling back to off and X1.
+    /// </summary>
+    private void InitAutoAndSpeedBtns()
+    {
+        GameObject _autoBtn = GetGO("Btn_AutoFight");
+        mAutoOnBtn = GetGO("Btn_AutoOn");
+        mSpeedBtns = Array.ConvertAll(mSpeedBtnNames, iName => GetGO(iName));
+        mRunSpeeds = new float[] { GetBC().GetBattleSettingValue(eBattleSettingsData.BattleRunSpeedX1) / 10000f,
+            GetBC().GetBattleSettingValue(eBattleSettingsData.BattleRunSpeedX2) / 10000f, GetBC().GetBattleSettingValue(eBattleSettingsData.BattleRunSpeedX3) / 10000f };
+        _autoBtn.AddComponent<BtnClickEvent>().OnBtnClickCall = () => AutoFightClick(true);
+        mAutoOnBtn.AddComponent<BtnClickEvent>().OnBtnClickCall = () => AutoFightClick(false);
+        for (int i = 0; i < mSpeedBtns.Length; i++)
+        {
+            mSpeedBtns[i].AddComponent<BtnClickEvent>().SetBtnClick_CallWithCustomObj<int>(i, SpeedClick);
+        }
+
+        if (GetBC().GetIsTurtorial())
+        {
+            _autoBtn.SetActive(false);
+            mAutoOnBtn.SetActive(false);
+            Array.ForEach(mSpeedBtns, iBtn => iBtn.SetActive(false));
+            GetBC().BattleUIRunSpeed = mRunSpeeds[0];
+            return;
+        }
+        _autoBtn.SetActive(true);
+        SetAutoFight(GetBC().AutoFight && Singleton<PlayerModule>.Ins.vip >= VipLimit_Auto);
+        int _speed = Array.IndexOf(mSpeeds, GetBC().UI_Speed);
+        SetSpeed(_speed >= 0 && IsSpeedOpen(_speed) ? _speed : 0);
+    }
+
+    /// <summary>The buttons answer while the fight goes on and no awake skill plays.</summary>
+    private bool IsBattleBtnOn()
+    {
+        return GetBC().GetBattleState() != BattleState.AfterBattle && GetBC().GetBattleState() != BattleState.Not && !GetBC().GetIsUseAwake();
+    }
+
+    private void AutoFightClick(bool iOpen)
+    {
+        if (!IsBattleBtnOn()) return;
+        // Tool battles skip the VIP check.
+        if (Singleton<PlayerModule>.Ins.vip < VipLimit_Auto && !GetBC().IsTool())
+        {
+            HintVipLevel(VipLimit_Auto);
+            return;
+        }
+        Singleton<SoundModule>.Ins.PlaySE("01_ClickInto", string.Empty);
+        SetAutoFight(iOpen);
+    }
+
+    private void SetAutoFight(bool iOpen)
+    {
+        GetBC().AutoFight = iOpen;
+        mAutoOnBtn.SetActive(iOpen);
+    }
+
+    /// <summary>
+    /// A tap on the shown speed steps to the next: X2 below its VIP level is refused with a hint,
+    /// X4 below its VIP level wraps back to X1.
+    /// </summary>
+    private void SpeedClick(bool iBtnStatus, int iIndex)
+    {
+        if (!IsBattleBtnOn()) return;
+        int _next = (iIndex + 1) % mSpeeds.Length;
+        if (!IsSpeedOpen(_next) && !GetBC().IsTool())
+        {
+            if (mSpeeds[_next] == eBattleSpeed.X2)
+            {
+                HintVipLevel(VipLimit_X2);
+                return;
+            }
+            _next = 0;
+        }
+        Singleton<SoundModule>.Ins.PlaySE("01_ClickInto", string.Empty);
+        SetSpeed(_next);
+    }
+
+    private void HintVipLevel(int iVip)
+    {
+        HintViewMessge(string.Format(GetGameText(eGameText.DialogSentence.message_vip_not_enough_lv), iVip.ToString()));
+    }
+
+    private bool IsSpeedOpen(int iIndex)
+    {
+        return mSpeeds[iIndex] == eBattleSpeed.X1 || Singleton<PlayerModule>.Ins.vip >= (mSpeeds[iIndex] == eBattleSpeed.X2 ? VipLimit_X2 : VipLimit_X4);
+    }
+
+    /// <summary>The battle runs at the step's speed, kept for the next battle of this type (BattleCenter.UI_Speed).</summary>
+    private void SetSpeed(int iIndex)
+    {
+        GetBC().SetTimeScale(mRunSpeeds[iIndex], true);
+        GetBC().UI_Speed = mSpeeds[iIndex];
+        for (int i = 0; i < mSpeedBtns.Length; i++)
+        {
+            mSpeedBtns[i].SetActive(i == iIndex);
+        }
+    }
+    #endregion
+
     #region 戰鬥介面
     private bool mIsPause = false;
 
@@ -117,6 +231,7 @@ public abstract partial class Battle_BaseUIView : MainUIBase
         {
             GetBC().AddEndBattleEvent(CloseWithTheBattle);
             GetBC().HideEnemyInit();
+            InitAutoAndSpeedBtns();
         });
     }
 

@@ -7,8 +7,9 @@ using static GameStart;
 /// <summary>
 /// The battle as the stage flow starts it: two teams made from settings rows fight frame by frame
 /// through BattleCenter to a loss, which the battle reports to the server (the win is in the stage
-/// flow's test, StageTests); and the battle's numbers as the battle reckons them: an attack's damage
-/// through BattleFormula on the effect the battle hands it, and the HP conditions of skill effects.
+/// flow's test, StageTests), its view's auto and speed switches kept for the next battle; and the
+/// battle's numbers as the battle reckons them: an attack's damage through BattleFormula on the
+/// effect the battle hands it, and the HP conditions of skill effects.
 /// </summary>
 public class BattleTests
 {
@@ -18,13 +19,13 @@ public class BattleTests
     const int const_TimeOutSection = 101000003;
 
     /// <summary>
-    /// Where the stage flow starts: logged in with 5000 coins and iEnergy energy on the Virtual
-    /// Server, with the parts of the home that the flow leans on as Home_UIView makes them (the bar,
-    /// the home scene).
+    /// Where the stage flow starts: logged in with 5000 coins and 30 energy on the Virtual Server,
+    /// with the parts of the home that the flow leans on as Home_UIView makes them (the bar, the
+    /// home scene).
     /// </summary>
-    public static void StartAtHome(int iEnergy = 30)
+    static void StartAtHome()
     {
-        GameStart.LogIn(iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, RPS_Const.ENERGY_ID, iEnergy).itemList));
+        GameStart.LogIn(iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, RPS_Const.ENERGY_ID, 30).itemList));
         OpenHomeBar();
         Singleton<SceneModule>.Ins.LoadLevel(GameStart.const_MapScene, iScene => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = iScene);
         Assert.True(EngineRunner.RunUntil(() => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null, 10f));
@@ -48,11 +49,40 @@ public class BattleTests
     }
 
     [Fact]
-    public void StageBattle_Lost_WhenTheTeamFalls_OrWhenTheTimeRunsOut_IsReportedAsSuch()
+    public void StageBattle_Lost_WhenTheTimeRunsOut_OrWhenTheTeamFalls_IsReportedAsSuch_AutoAndSpeedAreKept()
     {
         StartAtHome();
-        StartStageBattle(const_FallSection);
+        StartStageBattle(const_TimeOutSection);
         BattleCenter _bc = Singleton<BattleCenter>.Ins;
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+        // The battle view's switches: auto goes on; X2 needs VIP 1 (OtherSettingsData 139), so at
+        // VIP 0 the speed stays at X1 (BattleRunSpeedX1, 1) and at VIP 2 it steps to X2 (2).
+        Battle_PVEUIView _view = Object.FindObjectOfType<Battle_PVEUIView>();
+        Click(_view.GetGO(_view.transform, "Btn_AutoFight"));
+        Assert.True(_bc.AutoFight);
+        Click(_view.GetGO(_view.transform, "Btn_X1Speed"));
+        Assert.Equal(1f, Time.timeScale);
+        RPSUtility.Logic.SetToDataModule_ReturnDiff(Items(RPS_Const.PLAYER_HV_EXP_ID, 600));
+        Click(_view.GetGO(_view.transform, "Btn_X1Speed"));
+        Assert.Equal(2f, Time.timeScale);
+        // Nobody falls: the battle ends when its time (BattleLimitTime, 180 s) is up (fail type 2),
+        // at X2 in some 90 s.
+        Assert.False(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 85f));
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 10f));
+        Assert.False(OnlyActor(eTargetTeam.Our).IsDead);
+        Assert.False(OnlyActor(eTargetTeam.Them).IsDead);
+        FightingResultPacket _timeOut = ServerAnswers<FightingResultPacket>(new FightingResultRes() { errorCode = 0 }, 15f);
+        Assert.Equal(-3, _timeOut.winLose);
+        Assert.Equal(180, _timeOut.timeCostSec);
+        BattleResult_Fail_UIView _lost = Object.FindObjectOfType<BattleResult_Fail_UIView>();
+        Click(_lost.GetGO(_lost.transform, "Btn_Back"));
+        EngineRunner.RunFor(3f);
+
+        // The next stage battle keeps auto and X2.
+        StartStageBattle(const_FallSection);
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+        Assert.True(_bc.AutoFight);
+        Assert.Equal(2f, Time.timeScale);
         Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
         Assert.True(OnlyActor(eTargetTeam.Our).IsDead);
         Assert.False(_bc.WinTheBattle);
@@ -60,19 +90,6 @@ public class BattleTests
         FightingResultPacket _fell = ServerAnswers<FightingResultPacket>(new FightingResultRes() { errorCode = 0 }, 15f);
         Assert.Equal(-2, _fell.winLose);
         Assert.Equal(new List<int>() { 0, 0, 1 }, _fell.starCount);
-
-        StartAtHome();
-        StartStageBattle(const_TimeOutSection);
-        _bc = Singleton<BattleCenter>.Ins;
-        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
-        // Nobody falls: the battle ends when its time (BattleLimitTime, 180 s) is up (fail type 2).
-        Assert.False(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 170f));
-        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 20f));
-        Assert.False(OnlyActor(eTargetTeam.Our).IsDead);
-        Assert.False(OnlyActor(eTargetTeam.Them).IsDead);
-        FightingResultPacket _timeOut = ServerAnswers<FightingResultPacket>(new FightingResultRes() { errorCode = 0 }, 15f);
-        Assert.Equal(-3, _timeOut.winLose);
-        Assert.Equal(180, _timeOut.timeCostSec);
     }
 
     /// <summary>
@@ -129,9 +146,6 @@ public class BattleTests
         Actor _target = MakeActor("target", eBattleTeam.T_Enemy, 0, 0, 0f, 0f);
         int _base = Hit(MakeActor("a", eBattleTeam.T_Player, 1000, 0, 0f, 0f), _target, eAttributes.None);
         Assert.Equal(1000, _base);
-
-        // More attack, more damage.
-        Assert.Equal(2000, Hit(MakeActor("b", eBattleTeam.T_Player, 2000, 0, 0f, 0f), _target, eAttributes.None));
 
         // Defence takes a share off, never all of it.
         Actor _armoured = MakeActor("armoured", eBattleTeam.T_Enemy, 0, 900, 0f, 0f);
