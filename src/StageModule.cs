@@ -671,6 +671,8 @@ public class StageModule : DataModuleBase
                         Singleton<LoadingViewModule>.Ins.Loading(false);
                         if (iType == BattleResult_UIView.eBattleResultBackType.BackToMap)
                         {
+                            // A win's stars and area progress: the map asks the server for them when it is shown again.
+                            Area_UIView_OB.IsNeedUpdate = iIsWin;
                             Singleton<UIViewMessage>.Ins.SendUIMessageToActiveUI_AsyncOneToOne<CharacterGrowth_Steam_UIView>();
                             Singleton<UIViewMessage>.Ins.SendUIMessageToActiveUI_AsyncOneToOne<SectionReady_OB>(eStageUIMessageType.DesrtoyUIView);
                         }

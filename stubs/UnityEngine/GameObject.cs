@@ -1,8 +1,8 @@
 // Stand-in of the Unity engine: GameObject, a named node of the scene tree holding components.
 // The one deliberate departure from Unity: a blank placeholder (what Resources.Load answers for a
 // missing prefab or art, and every object copied or found from one) makes what a view asks of it:
-// GetComponent<T>() / GetComponentInChildren<T>() add a T when none is there, Transform.Find makes
-// the missing child. Objects that are not placeholders behave as Unity's do.
+// GetComponent<T>() / GetComponentInChildren<T>() add a T when none is there, Transform.Find and
+// Transform.GetChild make the missing child. Objects that are not placeholders behave as Unity's do.
 using System;
 using System.Collections.Generic;
 

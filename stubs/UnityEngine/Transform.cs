@@ -18,7 +18,13 @@ namespace UnityEngine
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform _t = this; while (_t.m_Parent != null) _t = _t.m_Parent; return _t; } }
 		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
+		// on a placeholder the missing children up to the index are made (blank, as Find makes a missing one)
+		public Transform GetChild(int index)
+		{
+			while (gameObject.m_IsPlaceholder && index >= m_Children.Count)
+				new GameObject(gameObject.name + "_" + m_Children.Count, gameObject.m_IsAsset, true) { m_IsPlaceholder = true }.transform.SetParent(this, false);
+			return m_Children[index];
+		}
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }

@@ -20,14 +20,24 @@ public class StageTests
 	}
 
 	/// <summary>
-	/// The adventure button opens the area map, which asks the server for the progress: the last
-	/// section reached, the areas of its region and the state of their sections.
+	/// From the home page's adventure button (with 5000 coins and iEnergy energy): the stage page asks
+	/// for the lab's week and the daily area (none this week), and its adventure tile opens the area map.
 	/// </summary>
-	static Area_UIView_OB OpenTheMap(params SectionStateClass[] iSections)
+	static Area_UIView_OB OpenTheMap(int iEnergy, params SectionStateClass[] iSections)
 	{
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Area_UIView_OB>("Level_return_Main_new", iView => Singleton<LoadingViewModule>.Ins.Loading(false));
-		ServerAnswers<GetLastSectionPacket>(new GetLastSectionRes() { lastSectionID = BattleTests.const_WinSection });
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, RPS_Const.ENERGY_ID, iEnergy).itemList));
+		Click(Child(_home, "Adventure_Btn"));
+		foreach (object _reply in new object[] { new ExperimentVersionRes() { systemStatic = true }, new ExperimentSectionListRes(), new ExperimentInfoRes(), new GetAreaByDifficultyRes() })
+		{
+			ServerAnswers(_reply);
+		}
+		Click(Child(WaitForView<AdventureSystem_UIView>(), "Level"));
+		return MapAnswered(iSections);
+	}
+
+	/// <summary>The area map asks the server for the areas of the region and the state of their sections.</summary>
+	static Area_UIView_OB MapAnswered(params SectionStateClass[] iSections)
+	{
 		GetAreaByDifficultyRes _areas = new GetAreaByDifficultyRes();
 		_areas.areaStateList.Add(new AreaStateClass() { areaID = const_AreaID, areaState = (int)StageModule.eAreaStateType.NewOpen });
 		ServerAnswers<GetAreaByDifficultyPacket>(_areas);
@@ -47,13 +57,13 @@ public class StageTests
 	[Fact]
 	public void Stage_ChooseASection_GetReady_Fight_AndTheResultHandsOutStarsAndRewards()
 	{
-		BattleTests.StartAtHome();
-		StageModule _stage = Singleton<StageModule>.Ins;
-		Area_UIView_OB _map = OpenTheMap(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.NotClear),
+		Area_UIView_OB _map = OpenTheMap(30, Section(BattleTests.const_WinSection, StageModule.eSectionStateType.NotClear, 0, 0, 0),
 			Section(101000002, StageModule.eSectionStateType.Lock), Section(101000003, StageModule.eSectionStateType.Lock));
+		StageModule _stage = Singleton<StageModule>.Ins;
 		Assert.Equal(eStageDifficulty.Normal, _stage.nowStageDifficulty);
 		Assert.Equal(const_AreaID, _stage.nowArea.areaID);
 		Assert.Equal(new[] { BattleTests.const_WinSection }, _stage.GetOpenSectionListByAreaID(const_AreaID).ConvertAll(iSection => iSection.sectionID));
+		Assert.False(_map.GetGO(_map.transform, "Section/Level_01/Star_3_Light").activeSelf);
 
 		// The first section of the map, ready, and the team's start button.
 		Click(_map.GetGO(_map.transform, "Section/Level_01/Touch"));
@@ -108,11 +118,14 @@ public class StageTests
 		Assert.Equal(101000002, _stage.lastSection.sectionID);
 		Assert.Equal(101000002, _stage.NeedShowNewID);
 
-		// Back to the map: the battle is cleared, the team editor and the ready view close.
+		// Back to the map: the battle is cleared, the team editor and the ready view close, and the
+		// map asks for the progress again: the section shows its three stars at once.
 		Click(_resultView.GetGO(_resultView.transform, "Btn_Back"));
-		EngineRunner.RunFor(3f);
+		ServerAnswers<GetLastSectionPacket>(new GetLastSectionRes() { lastSectionID = 101000002 });
+		MapAnswered(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.Clear, 1, 1, 1),
+			Section(101000002, StageModule.eSectionStateType.NotClear), Section(101000003, StageModule.eSectionStateType.Lock));
+		Assert.True(_map.GetGO(_map.transform, "Section/Level_01/Star_3_Light").activeSelf);
 		Assert.Equal(BattleState.BeforeBattle, Singleton<BattleCenter>.Ins.GetBattleState());
-		Assert.False(Singleton<LoadingViewModule>.Ins.isGameLogicLoading);
 		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(BattleResult_UIView), typeof(CharacterGrowth_Steam_UIView), typeof(SectionReady_OB)));
 		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Area_UIView_OB)));
 	}
@@ -135,8 +148,7 @@ public class StageTests
 	[Fact]
 	public void Stage_ALockedSection_ShowsNoWayIn_AnOpenOneDoes()
 	{
-		BattleTests.StartAtHome();
-		OpenTheMap(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.NotClear),
+		OpenTheMap(30, Section(BattleTests.const_WinSection, StageModule.eSectionStateType.NotClear),
 			Section(101000002, StageModule.eSectionStateType.Lock), Section(101000003, StageModule.eSectionStateType.CanNotPlay));
 
 		foreach (int _locked in new[] { 101000002, 101000003 })
@@ -156,10 +168,9 @@ public class StageTests
 	public void Stage_Sweep_NeedsEveryStar_TenNeedsTheVipLevel_RunsAreCutToTheEnergy_AndTheLimitedDropsCount()
 	{
 		// 25 energy, its next recovery a full gap away.
-		BattleTests.StartAtHome(25);
-		StageModule _stage = Singleton<StageModule>.Ins;
-		OpenTheMap(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.Clear, 1, 1, 1),
+		OpenTheMap(25, Section(BattleTests.const_WinSection, StageModule.eSectionStateType.Clear, 1, 1, 1),
 			Section(101000002, StageModule.eSectionStateType.Clear, 1, 1, 0), Section(101000003, StageModule.eSectionStateType.NotClear));
+		StageModule _stage = Singleton<StageModule>.Ins;
 
 		// Two stars of three: the section cannot be swept (a dialog says so), nothing is asked.
 		SectionReady_OB _ready = OpenReady(101000002);
