@@ -7,6 +7,7 @@ using RPSUtility;
 
 public class ActorController : DataModuleBase
 {
+    public static ActorController Ins { get { return Singleton<ActorController>.Ins; } }
     public bool mIsInitFinish = false;
     private int mFinishCount = 0;
     private int mNeedFinishCount = 0;

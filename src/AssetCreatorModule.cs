@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 public sealed class AssetCreatorModule : DataModuleBase
 {
+    public static AssetCreatorModule Ins { get { return Singleton<AssetCreatorModule>.Ins; } }
     /// <summary>
     /// Keyed by bundle name plus the fixed key "AssetBundleManifest"; each value is a loaded
     /// AssetBundle that stays open until UnLoad_Bundle runs.

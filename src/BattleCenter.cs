@@ -17,6 +17,7 @@ using Random = UnityEngine.Random;
 /// </summary>
 public class BattleCenter : DataModuleBase
 {
+    public static BattleCenter Ins { get { return Singleton<BattleCenter>.Ins; } }
     /// <summary>
     /// 戰鬥UI的類型
     /// </summary>

@@ -238,7 +238,7 @@ public class SkillCheck : MonoBehaviour
     /// <param name="iFlyingHit"></param>
     public void InitFlyingVfx(Actor iTarget, int iFlyingSpeed, string iFlyingHit = "-1")
     {
-        mDestroyFlyTime = Singleton<BattleCenter>.Ins.GetBattleSettingValue(eBattleSettingsData.FlyTimeToDestroy) / 1000f;
+        mDestroyFlyTime = BattleCenter.Ins.GetBattleSettingValue(eBattleSettingsData.FlyTimeToDestroy) / 1000f;
         mDecideTarget = SkillEnum.eDecideTarget.flying;
         mIsDoFly = false;
         InitEffectTarget(iTarget);
@@ -256,7 +256,7 @@ public class SkillCheck : MonoBehaviour
     /// <param name="iFlyingHit"></param>
     public void InitFlyingVfxThrough(Actor iTarget, int iFlyingSpeed, string iFlyingHit = "-1")
     {
-        mDestroyFlyTime = Singleton<BattleCenter>.Ins.GetBattleSettingValue(eBattleSettingsData.FlyTimeToDestroy) / 1000f;
+        mDestroyFlyTime = BattleCenter.Ins.GetBattleSettingValue(eBattleSettingsData.FlyTimeToDestroy) / 1000f;
         mDecideTarget = SkillEnum.eDecideTarget.through;
         mIsDoThrough = new Dictionary<Actor, bool>();
         InitEffectTarget(iTarget);
@@ -434,7 +434,7 @@ public class SkillCheck : MonoBehaviour
                 }
                 else
                 {
-                    tmpTargets = Singleton<SkillTargetSelectManager>.Ins.SelectTargets(m_holder, m_SkillEffectsData[i].GetTargetTeam(), SkillEnum.eTargetType.All, 0);
+                    tmpTargets = SkillTargetSelectManager.Ins.SelectTargets(m_holder, m_SkillEffectsData[i].GetTargetTeam(), SkillEnum.eTargetType.All, 0);
                 }
 
                 if (!effectTartget.ContainsKey(i))
@@ -456,7 +456,7 @@ public class SkillCheck : MonoBehaviour
             {
                 // In the rebound path every effect targets the whole team with Normal selection,
                 // so the original cap and mode are ignored.
-                tmpTargets = Singleton<SkillTargetSelectManager>.Ins.SelectTargets(m_holder, m_SkillEffectsData[i].GetTargetTeam(), SkillEnum.eTargetType.All, 0);
+                tmpTargets = SkillTargetSelectManager.Ins.SelectTargets(m_holder, m_SkillEffectsData[i].GetTargetTeam(), SkillEnum.eTargetType.All, 0);
 
                 if (!effectTartget.ContainsKey(i))
                 {
@@ -517,11 +517,11 @@ public class SkillCheck : MonoBehaviour
         if (!hit)
         {
             mIsDoFly = true;
-            if (Singleton<BattleCenter>.Ins.IsLoadBattleUI)
+            if (BattleCenter.Ins.IsLoadBattleUI)
             {
-                Singleton<BattleCenter>.Ins.SendMsgToUI(eBattleShowEventType.Number, FlyingVfxTarget, BattleNumberType.Miss, string.Empty);
+                BattleCenter.Ins.SendMsgToUI(eBattleShowEventType.Number, FlyingVfxTarget, BattleNumberType.Miss, string.Empty);
             }
-            Singleton<ActorController>.Ins.CheckHasMissEffect(m_holder, FlyingVfxTarget);
+            ActorController.Ins.CheckHasMissEffect(m_holder, FlyingVfxTarget);
 
             if (this.gameObject != null)
             {
@@ -578,11 +578,11 @@ public class SkillCheck : MonoBehaviour
 
             if (!hit)
             {
-                if (Singleton<BattleCenter>.Ins.IsLoadBattleUI)
+                if (BattleCenter.Ins.IsLoadBattleUI)
                 {
-                    Singleton<BattleCenter>.Ins.SendMsgToUI(eBattleShowEventType.Number, FlyingVfxTarget, BattleNumberType.Miss, string.Empty);
+                    BattleCenter.Ins.SendMsgToUI(eBattleShowEventType.Number, FlyingVfxTarget, BattleNumberType.Miss, string.Empty);
                 }
-                Singleton<ActorController>.Ins.CheckHasMissEffect(m_holder, tmpActors[i]);
+                ActorController.Ins.CheckHasMissEffect(m_holder, tmpActors[i]);
                 // A miss ends the whole pass for this frame, so the remaining actors in range wait
                 // for the next frame.
                 return;
@@ -732,11 +732,11 @@ public class SkillCheck : MonoBehaviour
 
                     if (!mLastHitRecord[tmpTargets[i]])
                     {
-                        if (Singleton<BattleCenter>.Ins.IsLoadBattleUI)
+                        if (BattleCenter.Ins.IsLoadBattleUI)
                         {
-                            Singleton<BattleCenter>.Ins.SendMsgToUI(eBattleShowEventType.Number, tmpTargets[i], BattleNumberType.Miss, string.Empty);
+                            BattleCenter.Ins.SendMsgToUI(eBattleShowEventType.Number, tmpTargets[i], BattleNumberType.Miss, string.Empty);
                         }
-                        Singleton<ActorController>.Ins.CheckHasMissEffect(m_holder, tmpTargets[i]);
+                        ActorController.Ins.CheckHasMissEffect(m_holder, tmpTargets[i]);
                         continue;
                     }
                 }
@@ -803,7 +803,7 @@ public class SkillCheck : MonoBehaviour
         {
             tmpPos = iActor.gameObject.transform.position;
         }
-        UnityEngine.Object tmpObj = Singleton<BattleCenter>.Ins.InstantiateObj(Singleton<AssetCreatorModule>.Ins.LoadForBattle(m_AfterHitEffect), tmpPos, Quaternion.identity);
+        UnityEngine.Object tmpObj = BattleCenter.Ins.InstantiateObj(AssetCreatorModule.Ins.LoadForBattle(m_AfterHitEffect), tmpPos, Quaternion.identity);
 
         if (tmpObj == null)
         {
@@ -812,9 +812,9 @@ public class SkillCheck : MonoBehaviour
         }
         GameObject tmpSkillObj = null;
         tmpSkillObj = tmpObj as GameObject;
-        if (Singleton<BattleCenter>.Ins.BattleResRoot != null)
+        if (BattleCenter.Ins.BattleResRoot != null)
         {
-            tmpSkillObj.transform.parent = Singleton<BattleCenter>.Ins.BattleResRoot;
+            tmpSkillObj.transform.parent = BattleCenter.Ins.BattleResRoot;
         }
         else
         {
@@ -963,7 +963,7 @@ public class SkillCheck : MonoBehaviour
     {
         // Tutorial-special holders always hit. After that, mSureHit takes precedence over
         // mSureDodge, and only then does the real roll happen.
-        if (Singleton<BattleCenter>.Ins.IsSpecialActorForTutorial(iFrom))
+        if (BattleCenter.Ins.IsSpecialActorForTutorial(iFrom))
         {
             return true;
         }
@@ -975,7 +975,7 @@ public class SkillCheck : MonoBehaviour
         {
             return false;
         }
-        return Singleton<ActorController>.Ins.GetBase_HitAndDDdg(iFrom, iTarget);
+        return ActorController.Ins.GetBase_HitAndDDdg(iFrom, iTarget);
     }
     /// <summary>
     /// 效果執行前觸發
@@ -989,14 +989,14 @@ public class SkillCheck : MonoBehaviour
         }
         // Effects apply only while fighting or changing area, except for T_HidenNpc holders, which
         // apply in any state.
-        if ((Singleton<BattleCenter>.Ins.GetBattleState() != BattleState.Fighting
-         && Singleton<BattleCenter>.Ins.GetBattleState() != BattleState.ChangeArea) && m_holder.actorData.TeamType != eBattleTeam.T_HidenNpc)
+        if ((BattleCenter.Ins.GetBattleState() != BattleState.Fighting
+         && BattleCenter.Ins.GetBattleState() != BattleState.ChangeArea) && m_holder.actorData.TeamType != eBattleTeam.T_HidenNpc)
         {
             return;
         }
 
         bool tmpIsIn = false;
-        if (Singleton<BattleCenter>.Ins.IsSpecialActorForTutorial(m_holder))
+        if (BattleCenter.Ins.IsSpecialActorForTutorial(m_holder))
         {
             tmpIsIn = true;
             // A tutorial-special holder also forces mSureHit for every later SetEffect call from
@@ -1005,7 +1005,7 @@ public class SkillCheck : MonoBehaviour
         }
         else
         {
-            tmpIsIn = Singleton<SkillEffectManager>.Ins.GetIsInChance(m_SkillEffectsData[m_effectIndex], iTarget);
+            tmpIsIn = SkillEffectManager.Ins.GetIsInChance(m_SkillEffectsData[m_effectIndex], iTarget);
         }
 
         if (tmpIsIn)
@@ -1051,7 +1051,7 @@ public class SkillCheck : MonoBehaviour
                 }
                 else
                 {
-                    tmpVfx_Hurt = Singleton<BattleCenter>.Ins.InstantiateObj(Singleton<AssetCreatorModule>.Ins.LoadForBattle(m_hurtVfxName), tmpBoin.position, tmpBoin.rotation) as GameObject;
+                    tmpVfx_Hurt = BattleCenter.Ins.InstantiateObj(AssetCreatorModule.Ins.LoadForBattle(m_hurtVfxName), tmpBoin.position, tmpBoin.rotation) as GameObject;
                 }
 
 
@@ -1080,7 +1080,7 @@ public class SkillCheck : MonoBehaviour
 
             // This instance's hash code is passed so SkillEffectManager can tell apart effects
             // from different SkillCheck objects.
-            Singleton<SkillEffectManager>.Ins.SetEffect(m_holder, iTarget, m_SkillEffectsData[m_effectIndex], m_SkillType, mSureHit, mSureDodge, mSureCrit, mSureBlk, this.GetHashCode());
+            SkillEffectManager.Ins.SetEffect(m_holder, iTarget, m_SkillEffectsData[m_effectIndex], m_SkillType, mSureHit, mSureDodge, mSureCrit, mSureBlk, this.GetHashCode());
         }
     }
 

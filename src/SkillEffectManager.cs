@@ -5,6 +5,7 @@ using UnityEngine;
 
 public class SkillEffectManager : DataModuleBase
 {
+	public static SkillEffectManager Ins { get { return Singleton<SkillEffectManager>.Ins; } }
 	private float NowTime;
 	private float mNextUIRefreshTime;
 

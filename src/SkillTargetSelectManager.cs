@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 public class SkillTargetSelectManager : DataModuleBase
 {
+    public static SkillTargetSelectManager Ins { get { return Singleton<SkillTargetSelectManager>.Ins; } }
     public override void OnDataModuleMessage(params object[] iObjects)
     {
     }

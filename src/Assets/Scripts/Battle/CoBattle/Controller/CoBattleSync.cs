@@ -154,7 +154,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller
             var team = (eBattleTeam)json.GetLong();
             long mana = json.GetLong();
             long timetag = json.GetLong();
-            Singleton<ActorController>.Ins.SetMana(team, (int)mana);
+            ActorController.Ins.SetMana(team, (int)mana);
         }
         #endregion
         #region Interface

@@ -33,10 +33,10 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         public override void OnEnter(FSMState<CoBattleController> preState, object message = null)
         {
             loadStep = 0;
-            actorController = Singleton<ActorController>.Ins;
+            actorController = ActorController.Ins;
 
             //關閉城鎮首頁 家具與角色
-            Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.SetActive(false);
+            UIPreferecneModule.Ins.CurrentHomeBGScene.SetActive(false);
 
 
             InitBossData();
@@ -45,7 +45,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
 
         private void InitBossData()
         {
-            SettingsModule sm = Singleton<SettingsModule>.Ins;
+            SettingsModule sm = SettingsModule.Ins;
             this.worldBossG = sm.GetSettingsObj_ByPrimaryKey<WorldBossGroupData>(ExcelEnum.WorldBossGroupData.bossGroupID, 684000001);
             this.worldBossData = sm.GetSettingsObj_ByPrimaryKey<WorldBossData>(ExcelEnum.WorldBossData.bossID, 688000001);
             // Only the first buff entry for this key is used; an empty list would throw here.

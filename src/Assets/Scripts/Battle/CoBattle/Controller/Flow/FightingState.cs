@@ -17,7 +17,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         ActorController ac;
         public override void OnEnter(FSMState<CoBattleController> preState, object message = null)
         {
-            ac = Singleton<ActorController>.Ins;
+            ac = ActorController.Ins;
         }
 
         public override void Update()
