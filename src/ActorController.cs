@@ -1580,7 +1580,7 @@ public class ActorController : DataModuleBase
             }
         }
     }
-    private void AddCoFight_Actors(Actor iActor)
+    public void AddCoFight_Actors(Actor iActor)
     {
         if(iActor == null)
         {

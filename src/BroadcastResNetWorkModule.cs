@@ -535,6 +535,9 @@ public class BroadcastResNetWorkModule : DataModuleBase
                     Singleton<UIViewMessage>.Ins.SendUIMessageToActiveUI_AsyncOneToOne<Alliance_MainUI>(_eState);
                 break;
 
+            case ePacketFormat_RPS.CobattleDataBC:
+                // Handed on to the co-battle below.
+                break;
             default:
                 // Unknown packet IDs are logged but still fall through to the co-battle forwarding
                 // below.

@@ -70,6 +70,9 @@ public class RoomInCameraCtrl : MonoBehaviour
             case eBattleType.YiMoBattle:
                 _creator.CreateUI_OnStack<Battle_YimoUIView>(BattleCenter.YimoBattle_UI, BattleViewOpened);
                 break;
+            case eBattleType.CoBattle:
+                _creator.CreateUI_OnStack<Battle_CoBattleUIView>(BattleCenter.CoBattle_UI, BattleViewOpened);
+                break;
             default:
                 Singleton<LoadingViewModule>.Ins.Loading(false);
                 break;

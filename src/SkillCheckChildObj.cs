@@ -55,16 +55,15 @@ public class SkillCheckChildObj : MonoBehaviour
     public Actor[] GetInRangeActors(Actor iHolder, bool iSortByDistance = true)
     {
         List<Actor> _result = new List<Actor>();
-        Actor[] _all = Singleton<ActorController>.Ins.GetAllActor();
-        if (_all != null)
+        // The bodies the area meets are every actor's body (ActorDMGTrigger), as the physics
+        // triggers find them, whoever made the actor.
+        foreach (ActorDMGTrigger _body in FindObjectsOfType<ActorDMGTrigger>())
         {
-            foreach (Actor _actor in _all)
+            Actor _actor = _body.Owner;
+            if (_actor == null || _actor == iHolder || _actor.IsDead || _actor.actorData == null) continue;
+            if (IsInRange(_actor))
             {
-                if (_actor == null || _actor == iHolder || _actor.IsDead || _actor.actorData == null) continue;
-                if (IsInRange(_actor))
-                {
-                    _result.Add(_actor);
-                }
+                _result.Add(_actor);
             }
         }
         if (iSortByDistance)

@@ -345,6 +345,7 @@ namespace com.teldatia.game.protobuf
         BC_CoFightAllStatusBC = 94002,
         BC_CoFightUseSkillBC = 94004,
         BC_CoFightCanUseSkillBC = 94006,
+        CobattleDataBC = 94008,
         BC_AchievementSystemDoneBC = 98002,
         BC_Alliance = 98004,
         BC_BBQ_FriendCount = 98006,

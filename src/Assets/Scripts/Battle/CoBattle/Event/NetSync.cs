@@ -6,24 +6,15 @@ namespace Assets.Scripts.Battle.CoBattle.Event
 {
     /// <summary>
     /// Base of the components that keep a co-battle in step between party members: each one
-    /// has a sync ID (partyIndex; the local player's seat unless the loader gives one), is local
-    /// when this client drives it, sends its
-    /// commands with the values it gathered in table through NetController, and gets every
-    /// command of the party in OnNotification.
+    /// has a sync ID (partyIndex; the local player's seat when it sends, unless the loader gives
+    /// one), is local when this client drives it, sends its commands with the values it gathered
+    /// in table through NetController, and gets every command of the party in OnNotification.
     /// </summary>
     public abstract class NetSync : BaseComponet
     {
         public int partyIndex = -1;
         public bool local = true;
         protected ActionModel table = new ActionModel();
-
-        protected virtual void Start()
-        {
-            if (partyIndex < 0)
-            {
-                partyIndex = CoBattleModel.Ins.partyIndex;
-            }
-        }
 
         /// <summary>True when this client drives the object.</summary>
         public bool IsLocal()
@@ -38,7 +29,7 @@ namespace Assets.Scripts.Battle.CoBattle.Event
 
         protected void SendCommand(int iCommand, ActionModel iTable)
         {
-            NetController.Ins.SendCommand(iCommand, partyIndex, iTable);
+            NetController.Ins.SendCommand(iCommand, partyIndex < 0 ? CoBattleModel.Ins.partyIndex : partyIndex, iTable);
             iTable.Clear();
         }
 

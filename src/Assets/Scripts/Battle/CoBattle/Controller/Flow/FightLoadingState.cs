@@ -73,9 +73,9 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
 
             RoleMain[] roleMains = new RoleMain[0];
             var roleMainsByOpponent = new Dictionary<byte, RoleMain[]>();
-            // Starts the global battle with an empty player team and no opponents; the boss and
-            // party actors are created later by this state.
-            Singleton<BattleCenter>.Ins.LoadGlobal_Battle(-1, this.worldBossG, this.worldBossData.bossID, -1, roleMains, roleMainsByOpponent, null, null);
+            // Starts the co-battle (its map and its view) with an empty player team and no
+            // opponents; the boss and party actors are created later by this state.
+            Singleton<BattleCenter>.Ins.LoadCo_Battle(this.worldBossG, this.worldBossData.bossID, -1, roleMains, roleMainsByOpponent, null, null);
             Singleton<BattleCenter>.Ins.isCobattle = true;
         }
 
@@ -145,6 +145,11 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
                     {
                         bool action = CoBattleModel.Ins.partyIndex == index;
                         actors[j].action = action;
+                        if (action)
+                        {
+                            // This client's own actors are the co-battle's "our" team.
+                            actorController.AddCoFight_Actors(actors[j]);
+                        }
 
                         ActorSync syc = actors[j].GetComponent<ActorSync>();
                         // Gives each member a unique network ID; for example party 2, slot 3 gives
@@ -269,12 +274,11 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
             {
                 if (actorController.actor_Enemy.Keys.Count > 0)
                 {
-                    // The fight UI is found by its instantiated name, so renaming the prefab or
-                    // changing its order stalls this step.
-                    GameObject global_Battle = GameObject.Find("Battle_Global_Fight(Clone)_Order200");
+                    // The fight UI is found by its name (its asset ID); it builds itself when it
+                    // starts.
+                    GameObject global_Battle = GameObject.Find(BattleCenter.CoBattle_UI);
                     if (global_Battle != null)
                     {
-                        global_Battle.GetComponent<Battle_Global_UIVIew_CBT2>().InitBase();
                         controller.fsm.PerformTransition(toFighting);
                     }
                 }
