@@ -55,8 +55,8 @@ public class SkillCheckChildObj : MonoBehaviour
     public Actor[] GetInRangeActors(Actor iHolder, bool iSortByDistance = true)
     {
         List<Actor> _result = new List<Actor>();
-        // The bodies the area meets are every actor's body (ActorDMGTrigger), as the physics
-        // triggers find them, whoever made the actor.
+        // The area meets every actor's body (its ActorDMGTrigger), as Unity's triggers do,
+        // whoever made the actor (the co-battle makes its own).
         foreach (ActorDMGTrigger _body in FindObjectsOfType<ActorDMGTrigger>())
         {
             Actor _actor = _body.Owner;
