@@ -7,6 +7,7 @@ using RPSUtility;
 
 public class ActorController : DataModuleBase
 {
+    public static ActorController Ins { get { return Singleton<ActorController>.Ins; } }
     public bool mIsInitFinish = false;
     private int mFinishCount = 0;
     private int mNeedFinishCount = 0;
@@ -1579,7 +1580,7 @@ public class ActorController : DataModuleBase
             }
         }
     }
-    private void AddCoFight_Actors(Actor iActor)
+    public void AddCoFight_Actors(Actor iActor)
     {
         if(iActor == null)
         {

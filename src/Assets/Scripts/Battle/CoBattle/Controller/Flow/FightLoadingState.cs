@@ -33,10 +33,10 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         public override void OnEnter(FSMState<CoBattleController> preState, object message = null)
         {
             loadStep = 0;
-            actorController = Singleton<ActorController>.Ins;
+            actorController = ActorController.Ins;
 
             //關閉城鎮首頁 家具與角色
-            Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.SetActive(false);
+            UIPreferecneModule.Ins.CurrentHomeBGScene.SetActive(false);
 
 
             InitBossData();
@@ -45,7 +45,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
 
         private void InitBossData()
         {
-            SettingsModule sm = Singleton<SettingsModule>.Ins;
+            SettingsModule sm = SettingsModule.Ins;
             this.worldBossG = sm.GetSettingsObj_ByPrimaryKey<WorldBossGroupData>(ExcelEnum.WorldBossGroupData.bossGroupID, 684000001);
             this.worldBossData = sm.GetSettingsObj_ByPrimaryKey<WorldBossData>(ExcelEnum.WorldBossData.bossID, 688000001);
             // Only the first buff entry for this key is used; an empty list would throw here.
@@ -73,9 +73,9 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
 
             RoleMain[] roleMains = new RoleMain[0];
             var roleMainsByOpponent = new Dictionary<byte, RoleMain[]>();
-            // Starts the global battle with an empty player team and no opponents; the boss and
-            // party actors are created later by this state.
-            Singleton<BattleCenter>.Ins.LoadGlobal_Battle(-1, this.worldBossG, this.worldBossData.bossID, -1, roleMains, roleMainsByOpponent, null, null);
+            // Starts the co-battle (its map and its view) with an empty player team and no
+            // opponents; the boss and party actors are created later by this state.
+            Singleton<BattleCenter>.Ins.LoadCo_Battle(this.worldBossG, this.worldBossData.bossID, -1, roleMains, roleMainsByOpponent, null, null);
             Singleton<BattleCenter>.Ins.isCobattle = true;
         }
 
@@ -145,6 +145,11 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
                     {
                         bool action = CoBattleModel.Ins.partyIndex == index;
                         actors[j].action = action;
+                        if (action)
+                        {
+                            // This client's own actors are the co-battle's "our" team.
+                            actorController.AddCoFight_Actors(actors[j]);
+                        }
 
                         ActorSync syc = actors[j].GetComponent<ActorSync>();
                         // Gives each member a unique network ID; for example party 2, slot 3 gives
@@ -269,12 +274,11 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
             {
                 if (actorController.actor_Enemy.Keys.Count > 0)
                 {
-                    // The fight UI is found by its instantiated name, so renaming the prefab or
-                    // changing its order stalls this step.
-                    GameObject global_Battle = GameObject.Find("Battle_Global_Fight(Clone)_Order200");
+                    // The fight UI is found by its name (its asset ID); it builds itself when it
+                    // starts.
+                    GameObject global_Battle = GameObject.Find(BattleCenter.CoBattle_UI);
                     if (global_Battle != null)
                     {
-                        global_Battle.GetComponent<Battle_Global_UIVIew_CBT2>().InitBase();
                         controller.fsm.PerformTransition(toFighting);
                     }
                 }
