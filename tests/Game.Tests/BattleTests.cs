@@ -23,7 +23,7 @@ public class BattleTests
     /// with the parts of the home that the flow leans on as Home_UIView makes them (the bar, the
     /// home scene).
     /// </summary>
-    static void StartAtHome()
+    public static void StartAtHome()
     {
         GameStart.LogIn(iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, RPS_Const.ENERGY_ID, 30).itemList));
         OpenHomeBar();

@@ -126,8 +126,10 @@ public class CoBattleTests
 		Assert.True(RunUntil(() => IsIn<FightLoadingState>(), 10f));
 		Assert.Equal(130000609, CoBattleModel.Ins.playerList[0].team[0].RoleMainID);
 
-		// The co-battle's view: auto fight, the speed steps and the chat faces.
+		// The co-battle's view: auto fight, the speed steps (X2 from VIP 1: 600 VIP exp is VIP 2) and
+		// the chat faces.
 		Assert.True(RunUntil(() => IsIn<FightingState>(), 30f));
+		RPSUtility.Logic.SetToDataModule_ReturnDiff(Items(RPS_Const.PLAYER_HV_EXP_ID, 600));
 		Battle_CoBattleUIView _view = UnityEngine.Object.FindObjectOfType<Battle_CoBattleUIView>();
 		Assert.True(RunUntil(() => Array.Exists(_view.GetComponentsInChildren<BtnClickEvent>(true), iButton => iButton.name == "Btn_AutoFight"), 5f));
 		Click(Child(_view, "Btn_AutoFight"));
