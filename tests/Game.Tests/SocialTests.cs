@@ -13,19 +13,22 @@ using static GameStart;
 
 public class SocialTests
 {
+	/// <summary>The arena's defence team (PVE6) and Wu Dou's in the login reply.</summary>
+	static void ArenaTeams(LoginRes iLogin)
+	{
+		foreach (TeamType _team in new[] { TeamType.PVE6, TeamType.WuDouPVP })
+		{
+			iLogin.teamInitClass.Add(new TeamClass() { teamID = (int)_team, teamUse = 0, rolesSid = new List<int>() { const_AriaSid, -1, -1, -1, -1 } });
+		}
+	}
+
 	/// <summary>
-	/// Logs in (GameStart.LogIn) with the arena's defence team (PVE6) and Wu Dou's, after the account
-	/// login that answered the server list.
+	/// Logs in (GameStart.LogIn) with the arena's teams, after the account login that answered the
+	/// server list.
 	/// </summary>
 	public SocialTests()
 	{
-		GameStart.LogIn(iLogin =>
-		{
-			foreach (TeamType _team in new[] { TeamType.PVE6, TeamType.WuDouPVP })
-			{
-				iLogin.teamInitClass.Add(new TeamClass() { teamID = (int)_team, teamUse = 0, rolesSid = new List<int>() { const_AriaSid, -1, -1, -1, -1 } });
-			}
-		});
+		GameStart.LogIn(ArenaTeams);
 		AccountClientInfoLoginRes _account = new AccountClientInfoLoginRes();
 		_account.allServerList.Add(new ServerListClass { serverID = 1, serverName = "S1" });
 		Singleton<AccountModule>.Ins.Set_LastRes_AccountClientInfoLoginRes(_account);
@@ -485,21 +488,41 @@ public class SocialTests
 
 	#region PvP
 	/// <summary>
-	/// Opens the coliseum as the home view does and answers its counts.
+	/// The home page's coliseum button (logged in from the login page with the arena's teams, unless
+	/// the home is up) opens the coliseum, which asks for its counts.
 	/// </summary>
 	static Coliseum_UIView OpenColiseum()
 	{
-		OpenGlobalUI();
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Coliseum_UIView>("Fight_Main", (Coliseum_UIView iColiseum) => Singleton<LoadingViewModule>.Ins.Loading());
-		Coliseum_UIView _coliseum = FindView<Coliseum_UIView>();
-		ServerAnswers(new ColiseumCountRes { pvp_Count = 0, wudou_Count = 0 });
-		return _coliseum;
+		Home_UIView _home = UnityEngine.Object.FindObjectOfType<Home_UIView>() ?? LogInFromTheLoginPage(null, null, ArenaTeams);
+		Click(Child(_home, "Fight_Btn"));
+		ServerAnswers<ColiseumCountPacket>(new ColiseumCountRes());
+		return FindView<Coliseum_UIView>();
 	}
 
+	/// <summary>Bern, who falls to Aria.</summary>
 	static RoleClass Opponent()
 	{
-		return new RoleClass { roleSid = 9001, roleID = 130000001, roleStar = 1, skillsLV = new SkillClass() };
+		return new RoleClass { roleSid = 9001, roleID = 130000011, roleStar = 1, skillsLV = new SkillClass() };
+	}
+
+	/// <summary>
+	/// The team screen of a challenge: its start (paid, no free challenge left) asks for the fight,
+	/// the server answers iChallenge, and the battle with the opponent's team runs until Bern falls.
+	/// Returns the challenge sent.
+	/// </summary>
+	static TPacket FightFromTheTeamScreen<TPacket>(object iChallenge) where TPacket : class
+	{
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(CharacterGrowth_Steam_UIView)), 10f));
+		EngineRunner.RunFor(1f);
+		Click(Child(FindView<CharacterGrowth_Steam_UIView>(), "PVP_Money_Btn"));
+		TPacket _sent = ServerAnswers<TPacket>(iChallenge);
+		BattleCenter _bc = Singleton<BattleCenter>.Ins;
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Battle_PVPUIView)));
+		Assert.Equal(130000011, BattleTests.OnlyActor(eTargetTeam.Them).memberData.RoleMain.RoleMainID);
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
+		Assert.True(_bc.WinTheBattle);
+		return _sent;
 	}
 
 	static string[] Texts(GameObject iRoot, string iName)
@@ -531,22 +554,20 @@ public class SocialTests
 		Global_MainUI_BattleReport _reportView = FindView<Global_MainUI_BattleReport>();
 		Assert.Equal(new[] { "P8", "P9" }, Texts(_reportView.gameObject, "ReportName_Text"));
 
-		// The challenge pays with diamonds and gets the opponent's team and the fight's token.
+		// The challenge from the team screen pays with diamonds, gets the opponent's team and the
+		// fight's token, and fights.
 		AddItem(RPS_Const.DIAMOND_ID, 100);
-		RoleMain[] _opponents = null;
-		Singleton<PvPNetWorkModule>.Ins.Request_Challenge((bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) => _opponents = iOpponentTeam);
+		Click(Child(_pvp, "Btn_Challenge"));
 		PvPChallengeRes _challenge = new PvPChallengeRes { errorCode = 0, remainCount = 0, token = 77 };
 		_challenge.costList.Add(Items(RPS_Const.DIAMOND_ID, 50));
 		_challenge.opponentTeam.Add(Opponent());
-		ServerAnswers(_challenge);
-		Assert.Equal(new[] { 130000001 }, _opponents.Select(x => x.RoleMainID));
+		FightFromTheTeamScreen<PvPChallengePacket>(_challenge);
 		Assert.Equal(50, Amount(RPS_Const.DIAMOND_ID));
 
 		// The won fight's result goes with that token, and the result shows the win's score.
-		Singleton<BattleResultModule>.Ins.SetBattleResulData_PVP(true);
-		Assert.Equal(77, Sent<PvPChallengeScorePacket>().fightToken);
-		Assert.Equal(1, Sent<PvPChallengeScorePacket>().winLose);
-		ServerAnswers(new PvPChallengeScoreRes { errorCode = 0 });
+		PvPChallengeScorePacket _score = ServerAnswers<PvPChallengeScorePacket>(new PvPChallengeScoreRes { errorCode = 0 }, 15f);
+		Assert.Equal(77, _score.fightToken);
+		Assert.Equal(1, _score.winLose);
 		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
 		Assert.Equal("30", Child(_result, "Text_Score").GetComponent<Text>().text);
 	}
@@ -600,17 +621,13 @@ public class SocialTests
 		Assert.Equal(new[] { "P31", "P32" }, Texts(_bonus.gameObject, "PlayerName_Text"));
 		Assert.Equal(new[] { "1", "2~10" }, Texts(_bonus.gameObject, "Text_Rank"));
 
-		// A challenge of the player ranked 7, won: the result shows the new rank and the climb.
-		WuDouPvPNetWorkModule.ChallengePlayer _target = Singleton<WuDouPvPNetWorkModule>.Ins.GetLzt_ChallengePlayer()[0];
-		Singleton<WuDouPvPNetWorkModule>.Ins.Request_Challenge(_target, (bool iIsSuccess, int iToken, RoleMain[] iOpponentTeam) => { });
-		Assert.Equal(41, Sent<WuDouChallengePacket>().targetPlayerID);
+		// A challenge of the player ranked 7 from the team screen, won: the result shows the new
+		// rank and the climb.
+		Click(Child(_stage.transform, "Btn_Challenge"));
 		WuDouChallengeRes _challenge = new WuDouChallengeRes { errorCode = 0, token = 88 };
 		_challenge.opponentTeam.Add(Opponent());
-		ServerAnswers(_challenge);
-		Singleton<BattleResultModule>.Ins.SetBattleResulData_WuDouPVP(true);
-		EngineRunner.RunFor(0.2f);
-		Assert.Equal(88, Sent<WuDouResultPacket>().fightToken);
-		ServerAnswers(new WuDouResultRes { errorCode = 0, myRank = 7 });
+		Assert.Equal(41, FightFromTheTeamScreen<WuDouChallengePacket>(_challenge).targetPlayerID);
+		Assert.Equal(88, ServerAnswers<WuDouResultPacket>(new WuDouResultRes { errorCode = 0, myRank = 7 }, 15f).fightToken);
 		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
 		Assert.Equal("7", Child(_result, "Text_Rank").GetComponent<Text>().text);
 		Assert.Equal("+1", Child(_result, "Text_RankDiff").GetComponent<Text>().text);
@@ -843,46 +860,72 @@ public class SocialTests
 	#endregion
 
 	#region Experiment
-	/// <summary>The experiment's state: section 101, one reset left, my role 1001 at iHpRate.</summary>
-	static void ExperimentState(int iHpRate)
+	/// <summary>The lab's progress: section 701 with one try left, iMine my team's kept HP, no enemy HP kept.</summary>
+	static ExperimentInfoRes ExperimentState(ExperimentTeamHpClass iMine)
 	{
-		ExperimentTeamHpClass _mine = new ExperimentTeamHpClass();
-		_mine.key.Add(1001);
-		_mine.hpRate.Add(iHpRate);
-		Singleton<ExperimentModule>.Ins.SendExperimentInfoPacket(() => { });
-		ServerAnswers(new ExperimentInfoRes { errorCode = 0, nowSectionID = 101, resetCount = 1, enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = _mine });
+		return new ExperimentInfoRes { errorCode = 0, nowSectionID = 701, resetCount = 1, enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = iMine };
 	}
 
-	static Experiment_Editor_UIView OpenExperimentEditor()
+	/// <summary>The lab view's challenge opens the team editor.</summary>
+	static Experiment_Editor_UIView OpenExperimentEditor(Experiment_Main_UIView iMain)
 	{
-		Experiment_Editor_UIView _editor = null;
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Experiment_Editor_UIView>("Experiment_Editor", (Experiment_Editor_UIView iUIView) =>
-		{
-			Singleton<LoadingViewModule>.Ins.Loading(false);
-			_editor = iUIView;
-		}, eEditTeamType.Experiment);
-		WaitFor(() => _editor != null);
-		return _editor;
+		Click(Child(iMain, "Btn_Challenge"));
+		WaitFor(() => IsOnTop(typeof(Experiment_Editor_UIView)));
+		return FindView<Experiment_Editor_UIView>();
 	}
 
 	[Fact]
-	public void Experiment_TheTeamLeavesOutTheFallen_AndTheFightIsAskedWithTheTeam()
+	public void Experiment_FromTheStagePage_TheTeamLeavesOutTheFallen_AndTheFightReachesItsResult()
 	{
-		OpenGlobalUI();
-		// My only role fell in the last fight: the team starts empty and cannot fight.
-		ExperimentState(0);
-		Experiment_Editor_UIView _editor = OpenExperimentEditor();
+		// The home's adventure button asks for the lab's version, the week's sections, the progress
+		// (my only role fell in the last fight) and the day's area, and opens the stage page; its
+		// lab opens the lab's view.
+		ExperimentTeamHpClass _fallen = new ExperimentTeamHpClass();
+		_fallen.key.Add(const_AriaSid);
+		_fallen.hpRate.Add(0);
+		Click(Child(LogInFromTheLoginPage(), "Adventure_Btn"));
+		ServerAnswers<ExperimentVersionPacket>(new ExperimentVersionRes { systemStatic = true });
+		ExperimentSectionListRes _week = new ExperimentSectionListRes();
+		_week.sectionList.Add(new ExperimentSectionClass { sectionID = 701, lineupID = 701, buffID = 701 });
+		ServerAnswers<ExperimentSectionListPacket>(_week);
+		ServerAnswers<ExperimentInfoPacket>(ExperimentState(_fallen));
+		GetAreaByDifficultyRes _today = new GetAreaByDifficultyRes();
+		_today.areaStateList.Add(new AreaStateClass { areaID = 701 });
+		ServerAnswers<GetAreaByDifficultyPacket>(_today);
+		Click(Child(FindView<AdventureSystem_UIView>(), "Experiment"));
+		ServerAnswers<ExperimentInfoPacket>(ExperimentState(_fallen));
+		Experiment_Main_UIView _main = FindView<Experiment_Main_UIView>();
+
+		// The fallen role is left out: the team starts empty and cannot fight.
+		Experiment_Editor_UIView _editor = OpenExperimentEditor(_main);
 		Click(Child(_editor, "Experiment_Btn"));
 		NothingSent();
-		UnityEngine.Object.Destroy(_editor.gameObject);
 
-		// With half its HP it is in the team that is sent.
-		ExperimentState(5000);
-		_editor = OpenExperimentEditor();
-		Click(Child(_editor, "Experiment_Btn"));
-		Assert.Equal(new[] { 1001 }, Sent<ExperimentFightPacket>().roleSid);
-		Assert.Equal(101, Sent<ExperimentFightPacket>().sectionID);
+		// Back on the lab's view the progress is asked again: a new try keeps no HP, so the role is
+		// in the team that is sent.
+		Singleton<UIViewStackModule>.Ins.DesrtoyUI(_editor.gameObject);
+		ServerAnswers<ExperimentInfoPacket>(ExperimentState(new ExperimentTeamHpClass()));
+		Click(Child(OpenExperimentEditor(_main), "Experiment_Btn"));
+		Assert.Equal(new[] { const_AriaSid }, Sent<ExperimentFightPacket>().roleSid);
+		Assert.Equal(701, Sent<ExperimentFightPacket>().sectionID);
+		ServerAnswers(new ExperimentFightRes { errorCode = 0, token = 44 });
+
+		// Aria and the lineup's Bern, with no HP kept, fight whole until Bern falls.
+		BattleCenter _bc = Singleton<BattleCenter>.Ins;
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
+		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Battle_ExperimentUIView)));
+		Actor _aria = BattleTests.OnlyActor(eTargetTeam.Our);
+		Actor _bern = BattleTests.OnlyActor(eTargetTeam.Them);
+		Assert.Equal(new[] { _aria.actorData.MaxHP, _bern.actorData.MaxHP }, new[] { _aria.actorData.Hp, _bern.actorData.Hp });
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 60f));
+		Assert.True(_bc.WinTheBattle);
+
+		// The win goes with the fight's token; the result view shows the coins it gave.
+		ExperimentFightingResultRes _won = new ExperimentFightingResultRes { errorCode = 0, nextSectionID = -1 };
+		_won.rewardList.Add(Items(RPS_Const.COINS_ID, 100));
+		ExperimentFightingResultPacket _result = ServerAnswers<ExperimentFightingResultPacket>(_won, 15f);
+		Assert.Equal(new[] { 44, 1 }, new[] { _result.token, _result.win });
+		Assert.Equal("100", Child(FindView<BattleResult_ExperimentUIView>(), "Text_Coin").GetComponent<Text>().text);
 	}
 	#endregion
 }
