@@ -32,7 +32,7 @@ public class BattleTests
     }
 
     /// <summary>The stage flow's start of a battle (the team editor's start button): the server gives the token, the battle of the team in use starts.</summary>
-    static void StartStageBattle(int iSectionID)
+    public static void StartStageBattle(int iSectionID)
     {
         Singleton<StageModule>.Ins.nowStageDifficulty = eStageDifficulty.Normal;
         Singleton<StageModule>.Ins.nowSection = Singleton<StageModule>.Ins.GetSectionBySectionID(iSectionID);

@@ -211,26 +211,25 @@ public class LoginTests
 	{
 		// the player switched the replay off in the account page
 		LogInFromTheLoginPage(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.isShowStory_Key, new bool[] { false }));
-		// the battle of the first section is about to start (Battle sets it before its story)
-		Singleton<UIPreferecneModule>.Ins.StageToFight_SectionID = 101000001;
 		StoryPlayModule _story = Singleton<StoryPlayModule>.Ins;
 		int _ended = 0;
 
-		// the first time the take is loaded; its art is not in the project, so it is not played
-		_story.PlayStoryBeforeBattle("take_s001_01_a", () => _ended++);
-		Assert.Equal(0, _ended);
-		Assert.True(EngineRunner.RunUntil(() => _ended == 1, 2f));
+		// the first section's battle plays its take first (StageSectionData.beforeMovieID); its art is
+		// not in the project, so it is not played, and the battle goes on
+		BattleTests.StartStageBattle(101000001);
+		Assert.Equal(101000001, Singleton<UIPreferecneModule>.Ins.StageToFight_SectionID);
+		Assert.True(EngineRunner.RunUntil(() => Singleton<BattleCenter>.Ins.GetBattleState() == BattleState.Fighting, 30f));
 		Assert.False(_story.IsStoryPlaying());
 
 		// seen before: the battle goes on at once
 		_story.PlayStoryBeforeBattle("take_s001_01_a", () => _ended++);
-		Assert.Equal(2, _ended);
+		Assert.Equal(1, _ended);
 
 		// the account page's replay setting plays it again
 		StoryPlayModule.IsReplayStory = true;
 		_story.PlayStoryBeforeBattle("take_s001_01_a", () => _ended++);
-		Assert.Equal(2, _ended);
-		Assert.True(EngineRunner.RunUntil(() => _ended == 3, 2f));
+		Assert.Equal(1, _ended);
+		Assert.True(EngineRunner.RunUntil(() => _ended == 2, 2f));
 	}
 	#endregion
 }
