@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine: the frame runner (not Unity's API) for the player and the tests, and Time.
+// Stand-in of the Unity engine: the frame runner (not Unity's API) for the player and the tests, with the input a run sets, and Time.
 // Time is simulated: each frame advances Time.time by frameSeconds * timeScale and the real time by frameSeconds.
 using System;
 
@@ -30,7 +30,15 @@ namespace UnityEngine
 			return true;
 		}
 
-		// destroys every object and clears scenes, coroutines, PlayerPrefs and time
+		// the player's hand on the device: the pointer pressed at, moved to and lifted from a screen position, a key
+		// pressed and let go; each shows to Input from the next frame on
+		public static void PointerDown(Vector2 iPosition) { Input.s_MousePosition = iPosition; Input.s_IsPressed = true; Input.s_PressFrame = Engine.s_FrameCount + 1; }
+		public static void PointerMove(Vector2 iPosition) { Input.s_MousePosition = iPosition; }
+		public static void PointerUp() { Input.s_IsPressed = false; Input.s_ReleaseFrame = Engine.s_FrameCount + 1; }
+		public static void KeyDown(KeyCode iKey) { Input.s_KeyDownFrames[iKey] = Engine.s_FrameCount + 1; }
+		public static void KeyUp(KeyCode iKey) { Input.s_KeyUpFrames[iKey] = Engine.s_FrameCount + 1; }
+
+		// destroys every object and clears scenes, coroutines, PlayerPrefs, time and input
 		public static void Reset() { Engine.Reset(); }
 	}
 
@@ -103,6 +111,7 @@ namespace UnityEngine
 			s_FrameCount = 0;
 			PlayerPrefs.DeleteAll();
 			Resources.s_Cache.Clear();
+			Input.Reset();
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine: Debug (to the console), Application, Screen, SystemInfo, Input (no input), Random, PlayerPrefs (in memory).
+// Stand-in of the Unity engine: Debug (to the console), Application, Screen, SystemInfo, Input (the pointer and keys a run sets), Random, PlayerPrefs (in memory).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -102,19 +102,34 @@ namespace UnityEngine
 
 	public enum KeyCode { None = 0, Escape = 27, A = 97 }
 
-	// no input device: nothing is pressed or touched
+	// the device's pointer (mouse button 0) and keys, as a run sets them through EngineRunner; a press or a
+	// release shows in the next frame, GetMouseButtonDown/Up and GetKeyDown/Up for that frame only; no touch
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		internal static Vector3 s_MousePosition;
+		internal static bool s_IsPressed;
+		internal static int s_PressFrame = -1, s_ReleaseFrame = -1;
+		internal static readonly Dictionary<KeyCode, int> s_KeyDownFrames = new Dictionary<KeyCode, int>(), s_KeyUpFrames = new Dictionary<KeyCode, int>();
+
+		public static Vector3 mousePosition { get { return s_MousePosition; } }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-		public static bool anyKeyDown { get { return false; } }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool anyKeyDown { get { return s_PressFrame == Engine.s_FrameCount || s_KeyDownFrames.ContainsValue(Engine.s_FrameCount); } }
+		public static bool GetMouseButton(int button) { return button == 0 && s_IsPressed; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_PressFrame == Engine.s_FrameCount; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_ReleaseFrame == Engine.s_FrameCount; }
+		public static bool GetKeyUp(KeyCode key) { return s_KeyUpFrames.TryGetValue(key, out int _frame) && _frame == Engine.s_FrameCount; }
+		public static bool GetKeyDown(KeyCode key) { return s_KeyDownFrames.TryGetValue(key, out int _frame) && _frame == Engine.s_FrameCount; }
+
+		internal static void Reset()
+		{
+			s_MousePosition = Vector3.zero;
+			s_IsPressed = false;
+			s_PressFrame = s_ReleaseFrame = -1;
+			s_KeyDownFrames.Clear();
+			s_KeyUpFrames.Clear();
+		}
 	}
 
 	public static class Random
