@@ -83,13 +83,17 @@ public class RedDotModule : DataModuleBase
 	}
 
 	/// <summary>
-	/// 進入首頁時向伺服器取得首頁紅點，取代目前的首頁紅點後呼叫 iCompleteCallBack
+	/// 進入首頁時向伺服器取得首頁紅點，取代目前的首頁紅點(加上角色圖鑑依目前星數與戰力算出的紅點)後呼叫 iCompleteCallBack
 	/// </summary>
 	public void GetHomePageRedDotPacket(Action iCompleteCallBack)
 	{
 		Singleton<NetWorkModule>.Ins.SendPacket(new GetHomePageRedDotPacket(), (RootPacket iRootPacket) =>
 		{
 			m_homePageRedDotList = new List<RedDotHomePageClass>(iRootPacket.GetHomePageRedDotRes.redDotList);
+			if (Singleton<RoleLibraryNetWorkModule>.Ins.IsRedDot())
+			{
+				AddHomePageRedDot(eSystemIDData.RoleLibrary);
+			}
 
 			if (iCompleteCallBack != null)
 			{

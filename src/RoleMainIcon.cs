@@ -51,6 +51,16 @@ public class RoleMainIcon : IconBase_PictureFrame
         m_isOwnedRole = iIsOwnedRole;
         SetAllControls_Close();
 
+        // no role (a slot left empty, as a training room shows one): no picture, in the white frame
+        if (iRoleMain == null)
+        {
+            LoadPictureAndFrame(RPS_Const.NullDataOnSetting.ToString(), RPSUtility.Logic.GetGeneralFrameAssetID(eQualityTypeData.White), () =>
+            {
+                if (iOutCallBack != null) { iOutCallBack(null, this); }
+            });
+            return;
+        }
+
         string _iconAssetID = RPSUtility.Logic.RoleMainData_ToIconAssetId(iRoleMain.RoleDataSetting);
         CheckAndSet_IconDebugText(iRoleMain.RoleMainID.ToString(), _iconAssetID);
         LoadPictureAndFrame(_iconAssetID, RPSUtility.Logic.GetGeneralFrameAssetID(iRoleMain.eQuality), () =>

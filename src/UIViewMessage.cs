@@ -20,6 +20,14 @@ public class UIViewMessage : DataModuleBase
 	}
 
 	/// <summary>
+	/// iView 是否在 iOther 之後開啟
+	/// </summary>
+	public bool IsOpenedAfter(AdhUIViewBase iView, AdhUIViewBase iOther)
+	{
+		return m_AllUIView.IndexOf(iView) > m_AllUIView.IndexOf(iOther);
+	}
+
+	/// <summary>
 	/// 下一幀將訊息送給最後開啟、仍顯示中的 T 畫面；沒有時記錄錯誤。
 	/// </summary>
 	public void SendUIMessageToActiveUI_AsyncOneToOne<T>(params object[] iObjects) where T : AdhUIViewBase

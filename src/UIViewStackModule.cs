@@ -7,7 +7,7 @@ using UnityEngine;
 /// 放在此模塊底下(跨場景保留，重新開始遊戲時一起清除)。
 /// 1. DesrtoyUI：關閉一個畫面(堆疊或無堆疊)，之後通知堆疊最上層的畫面 OnUpdateUI(被關閉的類別, 參數)。
 /// 2. Call_DirectlyDestroyUI / Call_RetainedUI_OthersDirectlyDestroy：直接銷毀(OnDirectlyCloseThisUI)，不播放關閉動畫。
-/// 3. 返回鍵(Esc)交給最上層的畫面(無堆疊UI優先)的 OnEscKeyCalled。
+/// 3. 返回鍵(Esc)交給最上層的畫面(在它之後開啟的無堆疊UI優先)的 OnEscKeyCalled。
 /// </summary>
 public class UIViewStackModule : DataModuleBase
 {
@@ -30,14 +30,15 @@ public class UIViewStackModule : DataModuleBase
 	{
 		if (Input.GetKeyDown(KeyCode.Escape) && EscKeyEnable && InterruptStatus == false)
 		{
-			AdhUIViewBase _top = null;
+			AdhUIViewBase _top = GetToppestView();
 			if (Singleton<UIViewNoneStackModule>.isSingletonExist())
 			{
-				_top = Singleton<UIViewNoneStackModule>.Ins.GetToppestNoneStackUI();
-			}
-			if (_top == null)
-			{
-				_top = GetToppestView();
+				// a none-stack view opened over the top view (a pop-up, not the bar or the marquee under it) takes the key first
+				MainUIBase _popUp = Singleton<UIViewNoneStackModule>.Ins.GetToppestNoneStackUI();
+				if (_popUp != null && (_top == null || Singleton<UIViewMessage>.Ins.IsOpenedAfter(_popUp, _top)))
+				{
+					_top = _popUp;
+				}
 			}
 			if (_top != null)
 			{

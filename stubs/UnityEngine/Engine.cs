@@ -149,6 +149,9 @@ namespace UnityEngine
 			if (_c is Animator _animator && iGo.m_AssetPath != null) _animator.TakeClipsOf(iGo.m_AssetPath);
 			// a placeholder's scroll view scrolls a placeholder content, as a made view's does
 			if (_c is UI.ScrollRect _scroll) _scroll.content = MakePlaceholderPath(iGo.transform, "Content") as RectTransform;
+			// a placeholder's canvas (a view's root) holds its layout pane as its first child, as the game's view prefabs do
+			// (a view's return button goes under child 0)
+			if (_c is Canvas) MakePlaceholderPath(iGo.transform, "BackGround_FullScreen");
 			return _c;
 		}
 

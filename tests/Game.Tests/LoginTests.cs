@@ -98,21 +98,66 @@ public class LoginTests
 	#endregion
 
 	#region home
+	static void PressTheReturnKey()
+	{
+		EngineRunner.KeyDown(KeyCode.Escape);
+		EngineRunner.RunFrame();
+		EngineRunner.KeyUp(KeyCode.Escape);
+		EngineRunner.RunFor(0.5f);
+	}
+
 	[Fact]
-	public void Home_AnOpenSystemsButton_OpensItsView_AClosedSystemsButtonOpensNothing()
+	public void Home_EachSystemsButton_OpensItsView_ALevelLockedOneShowsItsHint()
 	{
 		Home_UIView _home = LogInFromTheLoginPage();
-		LoadingViewModule _loading = Singleton<LoadingViewModule>.Ins;
+		OpenTrainingRes _oneRoom = new OpenTrainingRes();
+		_oneRoom.stakeData.Add(new StakeClass() { stakeID = 1, stakeLV = 1 });
+		long _inTwoDays = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddDays(2));
+		// each button, its view and the replies of the server it waits for
+		foreach ((string _button, Type _view, object[] _replies) in new (string, Type, object[])[]
+		{
+			("Goddess_Btn", typeof(Goddess_UIView), new object[] { new GetGoddessExpRes() }),
+			("Gift_Btn", typeof(IAPStore_UIView), new object[0]),
+			("Honor_Btn", typeof(Vip_UIView), new object[0]),
+			("Activity_Btn", typeof(ActivityMain_UIView), new object[0]),
+			("Ranking_Btn", typeof(Ranking_UIView), new object[] { new GetRankingRes() }),
+			("Mail_Btn", typeof(Mail_UIView), new object[] { new MailGetListRes() }),
+			("Friend_Btn", typeof(Friend_MainUI), new object[] { new FriendListRes() }),
+			("FB_Btn", typeof(WebPlacard_MainUI), new object[0]),
+			("Role_Btn", typeof(RoleGrowth_UIView), new object[0]),
+			("Egg_Btn", typeof(DrawCard_New2UIView), new object[] { new GetDrawMachineDataNewRes() }),
+			("Store_Btn", typeof(Store_UIView), new object[] { new GetStoreListRes() }),
+			("Task_Btn", typeof(DailyMission_UIView), new object[] { new DailyMissionListRes() }),
+			("Achievement_Btn", typeof(Achievment_UIView), new object[] { new AchievementRes() }),
+			("backpack_Btn", typeof(Backpack_MainUI), new object[0]),
+			("Fight_Btn", typeof(Coliseum_UIView), new object[] { new ColiseumCountRes() }),
+			("Adventure_Btn", typeof(AdventureSystem_UIView), new object[] { new ExperimentVersionRes() { systemStatic = true }, new ExperimentSectionListRes(), new ExperimentInfoRes() { enemyTeamHp = new ExperimentTeamHpClass(), myTeamHp = new ExperimentTeamHpClass() }, new GetAreaByDifficultyRes() }),
+			("NewbieCarnival_Btn", typeof(Ceremony_MainUI), new object[0]),
+			("Carnival_Btn", typeof(Ceremony_MainUI), new object[0]),
+			("Train_Btn", typeof(TrainingMain_UIView), new object[] { _oneRoom }),
+			("Dragon_Btn", typeof(DragonMain_UIView), new object[] { new TreasureWholeServerCPRes(), new TreasureExchangeListRes() }),
+			("HeroBook_Btn", typeof(RoleLibrary_Main), new object[0]),
+			("GoddessWish_Btn", typeof(Global_MainUI_Goddess_Pool), new object[] { new SyncGoddessWishRes() { poolId = 698000001, count = 1, endTime = _inTwoDays } }),
+			("Combine_Btn", typeof(Compose_MainUI), new object[0]),
+		})
+		{
+			// back to the home page with the return key (the login's pop-ups first)
+			for (int i = 0; i < 3 && !IsOnTop(typeof(Home_UIView)); i++) { PressTheReturnKey(); }
+			Assert.True(IsOnTop(typeof(Home_UIView)), _button);
+			Click(Child(_home, _button));
+			foreach (object _reply in _replies)
+			{
+				Assert.True(EngineRunner.RunUntil(IsWaiting, 5f), _button);
+				ServerAnswers(_reply);
+			}
+			Assert.True(EngineRunner.RunUntil(() => IsOnTop(_view), 5f), _button);
+		}
 
-		// the alliance opens at level 2: the loading that the click opened closes again
+		// the alliance opens at level 2: its button tells so and opens nothing
+		PressTheReturnKey();
 		Click(Child(_home, "Alliance_Btn"));
-		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Alliance_MainUI)));
-		Assert.False(_loading.isLoading);
-
-		// compose is open from level 1: its view comes up with the recipes of ComposeModule
-		Click(Child(_home, "Combine_Btn"));
-		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Compose_MainUI)), 5f));
-		Assert.False(_loading.isLoading);
+		Assert.True(IsOnTop(typeof(Home_UIView)));
+		Assert.Equal("Alliance Lv.2", Child(UnityEngine.Object.FindObjectOfType<Global_MainUI_Simple_Hint_New>(), "Text").GetComponent<Text>().text);
 	}
 	#endregion
 
