@@ -75,10 +75,11 @@ namespace UnityEngine
 
 	public struct AnimatorClipInfo
 	{
-		public AnimationClip clip { get { return null; } }
+		internal AnimationClip m_Clip;
+		public AnimationClip clip { get { return m_Clip; } }
 	}
 
-	// keeps the state last played and the parameters set; a state whose clip its controller holds plays
+	// keeps the state last played and the parameters set; its states are the clips its controller holds; a state whose clip it holds plays
 	// that clip (once, at the animator's speed, on scaled time) and sends the clip's events to the
 	// object's behaviours as Unity's does; other states last no time
 	public class Animator : Behaviour
@@ -100,7 +101,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime) { PlayState(stateName); }
 		public void CrossFade(string stateName, float normalizedTransitionDuration) { PlayState(stateName); }
 		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { PlayState(stateName); }
-		public bool HasState(int layerIndex, int stateID) { return false; }
+		public bool HasState(int layerIndex, int stateID) { return m_Controller != null && Array.Exists(m_Controller.m_Clips, c => StringToHash(c.name) == stateID); }
 		public void Rebind() { m_State = ""; PlayDefault(); }
 
 		public void SetBool(string name, bool value) { m_Parameters[name] = value; }
@@ -108,7 +109,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) { m_Parameters[name] = true; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Hash = StringToHash(m_State), m_Length = m_Clip != null ? m_Clip.length : 0f }; }
-		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return m_Clip == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { m_Clip = m_Clip } }; }
 
 		// the placeholder of a missing prefab holds the clips that ship in the folder of its name
 		internal void TakeClipsOf(string iAssetPath)

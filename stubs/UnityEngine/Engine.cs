@@ -72,7 +72,8 @@ namespace UnityEngine
 			_go.m_Scene = s_DontDestroyScene;
 		}
 
-		// a scene that is loaded holds one blank placeholder root of its name: scenes are not written
+		// a scene that is loaded holds one blank placeholder root of its name (its path, for the clips of its animators): scenes
+		// are not written
 		internal static SceneData LoadScene(string iName, bool iAdditive)
 		{
 			if (!iAdditive)
@@ -87,6 +88,7 @@ namespace UnityEngine
 			if (!iAdditive) s_ActiveScene = _s;
 			GameObject _root0 = new GameObject(iName, false, true);
 			_root0.m_IsPlaceholder = true;
+			_root0.m_AssetPath = iName;
 			_root0.m_Scene = _s;
 			return _s;
 		}
@@ -166,6 +168,7 @@ namespace UnityEngine
 				{
 					GameObject _child = new GameObject(_part, iFrom.gameObject.m_IsAsset, true);
 					_child.m_IsPlaceholder = true;
+					if (_t.gameObject.m_AssetPath != null) _child.m_AssetPath = _t.gameObject.m_AssetPath + "/" + _part;
 					_child.transform.SetParent(_t, false);
 					_next = _child.transform;
 				}

@@ -14,7 +14,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_ActiveSelf = true;
 		[NonSerialized] internal bool m_IsAsset;        // a prefab or art loaded from Resources: not in a scene, gets no messages
 		[NonSerialized] internal bool m_IsPlaceholder;  // made for missing art or a missing prefab (see the top comment)
-		[NonSerialized] internal string m_AssetPath;     // the Resources path of the missing prefab a placeholder (or its copy) stands for
+		[NonSerialized] internal string m_AssetPath;     // the Resources path of the missing prefab or scene a placeholder (or its copy) stands for; a made child's: its parent's path/its name
 		[NonSerialized] internal Engine.SceneData m_Scene; // set on root objects
 
 		public GameObject() : this("New Game Object") { }

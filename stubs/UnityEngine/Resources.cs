@@ -5,7 +5,8 @@
 // Art is not read: a file of art is a blank asset of its kind, but for an animation clip (.anim, its length and events, see
 // AnimationClip). Missing art or a missing prefab answers a blank placeholder of its name, not null (see GameObject.cs): of
 // the asked type, or a GameObject (not in any scene) when no type is asked; the animator of a missing prefab holds the clips
-// in the folder of the prefab's name (Resources/<path>/*.anim), the first its default state.
+// in the folder of the prefab's name (Resources/<path>/*.anim), the first its default state (a made child's, in the folder of
+// its name in its parent's folder; a loaded scene's objects', in Resources/<scene name>/...).
 // A missing TextAsset is null: text is not art.
 using System;
 using System.Collections.Generic;

@@ -39,30 +39,38 @@ public class EconomyTests
 	[Fact]
 	public void Draw_TenDraw_SpendsTheDiamonds_AndGivesTheRolesAndItems()
 	{
-		LogInWith(const_DiamondID, 1000);
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(const_DiamondID, 1000).itemList));
+		Click(Child(_home, "Egg_Btn"));
 		DateTime _lastDraw = Singleton<TimeModule>.Ins.ServerTime.AddHours(-1);
-		DrawMachine _machine = LoadDrawMachines(new DrawMachineNewDataClass() { drawMachineID = const_DrawMachineID, drawCount = 0, lastDrawTime = Utility.DateTimeToServerLong(_lastDraw), targetCount = -1 })[0];
+		// the machine with its banner and texts, as the server lists it
+		GetDrawMachineDataNewRes _machines = new GetDrawMachineDataNewRes();
+		_machines.drawMachineDataClass.Add(new DrawMachineNewDataClass() { drawMachineID = const_DrawMachineID, lastDrawTime = Utility.DateTimeToServerLong(_lastDraw), targetCount = -1, samllBanner = "draw.png", oneDrawDesc = "1", oneDrawOtherGift = "+", tenDrawDesc = "10", tenDrawOtherGift = "+" });
+		ServerAnswers<GetDrawMachineDataNewPacket>(_machines);
+		WaitFor(() => IsOnTop(typeof(DrawCard_New2UIView)));
 		// today's free draw waits for its day to pass
-		Assert.False(_machine.IsCanFreeDraw());
+		Assert.False(Singleton<DrawCardModule>.Ins.GetDrawMachine(const_DrawMachineID).IsCanFreeDraw());
 
-		DrawExpense _expense = DrawMachineUI.Create_N_DrawExpense(_machine, (DrawCard_New2UIView)null);
-		Assert.Equal(900, _expense.DrawCost);
-		GetObjClass _gain = null;
-		Singleton<DrawCardModule>.Ins.RequestDrawReward(_expense, iGain => _gain = iGain, () => { });
+		DrawCard_New2UIView _view = UnityEngine.Object.FindObjectOfType<DrawCard_New2UIView>();
+		Assert.Equal("900", Child(_view, "Txt_TenDrawCost").GetComponent<UnityEngine.UI.Text>().text);
+
+		Click(Child(_view, "Btn_TenDraw"));
 		DrawNewRes _res = new DrawNewRes() { drawMachineDataClass = new DrawMachineNewDataClass() { drawMachineID = const_DrawMachineID, drawCount = 0, lastDrawTime = Utility.DateTimeToServerLong(_lastDraw), targetCount = -1 } };
 		GetObjClass _get = Items(const_ShardID, 30);
 		_get.roleList.Add(new RoleClass() { roleSid = 1011, roleID = 130000011, roleStar = 1, skillsLV = new SkillClass() });
 		_res.getList.Add(_get);
 		_res.costList.Add(Items(const_DiamondID, 100));
-		ServerAnswers(_res);
-		WaitFor(() => _gain != null);
-
+		Assert.Equal((int)eDrawPlane.N_Draw, ServerAnswers<DrawNewPacket>(_res).actionType);
 		Assert.Equal(100, Amount(const_DiamondID));
 		Assert.Equal(30, Amount(const_ShardID));
 		Assert.NotNull(Singleton<RoleMainModule>.Ins.GetRoleBySerialID(1011));
-		Assert.Equal(1011, _gain.roleList.Single().roleSid);
-		Assert.Equal(30, _gain.itemList.Single(x => x.itemID == const_ShardID).itemAmount);
-		Assert.Equal(new[] { 130000011 }, _expense.UnknowBox.ToNewRoleLzt().Select(x => x.RoleMainID));
+
+		// the chain pulled down a quarter of the screen and let go: the box opens on the drawn role
+		EngineRunner.PointerDown(new Vector2(300f, 600f));
+		EngineRunner.RunFrame();
+		EngineRunner.PointerMove(new Vector2(300f, 600f - Screen.height / 4f));
+		EngineRunner.RunFrame();
+		EngineRunner.PointerUp();
+		WaitFor(() => IsOnTop(typeof(RoleShow_UIView)));
 		// the drawn role is reported to the recommended gifts as a first new role, once; the
 		// leader was not drawn
 		RecommendModule _recommend = Singleton<RecommendModule>.Ins;
