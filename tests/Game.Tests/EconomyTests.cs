@@ -22,6 +22,18 @@ public class EconomyTests
 		GameStart.LogIn(iLogin => iLogin.itemInitClass.AddRange(Items(iIDAndAmount).itemList));
 	}
 
+	/// <summary>Logs in from the login page with these items (pairs of item ID and amount) and taps the home's iButton.</summary>
+	static Home_UIView TapAtHomeWith(string iButton, params int[] iIDAndAmount)
+	{
+		return TapAtHome(iButton, iLogin => iLogin.itemInitClass.AddRange(Items(iIDAndAmount).itemList));
+	}
+
+	static T View<T>() where T : UnityEngine.Object
+	{
+		WaitFor(() => IsOnTop(typeof(T)));
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
 	#region Draw
 	const int const_DrawMachineID = 990611;	// diamonds: one draw 100, ten draws 900; one free draw a day
 
@@ -39,18 +51,15 @@ public class EconomyTests
 	[Fact]
 	public void Draw_TenDraw_SpendsTheDiamonds_AndGivesTheRolesAndItems()
 	{
-		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(const_DiamondID, 1000).itemList));
-		Click(Child(_home, "Egg_Btn"));
+		TapAtHomeWith("Egg_Btn", const_DiamondID, 1000);
 		DateTime _lastDraw = Singleton<TimeModule>.Ins.ServerTime.AddHours(-1);
 		// the machine with its banner and texts, as the server lists it
 		GetDrawMachineDataNewRes _machines = new GetDrawMachineDataNewRes();
 		_machines.drawMachineDataClass.Add(new DrawMachineNewDataClass() { drawMachineID = const_DrawMachineID, lastDrawTime = Utility.DateTimeToServerLong(_lastDraw), targetCount = -1, samllBanner = "draw.png", oneDrawDesc = "1", oneDrawOtherGift = "+", tenDrawDesc = "10", tenDrawOtherGift = "+" });
 		ServerAnswers<GetDrawMachineDataNewPacket>(_machines);
-		WaitFor(() => IsOnTop(typeof(DrawCard_New2UIView)));
+		DrawCard_New2UIView _view = View<DrawCard_New2UIView>();
 		// today's free draw waits for its day to pass
 		Assert.False(Singleton<DrawCardModule>.Ins.GetDrawMachine(const_DrawMachineID).IsCanFreeDraw());
-
-		DrawCard_New2UIView _view = UnityEngine.Object.FindObjectOfType<DrawCard_New2UIView>();
 		Assert.Equal("900", Child(_view, "Txt_TenDrawCost").GetComponent<UnityEngine.UI.Text>().text);
 
 		Click(Child(_view, "Btn_TenDraw"));
@@ -119,19 +128,16 @@ public class EconomyTests
 	[Fact]
 	public void Mail_ClaimAll_PutsTheAttachmentsInTheBag_AndMarksThoseMailsRead()
 	{
-		LogInWith(RPS_Const.COINS_ID, 100);
-		Singleton<MailNetWorkModule>.Ins.OpenMailUI();
+		TapAtHomeWith("Mail_Btn", RPS_Const.COINS_ID, 100);
 		MailGetListRes _list = new MailGetListRes();
 		_list.mailList.Add(Mail(31, Items(RPS_Const.COINS_ID, 500)));
 		_list.mailList.Add(Mail(32, null));
 		ServerAnswers(_list);
-		WaitFor(() => UnityEngine.Object.FindObjectOfType<Mail_UIView>() != null);
+		Mail_UIView _view = View<Mail_UIView>();
 		Mail _withCoins = Singleton<MailModule>.Ins.GetMail(31);
 		Assert.True(_withCoins.HasAnnex());
 		Assert.Equal(500, _withCoins.GetItemListAnnex().Single().amount);
-		EngineRunner.RunFor(0.5f);
 
-		Mail_UIView _view = UnityEngine.Object.FindObjectOfType<Mail_UIView>();
 		Click(Child(_view, "OneKey_Btn"));
 		MailOpenParcelRes _parcels = new MailOpenParcelRes();
 		_parcels.addList.Add(Items(RPS_Const.COINS_ID, 600));
@@ -154,25 +160,17 @@ public class EconomyTests
 	[Fact]
 	public void DailyMission_OneKeyClaim_GivesTheRewards_AndMarksTheCompletedOnes()
 	{
-		LogInWith(RPS_Const.COINS_ID, 100);
+		TapAtHomeWith("Task_Btn", RPS_Const.COINS_ID, 100);
 		DailyMis_AchieveNetWorkModule _missions = Singleton<DailyMis_AchieveNetWorkModule>.Ins;
-		bool _isListed = false;
-		_missions.RequestDailyDataFormServer(() => _isListed = true);
 		DailyMissionListRes _list = new DailyMissionListRes();
 		// the lively mission counts the points of the completed ones (20 of 20), not its own times
 		_list.dailyMissionList.Add(DailyMission(990213, 0));
 		_list.dailyMissionList.Add(DailyMission(990212, 1));
 		_list.dailyMissionList.Add(DailyMission(990211, 1));
 		ServerAnswers(_list);
-		WaitFor(() => _isListed);
+		DailyMission_UIView _view = View<DailyMission_UIView>();
 		// receivable first, in the table's order, then the rest
 		Assert.Equal(new[] { 990211, 990213, 990212 }, _missions.Lzt_DailyMission.Select(x => x.ID));
-
-		OpenHomeBar();
-		DailyMission_UIView _view = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<DailyMission_UIView>("Mission_Main", iView => _view = iView);
-		WaitFor(() => _view != null);
-		EngineRunner.RunFor(0.5f);
 		Assert.True(DailyMission_UIView.Mission.IsExistCanReceiveReward(DailyMission_UIView.eType.Daily));
 
 		Click(Child(_view, "Btn_Allreceive"));
@@ -187,21 +185,12 @@ public class EconomyTests
 	[Fact]
 	public void Achievement_ListShowsTheDoneCounts_AndABroadcastDoneOneWaitsWhileBroadcastsArePaused()
 	{
-		GameStart.LogIn();
-		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
 		// the home page's achievement button: the records, then the view
-		Achievment_UIView _view = null;
-		Singleton<NetWorkModule>.Ins.SendPacket(new Achievement(), iRootPacket =>
-		{
-			Singleton<PlayerModule>.Ins.SetAchievementRecrod(iRootPacket.AchievementRes.AchievementList);
-			Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Achievment_UIView>("Achievment_Main", iView => _view = iView);
-		});
-		OpenHomeBar();
+		TapAtHome("Achievement_Btn");
 		AchievementRes _records = new AchievementRes();
 		_records.AchievementList.Add(990921);
 		ServerAnswers(_records);
-		WaitFor(() => _view != null);
-		EngineRunner.RunFrame();
+		Achievment_UIView _view = View<Achievment_UIView>();
 		// the group hidden until one of its achievements is done is left out
 		Transform _list = _view.transform.Find("Achievment_Mask/content");
 		Assert.Equal(1, _list.childCount);
@@ -220,32 +209,33 @@ public class EconomyTests
 	[Fact]
 	public void LoginReward_NewDay_ShowsEachPopupOnce_InTurn()
 	{
-		// the day's first login (0): the popups' once-a-day marks are cleared
-		GameStart.LogIn(iLogin => iLogin.playerInitClass.isTodayFristLogin = 0);
+		// the day's first login (0): the popups' once-a-day marks are cleared; the home shows the new player's 7 days
+		LogInFromTheLoginPage(null, null, iLogin => iLogin.playerInitClass.isTodayFristLogin = 0);
 		LoginReWardModule _loginReward = Singleton<LoginReWardModule>.Ins;
-		bool _isLoaded = false;
-		_loginReward.RequestGetActivityLoginRewardsPacket(() => _loginReward.RequestGetLoginRewardPacket(() => _isLoaded = true));
+		WaitFor(() => IsOnTop(typeof(LoginReWardNewPlayer_Main_UIview)));
+
+		// midnight passes (the server's broadcast): back at the home, the new day's rewards are asked for
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.BC_twoMidnightUpdateActivity });
+		PressTheReturnKey();
 		GetActivityLoginRewardsRes _activities = new GetActivityLoginRewardsRes();
 		_activities.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 1 });
 		_activities.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "B", getStatus = 2 });
-		ServerAnswers(_activities);
-		EngineRunner.RunFrame();
-		ServerAnswers(new GetLoginRewardRes() { days = 2 });
-		WaitFor(() => _isLoaded);
+		ServerAnswers<GetActivityLoginRewards>(_activities);
+		ServerAnswers<GetLoginRewardPacket>(new GetLoginRewardRes() { days = 2 });
 		Assert.Equal(2, Singleton<PlayerModule>.Ins.loginDays);
 
-		// the claimable activity, the new player's 7 days (day 2 of 2), the 15-day loop
+		// the claimable activity, the new player's 7 days (day 2 of 2), the 15-day loop: each when the one before closes
 		foreach (Type _view in new[] { typeof(LoginReWardActivity_Main_UIView), typeof(LoginReWardNewPlayer_Main_UIview), typeof(LoginReWardLoop_Main_UIview) })
 		{
-			Assert.Equal(0, _loginReward.isTodayFristOpen);
-			_loginReward.ShowLoginReWard();
-			WaitFor(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(_view));
+			WaitFor(() => IsOnTop(_view));
+			PressTheReturnKey();
 		}
+		WaitFor(() => IsOnTop(typeof(Home_UIView)));
 		Assert.Equal(1, _loginReward.isTodayFristOpen);
 		Assert.Equal(2, _loginReward.m_ActivityLoginRewardsDataList[0].getStatus);
 
 		// asked again the same day: nothing is shown twice
-		_isLoaded = false;
+		bool _isLoaded = false;
 		_loginReward.RequestGetActivityLoginRewardsPacket(() => _isLoaded = true);
 		_activities = new GetActivityLoginRewardsRes();
 		_activities.activityData.Add(new ActivityLoginRewardsData() { buttonTitle = "A", getStatus = 2 });
@@ -260,12 +250,9 @@ public class EconomyTests
 	public void Vip_Gift_IsBoughtOnceAtTheReachedLevel_AndNotAboveIt()
 	{
 		// 150 VIP exp: level 1 (level 2 from 500)
-		LogInWith(const_DiamondID, 1000, RPS_Const.PLAYER_HV_EXP_ID, 150);
+		TapAtHomeWith("Honor_Btn", const_DiamondID, 1000, RPS_Const.PLAYER_HV_EXP_ID, 150);
 		Assert.Equal(1, Singleton<PlayerModule>.Ins.vip);
-		OpenHomeBar();
-		Vip_UIView _view = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Vip_UIView>("Honor_Main", iView => _view = iView);
-		WaitFor(() => _view != null);
+		Vip_UIView _view = View<Vip_UIView>();
 		Assert.Equal("VIP1", _view.transform.Find("Title_Text").GetComponent<UnityEngine.UI.Text>().text);
 
 		Click(Child(_view, "Buy_Btn"));
@@ -301,12 +288,13 @@ public class EconomyTests
 	[Fact]
 	public void MonthCard_InTheActivityPage_TakesTodaysReward_AndTheRedDotGoes()
 	{
-		LogInWith(const_DiamondID, 10);
-		Singleton<ActivityModule>.Ins.setSystemActivitiesList(new List<SystemActivitiesClass>() { OpenActivity(eActivityType.MonthCard, 24) });
-		OpenHomeBar();
-		ActivityMain_UIView _view = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<ActivityMain_UIView>("Activity_Main", iView => _view = iView, eActivityType.MonthCard);
-		WaitFor(() => _view != null);
+		TapAtHome("Activity_Btn", iLogin =>
+		{
+			iLogin.itemInitClass.AddRange(Items(const_DiamondID, 10).itemList);
+			iLogin.sysActClass.Add(OpenActivity(eActivityType.MonthCard, 24));
+		});
+		// the month card's tab comes after the barbecue's, which the page opens on
+		Click(View<ActivityMain_UIView>().transform.Find("Sort_Mask/content").GetChild(1).gameObject);
 
 		// the month card page asks for the cards: the big one is active and not taken today
 		GetMonthInfoListRes _cards = new GetMonthInfoListRes();
@@ -339,19 +327,11 @@ public class EconomyTests
 	[Fact]
 	public void Ceremony_OnTheVirtualServer_ListsTheQuestsByDay_AndATakenRewardIsAddedToTheBag()
 	{
-		LogInWith(const_DiamondID, 100);
-		bool _isListed = false;
-		Singleton<CeremonyNetWorkModule>.Ins.RequestAllCeremonyMission(() => _isListed = true);
-		WaitFor(() => _isListed);
+		TapAtHomeWith("Carnival_Btn", const_DiamondID, 100);
+		Ceremony_MainUI _view = View<Ceremony_MainUI>();
 		CeremonyQuestRes _ceremony = Singleton<CeremonyNetWorkModule>.Ins.CeremonyQuestRes;
 		Assert.Equal(599000001, _ceremony.ceremonyID);
 		Assert.Equal(new[] { 1, 1, 2 }, _ceremony.quests.Select(x => x.day));
-
-		OpenHomeBar();
-		Ceremony_MainUI _view = null;
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Ceremony_MainUI>("Carnival", iView => { iView.OnInitialSetting(); _view = iView; });
-		WaitFor(() => _view != null);
-		EngineRunner.RunFrame();
 		Assert.Equal(2, _view.transform.Find("Quest_Mask/content").childCount);
 
 		// the Virtual Server grants the first quest's reward pack (10 diamonds) on its successes
@@ -397,23 +377,23 @@ public class EconomyTests
 	[Fact]
 	public void GrownUp_TakeAll_TakesWhatTheLevelReached_AndARefusalLeavesItToTheNextSync()
 	{
-		LogInWith(const_DiamondID, 0);
+		TapAtHome("Activity_Btn", iLogin => iLogin.sysActClass.Add(OpenActivity(eActivityType.GrownUp, 24)));
 		GrownUpModule _grownUp = Singleton<GrownUpModule>.Ins;
-		EngineRunner.RunFrame();
 		_grownUp.IsAlreadyBuy = true;
 		_grownUp.IsNeedUpdate = false;
 		Assert.True(_grownUp.CanReceiveAll());
+		// the grown-up tab comes after the barbecue's, which the page opens on
+		Click(View<ActivityMain_UIView>().transform.Find("Sort_Mask/content").GetChild(1).gameObject);
+		GameObject _takeAll = Child(UnityEngine.Object.FindObjectOfType<VIPGrownUp_UIView>(), "Btn_Allreceive");
 
 		// level 1: the two level-1 rewards, not the level-10 one
-		bool _isRefused = false;
-		_grownUp.GetRewardAll(iErrorCode => _isRefused = iErrorCode != 0);
-		ServerAnswers(new ReceiveGrownUpRewardsRes() { errorCode = -3 });
-		WaitFor(() => _isRefused);
+		Click(_takeAll);
+		Assert.Equal(2, ServerAnswers<ReceiveGrownUpRewardsPacket>(new ReceiveGrownUpRewardsRes() { errorCode = -3 }).rewardIds.Count);
 		Assert.True(_grownUp.IsNeedUpdate);
 		Assert.Equal(0, Amount(const_DiamondID));
 		Assert.True(_grownUp.CanReceiveAll());
 
-		_grownUp.GetRewardAll(null);
+		Click(_takeAll);
 		ReceiveGrownUpRewardsRes _got = new ReceiveGrownUpRewardsRes();
 		_got.gotList.Add(Items(const_DiamondID, 20));
 		ServerAnswers(_got);
@@ -453,7 +433,8 @@ public class EconomyTests
 	[Fact]
 	public void IAP_UnpaidPurchase_IsRefused_AndGrantsNothing()
 	{
-		LogInWith(const_DiamondID, 100);
+		TapAtHomeWith("Gift_Btn", const_DiamondID, 100);
+		View<IAPStore_UIView>();
 		IAPModule _iap = Singleton<IAPModule>.Ins;
 		// the diamond pack as the store's list reply gives it, its first purchase doubled
 		_iap.SetCashItemClassList(new List<CashItemClass>() { new CashItemClass() { serialID = 5, identifier = "diamond_100", price = "30", price_nt = "30", amount = 100, isDouble = 1 } });
@@ -482,22 +463,21 @@ public class EconomyTests
 	#endregion
 
 	#region Store
-	static Store ListStore(params ProductClass[] iProducts)
+	/// <summary>The home's store button with these items (pairs of item ID and amount): the store lists iProducts.</summary>
+	static List<Store> OpenTheStore(int[] iIDAndAmount, params ProductClass[] iProducts)
 	{
-		bool _isListed = false;
-		Singleton<StoreNetWorkModule>.Ins.RequestStoreProductList(const_StoreID, () => _isListed = true);
+		TapAtHomeWith("Store_Btn", iIDAndAmount);
 		GetStoreListRes _res = new GetStoreListRes() { resetCount = 2 };
 		_res.productList.AddRange(iProducts);
-		ServerAnswers(_res);
-		WaitFor(() => _isListed);
-		return Singleton<StoreModule>.Ins.GetStoreTypeProductList(const_StoreID)[0];
+		Assert.Equal(const_StoreID, ServerAnswers<GetStoreListPacket>(_res).storeType);
+		View<Store_UIView>();
+		return Singleton<StoreModule>.Ins.GetStoreTypeProductList(const_StoreID);
 	}
 
 	[Fact]
 	public void Store_Buy_SpendsTheCoins_GivesTheItem_AndTheRowIsRefreshedWithTheNewCount()
 	{
-		LogInWith(RPS_Const.COINS_ID, 1000, const_EnergyID, 10);
-		Store _store = ListStore(new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1" });
+		Store _store = OpenTheStore(new[] { RPS_Const.COINS_ID, 1000, const_EnergyID, 10 }, new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1", productPromo = "-1" })[0];
 		Assert.Equal(2, Singleton<StoreModule>.Ins.GetStoreHaveResetCount(const_StoreID));
 
 		int _shownBuyCount = -1;
@@ -518,17 +498,16 @@ public class EconomyTests
 	[Fact]
 	public void Store_Refresh_IsFreeOfferPricedByItsCount_ReplacesTheProducts_AndStopsWithoutPaidRows()
 	{
-		LogInWith(const_DiamondID, 100);
-		StoreModule _storeModule = Singleton<StoreModule>.Ins;
 		// refreshed twice today: the third of the three offers costs 20 + 2 x 10 diamonds
-		ListStore(new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1" });
+		OpenTheStore(new[] { const_DiamondID, 100 }, new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1", productPromo = "-1" });
+		StoreModule _storeModule = Singleton<StoreModule>.Ins;
 		Assert.False(_storeModule.GetOpenResetCountOffStates(const_StoreID));
 		Assert.Equal("40", _storeModule.GetResetCost(const_StoreID));
 
 		bool _isRefilled = false, _isDone = false;
 		Singleton<StoreNetWorkModule>.Ins.RequestResetStoreBuyCount(const_StoreID, () => _isRefilled = true, () => _isDone = true);
 		StoreResetRes _reset = new StoreResetRes() { resetCount = 3 };
-		_reset.productList.Add(new ProductClass() { productSID = 12, itemID = const_ShardID, itemSet = 1, maxBuyCount = 3, currencyType = const_DiamondID, price = 10, condition = "-1" });
+		_reset.productList.Add(new ProductClass() { productSID = 12, itemID = const_ShardID, itemSet = 1, maxBuyCount = 3, currencyType = const_DiamondID, price = 10, condition = "-1", productPromo = "-1" });
 		_reset.costList.Add(Items(const_DiamondID, 60));
 		ServerAnswers(_reset);
 		WaitFor(() => _isDone);
@@ -543,7 +522,7 @@ public class EconomyTests
 	[Fact]
 	public void Store_AdCooldown_IsOffUntilOneIsKept()
 	{
-		GameStart.LogIn();
+		OpenTheStore(new int[0]);
 		StoreModule _store = Singleton<StoreModule>.Ins;
 		// nothing kept yet (a player who never watched an ad)
 		Assert.False(_store.IsAdCdTimeOn());

@@ -345,4 +345,21 @@ public static class GameStart
 		return UnityEngine.Object.FindObjectOfType<Home_UIView>();
 	}
 	#endregion
+
+	/// <summary>Logs in from the login page (iMore: more in the login reply) and taps the home page's iButton.</summary>
+	public static Home_UIView TapAtHome(string iButton, Action<LoginRes> iMore = null)
+	{
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iMore);
+		Click(Child(_home, iButton));
+		return _home;
+	}
+
+	/// <summary>The device's return key, pressed and let go.</summary>
+	public static void PressTheReturnKey()
+	{
+		EngineRunner.KeyDown(KeyCode.Escape);
+		EngineRunner.RunFrame();
+		EngineRunner.KeyUp(KeyCode.Escape);
+		EngineRunner.RunFor(0.5f);
+	}
 }

@@ -98,14 +98,6 @@ public class LoginTests
 	#endregion
 
 	#region home
-	static void PressTheReturnKey()
-	{
-		EngineRunner.KeyDown(KeyCode.Escape);
-		EngineRunner.RunFrame();
-		EngineRunner.KeyUp(KeyCode.Escape);
-		EngineRunner.RunFor(0.5f);
-	}
-
 	[Fact]
 	public void Home_EachSystemsButton_OpensItsView_ALevelLockedOneShowsItsHint()
 	{
