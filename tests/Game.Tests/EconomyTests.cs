@@ -28,12 +28,6 @@ public class EconomyTests
 		return TapAtHome(iButton, iLogin => iLogin.itemInitClass.AddRange(Items(iIDAndAmount).itemList));
 	}
 
-	static T View<T>() where T : UnityEngine.Object
-	{
-		WaitFor(() => IsOnTop(typeof(T)));
-		return UnityEngine.Object.FindObjectOfType<T>();
-	}
-
 	#region Draw
 	const int const_DrawMachineID = 990611;	// diamonds: one draw 100, ten draws 900; one free draw a day
 

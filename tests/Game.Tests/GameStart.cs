@@ -354,6 +354,13 @@ public static class GameStart
 		return _home;
 	}
 
+	/// <summary>The view of type T once it is on top.</summary>
+	public static T View<T>() where T : MainUIBase
+	{
+		WaitFor(() => IsOnTop(typeof(T)));
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
 	/// <summary>The device's return key, pressed and let go.</summary>
 	public static void PressTheReturnKey()
 	{

@@ -22,13 +22,13 @@ public class GrowthTests
 	const int const_PlateID = 1;
 
 	/// <summary>
-	/// Logs in with what DomainTests gives (Aria at star 2 with 400 exp, Bern, coins, Aria's shards,
-	/// improve dust, the sword worn by Aria) and skill points, exp books, a gift box and a spare
-	/// sword, and opens the home's bar.
+	/// The login with what DomainTests gives (Aria at star 2 with 400 exp, Bern, coins, Aria's
+	/// shards, improve dust, the sword worn by Aria) and skill points, exp books, a gift box and a
+	/// spare sword.
 	/// </summary>
-	static void StartAndLogin(Action<LoginRes> iMore = null)
+	static Action<LoginRes> WithTheSword(Action<LoginRes> iMore)
 	{
-		GameStart.LogIn(iLogin =>
+		return iLogin =>
 		{
 			DomainTests.TwoRolesAndTheSword(iLogin);
 			iLogin.itemInitClass.AddRange(Items(const_SkillPointID, 3, const_ExpBookID, 2, const_GiftBoxID, 1).itemList);
@@ -37,8 +37,20 @@ public class GrowthTests
 			{
 				iMore(iLogin);
 			}
-		});
+		};
+	}
+
+	/// <summary>Logs in (WithTheSword) and opens the home's bar.</summary>
+	static void StartAndLogin(Action<LoginRes> iMore = null)
+	{
+		GameStart.LogIn(WithTheSword(iMore));
 		OpenHomeBar();
+	}
+
+	/// <summary>Logs in from the login page (WithTheSword) and taps the home's iButton.</summary>
+	static void TapAtHomeWithTheSword(string iButton, Action<LoginRes> iMore = null)
+	{
+		TapAtHome(iButton, WithTheSword(iMore));
 	}
 
 	static RoleMain Aria { get { return Singleton<RoleMainModule>.Ins.GetRoleBySerialID(const_AriaSid); } }
@@ -147,7 +159,8 @@ public class GrowthTests
 	[Fact]
 	public void Transfer_Request_AndTheTransferredRoleKeepsItsSerialID_UnderTheNewMainID()
 	{
-		StartAndLogin();
+		TapAtHomeWithTheSword("Role_Btn");
+		View<RoleGrowth_UIView>();
 		RoleMainModule _roles = Singleton<RoleMainModule>.Ins;
 		RoleMain _aria = Aria;
 		bool _isDone = false;
@@ -170,7 +183,8 @@ public class GrowthTests
 	[Fact]
 	public void EquipEnhance_TheReplysTotalsReachTheBagAndThePiece_AndARefusalChangesNothing()
 	{
-		StartAndLogin();
+		TapAtHomeWithTheSword("Role_Btn");
+		View<RoleGrowth_UIView>();
 		RoleGrowthNetWorkModule _net = Module<RoleGrowthNetWorkModule>();
 		Equip _sword = Aria.GetRoleEquip(eEquipParts.Weapon);
 
@@ -201,7 +215,8 @@ public class GrowthTests
 	[Fact]
 	public void EquipBreakdown_RemovesThePieces_AndTheDustFollowsThePreview()
 	{
-		StartAndLogin();
+		TapAtHomeWithTheSword("Role_Btn");
+		View<RoleGrowth_UIView>();
 		RoleGrowthNetWorkModule _net = Module<RoleGrowthNetWorkModule>();
 		EquipModule _equips = Singleton<EquipModule>.Ins;
 		Equip _spare = Piece(const_SpareSwordSid);
@@ -226,19 +241,17 @@ public class GrowthTests
 	[Fact]
 	public void Training_ARoleEntersTheOpenRoom_AndTakingItsExpEmptiesTheRoom()
 	{
-		StartAndLogin();
+		TapAtHomeWithTheSword("Train_Btn");
 		TrainingModule _training = Singleton<TrainingModule>.Ins;
 		TrainingNetWorkModule _net = Module<TrainingNetWorkModule>();
 		DateTime _now = new DateTime(2024, 5, 1, 12, 0, 0);
 		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now));
 
-		TrainingModule.TrainingPuppet[] _rooms = null;
-		_net.RequestOpenTrainingPacket(iRooms => _rooms = iRooms);
+		// the view asks for the rooms: room 1 is open
 		OpenTrainingRes _open = new OpenTrainingRes() { speedUpCount = 2 };
 		_open.stakeData.Add(new StakeClass() { stakeID = 1, stakeLV = 1 });
-		ServerAnswers(_open);
-		WaitFor(() => _rooms != null);
-		Assert.Single(_rooms);
+		ServerAnswers<OpenTrainingPacket>(_open);
+		View<TrainingMain_UIView>();
 		Assert.Contains(Aria, _training.GetNoneTrainingRole());
 		Assert.Equal(2, _net.GetRemainCount_AccelerateTraining());
 		// room 2 is the next to open
@@ -325,7 +338,8 @@ public class GrowthTests
 	[Fact]
 	public void GemInlay_OnTheOpenedPlate_GivesTheRoleTheGemsAndThePlatesProperties()
 	{
-		StartAndLogin(iLogin => iLogin.gemPlateList.Add(AriasPlate()));
+		TapAtHomeWithTheSword("Role_Btn", iLogin => iLogin.gemPlateList.Add(AriasPlate()));
+		View<RoleGrowth_UIView>();
 		AstrolabeModule _astrolabes = Singleton<AstrolabeModule>.Ins;
 		Assert.Equal(0, PAtk(_astrolabes.GetGemPropertyBy(Aria)));
 		GemstoneNetWorkModule _net = OpenGemPlate(new GemClass() { serialID = 31, gemID = const_RedGemID, gemLV = 1 }, new GemClass() { serialID = 32, gemID = const_RedGemID, gemLV = 1 });
@@ -352,7 +366,8 @@ public class GrowthTests
 	[Fact]
 	public void GemStrengthen_FeedsTheGemsExp_AndALevelReachingTheCapIsKept()
 	{
-		StartAndLogin();
+		TapAtHomeWithTheSword("Role_Btn");
+		View<RoleGrowth_UIView>();
 		GemstoneNetWorkModule _net = OpenGemPlate(
 			new GemClass() { serialID = 31, gemID = const_RedGemID, gemLV = 1 }, new GemClass() { serialID = 32, gemID = const_RedGemID, gemLV = 1 },
 			new GemClass() { serialID = 33, gemID = const_RedGemID, gemLV = 3, gemExp = 90 }, new GemClass() { serialID = 34, gemID = const_RedGemID, gemLV = 1 });
@@ -423,10 +438,11 @@ public class GrowthTests
 	[Fact]
 	public void Costume_TheShopShowsOwnedAndOnShowCostumes_AndOnlyAnOwnedOneIsWorn()
 	{
-		StartAndLogin();
+		TapAtHomeWithTheSword("Role_Btn");
 		Module<CostumeNetworkModule>();
 		CostumeModule _costumes = Singleton<CostumeModule>.Ins;
-		_costumes.GoToCostumeView(Aria);
+		// the growth view's costume button, on Aria
+		Click(Child(View<RoleGrowth_UIView>(), "Fashion_Btn"));
 		GetAllCostumeRes _all = new GetAllCostumeRes();
 		_all.costumeList.Add(new CostumeClass() { costumeID = 189000001, costumeSid = 71, roleSid = -1 });
 		ServerAnswers(_all);
@@ -454,7 +470,8 @@ public class GrowthTests
 	[Fact]
 	public void Compose_TheRecipeTakesItsMaterialsTimesTheCount_AndIsSentFromTheView()
 	{
-		StartAndLogin();
+		TapAtHomeWithTheSword("Combine_Btn");
+		Compose_MainUI _view = View<Compose_MainUI>();
 		ComposeResult _recipe = (ComposeResult)Singleton<ComposeModule>.Ins.GetLzt_ComposeReviewBy(eComposeType.General).Single();
 		// two exp books make a gift box: the two owned allow one
 		Assert.Equal(1, _recipe.GetMaxComposeCount());
@@ -466,7 +483,6 @@ public class GrowthTests
 		Assert.Equal(2, _packet.times);
 		Assert.Equal(4, _packet.useItemList.Single(iItem => iItem.itemID == const_ExpBookID).itemAmount);
 
-		Compose_MainUI _view = OpenView<Compose_MainUI>("Combine_main");
 		Click(_view.transform.Find("Add_Btn").gameObject);
 		Click(_view.transform.Find("Add_Btn").gameObject);
 		// no more than the materials allow
