@@ -32,16 +32,23 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// Opens the resident global view (chat bubble, currencies) and takes broadcasts, as the home
-	/// view does.
+	/// Opens the resident global view (chat bubble, currencies), takes broadcasts and loads the home
+	/// scene, as the home view does.
 	/// </summary>
 	static Global_NoneStackUI_All_UIView OpenGlobalUI()
 	{
 		Global_NoneStackUI_All_UIView _global = OpenHomeBar();
 		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
-		Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = new GameObject("HomeBG");
-		new GameObject("home_hero").transform.SetParent(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.transform);
+		Singleton<SceneModule>.Ins.LoadLevel(GameStart.const_MapScene, iScene => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = iScene);
+		Assert.True(EngineRunner.RunUntil(() => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null, 10f));
 		return _global;
+	}
+
+	/// <summary>Logs in from the login page: the home page opens the bar with its chat bubble.</summary>
+	static Global_NoneStackUI_All_UIView AtHome()
+	{
+		LogInFromTheLoginPage();
+		return Singleton<Global_NoneStackUI_All_UIView>.Ins;
 	}
 
 	static T FindView<T>() where T : MonoBehaviour
@@ -82,7 +89,7 @@ public class SocialTests
 	[Fact]
 	public void Chat_OpenedFromTheHomeBubble_ShowsTheChannel_AndSendsAMessage()
 	{
-		Global_NoneStackUI_All_UIView _global = OpenGlobalUI();
+		Global_NoneStackUI_All_UIView _global = AtHome();
 		// A world message before the chat is open shows in the bubble.
 		Broadcast(ChatroomModule.eChatChannelType.World, Message(8, "hello"));
 		Assert.Equal("hello", Child(_global, "ChatMsg_Text").GetComponent<Text>().text);
@@ -108,7 +115,7 @@ public class SocialTests
 	[Fact]
 	public void Chat_PrivateMessage_RaisesTheRedDots_AndTheReplyGoesToThatPlayer()
 	{
-		Global_NoneStackUI_All_UIView _global = OpenGlobalUI();
+		Global_NoneStackUI_All_UIView _global = AtHome();
 		ChatroomModule _module = Singleton<ChatroomModule>.Ins;
 
 		// With the chat closed, a private message raises the bubble's dot and makes its sender the
@@ -143,7 +150,7 @@ public class SocialTests
 	[Fact]
 	public void Chat_ChannelRules_TheNewestMessagesOnly_AndAnAllianceChatOutOfTheAlliance()
 	{
-		Global_NoneStackUI_All_UIView _global = OpenGlobalUI();
+		Global_NoneStackUI_All_UIView _global = AtHome();
 		Click(Child(_global, "Chat"));
 		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
 		// Only the newest 20 (the settings' limit) of 22 messages are shown.
@@ -175,19 +182,16 @@ public class SocialTests
 
 	#region Alliance
 	/// <summary>
-	/// Opens the alliance system as the home view's alliance button does.
+	/// Taps the home's alliance button as a level 2 player (100 exp: the alliance opens at level 2),
+	/// one of an alliance when iIsJoined is 1.
 	/// </summary>
-	static Alliance_MainUI OpenAlliance()
+	static Alliance_MainUI OpenAlliance(int iIsJoined = 0)
 	{
-		Alliance_MainUI _alliance = null;
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Alliance_MainUI>("Alliance_MainUI", (Alliance_MainUI iAlliance_MainUI) =>
+		TapAtHome("Alliance_Btn", iLogin =>
 		{
-			Singleton<GlobalSettingModule>.Ins.SetAllGlobalSetting(iAlliance_MainUI, eSettingState.OnStart);
-			Singleton<LoadingViewModule>.Ins.Loading();
-			_alliance = iAlliance_MainUI;
+			iLogin.isJoined = iIsJoined;
+			iLogin.itemInitClass.AddRange(Items(RPS_Const.PLAYER_EXP_ID, 100).itemList);
 		});
-		EngineRunner.RunFor(0.2f);
 		return UnityEngine.Object.FindObjectOfType<Alliance_MainUI>();
 	}
 
@@ -219,7 +223,6 @@ public class SocialTests
 	[Fact]
 	public void Alliance_NotJoined_ListsAndAppliesAndSearches_ThenCreatesOne()
 	{
-		OpenGlobalUI();
 		Alliance_MainUI _main = OpenAlliance();
 		// Not in an alliance: the recommended list is asked for.
 		Assert.Equal(string.Empty, Sent<AllianceListPacket>().keyword);
@@ -278,9 +281,7 @@ public class SocialTests
 	/// </summary>
 	static Alliance_SubUI_Domain OpenMyAlliance()
 	{
-		Singleton<AllianceModule>.Ins.SetAllianceState(1);
-		OpenGlobalUI();
-		OpenAlliance();
+		OpenAlliance(1);
 		Assert.True(Sent<AllianceDomainPacket>().isEnterFromHomepage);
 		AllianceClass _mine = AllianceRow(21, "Mine", 12, 1);
 		_mine.lv = 2;
@@ -640,10 +641,7 @@ public class SocialTests
 	[Fact]
 	public void Friends_ListedLastSeenFirst_DeletedOrChattedWith()
 	{
-		OpenGlobalUI();
-		Singleton<LoadingViewModule>.Ins.Loading(true, false);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Friend_MainUI>("Friends_main", (Friend_MainUI iFriendUIView) => Singleton<LoadingViewModule>.Ins.Loading());
-		EngineRunner.RunFor(0.2f);
+		TapAtHome("Friend_Btn");
 		FriendListRes _list = new FriendListRes();
 		_list.friendList.Add(Friend(8, "Old", 1000, 9));
 		_list.friendList.Add(Friend(9, "New", 5000, 1));
@@ -713,10 +711,7 @@ public class SocialTests
 	[Fact]
 	public void Ranking_OpensOnTeamPower_AndThePagesAskTheirOwnBoard()
 	{
-		OpenGlobalUI();
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Ranking_UIView>("Rank_main", (Ranking_UIView iRankUIView) => iRankUIView.RankInitPage(eRankType.TeamPower));
-		EngineRunner.RunFor(0.5f);
+		TapAtHome("Ranking_Btn");
 		Assert.Equal((int)eRankType.TeamPower, Sent<GetRankingPacket>().rankType);
 		ServerAnswers(Ranking(
 			new RankingClass { ranking = 30, value = 100, iconClass = new IconClass { accNickName = "Me" } },
@@ -815,16 +810,12 @@ public class SocialTests
 	[Fact]
 	public void GoddessWishPool_BuysStepByStep_UntilTheStepsRunOut()
 	{
-		OpenGlobalUI();
-		AddItem(RPS_Const.DIAMOND_ID, 120);
-		bool _isOpened = false;
-		Singleton<GoddessWishPoolModule>.Ins.OpenGoddessWishPoolWindow(() => _isOpened = true);
+		TapAtHome("GoddessWish_Btn", iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.DIAMOND_ID, 120).itemList));
 		Assert.IsType<SyncGoddessWishPacket>(Sent<SyncGoddessWishPacket>());
 		// The server counts the next purchase from 1.
 		long _end = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddDays(2));
 		ServerAnswers(new SyncGoddessWishRes { poolId = 698000001, count = 1, endTime = _end });
-		WaitFor(() => _isOpened);
-		Global_MainUI_Goddess_Pool _pool = FindView<Global_MainUI_Goddess_Pool>();
+		Global_MainUI_Goddess_Pool _pool = View<Global_MainUI_Goddess_Pool>();
 		Assert.Equal("50", Child(_pool, "Text_Cost").GetComponent<Text>().text);
 		Assert.Equal("2", Child(_pool, "Text_LastAmount").GetComponent<Text>().text);
 
