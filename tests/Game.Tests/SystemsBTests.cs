@@ -4,6 +4,7 @@
 using System;
 using com.teldatia.game.protobuf;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static GameStart;
 
@@ -21,7 +22,7 @@ public class SystemsBTests
 	[Fact]
 	public void Recommend_CountdownGift_RunsItsMinutes_AndIsTakenBackAtTheNextLogin()
 	{
-		GameStart.LogIn();
+		LogInFromTheLoginPage();
 		DateTime _now = new DateTime(2024, 5, 1, 12, 0, 0);
 		SetServerTime(_now);
 		RecommendModule _recommend = Singleton<RecommendModule>.Ins;
@@ -90,7 +91,7 @@ public class SystemsBTests
 	[Fact]
 	public void Recommend_SecondPromote_StartsWhenShown_ForTheSetHours()
 	{
-		GameStart.LogIn();
+		LogInFromTheLoginPage();
 		DateTime _now = new DateTime(2024, 5, 1, 12, 0, 0);
 		SetServerTime(_now);
 		RecommendModule _recommend = Singleton<RecommendModule>.Ins;
@@ -119,10 +120,13 @@ public class SystemsBTests
 	[Fact]
 	public void NewIAP_GoalsFromTheServer_AreClaimable_UntilReceived()
 	{
-		GameStart.LogIn();
+		// the activity page's new-player deposit tab, after the barbecue's
+		TapAtHome("Activity_Btn", iLogin => iLogin.sysActClass.Add(new SystemActivitiesClass() { activityID = (int)eActivityType.NewIAP, startDateTime = 1, endDateTime = Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddDays(1)) }));
+		Click(View<ActivityMain_UIView>().transform.Find("Sort_Mask/content").GetChild(1).gameObject);
+		NewIAP_UIView _view = UnityEngine.Object.FindObjectOfType<NewIAP_UIView>();
 		NewIAPModule _newIAP = Singleton<NewIAPModule>.Ins;
 		bool _isLoaded = false;
-		Singleton<NetWorkModule>.Ins.StartCoroutine(_newIAP.GetNewIAPDepositDataList(() => _isLoaded = true));
+		_view.StartCoroutine(_newIAP.GetNewIAPDepositDataList(() => _isLoaded = true));
 
 		// one request per deposit type, answered in turn
 		for (int i = 0; i < 2; i++)
@@ -156,14 +160,12 @@ public class SystemsBTests
 	[Fact]
 	public void Notification_SwitchedOffInTheAccountPage_StaysOffAtTheNextStart()
 	{
-		// a player who chose the language before and switched the notices off in the account page
-		GameStart.Start(() =>
-		{
-			LanguageModule.CurrentLanguageCodeEnum = eLanguageCode.zhtw;
-			PlayerPrefsX.SetBoolArray(RPS_Const.SDK_Notify_Settings_Key, new bool[] { false });
-		});
-		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Login_Main_UIView)), 30f));
-
+		// a player who switched the notices off in the account page before: off from the start, and
+		// so the account page shows them
+		LogInFromTheLoginPage(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.SDK_Notify_Settings_Key, new bool[] { false }));
+		Click(Child(Singleton<Global_NoneStackUI_All_UIView>.Ins, "PlayerInfo"));
+		ServerAnswers<GetAccountDataPacket>(new GetAccountDataRes() { nickname = "Me", invitationCode = "K7" });
+		Assert.False(Child(View<AccountInfo_UIView>(), "Btn_Notification").GetComponent<Toggle>().isOn);
 		Assert.False(Singleton<NotificationModule>.Ins.Notifcation_State);
 	}
 }
