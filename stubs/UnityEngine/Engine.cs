@@ -72,7 +72,8 @@ namespace UnityEngine
 			_go.m_Scene = s_DontDestroyScene;
 		}
 
-		// a scene that is loaded holds one blank placeholder root of its name: scenes are not written
+		// a scene that is loaded holds one blank placeholder root of its name (its path, for the clips of its animators): scenes
+		// are not written
 		internal static SceneData LoadScene(string iName, bool iAdditive)
 		{
 			if (!iAdditive)
@@ -87,6 +88,7 @@ namespace UnityEngine
 			if (!iAdditive) s_ActiveScene = _s;
 			GameObject _root0 = new GameObject(iName, false, true);
 			_root0.m_IsPlaceholder = true;
+			_root0.m_AssetPath = iName;
 			_root0.m_Scene = _s;
 			return _s;
 		}
@@ -151,6 +153,9 @@ namespace UnityEngine
 			if (_c is UI.ScrollRect _scroll) _scroll.content = MakePlaceholderPath(iGo.transform, "Content") as RectTransform;
 			// and a placeholder's input field shows its placeholder text in a placeholder child, as a made one does
 			if (_c is UI.InputField _input) _input.placeholder = MakePlaceholderPath(iGo.transform, "Placeholder").gameObject.GetComponent<UI.Text>();
+			// a placeholder's canvas (a view's root) holds its layout pane as its first child, as the game's view prefabs do
+			// (a view's return button goes under child 0)
+			if (_c is Canvas) MakePlaceholderPath(iGo.transform, "BackGround_FullScreen");
 			return _c;
 		}
 
@@ -165,6 +170,7 @@ namespace UnityEngine
 				{
 					GameObject _child = new GameObject(_part, iFrom.gameObject.m_IsAsset, true);
 					_child.m_IsPlaceholder = true;
+					if (_t.gameObject.m_AssetPath != null) _child.m_AssetPath = _t.gameObject.m_AssetPath + "/" + _part;
 					_child.transform.SetParent(_t, false);
 					_next = _child.transform;
 				}
