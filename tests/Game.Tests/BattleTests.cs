@@ -19,16 +19,12 @@ public class BattleTests
     const int const_TimeOutSection = 101000003;
 
     /// <summary>
-    /// Where the stage flow starts: logged in with 5000 coins and 30 energy on the Virtual Server,
-    /// with the parts of the home that the flow leans on as Home_UIView makes them (the bar, the
-    /// home scene).
+    /// Where the stage flow starts: logged in from the login page with 5000 coins and 30 energy on
+    /// the Virtual Server, at the home page (its bar, its scene, broadcasts on).
     /// </summary>
     public static void StartAtHome()
     {
-        GameStart.LogIn(iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, RPS_Const.ENERGY_ID, 30).itemList));
-        OpenHomeBar();
-        Singleton<SceneModule>.Ins.LoadLevel(GameStart.const_MapScene, iScene => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = iScene);
-        Assert.True(EngineRunner.RunUntil(() => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null, 10f));
+        LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, RPS_Const.ENERGY_ID, 30).itemList));
     }
 
     /// <summary>The stage flow's start of a battle (the team editor's start button): the server gives the token, the battle of the team in use starts.</summary>

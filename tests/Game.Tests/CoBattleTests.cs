@@ -25,8 +25,9 @@ public class CoBattleTests
 	const string const_Map = "s010_01";
 
 	/// <summary>
-	/// The map's scene as it holds the co-battle: its StartBattle, its CoBattleView (the seats' paths)
-	/// and the boss's point that the loader looks up.
+	/// The map's scene as it holds the co-battle: its StartBattle, its CoBattleView with the seats'
+	/// paths (Path_1 to Path_3 under BattlePaths_CoBattle) and the boss's point that the loader
+	/// looks up.
 	/// </summary>
 	[ModuleInitializer]
 	internal static void SetUpTheMap()
@@ -37,20 +38,19 @@ public class CoBattleTests
 			{
 				GameObject _root = iScene.GetRootGameObjects()[0];
 				_root.AddComponent<StartBattle>();
-				_root.AddComponent<CoBattleView>();
+				_root.AddComponent<CoBattleView>().paths = Array.ConvertAll(new[] { 1, 2, 3 }, i => _root.transform.Find("BattlePaths_CoBattle/Path_" + i).GetComponent<PathObj>());
 				_root.transform.Find("BattlePaths_Def/Path_1/Part_1/BattleFormationObj/Point_1");
 			}
 		};
 	}
 
 	/// <summary>
-	/// Logged in at home, broadcasts on (as the home page turns them on), and the game connected to
-	/// the relay on loopback, which answers each CobattleDataPacket with the broadcast of its data.
+	/// Logged in at home, and the game connected to the relay on loopback, which answers each
+	/// CobattleDataPacket with the broadcast of its data.
 	/// </summary>
 	static TcpListener StartAtHomeWithTheRelay()
 	{
 		BattleTests.StartAtHome();
-		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
 		TcpListener _relay = new TcpListener(IPAddress.Loopback, 0);
 		_relay.Start();
 		new Thread(() =>
