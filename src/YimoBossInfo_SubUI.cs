@@ -73,7 +73,7 @@ public class YimoBossInfo_SubUI : SubUIBase
 
     private void SetPart(YimoBossPartMember iPart)
     {
-        if (m_root_Part == null || iPart.PartData.partUIPosition < 0 || iPart.PartData.partUIPosition >= m_root_Part.transform.childCount)
+        if (m_root_Part == null || iPart.PartData.partUIPosition < 0)
         {
             return;
         }

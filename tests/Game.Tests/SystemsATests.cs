@@ -161,12 +161,11 @@ public class SystemsATests
 	[Fact]
 	public void Yimo_KeepsTheBossStateFromTheReply_AndAPartFromTheColiseumIsFoughtToItsResult()
 	{
-		// The coliseum's Yimo button opens its view, whose prefab has a slot for each part (made
-		// here: a placeholder has none); the view asks for the boss's state, the ranking and the
-		// activity. Part 11 is broken, part 12 has 40% left; part 13 belongs to another boss.
+		// The coliseum's Yimo button opens its view, whose prefab has a slot for each part; the view
+		// asks for the boss's state, the ranking and the activity. Part 11 is broken, part 12 has
+		// 40% left; part 13 belongs to another boss.
 		Click(Child(OpenColiseumFromTheHome(), "bounce_Btn04"));
 		Transform _partSlots = UnityEngine.Object.FindObjectOfType<Yimo_MainUI>().transform.Find("Root_BossInfoUI/Root_Part");
-		_partSlots.GetChild(1);
 		ServerAnswers<GetYimoStatePacket>(YimoState(1, 3, new[] { 11, 12 }, new[] { 0, 4000 }));
 		ServerAnswers<GetYimoRankListPacket>(new GetYimoRankListRes());
 		ServerAnswers<GetYimoActivityPacket>(new GetYimoActivityRes { bannerUrl = string.Empty });
