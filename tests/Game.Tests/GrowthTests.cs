@@ -101,9 +101,10 @@ public class GrowthTests
 	}
 
 	[Fact]
-	public void SkillUpgrade_FromTheSkillRow_RaisesTheSkill_AndTakesTheSkillPoint()
+	public void SkillUpgrade_FromTheSkillRow_RaisesTheSkill_AndTakesTheSkillPoint_WhichRecovers()
 	{
-		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, const_SkillPointID, 3).itemList));
+		// the skill points at their maximum of 20 (other setting 5)
+		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, const_SkillPointID, 20).itemList));
 		RoleMain _aria = Aria;
 		int _level = _aria.GetSkill(SkillEnum.eSkillType.active).Level;
 
@@ -116,7 +117,9 @@ public class GrowthTests
 		WaitFor(() => (_row = _view.GetComponentsInChildren<RoleGrowth_Skill.SkillElement>().FirstOrDefault(iRow => iRow.isActiveAndEnabled)) != null);
 		Click(Child(_row, "Skill_Button"));
 		WaitFor(() => _aria.GetSkill(SkillEnum.eSkillType.active).Level == _level + 1);
-		Assert.Equal(2, Amount(const_SkillPointID));
+		Assert.Equal(19, Amount(const_SkillPointID));
+		// the point taken comes back at the next 10-minute mark
+		Assert.InRange(Singleton<AutoRecoverModule>.Ins.SkillCountDownTime().TotalMinutes, 0, 10);
 
 		// the next click raises it once more
 		Click(Child(_row, "Skill_Button"));
