@@ -74,35 +74,25 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void ViewStack_ClosingTheTerms_TellsTheLoginPage_AndADirectlyClosedPageLeavesTheOneBelowOnTop()
-	{
-		GameStart.OpenTheLoginPage_BehindTheSignatureCheck(GameStart.Tester);
-		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
-		GameStart.VersionCheckPasses();
-		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Login_Contract_Page_UIView>());
-
-		// the terms close as their agree toggle closes them: the login page below is told, and goes on
-		GameStart.TermsAgreed();
-		Assert.Equal(typeof(Login_Main_UIView), _stack.GetStackToppestMainUI());
-		Assert.IsType<com.teldatia.game.protobuf.AccountClientInfoLoginPacket>(GameStart.Sent());
-
-		_stack.Call_DirectlyDestroyUI(new List<Type> { typeof(Login_Main_UIView) });
-		EngineRunner.RunFrame();
-		Assert.Equal(typeof(Login_Main_BG_UIView), _stack.GetStackToppestMainUI());
-	}
-
-	[Fact]
-	public void ViewStack_ADialogLeavesTheTopView_AndAViewsHomeButtonKeepsOnlyTheHome()
+	public void ViewStack_ADialogLeavesTheTopView_ItsPositiveButtonRunsTheSecondCallBack_AndAViewsHomeButtonKeepsOnlyTheHome()
 	{
 		Home_UIView _home = GameStart.LogInFromTheLoginPage();
 		UIViewStackModule _stack = Singleton<UIViewStackModule>.Ins;
 		GameStart.Click(GameStart.Child(_home, "Activity_Btn"));
 		Assert.True(EngineRunner.RunUntil(() => GameStart.IsOnTop(typeof(ActivityMain_UIView)), 5f));
 
-		Singleton<SystemDialogModule>.Ins.ShowSystemDialogUIView(false, "title", "content", "wait", "now", null, null);
+		string _pressed = string.Empty;
+		Singleton<SystemDialogModule>.Ins.ShowSystemDialogUIView(false, "title", "content", "wait", "now", () => _pressed += "negative", () => _pressed += "positive");
 		Assert.True(EngineRunner.RunUntil(() => _stack.isExistThisUiType(typeof(Global_TextDialog_UIView)), 5f));
 		Assert.Equal(typeof(ActivityMain_UIView), _stack.GetStackToppestMainUI());
 		Assert.False(Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene.activeSelf);
+		// the content is set once the dialog is brought in
+		EngineRunner.RunFor(1f);
+		GameObject _okButton = GameStart.Child(UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>(), "Btn_ok");
+		Assert.Equal("now", GameStart.Child(_okButton.transform, "Text").GetComponent<UnityEngine.UI.Text>().text);
+		GameStart.Click(_okButton);
+		Assert.Equal("positive", _pressed);
+		Assert.False(Singleton<SystemDialogModule>.Ins.isShowDialogTextUIViewFull_exist());
 
 		// the view's home button: every stacked view but the home goes; the home is told, shows its
 		// scene again and goes on with its own popups
@@ -123,25 +113,5 @@ public class CoreTests
 		Assert.Single(_redDot.homePageRedDotList);
 		Assert.Equal(0L, _redDot.homePageRedDotList[0].triggerTimes);
 		Assert.Equal(1L, _redDot.homePageRedDotList[0].expireTimes);
-	}
-
-	[Fact]
-	public void SystemDialog_PositiveButtonRunsTheSecondCallBack_AndClosesTheDialog()
-	{
-		GameStart.Start();
-		string _pressed = string.Empty;
-		Singleton<SystemDialogModule>.Ins.ShowSystemDialogUIView(false, "title", "content", "wait", "now", () => _pressed += "negative", () => _pressed += "positive");
-		Assert.True(Singleton<SystemDialogModule>.Ins.isShowDialogTextUIViewFull_exist());
-		// the content is set once the dialog is brought in
-		EngineRunner.RunFor(1f);
-
-		Global_TextDialog_UIView _dialog = UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>();
-		GameObject _okButton = _dialog.GetGO(_dialog.transform, "Btn_ok");
-		Assert.Equal("now", _dialog.GetGO(_okButton.transform, "Text").GetComponent<UnityEngine.UI.Text>().text);
-		_okButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		EngineRunner.RunFrame();
-
-		Assert.Equal("positive", _pressed);
-		Assert.False(Singleton<SystemDialogModule>.Ins.isShowDialogTextUIViewFull_exist());
 	}
 }

@@ -34,19 +34,6 @@ public class SocialTests
 		Singleton<AccountModule>.Ins.Set_LastRes_AccountClientInfoLoginRes(_account);
 	}
 
-	/// <summary>
-	/// Opens the resident global view (chat bubble, currencies), takes broadcasts and loads the home
-	/// scene, as the home view does.
-	/// </summary>
-	static Global_NoneStackUI_All_UIView OpenGlobalUI()
-	{
-		Global_NoneStackUI_All_UIView _global = OpenHomeBar();
-		Singleton<BroadcastResNetWorkModule>.Ins.isEnableBroadcast = true;
-		Singleton<SceneModule>.Ins.LoadLevel(GameStart.const_MapScene, iScene => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene = iScene);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<UIPreferecneModule>.Ins.CurrentHomeBGScene != null, 10f));
-		return _global;
-	}
-
 	/// <summary>Logs in from the login page: the home page opens the bar with its chat bubble.</summary>
 	static Global_NoneStackUI_All_UIView AtHome()
 	{
@@ -745,17 +732,6 @@ public class SocialTests
 	#endregion
 
 	#region Goddess
-	static Goddess_UIView OpenGoddess(int iExp)
-	{
-		OpenGlobalUI();
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Goddess_UIView>("Goddess_MainUI_CBT2", (Goddess_UIView gw) => Singleton<LoadingViewModule>.Ins.Loading());
-		EngineRunner.RunFor(0.5f);
-		Assert.IsType<GetGoddessExpPacket>(Sent<GetGoddessExpPacket>());
-		ServerAnswers(new GetGoddessExpRes { goddessExp = iExp });
-		return FindView<Goddess_UIView>();
-	}
-
 	[Fact]
 	public void Goddess_ExpAndMood_RaiseTheLevelAndTheBuff()
 	{
@@ -796,10 +772,9 @@ public class SocialTests
 	public void Goddess_SummonsALockedForm_ThenChangesToIt()
 	{
 		// At login Aurora is in use; Luna was never summoned.
-		GoddessClass _login = new GoddessClass();
-		_login.goddessStateClass.Add(new GoddessStateClass { goddessID = 697000001, goddessSid = 51, useState = (int)eGoddessState.useing });
-		Singleton<GoddessModule>.Ins.SetGoddessFromServer(_login);
-		Goddess_UIView _view = OpenGoddess(0);
+		Click(Child(LogInFromTheLoginPage(null, null, iLogin => iLogin.goddessInitClass.goddessStateClass.Add(new GoddessStateClass { goddessID = 697000001, goddessSid = 51, useState = (int)eGoddessState.useing })), "Goddess_Btn"));
+		ServerAnswers<GetGoddessExpPacket>(new GetGoddessExpRes());
+		Goddess_UIView _view = FindView<Goddess_UIView>();
 		Goddess _aurora = Singleton<GoddessModule>.Ins.GetGoddess(697000001);
 		Goddess _luna = Singleton<GoddessModule>.Ins.GetGoddess(697000002);
 
