@@ -282,10 +282,8 @@ public class EconomyTests
 	[Fact]
 	public void GiftPackage_TheInGameBannersGoTo_OpensTheActivityPageOnItsGiftTab()
 	{
-		LogInWith();
-		Singleton<ActivityModule>.Ins.setSystemActivitiesList(new List<SystemActivitiesClass>() { OpenActivity(eActivityType.GiftPackage, 24) });
-		OpenHomeBar();
-		// the banner of one gift type, as the login's pop-ups open it
+		LogInFromTheLoginPage(null, null, iLogin => iLogin.sysActClass.Add(OpenActivity(eActivityType.GiftPackage, 24)));
+		// the banner of one gift type, as the login's pop-ups open it (InGameBannerData has no row)
 		InGameBannerData _banner = new InGameBannerData() { bannerAssetID = "-1", goToBtnShow = 1, goToBtnName = "-1", goToType = 1, goToInfoID = 797000501 };
 		Singleton<LoadingViewModule>.Ins.Loading(true);
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_InGame_Banner>("Global_InGame_Banner", iView => Singleton<LoadingViewModule>.Ins.Loading(false), _banner);
