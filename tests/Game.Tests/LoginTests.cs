@@ -210,7 +210,10 @@ public class LoginTests
 		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Global_MainUI_ChangeName)), 5f));
 		Assert.False(_teaching.GetTeachingStatus());
 		Global_MainUI_ChangeName _naming = UnityEngine.Object.FindObjectOfType<Global_MainUI_ChangeName>();
-		Child(_naming, "Bg_blackcontent").GetComponent<InputField>().text = "Kay";
+		InputField _name = Child(_naming, "Bg_blackcontent").GetComponent<InputField>();
+		// it offers a random name, a first and a second part of NickNameData
+		Assert.NotEmpty(_name.text);
+		_name.text = "Kay";
 		Click(Child(_naming, "Btn_confirm"));
 		ServerAnswers<SetNicknamePacket>(new SetNicknameRes());
 
