@@ -224,6 +224,9 @@ public class EconomyTests
 			WaitFor(() => IsOnTop(_view));
 			PressTheReturnKey();
 		}
+		// then the in-game banner, which comes back on each reply until it is hidden for today
+		WaitFor(() => IsOnTop(typeof(Global_MainUI_InGame_Banner)));
+		Click(Child(UnityEngine.Object.FindObjectOfType<Global_MainUI_InGame_Banner>(), "Display"));
 		WaitFor(() => IsOnTop(typeof(Home_UIView)));
 		Assert.Equal(1, _loginReward.isTodayFristOpen);
 		Assert.Equal(2, _loginReward.m_ActivityLoginRewardsDataList[0].getStatus);
@@ -283,7 +286,7 @@ public class EconomyTests
 	public void GiftPackage_TheInGameBannersGoTo_OpensTheActivityPageOnItsGiftTab()
 	{
 		LogInFromTheLoginPage(null, null, iLogin => iLogin.sysActClass.Add(OpenActivity(eActivityType.GiftPackage, 24)));
-		// the banner of one gift type, as the login's pop-ups open it (InGameBannerData has no row)
+		// the banner of one gift type, as the login's pop-ups open it (the table's banner has no go-to)
 		InGameBannerData _banner = new InGameBannerData() { bannerAssetID = "-1", goToBtnShow = 1, goToBtnName = "-1", goToType = 1, goToInfoID = 797000501 };
 		Singleton<LoadingViewModule>.Ins.Loading(true);
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_InGame_Banner>("Global_InGame_Banner", iView => Singleton<LoadingViewModule>.Ins.Loading(false), _banner);
