@@ -514,28 +514,31 @@ public class EconomyTests
 		Assert.Equal(1, _shownBuyCount);
 	}
 	[Fact]
-	public void Store_Refresh_IsFreeOfferPricedByItsCount_ReplacesTheProducts_AndStopsWithoutPaidRows()
+	public void Store_Refresh_IsFreeOfferPricedByItsCount_ReplacesTheProducts_ThenIsPaidAsItsRowSays_OnceAtVip0()
 	{
 		// refreshed twice today: the third of the three offers costs 20 + 2 x 10 diamonds
 		OpenTheStore(new[] { const_DiamondID, 100 }, new ProductClass() { productSID = 11, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 1, currencyType = RPS_Const.COINS_ID, price = 300, condition = "-1", productPromo = "-1" });
+		Store_UIView _view = View<Store_UIView>();
 		StoreModule _storeModule = Singleton<StoreModule>.Ins;
-		Assert.False(_storeModule.GetOpenResetCountOffStates(const_StoreID));
-		Assert.Equal("40", _storeModule.GetResetCost(const_StoreID));
+		Assert.Equal("40", Child(_view, "moneyText").GetComponent<UnityEngine.UI.Text>().text);
 
-		bool _isRefilled = false, _isDone = false;
-		Singleton<StoreNetWorkModule>.Ins.RequestResetStoreBuyCount(const_StoreID, () => _isRefilled = true, () => _isDone = true);
+		Click(Child(_view, "Reset_Btn"));
 		StoreResetRes _reset = new StoreResetRes() { resetCount = 3 };
 		_reset.productList.Add(new ProductClass() { productSID = 12, itemID = const_ShardID, itemSet = 1, maxBuyCount = 3, currencyType = const_DiamondID, price = 10, condition = "-1", productPromo = "-1" });
 		_reset.costList.Add(Items(const_DiamondID, 60));
-		ServerAnswers(_reset);
-		WaitFor(() => _isDone);
+		ServerAnswers<StoreResetPacket>(_reset);
 
-		Assert.True(_isRefilled);
 		Assert.Equal(60, Amount(const_DiamondID));
 		Assert.Equal(new[] { 12 }, _storeModule.GetStoreTypeProductList(const_StoreID).Select(x => x.productSID));
 		Assert.Equal(3, _storeModule.GetStoreHaveResetCount(const_StoreID));
-		// the offers are used up and this store sells no paid refreshes
-		Assert.True(_storeModule.GetOpenResetCountOffStates(const_StoreID));
+		// the offers are used up: the next refresh is the first paid one, priced by the store's refresh row
+		Assert.Equal("50", Child(_view, "moneyText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.False(Child(_view, "Unavailale").activeSelf);
+
+		// VIP 0 refreshes once a day past the offers
+		Click(Child(_view, "Reset_Btn"));
+		ServerAnswers<StoreResetPacket>(new StoreResetRes() { resetCount = 4 });
+		Assert.True(Child(_view, "Unavailale").activeSelf);
 	}
 	[Fact]
 	public void Store_AdCooldown_IsOffUntilOneIsKept()
