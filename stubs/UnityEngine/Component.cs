@@ -7,6 +7,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		[NonSerialized] internal GameObject m_GameObject;
+		[NonSerialized] internal bool m_Missing;  // made by a placeholder and tested as missing (see Object's ==): the game's AddComponent takes it
 
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }

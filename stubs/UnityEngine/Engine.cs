@@ -24,6 +24,7 @@ namespace UnityEngine
 		internal static SceneData s_ActiveScene;
 		static SceneData s_DontDestroyScene;
 		static int s_NextSceneHandle;
+		internal static Component s_JustMade;  // what a GetComponent just made on a placeholder (see Object's ==)
 
 		// ---- registry and scenes
 
@@ -112,6 +113,8 @@ namespace UnityEngine
 			foreach (RequireComponent _req in iType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (iGo.GetComponentReal(_req.m_Type) == null) AddComponent(iGo, _req.m_Type);
 			if (iType == typeof(Transform)) return iGo.transform;
+			Component _made = iGo.m_Components.Find(c => c.m_Missing && c.GetType() == iType);
+			if (_made != null) { _made.m_Missing = false; return _made; }
 			if (iType == typeof(RectTransform))
 			{
 				if (iGo.transform is RectTransform _rt) return _rt;

@@ -1,8 +1,9 @@
 // Stand-in of the Unity engine: GameObject, a named node of the scene tree holding components.
 // The one deliberate departure from Unity: a blank placeholder (what Resources.Load answers for a
 // missing prefab or art, and every object copied or found from one) makes what a view asks of it:
-// GetComponent<T>() / GetComponentInChildren<T>() add a T when none is there, Transform.Find and
-// Transform.GetChild make the missing child. Objects that are not placeholders behave as Unity's do.
+// GetComponent<T>() / GetComponentInChildren<T>() add a T when none is there (but see Object's == for a
+// `== null` test right after), Transform.Find and Transform.GetChild make the missing child. Objects that
+// are not placeholders behave as Unity's do.
 using System;
 using System.Collections.Generic;
 
@@ -62,8 +63,9 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		internal Component GetComponent(Type iType)
 		{
+			Engine.s_JustMade = null;
 			Component _c = GetComponentReal(iType);
-			if (_c == null && m_IsPlaceholder) return Engine.AddForPlaceholder(this, iType);
+			if (_c == null && m_IsPlaceholder) return Engine.s_JustMade = Engine.AddForPlaceholder(this, iType);
 			return _c;
 		}
 

@@ -25,16 +25,32 @@ namespace UnityEngine
 
 		internal static bool IsAlive(Object iObj) { return (object)iObj != null && !iObj.m_Destroyed; }
 
+		// A placeholder makes the component a line asks of it (see GameObject.cs), but a `== null` test right
+		// after the GetComponent that made one of the game's own (not the engine's: those are a prefab's art)
+		// asks whether the missing prefab carried it, before the game adds it itself (`if (go.GetComponent<
+		// BtnClickEvent>() == null) go.AddComponent<BtnClickEvent>().SetBtnClick_CallWithCustomObj(...)`): that
+		// test answers missing, and the AddComponent takes the made one. `!= null` and `if (x)` guard a use of
+		// it: there. The next comparison of any objects, or GetComponent, ends that moment (Engine.s_JustMade).
 		public static bool operator ==(Object a, Object b)
 		{
+			if (MissingRightAfterMade(a, b)) return true;
 			bool _a = IsAlive(a), _b = IsAlive(b);
 			if (!_a || !_b) return _a == _b;
 			return ReferenceEquals(a, b);
 		}
 
-		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static bool operator !=(Object a, Object b) { Engine.s_JustMade = null; return !(a == b); }
 
-		public static implicit operator bool(Object iObj) { return IsAlive(iObj); }
+		public static implicit operator bool(Object iObj) { Engine.s_JustMade = null; return IsAlive(iObj); }
+
+		static bool MissingRightAfterMade(Object a, Object b)
+		{
+			Component _made = Engine.s_JustMade;
+			Engine.s_JustMade = null;
+			if ((object)_made == null || _made.GetType().Assembly == typeof(Object).Assembly) return false;
+			if (!(ReferenceEquals(a, _made) && (object)b == null) && !(ReferenceEquals(b, _made) && (object)a == null)) return false;
+			return _made.m_Missing = true;
+		}
 
 		// a shallow copy with a new identity (assets such as materials and sprites)
 		internal virtual Object CloneAsset()

@@ -21,25 +21,32 @@ public class StageTests
 
 	/// <summary>
 	/// From the home page's adventure button (with 5000 coins and iEnergy energy): the stage page asks
-	/// for the lab's week and the daily area (none this week), and its adventure tile opens the area map.
+	/// for the lab's week and today's daily area (iDaily: the server's answer).
 	/// </summary>
-	static Area_UIView_OB OpenTheMap(int iEnergy, params SectionStateClass[] iSections)
+	static AdventureSystem_UIView OpenTheStagePage(int iEnergy, GetAreaByDifficultyRes iDaily)
 	{
 		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(RPS_Const.COINS_ID, 5000, RPS_Const.ENERGY_ID, iEnergy).itemList));
 		Click(Child(_home, "Adventure_Btn"));
-		foreach (object _reply in new object[] { new ExperimentVersionRes() { systemStatic = true }, new ExperimentSectionListRes(), new ExperimentInfoRes(), new GetAreaByDifficultyRes() })
+		foreach (object _reply in new object[] { new ExperimentVersionRes() { systemStatic = true }, new ExperimentSectionListRes(), new ExperimentInfoRes(), iDaily })
 		{
 			ServerAnswers(_reply);
 		}
-		Click(Child(WaitForView<AdventureSystem_UIView>(), "Level"));
-		return MapAnswered(iSections);
+		return WaitForView<AdventureSystem_UIView>();
 	}
 
-	/// <summary>The area map asks the server for the areas of the region and the state of their sections.</summary>
-	static Area_UIView_OB MapAnswered(params SectionStateClass[] iSections)
+	/// <summary>The stage page (no daily area this week) and its adventure tile: the area map.</summary>
+	static Area_UIView_OB OpenTheMap(int iEnergy, params SectionStateClass[] iSections)
+	{
+		Click(Child(OpenTheStagePage(iEnergy, new GetAreaByDifficultyRes()), "Level"));
+		return MapAnswered(new int[0], iSections);
+	}
+
+	/// <summary>The area map asks the server for the areas of the region (iChests: the area's star chests' states) and the state of their sections.</summary>
+	static Area_UIView_OB MapAnswered(int[] iChests, params SectionStateClass[] iSections)
 	{
 		GetAreaByDifficultyRes _areas = new GetAreaByDifficultyRes();
 		_areas.areaStateList.Add(new AreaStateClass() { areaID = const_AreaID, areaState = (int)StageModule.eAreaStateType.NewOpen });
+		_areas.areaStateList[0].receiveStarReward.AddRange(iChests);
 		ServerAnswers<GetAreaByDifficultyPacket>(_areas);
 		GetSectionByAreaRes _sections = new GetSectionByAreaRes();
 		_sections.sectionStateList.AddRange(iSections);
@@ -119,15 +126,39 @@ public class StageTests
 		Assert.Equal(101000002, _stage.NeedShowNewID);
 
 		// Back to the map: the battle is cleared, the team editor and the ready view close, and the
-		// map asks for the progress again: the section shows its three stars at once.
+		// map asks for the progress again: the section shows its three stars at once, and the area's
+		// first star chest (3 stars) can be opened.
 		Click(_resultView.GetGO(_resultView.transform, "Btn_Back"));
 		ServerAnswers<GetLastSectionPacket>(new GetLastSectionRes() { lastSectionID = 101000002 });
-		MapAnswered(Section(BattleTests.const_WinSection, StageModule.eSectionStateType.Clear, 1, 1, 1),
+		MapAnswered(new[] { (int)StageModule.eMapRewardType.CanReceive, -1, -1 }, Section(BattleTests.const_WinSection, StageModule.eSectionStateType.Clear, 1, 1, 1),
 			Section(101000002, StageModule.eSectionStateType.NotClear), Section(101000003, StageModule.eSectionStateType.Lock));
 		Assert.True(_map.GetGO(_map.transform, "Section/Level_01/Star_3_Light").activeSelf);
 		Assert.Equal(BattleState.BeforeBattle, Singleton<BattleCenter>.Ins.GetBattleState());
 		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(BattleResult_UIView), typeof(CharacterGrowth_Steam_UIView), typeof(SectionReady_OB)));
 		Assert.True(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Area_UIView_OB)));
+
+		// A tap on that chest shows its rewards (StageRewardData 101000201) to open.
+		Click(_map.GetGO(_map.transform, "Info/Step1_Chest/Chest_open_all"));
+		Assert.True(ADialogSays(Singleton<SettingsModule>.Ins.GetGameText(eGameText.DialogSentence.message_box_open)));
+	}
+
+	[Fact]
+	public void Stage_TheDayTile_OnItsWeekday_ASectionLeadsToItsReadyView()
+	{
+		// A Monday: daily area 701 (weekDay 1) is open, its section 701201 not yet played.
+		GetAreaByDifficultyRes _daily = new GetAreaByDifficultyRes();
+		_daily.areaStateList.Add(new AreaStateClass() { areaID = 701, areaState = (int)StageModule.eAreaStateType.NewOpen });
+		AdventureSystem_UIView _page = OpenTheStagePage(30, _daily);
+		System.DateTime _now = Singleton<TimeModule>.Ins.ServerTime;
+		Singleton<TimeModule>.Ins.SetServerTime(Utility.DateTimeToServerLong(_now.AddDays((8 - (int)_now.DayOfWeek) % 7)));
+
+		Click(Child(_page, "Day"));
+		ServerAnswers<GetAreaByDifficultyPacket>(_daily);
+		ServerAnswers<GetSectionByAreaPacket>(new GetSectionByAreaRes() { sectionStateList = { Section(701201, StageModule.eSectionStateType.NotClear) } });
+		DailyMissionArea_OB _day = WaitForView<DailyMissionArea_OB>();
+		Click(_day.GetGO(_day.transform, "Main_Level/Level_01/Level"));
+		WaitForView<SectionReady_OB>();
+		Assert.Equal(701201, Singleton<StageModule>.Ins.nowSection.sectionID);
 	}
 
 	static SectionReady_OB OpenReady(int iSectionID)
