@@ -104,11 +104,8 @@ public class LoginModule : DataModuleBase
         Singleton<TimeModule>.Ins.LastEnergyRecoverTime = iRootPacket.LoginRes.energyRecoverTime;
         // Uses LastEnergyRecoverTime, so it must stay after that assignment.
         Singleton<AutoRecoverModule>.Ins.SetLastServerEnergyRecoverTime();
-        // 技能點未滿時開始自動恢復 (技能點回滿的推播由它的下一次恢復時間算起)
-        if (Singleton<PlayerModule>.Ins.IsRecoverSkillPoint())
-        {
-            Singleton<AutoRecoverModule>.Ins.TriggerSkillRecover();
-        }
+        // 技能點回滿的推播由它的下一次恢復時間算起
+        Singleton<PlayerModule>.Ins.TriggerSkillRecover_IfNotFull();
 
         RPS_ProjectSettings.HomeActivityWebViewURL = iRootPacket.LoginRes.homePageActivityWebURL;
 

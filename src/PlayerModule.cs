@@ -168,6 +168,15 @@ public class PlayerModule : DataModuleBase
         return skillPoint.amount < RPS_Const.MAX_SKILLPOINT;
     }
 
+    /// <summary>技能點未滿時開始自動恢復 (登入時、技能點用掉後)</summary>
+    public void TriggerSkillRecover_IfNotFull()
+    {
+        if (IsRecoverSkillPoint())
+        {
+            Singleton<AutoRecoverModule>.Ins.TriggerSkillRecover();
+        }
+    }
+
     /// <summary>登入後排定體力與技能點回滿的推播 (推播關閉時只清除已排定的)</summary>
     public void InitialNotification()
     {

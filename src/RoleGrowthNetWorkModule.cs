@@ -71,11 +71,7 @@ public class RoleGrowthNetWorkModule : DataModuleBase
             GetObjClass _items = new GetObjClass();
             _items.itemList.AddRange(_res.itemClass);
             RPSUtility.Logic.SetToDataModule_ReturnDiff(_items);
-            // 技能點從上限被用掉時，開始自動恢復
-            if (Singleton<PlayerModule>.Ins.IsRecoverSkillPoint())
-            {
-                Singleton<AutoRecoverModule>.Ins.TriggerSkillRecover();
-            }
+            Singleton<PlayerModule>.Ins.TriggerSkillRecover_IfNotFull();
             for (int i = 0; i < iReq.ImproveLv; i++)
             {
                 iReq.Role.Skill_ImproveLv(iReq.SkillType);
