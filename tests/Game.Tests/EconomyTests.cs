@@ -225,8 +225,7 @@ public class EconomyTests
 			PressTheReturnKey();
 		}
 		// then the in-game banner, which comes back on each reply until it is hidden for today
-		WaitFor(() => IsOnTop(typeof(Global_MainUI_InGame_Banner)));
-		Click(Child(UnityEngine.Object.FindObjectOfType<Global_MainUI_InGame_Banner>(), "Display"));
+		Click(Child(View<Global_MainUI_InGame_Banner>(), "Display"));
 		WaitFor(() => IsOnTop(typeof(Home_UIView)));
 		Assert.Equal(1, _loginReward.isTodayFristOpen);
 		Assert.Equal(2, _loginReward.m_ActivityLoginRewardsDataList[0].getStatus);
@@ -290,11 +289,9 @@ public class EconomyTests
 		InGameBannerData _banner = new InGameBannerData() { bannerAssetID = "-1", goToBtnShow = 1, goToBtnName = "-1", goToType = 1, goToInfoID = 797000501 };
 		Singleton<LoadingViewModule>.Ins.Loading(true);
 		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_InGame_Banner>("Global_InGame_Banner", iView => Singleton<LoadingViewModule>.Ins.Loading(false), _banner);
-		WaitFor(() => IsOnTop(typeof(Global_MainUI_InGame_Banner)));
 
-		Click(Child(UnityEngine.Object.FindObjectOfType<Global_MainUI_InGame_Banner>(), "GoTo_Btn"));
-		WaitFor(() => IsOnTop(typeof(ActivityMain_UIView)));
-		Assert.Equal(eActivityType.GiftPackage, UnityEngine.Object.FindObjectOfType<ActivityMain_UIView>().ActivityType);
+		Click(Child(View<Global_MainUI_InGame_Banner>(), "GoTo_Btn"));
+		Assert.Equal(eActivityType.GiftPackage, View<ActivityMain_UIView>().ActivityType);
 		WaitFor(() => UnityEngine.Object.FindObjectOfType<GiftPackageMain_UIView>() != null);
 	}
 
@@ -379,8 +376,7 @@ public class EconomyTests
 		_list.exchangeList.Add(new DragonExchangeClass() { exchangeID = 1, itemID = const_DiamondID, itemAmount = 10, costItemID = RPS_Const.COINS_ID, costAmount = 5 });
 		_list.exchangeList.Add(new DragonExchangeClass() { exchangeID = 2, itemID = const_EnergyID, itemAmount = 5, costItemID = RPS_Const.COINS_ID, costAmount = 5 });
 		Assert.Equal(1, ServerAnswers<TreasureExchangeListPacket>(_list).type);
-		WaitFor(() => IsOnTop(typeof(DragonMain_UIView)));
-		DragonMain_UIView _view = UnityEngine.Object.FindObjectOfType<DragonMain_UIView>();
+		DragonMain_UIView _view = View<DragonMain_UIView>();
 		Assert.Equal(2, _view.transform.Find("Exchange_Mask/content").childCount);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<Global_TextDialog_UIView>());
 

@@ -359,7 +359,7 @@ public static class GameStart
 	/// <summary>The view of type T once it is on top.</summary>
 	public static T View<T>() where T : MainUIBase
 	{
-		WaitFor(() => IsOnTop(typeof(T)));
+		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(T)), 5f), typeof(T).Name + " did not open");
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 

@@ -69,24 +69,14 @@ public class GrowthTests
 		return _module;
 	}
 
-	static T OpenView<T>(string iAssetID, params object[] iArgs) where T : MainUIBase
-	{
-		T _view = null;
-		Singleton<LoadingViewModule>.Ins.Loading(true);
-		Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<T>(iAssetID, iView => _view = iView, iArgs);
-		WaitFor(() => _view != null);
-		EngineRunner.RunFrame();
-		return _view;
-	}
-
 	#region Role level up, skill upgrade, star promote, transfer
 	[Fact]
 	public void ExpBook_ClickedInItsView_IsUsedThroughTheServer_AndTheViewRefreshesOnTheReply()
 	{
-		StartAndLogin();
-		Singleton<UIPreferecneModule>.Ins.setClickRoleMainData(Aria);
-		RoleGrowth_ExpBook _view = OpenView<RoleGrowth_ExpBook>("Role1");
-		_view.OnInitialSetting();
+		TapAtHomeWithTheSword("Role_Btn");
+		// the growth view's level button opens the exp books on Aria
+		Click(Child(View<RoleGrowth_UIView>(), "LvAddBtn"));
+		RoleGrowth_ExpBook _view = View<RoleGrowth_ExpBook>();
 		Transform _books = _view.transform.Find("Root_Books");
 		Assert.Equal(1, _books.childCount);
 		Transform _cell = _books.GetChild(0);
@@ -110,8 +100,7 @@ public class GrowthTests
 
 		// the role's growth view from the home, on its skill page: the page makes and joins a row per skill
 		Click(Child(_home, "Role_Btn"));
-		RoleGrowth_UIView _view = null;
-		WaitFor(() => (_view = UnityEngine.Object.FindObjectOfType<RoleGrowth_UIView>()) != null);
+		RoleGrowth_UIView _view = View<RoleGrowth_UIView>();
 		Click(Child(_view, "Btn_Skill"));
 		RoleGrowth_Skill.SkillElement _row = null;
 		WaitFor(() => (_row = _view.GetComponentsInChildren<RoleGrowth_Skill.SkillElement>().FirstOrDefault(iRow => iRow.isActiveAndEnabled)) != null);
@@ -130,23 +119,24 @@ public class GrowthTests
 	[Fact]
 	public void PromoteStar_ShowsShardsAndCost_AndItsButtonSendsThePromoteRequest()
 	{
-		StartAndLogin(iLogin => iLogin.itemInitClass.AddRange(Items(200100011, 3).itemList));
+		TapAtHomeWithTheSword("Role_Btn", iLogin => iLogin.itemInitClass.AddRange(Items(200100011, 3).itemList));
 		RoleMain _aria = Aria;
-		RoleGrowth_PromoteStar _view = OpenView<RoleGrowth_PromoteStar>("Role1");
-		bool _isPromoted = false;
-		_view.SetOnClickPromoteStarEvent(() => Singleton<RoleGrowthNetWorkModule>.Ins.RequestPromoteRoleStar(_aria.serialID, () => _isPromoted = true));
+		// the growth view's shard button opens the star promotion on Aria, its promote click wired by the view
+		Click(Child(View<RoleGrowth_UIView>(), "ShardAddBtn"));
+		RoleGrowth_PromoteStar _view = View<RoleGrowth_PromoteStar>();
 		// Bern's star 1 to 2 counts his own 3 shards, not Aria's 15
 		Assert.Equal(3, new RoleMainWithShred(Singleton<RoleMainModule>.Ins.GetRoleBySerialID(DomainTests.const_BernSid)).GetAmount_PromoteItem());
 		RoleMainWithShred _withShred = new RoleMainWithShred(_aria);
-		_view.OnSettingLayout(_withShred);
 
 		// star 2 to 3 takes 20 of Aria's shards and 2000 coins (RoleStarUpData)
 		Assert.Equal(15, _withShred.GetAmount_PromoteItem());
 		Assert.Equal(20, _withShred.GetAmount_ReqPromoteItem());
 		Assert.Equal("2000", _view.transform.Find("Txt_Cost").GetComponent<Text>().text);
 
+		// with 20 of her shards the view's own promote click sends the request
+		Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemSid = 200100001, itemID = 200100001, itemAmount = 20 });
 		Click(_view.transform.Find("Btn_Promote").gameObject);
-		WaitFor(() => _isPromoted);
+		WaitFor(() => Sent() is OverfulfilRolePacket && !IsWaiting());
 		// the Virtual Server accepts and reports no change
 		Assert.Equal(2, _aria.StarLv);
 	}
@@ -451,10 +441,7 @@ public class GrowthTests
 		GetCostumeShowRes _show = new GetCostumeShowRes();
 		_show.costumeShowList.Add(189000002);
 		ServerAnswers(_show);
-		WaitFor(() => UnityEngine.Object.FindObjectOfType<SkinShop_UIView>() != null);
-		EngineRunner.RunFrame();
-
-		Transform _list = UnityEngine.Object.FindObjectOfType<SkinShop_UIView>().transform.Find("SkinShop_Mask/content");
+		Transform _list = View<SkinShop_UIView>().transform.Find("SkinShop_Mask/content");
 		Assert.Equal(2, _list.childCount);
 		Transform _dress = _list.GetChild(0);
 		Transform _swim = _list.GetChild(1);
@@ -498,8 +485,7 @@ public class GrowthTests
 	{
 		Home_UIView _home = LogInFromTheLoginPage(null, null, iLogin => iLogin.itemInitClass.AddRange(Items(iIDAndAmount).itemList));
 		Click(Child(_home, "backpack_Btn"));
-		WaitFor(() => IsOnTop(typeof(Backpack_MainUI)));
-		return UnityEngine.Object.FindObjectOfType<Backpack_MainUI>();
+		return View<Backpack_MainUI>();
 	}
 
 	[Fact]
@@ -539,8 +525,7 @@ public class GrowthTests
 		new GameObject("IconRoot").transform.SetParent(_toggle.transform);
 		_toggle.transform.SetParent(((GameObject)Resources.Load("UI/Global_MainUI_Activity_Store")).transform.Find("Box/List"));
 		Click(_view.transform.Find("Use_Btn").gameObject);
-		WaitFor(() => IsOnTop(typeof(Global_MainUI_Activity_Store)));
-		Global_MainUI_Activity_Store _choice = UnityEngine.Object.FindObjectOfType<Global_MainUI_Activity_Store>();
+		Global_MainUI_Activity_Store _choice = View<Global_MainUI_Activity_Store>();
 		// Aria is chosen; she is owned, so she comes as 30 of her shards
 		RoleMainIcon _aria = null;
 		WaitFor(() => (_aria = _choice.GetComponentsInChildren<RoleMainIcon>().FirstOrDefault(iIcon => iIcon.GetRoleData().RoleMainID == 130000001)) != null);

@@ -164,8 +164,7 @@ public class LoginTests
 		Click(Child(Singleton<Global_NoneStackUI_All_UIView>.Ins, "PlayerInfo"));
 		Assert.IsType<GetAccountDataPacket>(Sent());
 		ServerAnswers(new GetAccountDataRes() { nickname = "Mika", invitationCode = "K7" });
-		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(AccountInfo_UIView)), 5f));
-		AccountInfo_UIView _account = UnityEngine.Object.FindObjectOfType<AccountInfo_UIView>();
+		AccountInfo_UIView _account = View<AccountInfo_UIView>();
 		Assert.Equal("Mika", Child(_account, "Text_PlayerName").GetComponent<Text>().text);
 		GameObject _music = Child(_account, "Btn_GameMusic");
 		Assert.False(_music.GetComponent<Toggle>().isOn);

@@ -41,6 +41,7 @@ public class SocialTests
 		return Singleton<Global_NoneStackUI_All_UIView>.Ins;
 	}
 
+	/// <summary>Any T, then 0.2 s: the alliance's sub-views and the none-stack text dialog are never GameStart.View's stack top.</summary>
 	static T FindView<T>() where T : MonoBehaviour
 	{
 		T _view = null;
@@ -85,7 +86,7 @@ public class SocialTests
 		Assert.Equal("hello", Child(_global, "ChatMsg_Text").GetComponent<Text>().text);
 
 		Click(Child(_global, "Chat"));
-		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
+		Chatroom_UIView _chat = View<Chatroom_UIView>();
 		// The world channel asks for its history, newest first, and shows it oldest first.
 		Assert.Equal(-1, Sent<ChatHistoryPacket>().targetID);
 		ServerAnswers(History(Message(8, "second"), Message(9, "first")));
@@ -117,7 +118,7 @@ public class SocialTests
 		Assert.Equal(new[] { 8 }, _module.privatePlayers.Select(x => x.m_playerID));
 
 		Click(Child(_global, "Chat"));
-		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
+		Chatroom_UIView _chat = View<Chatroom_UIView>();
 		Assert.False(Child(_global, "RedDot").activeSelf);
 		ServerAnswers(History());
 
@@ -142,7 +143,7 @@ public class SocialTests
 	{
 		Global_NoneStackUI_All_UIView _global = AtHome();
 		Click(Child(_global, "Chat"));
-		Chatroom_UIView _chat = FindView<Chatroom_UIView>();
+		Chatroom_UIView _chat = View<Chatroom_UIView>();
 		// Only the newest 20 (the settings' limit) of 22 messages are shown.
 		ChatMessageClass[] _history = Enumerable.Range(1, 22).Reverse().Select(x => Message(8, "m" + x)).ToArray();
 		ServerAnswers(History(_history));
@@ -484,7 +485,7 @@ public class SocialTests
 		Home_UIView _home = UnityEngine.Object.FindObjectOfType<Home_UIView>() ?? LogInFromTheLoginPage(null, null, ArenaTeams);
 		Click(Child(_home, "Fight_Btn"));
 		ServerAnswers<ColiseumCountPacket>(new ColiseumCountRes());
-		return FindView<Coliseum_UIView>();
+		return View<Coliseum_UIView>();
 	}
 
 	/// <summary>Bern, who falls to Aria.</summary>
@@ -500,9 +501,9 @@ public class SocialTests
 	/// </summary>
 	static TPacket FightFromTheTeamScreen<TPacket>(object iChallenge) where TPacket : class
 	{
-		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(CharacterGrowth_Steam_UIView)), 10f));
+		CharacterGrowth_Steam_UIView _team = View<CharacterGrowth_Steam_UIView>();
 		EngineRunner.RunFor(1f);
-		Click(Child(FindView<CharacterGrowth_Steam_UIView>(), "PVP_Money_Btn"));
+		Click(Child(_team, "PVP_Money_Btn"));
 		TPacket _sent = ServerAnswers<TPacket>(iChallenge);
 		BattleCenter _bc = Singleton<BattleCenter>.Ins;
 		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
@@ -526,7 +527,7 @@ public class SocialTests
 		Click(Child(_coliseum, "bounce_Btn02"));
 		Assert.IsType<PvPHomepagePacket>(Sent<PvPHomepagePacket>());
 		ServerAnswers(new PvPHomepageRes { rank = 12, score = 340, remainCount = 0 });
-		PvP_MainUI _pvp = FindView<PvP_MainUI>();
+		PvP_MainUI _pvp = View<PvP_MainUI>();
 		Assert.Equal("340", Child(_pvp, "Text_Score").GetComponent<Text>().text);
 		Assert.Equal("12", Child(_pvp, "Text_Rank").GetComponent<Text>().text);
 		// No free challenge left: a fight costs the arena's price.
@@ -539,7 +540,7 @@ public class SocialTests
 		_reports.reportList.Add(new PvPReportClass { isWin = true, fightingPower = 900, iconClass = new IconClass { accNickName = "P8" } });
 		_reports.reportList.Add(new PvPReportClass { isWin = false, fightingPower = 1200, iconClass = new IconClass { accNickName = "P9" } });
 		ServerAnswers(_reports);
-		Global_MainUI_BattleReport _reportView = FindView<Global_MainUI_BattleReport>();
+		Global_MainUI_BattleReport _reportView = View<Global_MainUI_BattleReport>();
 		Assert.Equal(new[] { "P8", "P9" }, Texts(_reportView.gameObject, "ReportName_Text"));
 
 		// The challenge from the team screen pays with diamonds, gets the opponent's team and the
@@ -556,7 +557,7 @@ public class SocialTests
 		PvPChallengeScorePacket _score = ServerAnswers<PvPChallengeScorePacket>(new PvPChallengeScoreRes { errorCode = 0 }, 15f);
 		Assert.Equal(77, _score.fightToken);
 		Assert.Equal(1, _score.winLose);
-		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
+		PVP_BattleResult_UIView _result = View<PVP_BattleResult_UIView>();
 		Assert.Equal("30", Child(_result, "Text_Score").GetComponent<Text>().text);
 	}
 
@@ -574,7 +575,7 @@ public class SocialTests
 		_home.topPlayerList.Add(WuDouPlayer(31, 1));
 		_home.topPlayerList.Add(WuDouPlayer(32, 2));
 		ServerAnswers(_home);
-		WuDouPvP_MainUI _wuDou = FindView<WuDouPvP_MainUI>();
+		WuDouPvP_MainUI _wuDou = View<WuDouPvP_MainUI>();
 
 		Click(Child(_wuDou, "Btn_PVP"));
 		WuDouPlayerListRes _list = new WuDouPlayerListRes { myRank = iMyRank };
@@ -605,7 +606,7 @@ public class SocialTests
 
 		// The rank rewards: the top players and one row per rank range.
 		Click(Child(_wuDou, "Btn_Rank"));
-		WuDouPVP_MainUI_RankBonus _bonus = FindView<WuDouPVP_MainUI_RankBonus>();
+		WuDouPVP_MainUI_RankBonus _bonus = View<WuDouPVP_MainUI_RankBonus>();
 		Assert.Equal(new[] { "P31", "P32" }, Texts(_bonus.gameObject, "PlayerName_Text"));
 		Assert.Equal(new[] { "1", "2~10" }, Texts(_bonus.gameObject, "Text_Rank"));
 
@@ -616,7 +617,7 @@ public class SocialTests
 		_challenge.opponentTeam.Add(Opponent());
 		Assert.Equal(41, FightFromTheTeamScreen<WuDouChallengePacket>(_challenge).targetPlayerID);
 		Assert.Equal(88, ServerAnswers<WuDouResultPacket>(new WuDouResultRes { errorCode = 0, myRank = 7 }, 15f).fightToken);
-		PVP_BattleResult_UIView _result = FindView<PVP_BattleResult_UIView>();
+		PVP_BattleResult_UIView _result = View<PVP_BattleResult_UIView>();
 		Assert.Equal("7", Child(_result, "Text_Rank").GetComponent<Text>().text);
 		Assert.Equal("+1", Child(_result, "Text_RankDiff").GetComponent<Text>().text);
 	}
@@ -651,7 +652,7 @@ public class SocialTests
 		_list.friendList.Add(Friend(9, "New", 5000, 1));
 		_list.friendList.Add(Friend(10, "SameTimeHigherLv", 1000, 20));
 		ServerAnswers(_list);
-		Friend_MainUI _friends = FindView<Friend_MainUI>();
+		Friend_MainUI _friends = View<Friend_MainUI>();
 		Assert.Equal(new[] { "New", "SameTimeHigherLv", "Old" }, Texts(_friends.gameObject, "name_Text"));
 
 		// Deleting asks the server, then the list again.
@@ -665,7 +666,7 @@ public class SocialTests
 		// Chatting opens the private channel with that friend.
 		GameObject _newRow = _friends.GetComponentsInChildren<Transform>().First(x => x.name == "name_Text" && x.GetComponent<Text>().text == "New").parent.gameObject;
 		Click(Child(_newRow.transform, "Btn_Chat"));
-		FindView<Chatroom_UIView>();
+		View<Chatroom_UIView>();
 		Assert.Equal(ChatroomModule.eChatChannelType.Private, Singleton<ChatroomModule>.Ins.m_nowChannelType);
 		Assert.Equal(9, Singleton<ChatroomModule>.Ins.m_nowPrivatePlayerID);
 	}
@@ -717,7 +718,7 @@ public class SocialTests
 			new RankingClass { ranking = 30, value = 100, iconClass = new IconClass { accNickName = "Me" } },
 			new RankingClass { ranking = 1, value = 900, iconClass = new IconClass { accNickName = "P8" } },
 			new RankingClass { ranking = 2, value = 800, iconClass = new IconClass { accNickName = "P9" } }));
-		Ranking_UIView _rank = FindView<Ranking_UIView>();
+		Ranking_UIView _rank = View<Ranking_UIView>();
 		Assert.Equal(new[] { "P8", "P9" }, Texts(Child(_rank, "Rank_List"), "Text_PlayerName"));
 		Assert.Equal("Me", Child(Child(_rank, "Rank_box_MyRankInfo").transform, "Text_PlayerName").GetComponent<Text>().text);
 
@@ -737,7 +738,7 @@ public class SocialTests
 	{
 		Click(Child(LogInFromTheLoginPage(), "Goddess_Btn"));
 		ServerAnswers<GetGoddessExpPacket>(new GetGoddessExpRes { goddessExp = 150 });
-		Goddess_UIView _goddess = FindView<Goddess_UIView>();
+		Goddess_UIView _goddess = View<Goddess_UIView>();
 		GoddessModule _module = Singleton<GoddessModule>.Ins;
 		// 150 exp: past level 1's 100, so level 2 with 50 of its 200.
 		Assert.Equal(2, _module.GoddessLV);
@@ -774,7 +775,7 @@ public class SocialTests
 		// At login Aurora is in use; Luna was never summoned.
 		Click(Child(LogInFromTheLoginPage(null, null, iLogin => iLogin.goddessInitClass.goddessStateClass.Add(new GoddessStateClass { goddessID = 697000001, goddessSid = 51, useState = (int)eGoddessState.useing })), "Goddess_Btn"));
 		ServerAnswers<GetGoddessExpPacket>(new GetGoddessExpRes());
-		Goddess_UIView _view = FindView<Goddess_UIView>();
+		Goddess_UIView _view = View<Goddess_UIView>();
 		Goddess _aurora = Singleton<GoddessModule>.Ins.GetGoddess(697000001);
 		Goddess _luna = Singleton<GoddessModule>.Ins.GetGoddess(697000002);
 
@@ -836,8 +837,7 @@ public class SocialTests
 	static Experiment_Editor_UIView OpenExperimentEditor(Experiment_Main_UIView iMain)
 	{
 		Click(Child(iMain, "Btn_Challenge"));
-		WaitFor(() => IsOnTop(typeof(Experiment_Editor_UIView)));
-		return FindView<Experiment_Editor_UIView>();
+		return View<Experiment_Editor_UIView>();
 	}
 
 	[Fact]
@@ -858,9 +858,9 @@ public class SocialTests
 		GetAreaByDifficultyRes _today = new GetAreaByDifficultyRes();
 		_today.areaStateList.Add(new AreaStateClass { areaID = 701 });
 		ServerAnswers<GetAreaByDifficultyPacket>(_today);
-		Click(Child(FindView<AdventureSystem_UIView>(), "Experiment"));
+		Click(Child(View<AdventureSystem_UIView>(), "Experiment"));
 		ServerAnswers<ExperimentInfoPacket>(ExperimentState(_fallen));
-		Experiment_Main_UIView _main = FindView<Experiment_Main_UIView>();
+		Experiment_Main_UIView _main = View<Experiment_Main_UIView>();
 
 		// The fallen role is left out: the team starts empty and cannot fight.
 		Experiment_Editor_UIView _editor = OpenExperimentEditor(_main);
@@ -891,7 +891,7 @@ public class SocialTests
 		_won.rewardList.Add(Items(RPS_Const.COINS_ID, 100));
 		ExperimentFightingResultPacket _result = ServerAnswers<ExperimentFightingResultPacket>(_won, 15f);
 		Assert.Equal(new[] { 44, 1 }, new[] { _result.token, _result.win });
-		Assert.Equal("100", Child(FindView<BattleResult_ExperimentUIView>(), "Text_Coin").GetComponent<Text>().text);
+		Assert.Equal("100", Child(View<BattleResult_ExperimentUIView>(), "Text_Coin").GetComponent<Text>().text);
 	}
 	#endregion
 }

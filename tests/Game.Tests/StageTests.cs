@@ -12,13 +12,6 @@ public class StageTests
 {
 	const int const_AreaID = 101000;
 
-	/// <summary>Runs frames until the view is on the stack and its opening's loading is over.</summary>
-	static T WaitForView<T>() where T : MainUIBase
-	{
-		Assert.True(EngineRunner.RunUntil(() => Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(T)) && !Singleton<LoadingViewModule>.Ins.isGameLogicLoading, 10f), typeof(T).Name + " did not open");
-		return Object.FindObjectOfType<T>();
-	}
-
 	/// <summary>
 	/// From the home page's adventure button (with 5000 coins and iEnergy energy): the stage page asks
 	/// for the lab's week and today's daily area (iDaily: the server's answer).
@@ -31,7 +24,7 @@ public class StageTests
 		{
 			ServerAnswers(_reply);
 		}
-		return WaitForView<AdventureSystem_UIView>();
+		return View<AdventureSystem_UIView>();
 	}
 
 	/// <summary>The stage page (no daily area this week) and its adventure tile: the area map.</summary>
@@ -51,7 +44,7 @@ public class StageTests
 		GetSectionByAreaRes _sections = new GetSectionByAreaRes();
 		_sections.sectionStateList.AddRange(iSections);
 		ServerAnswers<GetSectionByAreaPacket>(_sections);
-		return WaitForView<Area_UIView_OB>();
+		return View<Area_UIView_OB>();
 	}
 
 	static SectionStateClass Section(int iSectionID, StageModule.eSectionStateType iState, params int[] iStars)
@@ -74,10 +67,10 @@ public class StageTests
 
 		// The first section of the map, ready, and the team's start button.
 		Click(_map.GetGO(_map.transform, "Section/Level_01/Touch"));
-		SectionReady_OB _ready = WaitForView<SectionReady_OB>();
+		SectionReady_OB _ready = View<SectionReady_OB>();
 		Assert.Equal(BattleTests.const_WinSection, _stage.nowSection.sectionID);
 		Click(_ready.GetGO(_ready.transform, "Ready_Btn"));
-		CharacterGrowth_Steam_UIView _team = WaitForView<CharacterGrowth_Steam_UIView>();
+		CharacterGrowth_Steam_UIView _team = View<CharacterGrowth_Steam_UIView>();
 		EngineRunner.RunFor(1f);
 		Click(_team.GetGO(_team.transform, "PVE_Btn"));
 		FightingPacket _fight = ServerAnswers<FightingPacket>(new FightingRes() { errorCode = 0, token = 77 });
@@ -114,7 +107,7 @@ public class StageTests
 		Assert.Equal(new List<int>() { 1, 1, 1 }, _result.starCount);
 		Assert.InRange(_result.timeCostSec, 1, 60);
 
-		BattleResult_UIView _resultView = WaitForView<BattleResult_UIView>();
+		BattleResult_UIView _resultView = View<BattleResult_UIView>();
 		EngineRunner.RunFor(1f);
 		BattleResultModule _module = Singleton<BattleResultModule>.Ins;
 		Assert.Equal(new List<int>() { 1, 1, 1 }, _module.Stars);
@@ -155,9 +148,9 @@ public class StageTests
 		Click(Child(_page, "Day"));
 		ServerAnswers<GetAreaByDifficultyPacket>(_daily);
 		ServerAnswers<GetSectionByAreaPacket>(new GetSectionByAreaRes() { sectionStateList = { Section(701201, StageModule.eSectionStateType.NotClear) } });
-		DailyMissionArea_OB _day = WaitForView<DailyMissionArea_OB>();
+		DailyMissionArea_OB _day = View<DailyMissionArea_OB>();
 		Click(_day.GetGO(_day.transform, "Main_Level/Level_01/Level"));
-		WaitForView<SectionReady_OB>();
+		View<SectionReady_OB>();
 		Assert.Equal(701201, Singleton<StageModule>.Ins.nowSection.sectionID);
 	}
 
@@ -165,7 +158,7 @@ public class StageTests
 	{
 		StageModule _stage = Singleton<StageModule>.Ins;
 		_stage.OpenSectionReadyUI(_stage.GetSectionBySectionID(iSectionID));
-		SectionReady_OB _ready = WaitForView<SectionReady_OB>();
+		SectionReady_OB _ready = View<SectionReady_OB>();
 		EngineRunner.RunFor(0.5f);
 		return _ready;
 	}

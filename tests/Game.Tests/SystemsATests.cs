@@ -32,14 +32,6 @@ public class SystemsATests
 		return UnityEngine.Object.FindObjectOfType<Coliseum_UIView>();
 	}
 
-	/// <summary>Runs frames until a T is on top of the stack and its opening is over.</summary>
-	static T WaitForTop<T>() where T : MainUIBase
-	{
-		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(T)) && !Singleton<LoadingViewModule>.Ins.isGameLogicLoading, 10f), typeof(T).Name + " did not open");
-		EngineRunner.RunFor(1f);
-		return UnityEngine.Object.FindObjectOfType<T>();
-	}
-
 	/// <summary>The battle begins on the view of its kind (TBattleView) and runs to its end.</summary>
 	static void FightsToTheEnd<TBattleView>(Action iAtTheStart)
 	{
@@ -87,14 +79,14 @@ public class SystemsATests
 		// The challenge opens the team editor; its start asks for the fight with the team, the
 		// leader who joined at login.
 		Click(Child(UnityEngine.Object.FindObjectOfType<WorldBoss_UIView_CBT2>(), "Btn_Challenge"));
-		Click(Child(WaitForTop<WorldBoss_EditTeamUIView_CBT2>(), "World_Btn"));
+		Click(Child(View<WorldBoss_EditTeamUIView_CBT2>(), "World_Btn"));
 		Assert.Equal(new[] { const_AriaSid }, ServerAnswers<WorldBossChallengePacket>(new WorldBossChallengeRes { errorCode = 0, nowTimes = 3, token = 55 }).roleSid);
 		Assert.Equal(3, _worldBoss.nowTimes);
 		// The boss of WorldBossData 688000002 is Bern; the score goes with the fight's token and the
 		// result view shows the rank.
 		FightsToTheEnd<Battle_Global_UIVIew_CBT2>(() => Assert.Equal(130000011, BattleTests.OnlyActor(eTargetTeam.Them).memberData.RoleMain.RoleMainID));
 		Assert.Equal(55, ServerAnswers<ChallegneResultPacket>(new ChallegneResultRes { errorCode = 0, rank = 4 }, 15f).token);
-		Assert.Equal("4", Child(WaitForTop<Global_BattleResult_UIVIew_CBT2>(), "Text_Rank").GetComponent<Text>().text);
+		Assert.Equal("4", Child(View<Global_BattleResult_UIVIew_CBT2>(), "Text_Rank").GetComponent<Text>().text);
 	}
 
 	[Fact]
@@ -195,7 +187,7 @@ public class SystemsATests
 		Click(_partSlots.GetChild(0).gameObject);
 		Assert.False(Singleton<UIViewStackModule>.Ins.isExistThisUiType(typeof(Yimo_EditTeam_MainUI)));
 		Click(_partSlots.GetChild(1).gameObject);
-		Click(Child(WaitForTop<Yimo_EditTeam_MainUI>(), "Experiment_Btn"));
+		Click(Child(View<Yimo_EditTeam_MainUI>(), "Experiment_Btn"));
 		ServerAnswers<StartYimoBattlePacket>(new StartYimoBattleRes { errorCode = 0, remainCount = 2, token = 66 });
 		FightsToTheEnd<Battle_YimoUIView>(() =>
 		{
@@ -205,7 +197,7 @@ public class SystemsATests
 		});
 		YimoBattleResultPacket _result = ServerAnswers<YimoBattleResultPacket>(new YimoBattleResultRes { errorCode = 0, rank = 5 }, 15f);
 		Assert.Equal(new[] { 66, 4000 }, new[] { _result.token, _result.percent });
-		Assert.Equal("5", Child(WaitForTop<BattleResult_Yimo>(), "Text_Rank").GetComponent<Text>().text);
+		Assert.Equal("5", Child(View<BattleResult_Yimo>(), "Text_Rank").GetComponent<Text>().text);
 	}
 
 	[Fact]
