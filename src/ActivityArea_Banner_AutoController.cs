@@ -34,8 +34,8 @@ public class ActivityArea_Banner_AutoController : MonoBehaviour
 
     private void SetPages(List<HomeBannerClass> iList)
     {
-        Transform _content = transform.Find_Enhance("content");
-        Transform _sample = transform.Find_Enhance("BannerCopy");
+        Transform _content = transform.Find_Enhance("content") ?? transform.Find("content");
+        Transform _sample = transform.Find_Enhance("BannerCopy") ?? transform.Find("BannerCopy");
         foreach (GameObject _page in m_lzt_Page)
         {
             Destroy(_page);

@@ -151,6 +151,23 @@ public class LoginTests
 		Assert.True(IsOnTop(typeof(Home_UIView)));
 		Assert.Equal("Alliance Lv.2", Child(UnityEngine.Object.FindObjectOfType<Global_MainUI_Simple_Hint_New>(), "Text").GetComponent<Text>().text);
 	}
+
+	[Fact]
+	public void HomeBanner_OnlyABannerInsideItsWindow_MakesAPage()
+	{
+		Home_UIView _home = LogInFromTheLoginPage();
+		// once the login's pop-ups are closed, the carousel asks for the banners again, as the home's
+		// list is empty: one of the two the server gives (the dragon's, HomeBannerData type 2, value
+		// 35) ended yesterday
+		for (int i = 0; i < 3 && !IsOnTop(typeof(Home_UIView)); i++) { PressTheReturnKey(); }
+		string _tomorrow = Singleton<TimeModule>.Ins.ServerTime.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
+		string _yesterday = Singleton<TimeModule>.Ins.ServerTime.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+		HomepageBannerRes _banners = new HomepageBannerRes();
+		_banners.bannerList.Add(new HomeBannerClass() { bannerType = 2, value = 35, bannerEndDate = _tomorrow });
+		_banners.bannerList.Add(new HomeBannerClass() { bannerType = 2, value = 35, bannerEndDate = _yesterday });
+		ServerAnswers<HomepageBannerPacket>(_banners);
+		Assert.Equal(1, Child(Child(_home, "Scroller").transform, "content").transform.childCount);
+	}
 	#endregion
 
 	#region account
@@ -246,18 +263,21 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void Story_ATakeIsPlayedOnce_UnlessReplayIsOn_AndATakeWithoutItsArtEndsAtOnce()
+	public void Story_TheFirstSectionsTakePlaysBeforeItsBattle_OnceUnlessReplayIsOn()
 	{
 		// the player switched the replay off in the account page
 		LogInFromTheLoginPage(null, () => PlayerPrefsX.SetBoolArray(RPS_Const.isShowStory_Key, new bool[] { false }));
 		StoryPlayModule _story = Singleton<StoryPlayModule>.Ins;
+		BattleCenter _bc = Singleton<BattleCenter>.Ins;
 		int _ended = 0;
 
-		// the first section's battle plays its take first (StageSectionData.beforeMovieID); its art is
-		// not in the project, so it is not played, and the battle goes on
+		// the first section's battle plays its take first (StageSectionData.beforeMovieID): its art
+		// loads and it plays while the battle waits, and the battle follows it
 		BattleTests.StartStageBattle(101000001);
 		Assert.Equal(101000001, Singleton<UIPreferecneModule>.Ins.StageToFight_SectionID);
-		Assert.True(EngineRunner.RunUntil(() => Singleton<BattleCenter>.Ins.GetBattleState() == BattleState.Fighting, 30f));
+		Assert.True(EngineRunner.RunUntil(() => _story.IsStoryPlaying(), 10f));
+		Assert.Equal(BattleState.BeforeBattle, _bc.GetBattleState());
+		Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.Fighting, 30f));
 		Assert.False(_story.IsStoryPlaying());
 
 		// seen before: the battle goes on at once
@@ -268,7 +288,7 @@ public class LoginTests
 		StoryPlayModule.IsReplayStory = true;
 		_story.PlayStoryBeforeBattle("take_s001_01_a", () => _ended++);
 		Assert.Equal(1, _ended);
-		Assert.True(EngineRunner.RunUntil(() => _ended == 2, 2f));
+		Assert.True(EngineRunner.RunUntil(() => _ended == 2, 5f));
 	}
 	#endregion
 }

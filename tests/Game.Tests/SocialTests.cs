@@ -844,12 +844,12 @@ public class SocialTests
 	public void Experiment_FromTheStagePage_TheTeamLeavesOutTheFallen_AndTheFightReachesItsResult()
 	{
 		// The home's adventure button asks for the lab's version, the week's sections, the progress
-		// (my only role fell in the last fight) and the day's area, and opens the stage page; its
-		// lab opens the lab's view.
+		// (my only role, Aria in her promoted form, fell in the last fight) and the day's area, and
+		// opens the stage page; its lab opens the lab's view, which names the section.
 		ExperimentTeamHpClass _fallen = new ExperimentTeamHpClass();
 		_fallen.key.Add(const_AriaSid);
 		_fallen.hpRate.Add(0);
-		Click(Child(LogInFromTheLoginPage(), "Adventure_Btn"));
+		Click(Child(LogInFromTheLoginPage(null, null, _login => _login.roleInitClass[0].roleID = 130000002), "Adventure_Btn"));
 		ServerAnswers<ExperimentVersionPacket>(new ExperimentVersionRes { systemStatic = true });
 		ExperimentSectionListRes _week = new ExperimentSectionListRes();
 		_week.sectionList.Add(new ExperimentSectionClass { sectionID = 701, lineupID = 701, buffID = 701 });
@@ -861,6 +861,7 @@ public class SocialTests
 		Click(Child(View<AdventureSystem_UIView>(), "Experiment"));
 		ServerAnswers<ExperimentInfoPacket>(ExperimentState(_fallen));
 		Experiment_Main_UIView _main = View<Experiment_Main_UIView>();
+		Assert.Equal("進度：第1關", Child(_main, "Text_Section").GetComponent<Text>().text);
 
 		// The fallen role is left out: the team starts empty and cannot fight.
 		Experiment_Editor_UIView _editor = OpenExperimentEditor(_main);
