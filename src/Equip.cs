@@ -117,7 +117,7 @@ public class Equip : BagGoods
         {
             return new ImproveCost(0, int.MaxValue);
         }
-        switch (Equip.ToMainColor(eQuality))
+        switch (RPSUtility.Convert.GeteQualityDataBy(eQuality))
         {
             case eQualityTypeData.White: return new ImproveCost(_next.enhnCostCoinWhite, _next.enhnCostWhite);
             case eQualityTypeData.Green: return new ImproveCost(_next.enhnCostCoinGreen, _next.enhnCostGreen);
@@ -125,16 +125,6 @@ public class Equip : BagGoods
             case eQualityTypeData.Purple: return new ImproveCost(_next.enhnCostCoinPurp, _next.enhnCostPurp);
             default: return new ImproveCost(_next.enhnCostCoinGold, _next.enhnCostGold);
         }
-    }
-
-    /// <summary>品質的主色 (White, Green, Blue, Purple, Gold)</summary>
-    public static eQualityTypeData ToMainColor(eQualityTypeData ieQuality)
-    {
-        if (ieQuality >= eQualityTypeData.Gold) return eQualityTypeData.Gold;
-        if (ieQuality >= eQualityTypeData.Purple) return eQualityTypeData.Purple;
-        if (ieQuality >= eQualityTypeData.Blue) return eQualityTypeData.Blue;
-        if (ieQuality >= eQualityTypeData.Green) return eQualityTypeData.Green;
-        return eQualityTypeData.White;
     }
 
     /// <summary>強化一級後的裝備 (預覽)</summary>

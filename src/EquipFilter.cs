@@ -15,6 +15,6 @@ public class EquipFilter
 		{
 			return false;
 		}
-		return Hash_PickQuality == null || Hash_PickQuality.Contains(Equip.ToMainColor(iEquip.eQuality));
+		return Hash_PickQuality == null || Hash_PickQuality.Contains(RPSUtility.Convert.GeteQualityDataBy(iEquip.eQuality));
 	}
 }

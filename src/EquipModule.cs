@@ -438,7 +438,7 @@ public class EquipModule : DataModuleBase
         EquipBreakPowderData _powder = Singleton<SettingsModule>.Ins.GetSettingsData<EquipBreakPowderData>().FirstOrDefault(iRow => iRow.equipTier == iEquip.Tier && iRow.enhnLV == iEquip.equipLV);
         if (_powder != null)
         {
-            switch (Equip.ToMainColor(iEquip.eQuality))
+            switch (RPSUtility.Convert.GeteQualityDataBy(iEquip.eQuality))
             {
                 case eQualityTypeData.White: _dust = _powder.dismantleWhite; break;
                 case eQualityTypeData.Green: _dust = _powder.dismantleGreen; break;

@@ -156,7 +156,7 @@ namespace RPSUtility
         public static string ToQualityColorText(eQualityTypeData ieQuality, string iText)
         {
             eGameText.UIPhrase.TextColor _color;
-            switch (Equip.ToMainColor(ieQuality))
+            switch (RPSUtility.Convert.GeteQualityDataBy(ieQuality))
             {
                 case eQualityTypeData.Green: _color = eGameText.UIPhrase.TextColor.TipeGreen; break;
                 case eQualityTypeData.Blue: _color = eGameText.UIPhrase.TextColor.TipBlue; break;
@@ -201,7 +201,7 @@ namespace RPSUtility
         /// <summary>品質外框的資源ID，例：GeneralFrame_Blue</summary>
         public static string GetGeneralFrameAssetID(eQualityTypeData ieQuality)
         {
-            return "GeneralFrame_" + Equip.ToMainColor(ieQuality).ToString();
+            return "GeneralFrame_" + RPSUtility.Convert.GeteQualityDataBy(ieQuality).ToString();
         }
 
         /// <summary>帳號是否有一個以上的伺服器可以選擇</summary>
