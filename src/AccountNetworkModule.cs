@@ -196,6 +196,7 @@ public class AccountNetworkModule : DataModuleBase
                     case 1:
 						Singleton<GlobalUIModule>.Ins.OneBtnOK_Message_TextDialog(Singleton<SettingsModule>.Ins.GetGameText(eGameText.DialogSentence.title_system), Singleton<SettingsModule>.Ins.GetGameText(eGameText.GuideSentence.reward_tip), delegate ()
                         {
+                            _afterPacket();
                         });
                         break;
                     case 0:
@@ -205,6 +206,7 @@ public class AccountNetworkModule : DataModuleBase
 						{
 							Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(Res.SnExchangeRes.addList[0], Singleton<SettingsModule>.Ins.GetGameText(eGameText.DialogSentence.message_loginreward), true, delegate ()
                                 {
+                                    _afterPacket();
                                 });
 						}
 						else
