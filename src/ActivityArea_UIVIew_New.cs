@@ -162,9 +162,8 @@ public class ActivityArea_UIVIew_New :  MainUIBase
                     continue;
                 }
 
-                // For activity sections the lock shows when sectionState is 0 or 1, while
-                // ResetTargetIndexSectionStatus uses <= 0 for normal sections, so the two paths
-                // can disagree on the same state value.
+                // For activity sections the lock shows when sectionState is 0 or 1;
+                // ResetTargetIndexSectionStatus uses the same rule.
                 bool iStatus = tSectionDataList[i].sectionState <= 1;
                 bool iIsBoss = tSectionDataList[i].sectionIcon >= 1;
                 SetSectionStatus(i, iStatus, iIsBoss);
@@ -199,10 +198,9 @@ public class ActivityArea_UIVIew_New :  MainUIBase
 
         public void ResetTargetIndexSectionStatus(int iNum, int iNewSection = -1, int iLastSection = -1)
         {
-            // Reads the normal-stage section list of nowArea, not the special list used by
-            // SetUI_SectionStatus, so after a chest claim the row is rebuilt from that other data
-            // source.
-            List<StageSectionData> tSectionDataList = Singleton<StageModule>.Ins.GetSectionListByAreaID(Singleton<StageModule>.Ins.nowArea.areaID);
+            // Reads the same special section list of the current activity area as
+            // SetUI_SectionStatus, so after a chest claim the row is rebuilt from that data.
+            List<SpecialSectionData> tSectionDataList = Singleton<StageModule>.Ins.GetSpecialSectionListByAreaID(Singleton<StageModule>.Ins.NowActiviyArea.ClientAreaData.areaID);
             if (tSectionDataList == null)
             {
                 return;
@@ -213,7 +211,7 @@ public class ActivityArea_UIVIew_New :  MainUIBase
                 return;
             }
 
-            SetSectionStatus(iNum, tSectionDataList[iNum].sectionState <= 0, tSectionDataList[iNum].sectionIcon >= 1);
+            SetSectionStatus(iNum, tSectionDataList[iNum].sectionState <= 1, tSectionDataList[iNum].sectionIcon >= 1);
             SetNewStatus(iNum, iNewSection == tSectionDataList[iNum].sectionID);
             SetArrowStatus(iNum, iLastSection == tSectionDataList[iNum].sectionID);
             SetBoxStatus(iNum, (StageModule.eMapRewardType)tSectionDataList[iNum].mapBonusState, tSectionDataList[iNum]);
@@ -887,10 +885,11 @@ public class ActivityArea_UIVIew_New :  MainUIBase
         Singleton<UIPrefabCreatorModule>.Ins.Download_BackendPng_toSprite(Singleton<StageModule>.Ins.NowActiviyArea.ServerAreaData.bannerCenter, (bannerSprite) =>
         {
             // The download can complete after the view is closed or hidden; the check avoids
-            // writing into destroyed objects, and then the callback and its LoadingCount_Sub are
-            // skipped.
+            // writing into destroyed objects; the callback is skipped but the loading count is
+            // still lowered.
             if (this.gameObject == null || !this.gameObject.activeInHierarchy)
             {
+                Singleton<LoadingViewModule>.Ins.LoadingCount_Sub();
 
                 return;
             }
