@@ -54,6 +54,7 @@ public class ActivityDrawMachine : DrawMachineUI
     SmoothCameraMove m_smoothCameraMove;
     [SerializeField]
     GameObject m_group_RTCamera;
+    RenderTexture m_renderTxture_role3DModule;
     RoleMainIcon m_lastClickRoleIcon;
 
     DrawMachine m_drawMachine;
@@ -168,6 +169,11 @@ public class ActivityDrawMachine : DrawMachineUI
     void OnDestroy()
     {
         Destroy(m_group_RTCamera);
+        if (m_renderTxture_role3DModule != null)
+        {
+            RenderTexture.ReleaseTemporary(m_renderTxture_role3DModule);
+            m_renderTxture_role3DModule = null;
+        }
     }
     #endregion
 
@@ -241,6 +247,7 @@ public class ActivityDrawMachine : DrawMachineUI
             }
 
             RenderTexture _renderTxture_role3DModule = RenderTexture.GetTemporary(320, 275, 24, RenderTextureFormat.ARGB32);
+            m_renderTxture_role3DModule = _renderTxture_role3DModule;
             GetGO("Screen_Charactor").GetComponent<RawImage>().texture = _renderTxture_role3DModule;
 
             Singleton<UIPrefabCreatorModule>.Ins.CreateRTCamera("RTCamera_Drawcard", (iRTCamera) =>
