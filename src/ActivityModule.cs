@@ -64,9 +64,9 @@ public class ActivityModule : DataModuleBase {
             }
 
             m_systemActivitiesList.Add(_sysActClass);
-            // Returns the first entry with this ID, which may be an older entry with a different
-            // deadline ID; that entry is then overwritten with the new times.
-            SystemActivitiesClass _sactivClacc = getSystemActivitiesTypeData(_sysActClass.activityID);
+            // Returns the first entry with this ID and deadline ID; that entry is then given the
+            // new times.
+            SystemActivitiesClass _sactivClacc = m_systemActivitiesList.Find(_iAct => _iAct.activityID == _sysActClass.activityID && _iAct.event_deadline_id == _sysActClass.event_deadline_id);
 
             if (_sactivClacc != null) {
                 _sactivClacc.startDateTime = _sysActClass.startDateTime;
