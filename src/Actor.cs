@@ -1633,7 +1633,7 @@ public class Actor : ActorBase {
                 StartCoroutine( UseSkill() );
                 break;
             case SkillEnum.eStartType.Singing:
-                StartCoroutine( SpellSkill() );
+                StartCoroutine( "SpellSkill" );
                 break;
             case SkillEnum.eStartType.CounterAttack:
                 StartCoroutine( CounterAtk() );
@@ -2316,7 +2316,7 @@ public class Actor : ActorBase {
                                 SkillEnum.eSkillType.awake );
                         }
 
-                        if ( _needCastAwakeEffect[i].extraEffect != null ) {
+                        if ( _needCastAwakeEffect[i] != null && _needCastAwakeEffect[i].extraEffect != null ) {
                             for ( int j = 0; j < _needCastAwakeEffect[i].extraEffect.Length; j++ ) {
                                 if ( _needCastAwakeEffect[i].extraEffect[j] != null ) {
                                     Singleton<SkillEffectManager>.Ins
@@ -2843,7 +2843,7 @@ public class Actor : ActorBase {
             .SkillData.GetStartType();
 
         if ( iGetStartType == SkillEnum.eStartType.Singing ) {
-            StartCoroutine( SpellSkill() );
+            StartCoroutine( "SpellSkill" );
         } else if ( iGetStartType == SkillEnum.eStartType.CounterAttack ) {
             StartCoroutine( CounterAtk() );
         } else if ( iGetStartType == SkillEnum.eStartType.FlashStart ) {
