@@ -1481,6 +1481,7 @@ public class ActorController : DataModuleBase
         {
             // A YiMo battle with no display entries still reports one completion.
             Debug.Log("該場異魔戰沒有展演NPC : " + Singleton<BattleCenter>.Ins.NowYiMoPart);
+            mNeedFinishCount++;
             iCallBack();
         }
     }
