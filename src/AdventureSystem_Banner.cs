@@ -130,12 +130,14 @@ public class AdventureSystem_Banner : SubUIBase
         {
             //如果顯示沒開啟就開啟
             if (banner != null)
+            {
                 if (banner.gameObject.activeInHierarchy == false)
                     banner.gameObject.SetActive(true);
 
-            // Runs even when banner is null, because the null check only guards the activation
-            // above.
-            banner.sprite = bannerSprite;
+                // Runs only when banner is present, under the same null check as the activation
+                // above.
+                banner.sprite = bannerSprite;
+            }
         });
 
     }
