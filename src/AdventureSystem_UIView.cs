@@ -410,8 +410,8 @@ public class AdventureSystem_UIView : MainUIBase
         //顯示紅點
         if (Singleton<SystemOpenModule>.Ins.IsSystemOpen(eSystemIDData.SpecialDaily))
         {
-            // Reads nowDailyArea even though it is null-checked only in the subtitle branch above.
-            DayInfoGroupGO[(int)eDayInfoGroupType.RedDot].SetActive(Singleton<StageModule>.Ins.DailyCount < Singleton<StageModule>.Ins.nowDailyArea.arealimit ? true : false);
+            // With no current daily area the red dot stays hidden.
+            DayInfoGroupGO[(int)eDayInfoGroupType.RedDot].SetActive(Singleton<StageModule>.Ins.nowDailyArea != null && Singleton<StageModule>.Ins.DailyCount < Singleton<StageModule>.Ins.nowDailyArea.arealimit ? true : false);
             DayInfoGroupGO[(int)eDayInfoGroupType.Day1_Particle].SetActive(true);
         }
         else
