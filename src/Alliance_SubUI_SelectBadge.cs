@@ -79,6 +79,11 @@ public class Alliance_SubUI_SelectBadge : SubUIBase
     {
         Elememt_Badge lo_Elmt_Badge = iElmtTrans.GetComponent<Elememt_Badge>();
         lo_Elmt_Badge.OnSettingLayout(m_lzt_AllianceBadge[iIdx]);
+        if (m_current_Elemt == lo_Elmt_Badge)
+        {
+            lo_Elmt_Badge.OffHightLight();
+            m_current_Elemt = null;
+        }
 
         //選取狀態顯示
         if (m_subUI_Create && m_subUI_Create.IsSameBadge(lo_Elmt_Badge.Badge))
@@ -174,6 +179,7 @@ public class Alliance_SubUI_SelectBadge : SubUIBase
     private void OnClick_Confirm()
     {
         PlaySE("04_ClickToUse1");
+        if (m_current_Elemt == null) { return; }
         // Hides this screen before the opener gets the badge, so the opener's handler runs with
         // this screen already closed.
         OffActive();
@@ -197,6 +203,7 @@ public class Alliance_SubUI_SelectBadge : SubUIBase
     public void OnSettingLayout(Alliance_SubUI_Lobby_InfoBase iSubUI_BaseInfo)
     {
         gameObject.SetActive(true);
+        m_subUI_Create = null;
         m_subUI_BaseInfo = iSubUI_BaseInfo;
         m_loopScroll_Badges.RefillCells(0);
     }
