@@ -399,7 +399,7 @@ public class Area_UIView_OB : MainUIBase
             List<StageSectionData> _sectionDatas = Singleton<StageModule>.Ins.GetSectionListByAreaID(Singleton<StageModule>.Ins.nowArea.areaID);
             if (_sectionDatas == null) { return; }
             if (iNum > _sectionDatas.Count) { return; }
-            SetSectionStatus(iNum, _sectionDatas[iNum].sectionState <= 0,
+            SetSectionStatus(iNum, _sectionDatas[iNum].sectionState <= 1,
                 _sectionDatas[iNum].sectionIcon >= 1, false);
             //============================================
             SetNewStatus(iNum, iNewSection == _sectionDatas[iNum].sectionID);
