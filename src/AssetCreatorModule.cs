@@ -184,10 +184,9 @@ public sealed class AssetCreatorModule : DataModuleBase
         Load(iAssetID, (UnityEngine.Object iObj) => {
             iCompleteCallback(iObj);
             _isLoadEnd = true;
-        }, false);
+        }, true);
 
-        // Polls once per frame until the callback has fired; this relies on Load calling back,
-        // which only happens for known IDs.
+        // Polls once per frame until the callback has fired; unknown IDs call back with null.
         while (!_isLoadEnd)
             yield return null;
     }
@@ -257,16 +256,16 @@ public sealed class AssetCreatorModule : DataModuleBase
                         break;
                 }
                 _IsLoadFinish = false;
+                int _batchCount = _AppendlstAssetIDs.Count;
                 LoadForBattle(_AppendlstAssetIDs, (List<UnityEngine.Object> _Obj) => {
                     // A null result clears the list so the loop ends instead of waiting forever.
                     if (_Obj == null)
                         iAssetIDs.Clear();
                     if (iAssetIDs.Count > 0 && _Obj != null)
                     {
-                        // Removes exactly as many IDs as results were returned. The batch loader
-                        // returns one result per ID, including nulls for unknown IDs, so the
-                        // removal lines up.
-                        iAssetIDs.RemoveRange(0, _Obj.Count);
+                        // Removes exactly as many IDs as were sent in this batch, since the batch
+                        // loader skips unknown IDs and can return fewer results.
+                        iAssetIDs.RemoveRange(0, _batchCount);
                         _IsLoadFinish = true;
                     }
                 });
