@@ -103,7 +103,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller
                 }               
             }
             Debug.Log("收到資料"+ partyIndex);
-            if(CoBattleModel.Ins.AddToPlayerList(partyIndex, roleMain))
+            if(CoBattleModel.Ins.AddToPlayerList(playerIndex, roleMain))
             {
                 SendTeamData();
             }
