@@ -33,6 +33,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         public override void OnEnter(FSMState<CoBattleController> preState, object message = null)
         {
             loadStep = 0;
+            team.Clear();
             actorController = ActorController.Ins;
 
             //關閉城鎮首頁 家具與角色
@@ -172,6 +173,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         private IEnumerator LoadGameObject(PlayerData pd, List<MemberData> members, System.Action<PlayerData, List<GameObject>, int> callBack)
         {//動態讀取Prefab
             List<GameObject> list = new List<GameObject>();
+            List<MemberData> loaded = new List<MemberData>();
             int realCount = 0;
             int partyIndex = 0;
             if (pd != null) { partyIndex = pd.partyIndex; }
@@ -186,22 +188,25 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
                             if (_Go == null)
                             {
                                 Debug.LogError("角色讀取錯誤 ID : " + item.RoleName);
+                                realCount--;
                             }
                             else
                             {
                                 list.Add(_Go);
+                                loaded.Add(item);
                             }
                         }, true);
                 }
             }
 
-            // A model that fails to load is never added to the list, so the count never matches
-            // and this loop never ends.
+            // A model that fails to load is removed from the expected count, so the loop still ends.
             while (realCount != list.Count)
             {//卡置直到Prefab全部讀取完
                 yield return null;
             }
 
+            members.Clear();
+            members.AddRange(loaded);
             callBack(pd, list, partyIndex);
         }
 
@@ -209,8 +214,8 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         {//成立角色
             List<NewActor> actors = new List<NewActor>();
             var paths = CoBattleView.Ins.paths;
-            // Loaded objects can arrive out of order, so list[i] is not guaranteed to be the model
-            // for iMember[i].
+            // Loaded objects can arrive out of order; iMember is reordered to match, so list[i] is
+            // the model for iMember[i].
             for (int i = 0; i < list.Count; i++)
             {
                 int timeGroupID;
@@ -265,7 +270,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
                 {//全部人物動態讀取完才進行派對戰鬥
                     loadStep = 2;
                     List<NewActor> list = new List<NewActor>();
-                    list.AddRange(team[0]);
+                    list.AddRange(team[CoBattleModel.Ins.partyIndex]);
                     actorController.mActor_Player = list.ToArray();
                 }
             }
