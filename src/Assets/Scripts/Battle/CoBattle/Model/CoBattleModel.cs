@@ -29,9 +29,12 @@ namespace Assets.Scripts.Battle.CoBattle.Model
                         obj = new GameObject("CoBattle");
                         
                     }
-                    // AddComponent runs even when the found object already has this component, so
-                    // a second copy can be added if the static was cleared while one still exists.
-                    instance = obj.AddComponent<CoBattleModel>();
+                    // Reuse the component already on the object; add one only when it is missing.
+                    instance = obj.GetComponent<CoBattleModel>();
+                    if (instance == null)
+                    {
+                        instance = obj.AddComponent<CoBattleModel>();
+                    }
                 }
                 return instance;
             }
@@ -164,9 +167,9 @@ namespace Assets.Scripts.Battle.CoBattle.Model
             for (int i=0;i< partyPlayerCount;i++)
             {
                 num = (serverIndex + i) % (partyPlayerCount);
-                // Indexes playerList by seat number, so this assumes entries sit in seat order and
-                // the list holds at least partyPlayerCount items.
-                if (!playerList[num].offline)
+                // Looks up the entry by seat number; a seat with no player data is skipped.
+                var player = playerList.FirstOrDefault(x => x.partyIndex == num);
+                if (player != null && !player.offline)
                 {
                     //代表找到下個Server
                     serverIndex = num;
