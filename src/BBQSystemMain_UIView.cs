@@ -371,7 +371,7 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
                 for (int i = 1; i < EatFriendID.Length; i++)
                 {
                     // GetInvitationFriendCount does not change during this pass, because nothing
-                    // is assigned yet. Only the m_waitTime < EatFriendList.Count check limits the
+                    // is assigned yet. Only the number of unselected friends limits the
                     // count.
                     if (EatFriendID[i] == 0 && GetInvitationFriendCount() != FriendClassList.Count)
                     {
@@ -379,7 +379,7 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
                         {
                             if (m_InvitationFriend.iSelectState == false)
                             {
-                                if (EatFriendList.Count > m_waitTime)
+                                if (EatFriendList.Where(x => x.iSelectState == false).Count() > m_waitTime)
                                 {
                                     m_waitTime++;
                                     break;
