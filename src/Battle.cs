@@ -399,6 +399,12 @@ public class Battle : DataModuleBase {
 
     // 戰鬥結束結算後執行
     private void PVECompleteCallBack(GameObject iBattleSceneGObj, bool iWinOrLose, BattleResult_UIView.eBattleResultBackType iType) {
+        if (mIsPreBattle) {
+            mIsPreBattle = false;
+            Singleton<AssetCreatorModule>.Ins.UnLoad_Bundle();
+            BackToNormalBattle();
+            return;
+        }
         Singleton<GameProgressModule>.Ins.PlotOrFight_ToUISystem();
         // Called without a null check, so every path that reaches here must have set
         // mPVE_CallBack.
