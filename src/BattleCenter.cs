@@ -1039,7 +1039,7 @@ public class BattleCenter : DataModuleBase
             }
 
             //社群排行榜範圍內
-            WorldBossRankData _rankData = Singleton<WorldBossModule>.Ins.GetActorRankData(PlayerTeamData[i].serialID);
+            WorldBossRankData _rankData = (PlayerTeamData[i] != null) ? Singleton<WorldBossModule>.Ins.GetActorRankData(PlayerTeamData[i].serialID) : null;
             if (_rankData != null)
             {
                 PlayerTeamData[i].AddEliteData(_rankData.worldBossFriBuff);
