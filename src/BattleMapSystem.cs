@@ -62,7 +62,7 @@ public class BattleMapSystem : DataModuleBase
             {
                 // Daily and Activity difficulties read SpecialSectionData and wrap it; every other
                 // difficulty reads StageSectionData directly. A missing row leaves
-                // m_thisBattleSection null, and the next lines then throw.
+                // m_thisBattleSection null, and CurrentMap is then left empty.
                 m_thisBattleSection =
                     Singleton<StageModule>.Ins.nowStageDifficulty == eStageDifficulty.Daily ||
                     Singleton<StageModule>.Ins.nowStageDifficulty == eStageDifficulty.Activity
@@ -73,9 +73,12 @@ public class BattleMapSystem : DataModuleBase
             }
 
             CurrentMap = new MapData();
-            CurrentMap.mapAssetID = m_thisBattleSection.mapAssetID;
-            CurrentMap.usePathNum = m_thisBattleSection.useMapPath;
-            CurrentMap.bgm = m_thisBattleSection.bgm;
+            if (m_thisBattleSection != null)
+            {
+                CurrentMap.mapAssetID = m_thisBattleSection.mapAssetID;
+                CurrentMap.usePathNum = m_thisBattleSection.useMapPath;
+                CurrentMap.bgm = m_thisBattleSection.bgm;
+            }
         }
         else if (iType == eBattleType.PVP || iType == eBattleType.WuDouPVP)
         {
@@ -410,7 +413,9 @@ public class BattleMapSystem : DataModuleBase
         {
             if (m_thisBattleSection != null)
             {
-                // Unlike GetRegionName, areaID is not null-checked here.
+                // A null areaID gives only the section name.
+                if (m_thisBattleSection.areaID == null)
+                    return m_thisBattleSection.sectionName;
                 return m_thisBattleSection.areaID.areaName + " " + m_thisBattleSection.sectionName;
             }
             else
