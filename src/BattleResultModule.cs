@@ -446,7 +446,7 @@ public class BattleResultModule : DataModuleBase
                                 }
                             }
 
-                            // Each rewarded role's experience is captured before SetServerRoles
+                            // Each rewarded role already owned has its experience captured before SetServerRoles
                             // applies the rewards, so the gain can be worked out afterwards. For
                             // example, if a role had 1200 before and 1500 after, m_roleExp records
                             // 300. If a serial ID appears twice in the reward list, only its first
@@ -456,8 +456,9 @@ public class BattleResultModule : DataModuleBase
                             {
                                 if (!__beforeResXP.ContainsKey(objReawrds.roleList[i].roleSid))
                                 {
-                                    int __beforeAmount = objReawrds.roleList.Count > 0 ? Singleton<RoleMainModule>.Ins.GetRoleBySerialID(objReawrds.roleList[i].roleSid).Exp : 0;
-                                    __beforeResXP.Add(objReawrds.roleList[i].roleSid, __beforeAmount);
+                                    RoleMain __beforeRole = Singleton<RoleMainModule>.Ins.GetRoleBySerialID(objReawrds.roleList[i].roleSid);
+                                    if (__beforeRole != null)
+                                        __beforeResXP.Add(objReawrds.roleList[i].roleSid, __beforeRole.Exp);
                                 }
                             }
 
