@@ -166,7 +166,7 @@ public class BattleTurtoise : MonoBehaviour
                     {
                         mT2_Zax = heros[0];
                         // Zax's awake skill in slot 7 is taken out so it can't fire early.
-                        // BattleT2_Step6 puts it back.
+                        // BattleT2_Step7 puts it back.
                         mTeach2_awakeSkill = mT2_Zax.memberData.ActorSkills[7]; mT2_Zax.memberData.ActorSkills[7] = null;
                     }
                         
@@ -626,6 +626,8 @@ public class BattleTurtoise : MonoBehaviour
     IEnumerator BattleT2_Step7()
     {
         yield return new WaitForSeconds(0.5f);
+        if (mT2_Zax != null)
+            mT2_Zax.memberData.ActorSkills[7] = mTeach2_awakeSkill;
         mBC.SetInfinityHP(false);
         mBC.TimeGroupController.ResumeAllGroupTimeForRPS(null);
         Singleton<TeachingModule>.Ins.CheckTeachingPoint_And_Trigger(890000109);
