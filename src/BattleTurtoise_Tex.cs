@@ -29,17 +29,18 @@ public class BattleTurtoise_Tex : MonoBehaviour {
 	}
 
     /// <summary>
-    /// The caller's action runs before the state is reset, so a callback that opens another panel
-    /// has it closed again straight away.
+    /// The state is reset before the caller's action runs, so a callback may open another panel.
     /// </summary>
     void CallBack() {
-        if (mCallBack != null) {
-            mCallBack();
-        }
+        System.Action tCallBack = mCallBack;
 
         mStartTime = -1;
         CloseAllTex();
         mCallBack = null;
+
+        if (tCallBack != null) {
+            tCallBack();
+        }
     }
 
     void CloseAllTex() {
