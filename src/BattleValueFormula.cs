@@ -2125,15 +2125,14 @@ public class BattleValueFormula
 
         foreach (RoleDestiny item in iRoleDestiny)
         {
-            // Only active destinies count, and only their percentage properties, so flat destiny
-            // values never appear here.
+            // Only active destinies count; every property of the requested type is summed.
             if (item.IsActive())
             {
                 if (item.DestinySetting.FatePropertys == null || item.DestinySetting.FatePropertys.Count == 0) continue;
 
                 foreach (FateProperty itemProperty in item.DestinySetting.FatePropertys)
                 {
-                    if (itemProperty.IsSameProperty(iPropertyType) && itemProperty.IsPercentage())
+                    if (itemProperty.IsSameProperty(iPropertyType))
                     {
                         result += itemProperty.Value;
                     }
