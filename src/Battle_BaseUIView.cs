@@ -439,8 +439,8 @@ public partial class Battle_BaseUIView : MainUIBase
                     if (iActor.GetActorState() == eActorState.Spell)
                     {
                         // IsSpell makes the warning show once per cast, not on every refresh. It
-                        // is cleared only when no skill data is present, or when the actor is not
-                        // spelling while IsSpell is already false.
+                        // is cleared when no skill data is present, or when the actor is no longer
+                        // spelling.
                         if (!IsSpell)
                         {
                             IsSpell = true;
@@ -450,7 +450,7 @@ public partial class Battle_BaseUIView : MainUIBase
                             }
                         }
                     }
-                    else if (iActor.GetActorState() != eActorState.Spell && !IsSpell)
+                    else if (iActor.GetActorState() != eActorState.Spell)
                     {
                         this.StopShowSkillDeadlyModInfo();
                         IsSpell = false;
