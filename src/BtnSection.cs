@@ -264,11 +264,11 @@ public class BtnSection : SubUIBase
         {
             SectionReady_UIView.isWaittingGetReward = true;
 
-            // After the server reply the chest is redrawn from m_sectionData.mapBonusState even on
-            // the Daily path, and the loading overlay shown below is closed.
+            // After the server reply the chest is redrawn from the mapBonusState of the data that
+            // matches the difficulty, and the loading overlay shown below is closed.
             System.Action<ReceiveMapBonusRes> _OpenChectCall = (ReceiveMapBonusRes iRes) =>
             {
-                SetMapChest((StageModule.eMapRewardType)m_sectionData.mapBonusState);
+                SetMapChest((StageModule.eMapRewardType)(m_stageModule.nowStageDifficulty == eStageDifficulty.Daily ? m_specialSectionData.mapBonusState : m_sectionData.mapBonusState));
                 Singleton<LoadingViewModule>.Ins.Loading(false);
             };
             Singleton<LoadingViewModule>.Ins.Loading(true);
@@ -283,9 +283,10 @@ public class BtnSection : SubUIBase
             }
         };
 
-        // Reads m_sectionData.mapBonus first, so this line needs m_sectionData to be set even when
-        // the Daily branch then replaces _Data.
-        GetObjClass _Data = RPSUtility.Convert.ToGetObjClass(m_sectionData.mapBonus);
+        // Reads m_sectionData.mapBonus only outside Daily; the Daily branch fills _Data from
+        // m_specialSectionData.
+        GetObjClass _Data = m_stageModule.nowStageDifficulty == eStageDifficulty.Daily ? null : RPSUtility.Convert.ToGetObjClass(m_sectionData.mapBonus);
+        int _BonusState = m_stageModule.nowStageDifficulty == eStageDifficulty.Daily ? m_specialSectionData.mapBonusState : m_sectionData.mapBonusState;
 
         if (m_stageModule.nowStageDifficulty == eStageDifficulty.Daily)
         {
@@ -297,7 +298,7 @@ public class BtnSection : SubUIBase
             case StageModule.eMapRewardType.CanReceive:
                 // Opens nothing unless the stored state is still CanReceive, so a chest already
                 // claimed cannot be claimed twice from a stale button.
-                if (m_sectionData.mapBonusState != (int)StageModule.eMapRewardType.CanReceive)
+                if (_BonusState != (int)StageModule.eMapRewardType.CanReceive)
                 {
                     return;
                 }
