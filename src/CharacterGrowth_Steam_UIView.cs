@@ -577,14 +577,13 @@ public class CharacterGrowth_Steam_UIView : EditTeamUIView_Base
             }
         }
 
-        m_3DModelChangeCount = 0;
+        m_3DModelChangeCount = iTeamRoleMain.Count(r => r != null);
         // The slot index i is passed through so models and HUDs land at the same position as in
         // the team array.
         for (int i = 0; i < iTeamRoleMain.Length; i++)
         {
             if (iTeamRoleMain[i] != null)
             {
-                m_3DModelChangeCount += 1;
                 StartCoroutine(OnCreate3DModel(i, iTeamRoleMain[i]));
             }
         }
@@ -1838,9 +1837,9 @@ public class CharacterGrowth_Steam_UIView : EditTeamUIView_Base
             }
             else
             {
-                // This branch throws away the hero-ID filtering built above and uses the full
-                // roster.
-                mCacheRoleMainList = Singleton<RoleMainModule>.Ins.GetAllRole();
+                // This branch keeps the hero-ID filtering built above, or the full roster when
+                // no hero IDs were given.
+                mCacheRoleMainList = new List<RoleMain>(mCacheRoleMainList);
             }
         }
         else
