@@ -48,7 +48,7 @@ public class ChatMessageList_SubUI : SubUIBase
     {
         // Cells are assigned in Start, so any call before Start returns here because the array is
         // not yet filled.
-        if ( m_cellGroup[(int)eChatroomCellGroup.Obj_SystemCell] == null )
+        if ( m_cellGroup == null || m_cellGroup[(int)eChatroomCellGroup.Obj_SystemCell] == null )
         {
             return;
         }
