@@ -22,7 +22,8 @@ public class CoBattleView : BaseComponet
 
     public void OnDestroy()
     {
-        instance = null;
+        if (ReferenceEquals(instance, this))
+            instance = null;
     }
 
     public void OnGUI()
