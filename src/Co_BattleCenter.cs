@@ -38,7 +38,7 @@ public class Co_BattleCenter : DataModuleBase
 
 	private void Update()
 	{
-		if (Singleton<BattleCenter>.Ins.thisBattleType != eBattleType.CoBattle) { return; }
+		if (Singleton<BattleCenter>.Ins.thisBattleType != eBattleType.CoBattle || !mIsHost) { return; }
 
 		// Outside a battle both timers keep being pushed forward. The first status sync then comes
 		// half a second after the battle starts, and the first seed reset 30 seconds after.
@@ -282,7 +282,7 @@ public class Co_BattleCenter : DataModuleBase
 			{
 				Actor tActor = GetActorBySid(iCoFightStatus.myTeamMember[i].serilID);
 
-				if (!mIsHost)
+				if (!mIsHost && tActor != null)
 				{
 					//更新角色HP
 					tActor.actorData.Hp = iCoFightStatus.myTeamMember[i].hp;
@@ -296,7 +296,7 @@ public class Co_BattleCenter : DataModuleBase
 			{
 				Actor tActor = GetActorBySid(iCoFightStatus.enemyTeamMember[i].serilID);
 
-				if (!mIsHost)
+				if (!mIsHost && tActor != null)
 				{
 					//更新角色HP
 					tActor.actorData.Hp = iCoFightStatus.enemyTeamMember[i].hp;
