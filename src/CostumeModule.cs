@@ -160,10 +160,9 @@ public class CostumeModule : DataModuleBase
     /// </summary>
     public int GetPlayerCostumeAmount(int iCostumeID)
     {
-        // Counts table entries, not owned copies: the result is 1 for any known ID whether or not
-        // it is owned.
+        // Counts owned entries only, worn or not; a costume not owned gives 0.
         List<Costume> costumelist = (from x in m_allCostumesList
-                                     where x.costumeID == iCostumeID
+                                     where x.costumeID == iCostumeID && (x.costumeState == eCostumeState.have || x.costumeState == eCostumeState.used)
                                      select x).ToList();
         return costumelist.Count;
     }
