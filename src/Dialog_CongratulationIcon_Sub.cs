@@ -35,13 +35,17 @@ public class Dialog_CongratulationIcon_Sub : SubUIBase
     //處理額外獎勵資料
     com.teldatia.game.protobuf.ItemClass _special_item = null;
     // The first extra-reward entry is removed from the list, so it never gets a normal icon. It is
-    // shown only as a message line. Removing it also shifts the later item indexes used with
-    // iItemUpStautsList.
+    // shown only as a message line. Its flag is also removed from a copy of iItemUpStautsList, so
+    // the later item indexes stay aligned.
     for (int i = 0; i < iGetObjClass.itemList.Count; i++)
     {
     if (iGetObjClass.itemList[i].itemID == SpecialItem_id)
       {
         _special_item = iGetObjClass.itemList[i]; iGetObjClass.itemList.RemoveAt(i);
+        if ((iItemUpStautsList != null) && (i < iItemUpStautsList.Count))
+        {
+          iItemUpStautsList = new List<bool>(iItemUpStautsList); iItemUpStautsList.RemoveAt(i);
+        }
         break;
       }
     }
