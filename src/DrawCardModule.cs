@@ -249,16 +249,15 @@ public class DrawCardModule : DataModuleBase
                     }
                 }
             }
-            // When any countdown is pending, the red dot is not shown here even if some machine
-            // can already draw for free. It is shown later, when Update removes the first due
-            // countdown.
+            // The red dot is shown here when some machine can already draw for free. Pending
+            // countdowns show it again later, when Update removes each due countdown.
             if (m_sortLzt_RedDotTime.Count > 0)
             {
                 // Sort uses the explicit IComparable implementation, which orders by m_overTime so
                 // the earliest expiry sits at index 0.
                 m_sortLzt_RedDotTime.Sort();
             }
-            else if (_isHaveFreeDraw)
+            if (_isHaveFreeDraw)
             {
                 HomePageDrawIcon_ShowRedDot();
             }
