@@ -136,7 +136,7 @@ public class DrawCard_New2UIView : MainUIBase
                     {
                         iRoleIllustrationUI.LongPressReviewRole(iRoleMain);
 
-                        Singleton<LoadingViewModule>.Ins.Loading(true, false);
+                        Singleton<LoadingViewModule>.Ins.Loading(false, false);
                     }
                     );
             };
@@ -250,7 +250,7 @@ public class DrawCard_New2UIView : MainUIBase
                     {
                         iRoleIllustrationUI.LongPressReviewRole(iReviewRole);
 
-                        Singleton<LoadingViewModule>.Ins.Loading(true, false);
+                        Singleton<LoadingViewModule>.Ins.Loading(false, false);
                     }
                     );
             }
@@ -932,9 +932,9 @@ public class DrawCard_New2UIView : MainUIBase
             {
                 if (m_drawCardModule.DrawMachineLzt[i] != null && m_drawCardModule.DrawMachineLzt[i].IsOpen && m_drawCardModule.DrawMachineLzt[i].IsHasSpecialItem)
                 {
-                    mDrawMachineData = m_drawCardModule.DrawMachineLzt[i];
+                    mDrawMachineData = null;
                     mNowShowObjNum = i;
-                    OnDrawMachineClick(true, mDrawMachineData.MachineID);
+                    OnDrawMachineClick(true, m_drawCardModule.DrawMachineLzt[i].MachineID);
                     break;
                 }
             }
@@ -1570,12 +1570,11 @@ public class DrawCard_New2UIView : MainUIBase
         }
 
         // 物品不足, 免費抽使用
-        if (item == null ||
-            ((drawTimes == 1 && !machineValue.IsCanFreeDraw()) ||
+        if (((drawTimes == 1 && !machineValue.IsCanFreeDraw()) ||
              (drawTimes > 1)) &&
             (!machineValue.IsCanDrawUseRollBy(iDrawExpense.eDrawType, out usedRoll) &&
-             item != null &&
-             iDrawExpense.DrawCost > Singleton<ItemModule>.Ins.GetItem(iDrawExpense.CostItem.itemID).amount))
+             (item == null ||
+             iDrawExpense.DrawCost > item.amount)))
         {
             // 物品不足時, 彈跳購買視窗
             ItemData ItemData = iDrawExpense.CostItem;
