@@ -723,8 +723,7 @@ public class DrawMachine : IComparable<DrawMachine>
         if (IsExistItemDrawRoll_OnceDraw())
             iOut_ItemAmount = m_drawRoll_OnceDraw.amount;
 
-        // Any positive amount counts here; the single-draw cost is not compared, so one ticket is
-        // enough even if drawRequire0PlanA is larger.
+        // Any positive amount counts here; the callers compare the amount with the cost.
         return iOut_ItemAmount > 0;
     }
     /// <summary>
@@ -734,7 +733,7 @@ public class DrawMachine : IComparable<DrawMachine>
     {
         iOut_UseDrawItem = new DrawMachine.UseDrawItem();
 
-        if (IsRemainDrawRollItem_OnceDraw(out iOut_ItemAmount))
+        if (IsRemainDrawRollItem_OnceDraw(out iOut_ItemAmount) && iOut_ItemAmount >= GetCost_DrawRoll_OnceDraw())
         {
             iOut_UseDrawItem.ItemSetting    = GetDrawRollItem_OnceDraw();
             iOut_UseDrawItem.FormatCount    = GetFormateCountForDrawRoll(iOut_ItemAmount, GetCost_DrawRoll_OnceDraw());
@@ -868,8 +867,9 @@ public class DrawMachine : IComparable<DrawMachine>
     /// <returns></returns>
     public String GetUIRes_BonusIcon()
     {
-        // GetBonusItem() always returns null, so this call throws NullReferenceException.
-        return GetBonusItem().uiAssetID;
+        // GetBonusItem() always returns null, so this returns an empty string.
+        ItemData mBonusItem = GetBonusItem();
+        return mBonusItem != null ? mBonusItem.uiAssetID : string.Empty;
     }
     //-----------------------------------------------------------------------------------
     /// <summary>
