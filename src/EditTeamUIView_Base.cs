@@ -1728,6 +1728,10 @@ public class EditTeamUIView_Base : MainUIBase
         }
         else
         {
+            if (mRT_Camera == null)
+            {
+                mRT_Camera = GetGO(mRT_Root.transform, "main_Camera").GetComponent<Camera>();
+            }
             Check_HUD(iRoleHUD_Root, iCallBack);
         }
     }
@@ -1763,8 +1767,7 @@ public class EditTeamUIView_Base : MainUIBase
     private void Add_HUD(GameObject iRoleHUD_Root, Action<BaseHero2DMember[]> iCallBack)
     {
         GameObject _roleHUDGO = null;
-        // If the prefab fails to load, iCallBack gets null. Execution still continues into the
-        // loop, where Instantiate is given a null object.
+        // If the prefab fails to load, iCallBack gets null and no HUD slots are built.
         Singleton<UIPrefabCreatorModule>.Ins.CreateSimplePrefab(ROLEHUD_ID, (GameObject iGO) =>
         {
             _roleHUDGO = iGO;
@@ -1778,6 +1781,7 @@ public class EditTeamUIView_Base : MainUIBase
                 {
                     iCallBack(null);
                 }
+                return;
             }
 
             List<BaseHero2DMember> mList = new List<BaseHero2DMember>();
