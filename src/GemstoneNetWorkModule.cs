@@ -464,7 +464,7 @@ public class GemstoneNetWorkModule : DataModuleBase
         {
             get
             {
-                return m_equipGem;
+                return m_unloadGem;
             }
         }
 
