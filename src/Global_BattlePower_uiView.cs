@@ -111,7 +111,8 @@ public class Global_BattlePower_uiView : MainUIBase
         const float time1 = 0.9f;
         // One entry per frame for 0.9 seconds at the current frame time, e.g. 0.9 / (1/60) gives
         // 54 frames.
-        int runTimes = decimal.ToInt32(new decimal(time1 / Time.deltaTime));
+        float frameTime = Time.deltaTime > 0f ? Time.deltaTime : Time.unscaledDeltaTime;
+        int runTimes = frameTime > 0f ? Mathf.Max(1, decimal.ToInt32(new decimal(time1 / frameTime))) : 1;
         int ary_EndIdx = runTimes - 1;
         //array 分配
         m_ary_BattlePower = new int[runTimes];
