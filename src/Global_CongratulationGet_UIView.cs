@@ -265,9 +265,10 @@ public class Global_CongratulationGet_UIView : MainUIBase
 
         //事件設定
         {
-            // This variant sets m_commandEggReceive but not m_commandConfirm, so ESC or a
-            // background tap runs no caller callback unless an earlier setup stored one.
+            // This variant stores the close callback for both the receive button and ESC, so
+            // either way of closing runs it.
             m_commandEggReceive = iCommand;
+            m_commandConfirm = iCommand;
             m_customObj = iCustomObj;
             // The typed callback is stored as Action<object> so the draw-again button can pass
             // m_customObj back without this class knowing T.
