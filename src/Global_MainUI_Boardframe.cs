@@ -119,9 +119,8 @@ public class Global_MainUI_Boardframe : MainUIBase
         Layout(eMain.Bg_content_post).SetActive(true);
         (m_now_InputField.placeholder as Text).text = iTxt_DefaultContent;
         m_txt_TipContent = iTxt_TipContent;
-        // Called with the tip text itself, so the first count shows the tip's length rather than
-        // zero.
-        OnUpdateTip(iTxt_TipContent);
+        // Called with the current input text, so the first count matches what is already typed.
+        OnUpdateTip(m_now_InputField.text);
 
         SetText_GObjChildWithTxtComponent(Layout(eMain.Bg_board), iTitle);
         SetText_GObjChildWithTxtComponent(Layout(eMain.Btn_confirm), iTxt_ConfirmBtn);
