@@ -50,6 +50,7 @@ public class Global_MainUI_LongPress_Tip : MonoBehaviour {
         m_Id = iId;
         m_Sid = sid;
         m_type = ConvertIdToType(iId);
+        m_skill = null;
         m_isEnterRoleLibrary = false;
 
         // The callback is defaulted but never passed on, so it has no effect on the press.
