@@ -133,6 +133,7 @@ public class GoddessModule : DataModuleBase
             }
         }
         GoddessMoodBufCount = iGoddessClass.moodBuffCount;
+        GoddessMood = GetGoddessMood();
         SetGoddessState(iGoddessClass.goddessStateClass);
     }
 
@@ -143,6 +144,7 @@ public class GoddessModule : DataModuleBase
     {
         GoddessExpSum = iExp;
         GoddessMoodBufCount = iMoodCount;
+        GoddessMood = GetGoddessMood();
     }
 
     private void SetGoddessState(List<GoddessStateClass> iStateClassList)
