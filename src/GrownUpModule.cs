@@ -21,12 +21,16 @@ public class GrownUpModule : DataModuleBase
   
     /// <summary>
     /// Resets both lists to empty so the next Start or sync reloads settings and server state;
-    /// IsAlreadyBuy and IsNeedUpdate are left as they are.
+    /// IsNeedUpdate is set so the next sync asks the server again; IsAlreadyBuy is left as it is.
     /// </summary>
     public override void OnPrepareForGameRestart(System.Action iPrepareForDestroyEndCallBack)
     {
         grownUpDataList = new List<GrowthCeremonyData>();
         grownUpStateList = new List<int>();
+        IsNeedUpdate = true;
+
+        if (iPrepareForDestroyEndCallBack != null)
+            iPrepareForDestroyEndCallBack();
     }
 
     #region 成長禮包
