@@ -1660,7 +1660,7 @@ public sealed class Home_UIView : MainUIBase
         // m_role3DModleRoots is set only once the scene has loaded (AfterLoadScene). Calls made
         // before that have nothing to loop over.
         m_homeGroup[(int)eHomeGroup.Role_InfoRoot].SetActive(iRole3DModle);
-        for (int i = 0; i < m_role3DModleRoots.Length; i++) { m_role3DModleRoots[i].SetActive(iRole3DModle); }
+        if (m_role3DModleRoots != null) for (int i = 0; i < m_role3DModleRoots.Length; i++) { m_role3DModleRoots[i].SetActive(iRole3DModle); }
 
         m_homeGroup[(int)eHomeGroup.Home_Top_Btn].SetActive(iAllBtn);
         m_homeGroup[(int)eHomeGroup.Home_Right_Btn].SetActive(iAllBtn);
@@ -1739,6 +1739,7 @@ public sealed class Home_UIView : MainUIBase
 					if (_RM == null)
 					{
 						Debug.LogError("Home Hero要顯示非擁有的角色 sid：" + _memberIDs[i]);
+						m_HomeViewRoleCurrentLeftCount--;
 					}
 					else
 					{
