@@ -246,11 +246,11 @@ public class IconBase_new : UIViewBase
             m_icon.GetComponent<Image>().raycastTarget = true;
             m_quality.GetComponent<Image>().raycastTarget = true;
 
-            // AddComponent here is not guarded, so each refresh adds another click handler.
-            m_quality.AddComponent<BtnClickEvent>().
+            // An existing click handler is reused, so a refresh keeps one click handler per object.
+            m_quality.GetorAddComponent<BtnClickEvent>().
                 SetBtnClick_CallWithCustomObj(0, OnBtnClick);
 
-            m_icon.AddComponent<BtnClickEvent>().
+            m_icon.GetorAddComponent<BtnClickEvent>().
                 SetBtnClick_CallWithCustomObj(0, OnBtnClick);
 
             m_quality.GetComponent<BtnClickEvent>().InputID = iTeachID;
@@ -305,10 +305,10 @@ public class IconBase_new : UIViewBase
             m_icon.GetComponent<Image>().raycastTarget = true;
             m_quality.GetComponent<Image>().raycastTarget = true;
 
-            m_quality.AddComponent<BtnClickEvent>().
+            m_quality.GetorAddComponent<BtnClickEvent>().
                 SetBtnClick_CallWithCustomObj(iCustomObj, iBtnCommand);
 
-            m_icon.AddComponent<BtnClickEvent>().
+            m_icon.GetorAddComponent<BtnClickEvent>().
                 SetBtnClick_CallWithCustomObj(iCustomObj, iBtnCommand);
 
             m_quality.GetComponent<BtnClickEvent>().InputID = iTeachID;
