@@ -25,7 +25,7 @@ public class LayoutElmtCtrler<T>
     /// Throws if iScroll is null, because its content is read before the other constructor runs.
     /// </summary>
     public LayoutElmtCtrler(ScrollRect iScroll, GameObject iInstanceGo, Action<GameObject, T> iOnElementUpdateEvent)
-        : this(iScroll.content.gameObject, iInstanceGo, iOnElementUpdateEvent)
+        : this(iScroll.content.gameObject, iInstanceGo, iOnElementUpdateEvent, iScroll)
     {
 
     }
