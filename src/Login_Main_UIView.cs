@@ -625,7 +625,7 @@ public class Login_Main_UIView : MainUIBase
                     {
                         Singleton<SoundModule>.Ins.PlaySE("01_ClickInto");
                         PlayerPrefs.SetString(m_TeldatiaAccountString_playerPrefKey, GetGO("InputField_TeldatiaAccount").GetComponent<UnityEngine.UI.InputField>().text.ToString());
-                        PlayerPrefs.SetString(m_CBExchangeCodeString_PW_playerPrefKey, GetGO("InputField_TeldatiaAccount_PW").GetComponent<UnityEngine.UI.InputField>().text.ToString());
+                        PlayerPrefs.SetString(m_CBExchangeCodeString_PW_playerPrefKey, string.Empty);
 
                         string _tempTeldatiaGmail = GetGO("InputField_TeldatiaAccount").GetComponent<UnityEngine.UI.InputField>().text;
 
@@ -686,7 +686,7 @@ public class Login_Main_UIView : MainUIBase
 
                     Singleton<SoundModule>.Ins.PlaySE("01_ClickInto");
                     PlayerPrefs.SetString(m_TeldatiaAccountString_playerPrefKey, GetGO("InputField_TestAccount").GetComponent<UnityEngine.UI.InputField>().text.ToString());
-                    PlayerPrefs.SetString(m_CBExchangeCodeString_PW_playerPrefKey, GetGO("InputField_TestAccount_PW").GetComponent<UnityEngine.UI.InputField>().text.ToString());
+                    PlayerPrefs.SetString(m_CBExchangeCodeString_PW_playerPrefKey, string.Empty);
 
                     //連線測試
                     Singleton<AccountModule>.Ins.UserCurrent_ManualWantToUse_AccountInfo = ToAccountRecordInfo(eAccountType.TeldatiaAccount, string.Empty, GetGO("InputField_TestAccount").GetComponent<UnityEngine.UI.InputField>().text, string.Empty, string.Empty, GetGO("InputField_TestAccount_PW").GetComponent<UnityEngine.UI.InputField>().text);
@@ -1236,6 +1236,13 @@ public class Login_Main_UIView : MainUIBase
     IEnumerator Download_OneNode(int iSoftUpdateNodeID)
     {
         bool _downLoadThisNode_ok = false;
+        bool _downLoadThisNode_failed = false;
+        System.Action _onDownLoadFailed = () =>
+        {
+            if (_downLoadThisNode_failed) return;
+            _downLoadThisNode_failed = true;
+            ShowNetWorkErrorWindows();
+        };
 
         System.Action<int, bool, long> _GetDownLoadInfoAction = new System.Action<int, bool, long>((int iActSoftUpdateNodeID, bool iResult, long iSize) =>
         {
@@ -1249,10 +1256,12 @@ public class Login_Main_UIView : MainUIBase
                 {
                     Debug.LogError("下載錯誤  重開處理，ID:" + iActSoftUpdateNodeID);
                     _downLoadThisNode_ok = false;
+                    _onDownLoadFailed();
                 }
             }, (string str) =>
             {
                 Debug.LogError("SoftUpdateError = " + str);
+                _onDownLoadFailed();
             }, OnUpdateSoftUpatePercentageProgress);
         });
 
