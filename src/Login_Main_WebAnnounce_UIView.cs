@@ -65,8 +65,10 @@ public class Login_Main_WebAnnounce_UIView : MainUIBase
             if (_www.error != null)
             {
                 Debug.LogError("_announcement_Url 檔案下載錯誤");
-                // On a download error the coroutine stops here, so UIInitEnd is never called and
-                // no dialog is shown.
+                // On a download error the announcement text is left empty, but the UI still
+                // finishes initialising and the dialog is shown.
+                UIInitEnd();
+                Invoke("DelayShowDialog",0.200f);
                 yield break;
             }
 
