@@ -115,7 +115,7 @@ public class LongPressEvent : MonoBehaviour, IPointerDownHandler, IPointerExitHa
     {
         // When nothing is pressed there is nothing to end, so an exit or up event with no press
         // changes nothing.
-        if ( this.LongPressStatus != LongPressEvent.eStatus.None )// 並且處在長按狀態
+        if ( this.LongPressStatus != LongPressEvent.eStatus.None || this.m_NextNewStatus != LongPressEvent.eStatus.None )// 並且處在長按狀態
         {
             this.m_NextNewStatus = LongPressEvent.eStatus.None;
         }
