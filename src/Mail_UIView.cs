@@ -24,7 +24,7 @@ public partial class Mail_UIView
     }
 
     /// <summary>
-    /// Flat list of every row's children, nine per row, appended each time a row is filled;
+    /// Flat list of every row's children, nine per row, written at the row's data index each time a row is filled;
     /// UpdateBtnStatus indexes it as row index times the name count plus the enum value.
     /// </summary>
     private List<GameObject> m_listObj = new List<GameObject>();
@@ -177,7 +177,15 @@ public partial class Mail_UIView : MainUIBase
         // Children come back in str_scrollRectContent order, so the enum casts below index this
         // array directly.
         GameObject[] _obj_scrollRectContent = GetGOs(iGobj.transform, str_scrollRectContent);
-        m_listObj.AddRange(_obj_scrollRectContent);
+        int _baseIdx = m_mailList.IndexOf(iMailData) * str_scrollRectContent.Length;
+        while (m_listObj.Count < _baseIdx + _obj_scrollRectContent.Length)
+        {
+            m_listObj.Add(null);
+        }
+        for (int j = 0; j < _obj_scrollRectContent.Length; j++)
+        {
+            m_listObj[_baseIdx + j] = _obj_scrollRectContent[j];
+        }
         //是否有圖，有圖就拿圖沒圖就拿預設
         if (iMailData.icon != RPS_Const.NullDataOnSetting.ToString())
         {
