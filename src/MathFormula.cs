@@ -65,8 +65,8 @@ public class MathFormula
         Vector3 v = Vector3.zero;
 
         v.x = radius * Mathf.Cos(angle);
-        // cPoint.y is set here and then added again, so the result's y is twice cPoint.y.
-        v.y = cPoint.y;
+        // The result's y comes from cPoint when it is added below.
+        v.y = 0f;
         v.z = radius * Mathf.Sin(angle);
 
         v += cPoint;
