@@ -114,12 +114,16 @@ public class MissionElement : SubUIBase {
             List<OtherRewardData> tempLzt_rwd = m_mission.GetLzt_RewardSetting();
             if (tempLzt_rwd != null) {
                 var tempTrans = Layout(eMain.Group_RootRewardIcon).transform;
-                // Icons fill existing child slots only: with 3 slots and 2 rewards, slot 3 keeps
-                // its old icon and a 4th reward gets no slot.
+                // Icons fill existing child slots only: with 3 slots and 2 rewards, slot 3 is
+                // hidden, and a 4th reward gets no slot.
                 for (int i = tempTrans.childCount, j = 0; j < i; j++) {
                     if (j < tempLzt_rwd.Count) {
+                        tempTrans.GetChild(j).gameObject.SetActive(true);
                         var tempSubUI = tempTrans.GetChild(j).gameObject.GetorAddComponent<CacheIcon_SubUI>();
                         tempSubUI.SetIcon(tempLzt_rwd[j]);
+                    }
+                    else {
+                        tempTrans.GetChild(j).gameObject.SetActive(false);
                     }
                 }
             }
