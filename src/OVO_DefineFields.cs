@@ -269,11 +269,11 @@ public class UnknowBoxGetNewRole
         for (int i = 0; i < _lzt_ItemClz.Count; i++) {
             ItemClass _itemClz = _lzt_ItemClz[i];
             // Amounts are summed by itemID. For example, two entries for id 5 with amounts 2 and 3
-            // become one entry with amount 5. The sum is added onto the first entry's object
-            // itself.
+            // become one entry with amount 5. The sum is stored in a new entry, so the source
+            // objects keep their amounts.
             ItemClass _outItemClz = _getObj.itemList.Find(iTemp => iTemp.itemID.Equals(_itemClz.itemID));
             if (_outItemClz != null) {
-                _outItemClz.itemAmount += _itemClz.itemAmount;
+                _getObj.itemList[_getObj.itemList.IndexOf(_outItemClz)] = new ItemClass() { itemID = _outItemClz.itemID, itemSid = _outItemClz.itemSid, itemAmount = _outItemClz.itemAmount + _itemClz.itemAmount };
             } else {
                 _getObj.itemList.Add(_itemClz);
             }
