@@ -157,12 +157,14 @@ public class PlayerIcon : IconBase
                         else
                         {
                             Debug.LogError("社群帳號是Facebook，Social id欄位卻沒有Fb id， accName：" + iIconClass.accName);
-                            // This fallback reads leaderRole without a null check.
-                            LoadLeaderRolePic(iIconClass.leaderRole.roleID, iIconClass.accLV);
+                            // This fallback marks the icon ready when there is no leader role.
+                            if (iIconClass.leaderRole != null) LoadLeaderRolePic(iIconClass.leaderRole.roleID, iIconClass.accLV);
+                            else { SetAccountLv(iIconClass.accLV); m_iconReady = true; m_ChangeIconPicture_Callback(); }
                         }
                         break;
                     default:
-                        LoadLeaderRolePic(iIconClass.leaderRole.roleID, iIconClass.accLV);
+                        if (iIconClass.leaderRole != null) LoadLeaderRolePic(iIconClass.leaderRole.roleID, iIconClass.accLV);
+                        else { SetAccountLv(iIconClass.accLV); m_iconReady = true; m_ChangeIconPicture_Callback(); }
                         break;
                 }
                 break;
