@@ -3011,9 +3011,9 @@ public class RoleGrowth_Equip : SubUIBase
             m_lzt_equipOnScroll.Remove(_eq);
         }
 
+        RefillScrollCell();
         if(_currentSelectedEq != null)
         {
-            RefillScrollCell();
             // The index is -1 when the selected equipment itself was removed.
             SetCurrentReviewIdxOnScroll(m_lzt_equipOnScroll.FindIndex((iEq) => { return iEq == _currentSelectedEq; }));
         }
@@ -3352,10 +3352,12 @@ public class RoleGrowth_Equip : SubUIBase
         }
         else if (m_eState == eState.Improve)
         {
+            m_eReviewOrAtBody = eState.Review;
             OnSettingImproveLayout(m_nowReviewEquip);
         }
         else if (m_eState == eState.Promote)
         {
+            m_eReviewOrAtBody = eState.Review;
             OnSettingPromoteLayout();
         }
 
@@ -3797,7 +3799,7 @@ public class RoleGrowth_Equip : SubUIBase
             //提供外界資訊進行分解
             //找尋有被選中的
             List<Equip> _lzt_BeSelected_Eq = iLzt_Breakdown_Batch_Equips
-            .FindAll((iEq) => { return iEq.beSelected; });
+            .FindAll((iEq) => { return iEq.IsChosen; });
             NetWork.RequestEquipsBreakdown(iLzt_Breakdown_Batch_Equips, () =>
             {
                 int _removeAmount = _lzt_BeSelected_Eq.Count;
