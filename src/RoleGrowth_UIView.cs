@@ -1639,9 +1639,8 @@ public class RoleGrowth_UIView : MainUIBase
                 Layout(eInfo.Root_IconSkillFeature).SetActive(false);
         });
         Layout(eInfo.Group_RootAtk).GetComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(GetGameText(eGameText.UIPhrase.CharacterGrowth.format_role_type, iCurrentRole.InfoSetting.Name_Attribute()), 0);
-        // A new tip component is added on every role change for the job badge, while the attack
-        // group reuses the one added at init.
-        Layout(eInfo.Group_RootJobBadge).AddComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(GetGameText(eGameText.UIPhrase.CharacterGrowth.format_job_type, iCurrentRole.InfoSetting.Name_Job()), 0);
+        // The job badge group reuses the tip component added at init, like the attack group.
+        Layout(eInfo.Group_RootJobBadge).GetComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(GetGameText(eGameText.UIPhrase.CharacterGrowth.format_job_type, iCurrentRole.InfoSetting.Name_Job()), 0);
     }
 
 
