@@ -458,12 +458,13 @@ public class RoleLibrary_Main : MainUIBase
     }
 
     /// <summary>
-    /// Indexing the dictionary throws KeyNotFoundException if the selected element has no
-    /// characters, since only elements with at least one character get an entry.
+    /// An element with no characters has no dictionary entry, so it shows an empty list, since
+    /// only elements with at least one character get an entry.
     /// </summary>
     void OnRefillCell()
     {
-        m_lzt_ReviewRoleByElement = m_dic_AllRoleClassByElementType[m_current_ReviewElement.eElememtType];
+        if (!m_dic_AllRoleClassByElementType.TryGetValue(m_current_ReviewElement.eElememtType, out m_lzt_ReviewRoleByElement))
+            m_lzt_ReviewRoleByElement = new List<RoleMain>();
         m_loop_RoleScroll.totalCount = m_lzt_ReviewRoleByElement.Count;
         m_loop_RoleScroll.RefillCells();
     }
@@ -747,7 +748,7 @@ public class RoleLibrary_Main : MainUIBase
             Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_LongPress_Tip_Role>("Role1_HeroTip", (iRoleIllustrationUI) =>
             {
                 iRoleIllustrationUI.LongPressReviewRole(m_reviewRole);
-                Singleton<LoadingViewModule>.Ins.Loading(true);
+                Singleton<LoadingViewModule>.Ins.Loading(false);
             });
         }
 
