@@ -16,8 +16,8 @@ public class RoleMainModule : DataModuleBase {
 
     /// <summary>
     /// Single-slot lookup cache shared by the main ID, serial ID, piece ID and info ID lookups. It
-    /// is keyed by the number alone, so two different ID kinds with the same value return the same
-    /// cached role.
+    /// is keyed by the number, and a cached role is reused only while it still matches the
+    /// predicate of the lookup asking for it.
     /// </summary>
     private CacheTargetRole m_cacheTargetRole;
     private List<RoleMain> m_lzt_OwnRole;
@@ -146,6 +146,7 @@ public class RoleMainModule : DataModuleBase {
         ReplaceTargetValue_RoleMainIDHashSet(iTargetRole.RoleMainID, iRoleClz.roleID);
         SetRole(iTargetRole, iRoleClz);
         iTargetRole.OnTransferRoleMainID(iRoleClz.roleID);
+        m_hashSet_RoleInfoID.Clear();
         CheckRoleDestinyForSkill(iTargetRole);
     }
 
@@ -252,12 +253,11 @@ public class RoleMainModule : DataModuleBase {
 
     #region Cache Technology
     /// <summary>
-    /// Runs the predicate only when the key changes. A null result is cached as well, and the cache
-    /// is never cleared when roles are added or transferred, so a repeated lookup of the same key
-    /// can return a stale role or a stale null.
+    /// Searches again when the key changes, when the cached result is null, or when the cached role
+    /// no longer matches the given predicate.
     /// </summary>
     private RoleMain GetCacheRole(int iIdentifyValueID, Func<RoleMain, bool> iIfChangeCacheEvent) {        
-        if (m_cacheTargetRole.IdentifyValue != iIdentifyValueID) {
+        if (m_cacheTargetRole.IdentifyValue != iIdentifyValueID || m_cacheTargetRole.CacheRole == null || !iIfChangeCacheEvent(m_cacheTargetRole.CacheRole)) {
             m_cacheTargetRole.IdentifyValue = iIdentifyValueID;
             m_cacheTargetRole.CacheRole = GetTargetRoleMain(iIfChangeCacheEvent);
         }
@@ -362,8 +362,8 @@ public class RoleMainModule : DataModuleBase {
     }
 
     private HashSet<int> GetLzt_AllRoleInfoID() {
-        // The count is the only staleness check. A transfer that changes a role's info ID without
-        // changing the count leaves this set outdated.
+        // The set is rebuilt when its count differs from the list count. A transfer clears it so
+        // the next call rebuilds it.
         if (m_hashSet_RoleInfoID.Count != m_lzt_OwnRole.Count) {
             HashSet<int> newHashSet = new HashSet<int>();
             for (int i = 0; i < m_lzt_OwnRole.Count; i++) {
