@@ -337,8 +337,8 @@ public class RoleQualificationData
 
     public bool IsSame_FullStarBonus(int iObjID, int iAmount)
     {
-        // Throws if returnItemID is null, which is its state straight after parsing.
-        return returnItemID.itemID.Equals(iObjID) && returnItemAmount.Equals(iAmount);
+        // Returns false if returnItemID is null, which is its state straight after parsing.
+        return returnItemID != null && returnItemID.itemID.Equals(iObjID) && returnItemAmount.Equals(iAmount);
     }
     #endregion
 }
