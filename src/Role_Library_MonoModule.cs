@@ -188,6 +188,7 @@ public class RoleLibraryNetWorkModule : DataModuleBase
                     CheckIsRequestRecord(iQue_RequestRecord, iRequestOverAndSuccessEvent);
                 } else {
                     iQue_RequestRecord.Clear();
+                    CheckIsRequestRecord(iQue_RequestRecord, iRequestOverAndSuccessEvent);
                 }
             });
         } else if(iRequestOverAndSuccessEvent != null){
