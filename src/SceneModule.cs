@@ -80,6 +80,9 @@ public class SceneModule : DataModuleBase
 		// Capture the scene count before the additive load so the loop below can tell when the new
 		// scene has been registered.
 		m_CurrentSceneCount = SceneManager.sceneCount;
+		// Registered before the load starts, so a second request for this name takes the cached
+		// path instead of loading again.
+		m_CurrentAllScenes.Add(iSceneName, new SceneInfo());
 		SceneManager.LoadScene(iSceneName, LoadSceneMode.Additive);
 
 		// Additive 第一幀其實能夠更新到scenecount, 但因為lighting lightmap data 讀取另一線程的問題，要等多幾幀數
@@ -95,9 +98,6 @@ public class SceneModule : DataModuleBase
 		// 找到gameobj，並且將它存入
 		GameObject _returnGO = null;
 		Scene _currentScene = new Scene();
-		// Registered before the root objects are found, so a second request for this name takes
-		// the cached path instead of loading again.
-		m_CurrentAllScenes.Add(iSceneName, new SceneInfo());
 		for (int i = 0; i < SceneManager.sceneCount; i++)
 		{
 			_currentScene = SceneManager.GetSceneAt(i);
@@ -157,6 +157,12 @@ public class SceneModule : DataModuleBase
 	IEnumerator SetActive_AndDoCallBack(string iSceneName)
 	{
 		yield return null;
+
+		// 新場景仍在讀取中時，等到其物件記錄完成
+		while (m_CurrentAllScenes.ContainsKey(iSceneName) && m_CurrentAllScenes[iSceneName].containtObjects.Count == 0)
+		{
+			yield return null;
+		}
 
 		// Assumes the cached scene kept its first root object; scenes removed through
 		// DeleteSceneObj are no longer in the dictionary, so they never reach here.
