@@ -11,6 +11,7 @@ public class ScrollPositionRevert : MonoBehaviour
     ScrollRect m_scroll;
     float m_horizontalPos;
     float m_verticalPos;
+    bool m_hasSavedPos;
 
     void Awake()
     {
@@ -28,7 +29,7 @@ public class ScrollPositionRevert : MonoBehaviour
 
     void OnEnable()
     {
-        if (this.m_scroll.enabled)
+        if (this.m_scroll.enabled && m_hasSavedPos)
         {
             StartCoroutine(SetScrollPosition());
         }
@@ -44,6 +45,7 @@ public class ScrollPositionRevert : MonoBehaviour
         {
             m_horizontalPos = m_scroll.horizontalNormalizedPosition;
             m_verticalPos = m_scroll.verticalNormalizedPosition;
+            m_hasSavedPos = true;
         }
     }
 }
