@@ -1303,6 +1303,8 @@ public class SectionReady_OB : MainUIBase
                  mStageModule.nowStageDifficulty == eStageDifficulty.Normal ||
                  mStageModule.nowStageDifficulty == eStageDifficulty.Elite)
             {
+                mBtns[(int)eSectionBtn.OneSweep_Btn_Lock].SetActive(true);
+                mBtns[(int)eSectionBtn.TenSweep_Btn_Lock].SetActive(true);
                 //不需要物品
                 if (mSectionData.sweepRequireItemAmount <= 0)
                 {
@@ -1334,6 +1336,7 @@ public class SectionReady_OB : MainUIBase
             {
                 // Daily stages never show ten-sweep here, even though its handler exists.
                 mBtns[(int)eSectionBtn.TenSweep_Btn_Lock].SetActive(false);
+                mBtns[(int)eSectionBtn.OneSweep_Btn_Lock].SetActive(true);
                 //不需要體力
                 if (mSectionData.energyCost <= 0)
                 {
