@@ -454,9 +454,9 @@ public class SectionReady_UIView : MainUIBase
     /// <param name="iPosition">The residual amount of scroll movement! </param>
     IEnumerator SetSectionContentPosition(float iPosition)
     {
-        // Only the Daily mode counts special sections here, while Activity also builds from the
+        // Daily and Activity modes count special sections here, since both build from the
         // special list.
-        int _count = m_stageModule.nowStageDifficulty == eStageDifficulty.Daily ? m_specialSectionList.Count : m_sectionList.Count;
+        int _count = (m_stageModule.nowStageDifficulty == eStageDifficulty.Daily || m_stageModule.nowStageDifficulty == eStageDifficulty.Activity) ? m_specialSectionList.Count : m_sectionList.Count;
         // The scroll value is only set once every section row exists, then one frame later so the
         // layout has been rebuilt; set earlier it would be overridden.
         yield return new WaitWhile(() => m_gameObjectList[(int)eStage_SectionReady_ObjGroup.Obj_SectionContent].transform.childCount < _count);
@@ -594,6 +594,11 @@ public class SectionReady_UIView : MainUIBase
 
         this.ResetlimitItemInfo();
 
+        for (int i = 0; i < m_gameObjectList[(int)eStage_SectionReady_ObjGroup.Obj_limitItem_parent].transform.childCount; i++)
+        {
+            UnityEngine.Object.Destroy(m_gameObjectList[(int)eStage_SectionReady_ObjGroup.Obj_limitItem_parent].transform.GetChild(i).gameObject);
+        }
+
         // m_loadingNum counts icon and model loads still pending; section clicks are ignored until
         // it reaches zero and m_canResetSection is set again.
         m_loadingNum++;
@@ -621,6 +626,7 @@ public class SectionReady_UIView : MainUIBase
         }
         else if (ExtendFunction.IsGem(_section.chgToObjID))
         {
+            m_loadingNum--;
         }
         else if (ExtendFunction.IsRoleMain(_section.chgToObjID))
         {
@@ -650,6 +656,7 @@ public class SectionReady_UIView : MainUIBase
         else
         {
             Debug.LogWarning("It cant handle for setting id : " + _section.chgToObjID);
+            m_loadingNum--;
         }
 
 
@@ -719,6 +726,9 @@ public class SectionReady_UIView : MainUIBase
         m_loadingNum += _getObjClass.gemList.Count;
         for (int i = 0; i < _getObjClass.gemList.Count; i++)
         {
+            m_loadingNum--;
+            if (m_loadingNum <= 0)
+                this.m_canResetSection = true;
         }
 
         m_loadingNum += _getObjClass.roleList.Count;
@@ -755,8 +765,8 @@ public class SectionReady_UIView : MainUIBase
                 this.m_canResetSection = true;
         }
 
-        // Counts the leader model load; it is only decremented in the model callback, so when no
-        // model is built the check below has to compare against the raised count.
+        // Counts the leader model load; it is decremented in the model callback, or at once when
+        // no model is built.
         m_loadingNum++;
         for (int i = 0; i < m_3DModleRoot.transform.childCount; i++)
         {
@@ -797,6 +807,10 @@ public class SectionReady_UIView : MainUIBase
                 if (m_loadingNum <= 0)
                     this.m_canResetSection = true;
             }, false);
+        }
+        else
+        {
+            m_loadingNum--;
         }
 
         if (m_loadingNum <= 0)
