@@ -714,7 +714,7 @@ public class SettingsModule : SettingsModuleBase {
             // back to it be detected.
             iSkillExtraCache.Add(iTargetEffect.effectID, new List<int>());
 
-            for (int i = 0; i < iTargetEffect.extraEffect.Length; i++)
+            for (int i = 0; iTargetEffect.extraEffect != null && i < iTargetEffect.extraEffect.Length; i++)
             {
                 if (iTargetEffect.extraEffect[i] != -1)
                 {
@@ -987,7 +987,8 @@ public class SettingsModule : SettingsModuleBase {
             {//例如 20_1 , 表示需要被指定InputPointTable 中的指標 。 如顯示出來的話 應該可以看到一個 寶箱~XD
                 ///parse 到 int中為-1 (-1是該ID的系統代號)，表示格式錯誤
                 int _tmpInt = -1;
-                int.TryParse(iTarget_teachingDataList[i].enableInputID.ToLower().Trim().Replace("_", string.Empty), out _tmpInt);
+                if (!int.TryParse(iTarget_teachingDataList[i].enableInputID.ToLower().Trim().Replace("_", string.Empty), out _tmpInt))
+                    _tmpInt = -1;
                 if (_tmpInt == -1)
                 {
                     if (i == 0)//第一筆可以為Null
@@ -1085,7 +1086,8 @@ public class SettingsModule : SettingsModuleBase {
             {//例如 20_1 , 表示需要被指定InputPointTable 中的指標 。 如顯示出來的話 應該可以看到一個 寶箱~XD
                 ///parse 到 int中為-1 (-1是該ID的系統代號)，表示格式錯誤
                 int _tmpInt = -1;
-                int.TryParse(iTarget_teachingDataList[i].enableInputID.ToLower().Trim().Replace("_", string.Empty), out _tmpInt);
+                if (!int.TryParse(iTarget_teachingDataList[i].enableInputID.ToLower().Trim().Replace("_", string.Empty), out _tmpInt))
+                    _tmpInt = -1;
                 if (_tmpInt == -1)
                 {
                         Debug.LogErrorFormat("TeachingContinueData settings ，第一個欄位TriggerTeachingCheck_ID={0}中的第{1}筆資料，Input id 是{2}，目前填寫的格式錯誤，應該是類似 [數字_數字] 的填寫方式", iTriggerTeachingCheck_ID, i + 1,iTarget_teachingDataList[i].enableInputID.ToLower().Trim());
@@ -1394,7 +1396,7 @@ public class SettingsModule : SettingsModuleBase {
             {
                 if (!ExtendFunction.IsRoleMain(_roleDestinyData.Destiny1RoleMainID))
                 {
-                    Debug.LogError("DestinyData Id : " + _roleDestinyData.roleDestinyID + "，roleID1 : "+ _roleDestinyData.roleID1.roleID + ", 所關聯到的初始召喚角色ID : " + _roleDestinyData.Destiny1RoleMainID + " 異常, 請企劃確認");
+                    Debug.LogError("DestinyData Id : " + _roleDestinyData.roleDestinyID + "，roleID1 : "+ (_roleDestinyData.roleID1 != null ? _roleDestinyData.roleID1.roleID.ToString() : "null") + ", 所關聯到的初始召喚角色ID : " + _roleDestinyData.Destiny1RoleMainID + " 異常, 請企劃確認");
                 }
             }
             else if (_roleDestinyData.DestinyType == eDestinyType.Equip)
