@@ -587,7 +587,7 @@ public class SkillCheck : MonoBehaviour
                 // for the next frame.
                 return;
             }
-            if (!CheckIsHasHitEffect(FlyingVfxTarget))
+            if (!CheckIsHasHitEffect(tmpActors[i]))
             {
                 for (int j = 0; j < m_SkillEffectsData.Length; j++)
                 {
@@ -661,7 +661,7 @@ public class SkillCheck : MonoBehaviour
                 if (ContainsTarget(tmpTargets[i]))
                 {
                     tmpTargetCount++;
-                    if (tmpCount >= m_SkillEffectsData[m_effectIndex].effectTargetType % 100)
+                    if (mIsNeesCheckRange && m_SkillEffectsData[m_effectIndex].effectTargetType != 0 && tmpTargetCount >= m_SkillEffectsData[m_effectIndex].effectTargetType % 100)
                     {
                         break;
                     }
