@@ -54,11 +54,11 @@ public sealed class SkillEffect
         iEffect.effectTargetType = this.effectTargetType;
         iEffect.effectReference = this.effectReference;
         iEffect.effectValuePercent = this.effectValuePercent;
-        // The Def fields take the current, possibly level-scaled value here, while SetValue fills
-        // them with the unscaled table value.
-        iEffect.DefeffectValuePercent = this.effectValuePercent;
+        // The Def fields take this instance's Def values, which SetValue fills with the unscaled
+        // table value.
+        iEffect.DefeffectValuePercent = this.DefeffectValuePercent;
         iEffect.effectValue = this.effectValue;
-        iEffect.DefeffectValue = this.effectValue;
+        iEffect.DefeffectValue = this.DefeffectValue;
         iEffect.lvValue = this.lvValue;
         iEffect.effectValuePercent = this.effectValuePercent;
         iEffect.effectValue = this.effectValue;
