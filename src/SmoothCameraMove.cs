@@ -40,9 +40,9 @@ public class SmoothCameraMove : MonoBehaviour
         // seconds.
         float smooth = 0.1f;
         var resultValue = Mathf.SmoothDamp(currentYPos, wanted_y_pos, ref tempWantValue, smooth);
-        // Z and rotation are updated only while the Y result keeps changing. Once Y settles, a
-        // change to Z or to the rotation alone has no effect.
-        if (resultValue != y_pos)
+        // Z and rotation are updated while the Y result keeps changing or while Z or the rotation
+        // has not yet reached its target.
+        if (resultValue != y_pos || z_pos != m_pos.z || y_rotation != m_rotation.y)
         {
             y_pos = resultValue;
 
