@@ -66,10 +66,10 @@ internal class SortByNormalType : ActorSort
                 return select.Candidate;
             }
 
-            // Only indices 0 to NeedCount-1 are shuffled, so, for example, NeedCount 2 out of 5
-            // candidates only ever picks from the first two.
+            // Every candidate index is shuffled, and the first NeedCount shuffled indices are
+            // taken.
             List<int> gActorIndexs = new List<int>();
-            for (int i = 0; i < select.NeedCount; i++)
+            for (int i = 0; i < select.Candidate.Length; i++)
             {
                 gActorIndexs.Add(i);
             }
@@ -92,10 +92,10 @@ internal class SortByNormalType : ActorSort
 
             for (int i = 0; i < gActorIndexs.Count; i++)
             {
-                // The shuffled index values are not used here; candidates are taken by position i.
-                if (i < select.Candidate.Length)
+                // Candidates are taken through the shuffled index values until NeedCount is reached.
+                if (i < select.NeedCount)
                 {
-                    gSortByNormalTypeActors.Add(select.Candidate[i]);
+                    gSortByNormalTypeActors.Add(select.Candidate[gActorIndexs[i]]);
                 }
                 else
                 {
