@@ -167,7 +167,7 @@ public class SpecialSectionData
 
         // Only one level of next is converted. The copy is built with iNeedNext false, so its own
         // next is null. This keeps the chain from being followed section after section.
-        if (iNeedNext)
+        if (iNeedNext && iStageSectionData.next != null)
             next = new SpecialSectionData(iStageSectionData.next, false);
         else
             next = null;
