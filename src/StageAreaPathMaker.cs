@@ -325,12 +325,12 @@ public class StageAreaPathMaker : MainUIBase
                 }
 
                 // The arrow marks the most recently played section. It is only set when a UI_Root
-                // exists, and it assumes the Arrow_Anima child was found.
-                if (Singleton<StageModule>.Ins.lastSection.sectionID == _data.sectionID)
+                // exists, and only when the Arrow_Anima child was found.
+                if (mPathPointMember[i].Arrow != null && Singleton<StageModule>.Ins.lastSection.sectionID == _data.sectionID)
                 {
                     mPathPointMember[i].Arrow.SetActive(true);
                 }
-                else
+                else if (mPathPointMember[i].Arrow != null)
                 {
                     mPathPointMember[i].Arrow.SetActive(false);
                 }
@@ -358,19 +358,24 @@ public class StageAreaPathMaker : MainUIBase
     }
 
     /// <summary>
-    /// This walks every slot in mPathPointMember. It assumes each one was built and has a HUD,
-    /// which holds only when every path point got a section and a UI_Root.
+    /// This walks every slot in mPathPointMember. Slots that were not built, and HUDs that were
+    /// not created, are skipped.
     /// </summary>
     public void SetAllPointStatus(bool iStatus)
     {
         for (int i = 0; i < mPathPointMember.Length; i++)
         {
+            if (mPathPointMember[i] == null)
+            {
+                continue;
+            }
+
             if (mPathPointMember[i].MainPoint != null)
             {
                 mPathPointMember[i].MainPoint.SetActive(iStatus);
             }
 
-            if (mPathPointMember[i].HUDUI.gameObject != null)
+            if (mPathPointMember[i].HUDUI != null)
             {
                 mPathPointMember[i].HUDUI.gameObject.SetActive(iStatus);
             }
