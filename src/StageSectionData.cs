@@ -22,10 +22,9 @@ public class StageSectionData
 		else
 			areaID = null;
 
-		// If the source's next is null, the nested call logs a warning and returns an empty
-		// section, so next ends up as a non-null object with default values rather than null.
+		// If the source's next is null, next stays null.
 		if (iNeedNext == true)
-			next = new StageSectionData(iSpecialSectionData.next, false);
+			next = iSpecialSectionData.next != null ? new StageSectionData(iSpecialSectionData.next, false) : null;
 		else
 			next = null;
 
