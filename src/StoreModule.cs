@@ -459,10 +459,9 @@ public class StoreModule : DataModuleBase
         }
         else//正常刷新逻辑
         {
-            // The paid phase is capped by comparing the total refresh count with the number of
-            // price rows for this store. The index used below is the count minus the free quota,
-            // so this check alone does not bound that index.
-            if (GetStoreHaveResetCount(iStoreID) >= _storeRefreshData.Count)
+            // The paid phase is capped by comparing the paid index (the count minus the free quota)
+            // with the number of price rows for this store, so this check bounds that index.
+            if (_nowhaveResetCount >= _storeRefreshData.Count)
             {
                 if (resetCountLimitStr != null)
                     Singleton<HintViewModule>.Ins.ShowText(resetCountLimitStr);
