@@ -421,6 +421,14 @@ public class Store_UIView : MainUIBase
 
             Singleton<UIPrefabCreatorModule>.Ins.CreateSimplePrefab(str_3DNpcID, (i3DModelObj) =>
             {
+                // The screen may have been closed before the prefab finished loading. In that case
+                // the loaded model is destroyed instead of being parented.
+                if (m_role3DCameraRoot == null || this == null)
+                {
+                    if (i3DModelObj != null)
+                        Destroy(i3DModelObj);
+                    return;
+                }
                 i3DModelObj.AddChild(m_role3DCameraRoot, false);
                 // Callback
                 mRenderTextureGo.GetComponent<ModelRotateComponent>().SetRotateModel(i3DModelObj, 10);
