@@ -72,8 +72,8 @@ public class StoryBook_UIView : MainUIBase
             "title_content_Text",
             "content_Text",
             "mask_A",
-            "Story_1",
-            "content"
+            "content",
+            "Story_1"
             );
     }
 
