@@ -372,8 +372,8 @@ public class StoryPlayModule : DataModuleBase
 	private void PlayStory(string iResource_TakeName, Action iPlayOverCallback)
 	{
 		// Single stories always play; other kinds play only the first time their take name is
-		// seen, otherwise the callback runs at once with nothing loaded.
-		if (IsPlayStory(iResource_TakeName) || m_ePlayStoryType == ePlayStoryType.Single)
+		// seen while no story plays, otherwise the callback runs at once with nothing loaded.
+		if ((!m_isStoryPlaying && IsPlayStory(iResource_TakeName)) || m_ePlayStoryType == ePlayStoryType.Single)
 		{
 			if (StoryPlaying())
 			{
@@ -478,26 +478,27 @@ public class StoryPlayModule : DataModuleBase
 
 	private void ParseLztTakeName(List<string> iLzt_Res_TakeName, Action iLoadCallback)
 	{
-		List<TextAsset> _lzt_PlayJsonTake = new List<TextAsset>();
+		TextAsset[] _ary_PlayJsonTake = new TextAsset[iLzt_Res_TakeName.Count];
 
 		for (int iCounter = iLzt_Res_TakeName.Count, i = 0; i < iCounter; i++)
 		{
 			string _resource_TakeName = iLzt_Res_TakeName[i];
+			int _cache_Idx = i;
 
 			AssetLoad(_resource_TakeName, iAssetObj => {
 				// Remove guards against counting a name twice; with duplicate names in the list,
 				// only the first Remove succeeds and the asset from the second load is dropped.
-				// Loaded assets are appended in arrival order, not list order.
+				// Each loaded asset is stored at its list position, whatever the arrival order.
 				if (iLzt_Res_TakeName.Remove(_resource_TakeName))
 				{
-					_lzt_PlayJsonTake.Add(iAssetObj as TextAsset);
+					_ary_PlayJsonTake[_cache_Idx] = iAssetObj as TextAsset;
 				}
 
 				// The shared name list is the countdown: when it empties, every load has returned.
 				// The caller's list is consumed by this method.
 				if (iLzt_Res_TakeName.Count == 0)
 				{
-					OnSetLzt_PlayJsonTake(_lzt_PlayJsonTake);
+					OnSetLzt_PlayJsonTake(new List<TextAsset>(_ary_PlayJsonTake));
 					iLoadCallback();
 				}
 			});
@@ -655,7 +656,7 @@ public class StoryPlayModule : DataModuleBase
 		if (m_isDelayPlayOverEvent)
 		{
 			m_isDelayPlayOverEvent = false;
-			ExecutePlayOverCallback();
+			CloseAllTeachingTakeObj();
 		}
 	}
 
@@ -776,7 +777,7 @@ public class StoryPlayModule : DataModuleBase
 			CacheDictionary _new_CacheDic = new CacheDictionary();
 
 			int _idsCounter = iJsonTake.ObjIDs.Length;
-			int _requestCounter = 0;
+			int _requestCounter = 1;
 
 			for (int i = 0; i < _idsCounter; i++)
 			{
@@ -816,10 +817,10 @@ public class StoryPlayModule : DataModuleBase
 			// destroyed; reused entries were removed from it above.
 			DestroyCacheGObj();
 
-			// No asynchronous loads were needed, so finish synchronously. This check runs after
-			// the loop so a load returning synchronously cannot finish early while others are
-			// still being queued.
-			if (_requestCounter == 0)
+			// The counter starts at one so a load returning synchronously cannot finish early
+			// while others are still being queued; releasing that hold here finishes once every
+			// load has returned, or at once when no loads were needed.
+			if (--_requestCounter == 0)
 			{
 				CheckParseJsonTakeOver(_new_CacheDic, iExcutePlayAction);
 			}
