@@ -90,13 +90,12 @@ public sealed class TeachingModule : DataModuleBase
 			Debug.Log(  "TeachingTriggerCheck_ID = " + iTeachingTriggerCheck_ID +  " 觸發狀態 true"); 
 		}
 
-		m_iTeachingEnd = iTeachingEnd;
-
-
 		if (m_CurrentTeachingListALL.Count > 0) {
 			Debug.LogFormat("正處於教學模式中，無法再觸發另一系列教學。當前觸發中的教學ID={0}，另一個要新觸發的教學ID={1}", m_CurrentTeachingListALL[m_CurrentTeachingListALL.Count -1].teachingTriggerCheck_ID,iTeachingTriggerCheck_ID);
 			return;
 		}
+
+		m_iTeachingEnd = iTeachingEnd;
 
 		m_CurrentTeachingListALL = GetTeacingCSharpClassList(iTeachingTriggerCheck_ID);
 
@@ -1160,6 +1159,7 @@ public sealed class TeachingModule : DataModuleBase
 
 	private void ClearLastFingerGo()
 	{
+		m_LastSetID = "-1";
 		if (m_CurrentTeachingLightRootOnScreen != null && m_CurrentTeachingLightRootOnScreen.transform.childCount > 0)
 		{
 			foreach (Transform tChildTransform in m_CurrentTeachingLightRootOnScreen.transform)
