@@ -173,11 +173,12 @@ public class TeldatiaFacebook_PORPG : MonoBehaviour
 			yield return aWWW;
 			if (aWWW.error == null)
 			{				
+				Texture2D aTex = aWWW.texture;
 				if(!m_FBTextureList.ContainsKey(iFBID))//如果圖片還未存在，就會被存起來 
 				{
-					m_FBTextureList.Add(iFBID ,aWWW.texture);
+					m_FBTextureList.Add(iFBID ,aTex);
 				}
-				m_FBSprite = Sprite.Create(aWWW.texture as Texture2D , new Rect(0.0f, 0.0f, aWWW.texture.width, aWWW.texture.height), Vector2.zero);
+				m_FBSprite = Sprite.Create(aTex , new Rect(0.0f, 0.0f, aTex.width, aTex.height), Vector2.zero);
 			}
 		}
 		
@@ -517,11 +518,17 @@ public void CreateFBPictureToGobj_withCustomObj<T>(string iFBID ,T iCustomObj ,S
 	}
 	
 	/// <summary>
-	/// Replaces the static cache with the merged list and always reports success, whatever error
-	/// text is passed in.
+	/// Replaces the static cache with the merged list and reports success; if error text is passed
+	/// in, the cache is left as it was and failure is reported.
 	/// </summary>
 	void GetFriendListFinished(string error, FacebookFriendsResult p31Results)
 	{
+		if(!string.IsNullOrEmpty(error))
+		{
+			Debug.LogError("TeldatiaFacebook_PORPG   error fetching friends: " + error);
+			mFriendList_CallBack(false ,m_FriendArr);//cache or null
+			return;
+		}
 		FBFrindeInfo[] m_Arr = new FBFrindeInfo[p31Results.data.Count];
 		for(int i = 0 ; i < m_Arr.Length ; i++ )
 		{
@@ -997,7 +1004,12 @@ public void CreateFBPictureToGobj_withCustomObj<T>(string iFBID ,T iCustomObj ,S
 			// default limit of 400, the 401st picture resets the first.
 			if(m_CompleteDL_list.Count > m_MostPicNumber_InMemory)
 			{
+				Texture aOldTex = m_FbMaterialDic[m_CompleteDL_list[0]].mainTexture;
 				m_FbMaterialDic[m_CompleteDL_list[0]].mainTexture = m_FbPicDefault;
+				if(aOldTex != null && aOldTex != m_FbPicDefault)
+				{
+					Destroy(aOldTex);
+				}
 				m_CompleteDL_list.RemoveAt(0);
 			}
 		}
