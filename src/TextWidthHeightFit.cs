@@ -166,9 +166,9 @@ public class TextWidthHeightFit : MonoBehaviour
             }
             else
             {
-                // Any other split anchors are assumed to stretch in y only, even if x is also
-                // split.
-                iRectWillBeSet.sizeDelta = new Vector2(iTextWidthHeight_V2.x + iBlankSpaceV2.x * 2, iTextWidthHeight_V2.y - parentRect.rect.height + iBlankSpaceV2.y * 2);
+                // Any other split anchors take away the parent size in proportion to the anchor
+                // span on each axis.
+                iRectWillBeSet.sizeDelta = new Vector2(iTextWidthHeight_V2.x - parentRect.rect.width * (iRectWillBeSet.anchorMax.x - iRectWillBeSet.anchorMin.x) + iBlankSpaceV2.x * 2, iTextWidthHeight_V2.y - parentRect.rect.height * (iRectWillBeSet.anchorMax.y - iRectWillBeSet.anchorMin.y) + iBlankSpaceV2.y * 2);
             }
         }
     }
