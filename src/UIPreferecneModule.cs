@@ -65,6 +65,11 @@ public class UIPreferecneModule : DataModuleBase
         {
             // FirstOrDefault gives null when no row matches, and the next line needs a row.
             ActivityDeadlineData _data = m_ActivityDeadlineDataList.FirstOrDefault(x => x.eventDeadlineID == Singleton<UIPreferecneModule>.Ins.BBQStatic);
+            if (_data == null)
+            {
+                m_IsEatBBQ = false;
+                return;
+            }
             // endTime is read as "hh:mm" on the server's current day; the seconds are set to zero.
             string[] _TimesArray = _data.endTime.Split(new char[] { ':' });
 
