@@ -127,9 +127,9 @@ namespace UISpace
         {
             if (this.m_animation != null)
             {
-                // For a legacy Animation this compares the default clip's name, not the name of
-                // the clip that is currently playing.
-                return this.m_animation.clip.name.Equals(state);
+                // For a legacy Animation this checks whether the clip with this name is currently
+                // playing.
+                return this.m_animation.IsPlaying(state);
             }
             return this.m_animator.GetCurrentAnimatorStateInfo(0).IsName(state);
         }
@@ -226,6 +226,7 @@ namespace UISpace
             }
             else
             {
+                m_isPlaying = true;
                 this.m_animation.Play(this.m_playState);
                 this.AnimationCoroutine();
             }

@@ -157,6 +157,7 @@ namespace UnityEngine
 	{
 		public AnimationClip clip { get; set; }
 		public bool Play(string animation) { return false; }
+		public bool IsPlaying(string name) { return false; }
 		public AnimationClip GetClip(string name) { return null; }
 	}
 
