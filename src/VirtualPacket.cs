@@ -429,7 +429,7 @@ public partial class VirtualPacket : MonoBehaviour
 			
 			ItemClass[] _ItemClass = new ItemClass[] { new ItemClass{itemID = 200000050 , itemAmount = 200} , new ItemClass{itemID = 200000002 , itemAmount = 2}};
 			
-			EquipClass[] _EquipClass = new EquipClass[1];
+			EquipClass[] _EquipClass = new EquipClass[0];
 			
 			GetObjClass l = new GetObjClass();
             _useItemRes.addList.Add(l);
