@@ -221,10 +221,14 @@ public class WuDouPvP_MainUI : MainUIBase
 		Layout(eMain.Txt_No_LastWeek_WuDou_Data).SetActive( lastWeekRank.Count <= 0 );
 
 		if (lastWeekRank.Count > 0) {
-			// Row i takes lastWeekRank[i] by sibling index, so the list needs at least as many
-			// entries as there are child rows, or the index throws.
+			// Row i takes lastWeekRank[i] by sibling index; rows beyond the list length are hidden.
 			foreach (Transform go in Layout(eMain.Root_ScrollContent).transform) {
-				go.gameObject.AddComponent<LastWeekRankPlayerElement>().SetServerData(lastWeekRank[go.GetSiblingIndex()]);
+				int _rowIndex = go.GetSiblingIndex();
+				if (_rowIndex >= lastWeekRank.Count) {
+					go.gameObject.SetActive(false);
+					continue;
+				}
+				go.gameObject.AddComponent<LastWeekRankPlayerElement>().SetServerData(lastWeekRank[_rowIndex]);
 			}
 		} else {
 			Layout(eMain.Root_ScrollContent).SetActive(false);
