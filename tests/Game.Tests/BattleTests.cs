@@ -88,6 +88,27 @@ public class BattleTests
         Assert.Equal(new List<int>() { 0, 0, 1 }, _fell.starCount);
     }
 
+    [Fact]
+    public void StageBattle_Won_WithANewRoleAmongTheRewards_TheRoleJoins_AndTheOwnedRolesExpGainIsCounted()
+    {
+        StartAtHome();
+        StartStageBattle(const_WinSection);
+        BattleCenter _bc = Singleton<BattleCenter>.Ins;
+        Assert.True(EngineRunner.RunUntil(() => _bc.GetBattleState() == BattleState.AfterBattle, 90f));
+        Assert.True(_bc.WinTheBattle);
+        // The server gives Aria 300 exp (400 to 700) and Bern, a role the player doesn't own yet.
+        GetObjClass _roles = new GetObjClass();
+        _roles.roleList.Add(new RoleClass() { roleSid = const_AriaSid, roleID = 130000001, roleStar = 2, roleExp = 700, skillsLV = new SkillClass() });
+        _roles.roleList.Add(new RoleClass() { roleSid = 1002, roleID = 130000011, roleStar = 1, roleExp = 0, skillsLV = new SkillClass() });
+        FightingResultRes _reply = new FightingResultRes() { errorCode = 0 };
+        _reply.rewardList.Add(_roles);
+        ServerAnswers<FightingResultPacket>(_reply, 15f);
+        View<BattleResult_UIView>();
+        Assert.NotNull(Singleton<RoleMainModule>.Ins.GetRoleBySerialID(1002));
+        Assert.Equal(300, Singleton<BattleResultModule>.Ins.RoleExp[const_AriaSid]);
+        Assert.False(Singleton<BattleResultModule>.Ins.RoleExp.ContainsKey(1002));
+    }
+
     /// <summary>
     /// A fighter as ActorController sets one up: its member totals (defence already turned into
     /// its damage reduction, as BattleValueFormula does before the battle) and its ActorData.
