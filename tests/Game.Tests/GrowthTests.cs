@@ -552,7 +552,15 @@ public class GrowthTests
 		Assert.Equal(10, _star.CurrentValue);
 		Assert.Equal(10, _star.NextTargetValue);
 
+		// a refusal ends the claim too: the loading goes and the reward is still there to claim
 		bool _isDone = false;
+		_library.Request_OneKeyToRecevieReward(_star, () => _isDone = true);
+		ServerAnswers(new GetRoleLibRewardRes() { errorCode = -1, total_star = 10 });
+		WaitFor(() => _isDone);
+		Assert.False(Singleton<LoadingViewModule>.Ins.isLoading);
+		Assert.True(_star.IsRedDot());
+
+		_isDone = false;
 		_library.Request_OneKeyToRecevieReward(_star, () => _isDone = true);
 		GetRoleLibRewardRes _res = new GetRoleLibRewardRes();
 		// the reward's 10 diamonds: the server gives the new total
@@ -563,6 +571,19 @@ public class GrowthTests
 		Assert.Equal(20, _star.NextTargetValue);
 		Assert.False(_star.IsRedDot());
 		Assert.False(Singleton<LoadingViewModule>.Ins.isLoading);
+	}
+
+	[Fact]
+	public void RoleLibrary_AnElementsTab_ListsItsRoles_AndATabWithNoRoleAnEmptyList()
+	{
+		TapAtHome("HeroBook_Btn");
+		RoleLibrary_Main _view = View<RoleLibrary_Main>();
+		Transform _list = Child(_view, "Role_Mask").GetComponent<ScrollRect>().content;
+		// Aria and Bern are of fire, no role of wind
+		Click(Child(_view, "Btn_Fire"));
+		Assert.Equal(2, _list.Cast<Transform>().Count(iCell => iCell.gameObject.activeSelf));
+		Click(Child(_view, "Btn_Wind"));
+		Assert.Equal(0, _list.Cast<Transform>().Count(iCell => iCell.gameObject.activeSelf));
 	}
 	#endregion
 }
