@@ -570,10 +570,15 @@ public class SocialTests
 	static WuDouPvP_MainUI EnterWuDouStage(int iMyRank)
 	{
 		Coliseum_UIView _coliseum = OpenColiseum();
+		// last week's board as the prefab holds it (prefabs are not written): three rows
+		Transform _lastWeekRows = ((GameObject)Resources.Load("UI/WuDouPVP_MainUI")).transform.Find("content_copy");
+		for (int i = 0; i < 3; i++) { _lastWeekRows.GetChild(i); }
 		Click(Child(_coliseum, "bounce_Btn03"));
 		WuDouHomepageRes _home = new WuDouHomepageRes { myRank = iMyRank, remainCount = 0, buyCount = 1, buyCost = 20 };
 		_home.topPlayerList.Add(WuDouPlayer(31, 1));
 		_home.topPlayerList.Add(WuDouPlayer(32, 2));
+		_home.lastWeekRankList.Add(WuDouPlayer(31, 1));
+		_home.lastWeekRankList.Add(WuDouPlayer(32, 2));
 		ServerAnswers(_home);
 		WuDouPvP_MainUI _wuDou = View<WuDouPvP_MainUI>();
 
@@ -595,6 +600,10 @@ public class SocialTests
 	public void WuDou_ChallengeList_RankRewards_AndAChallengeWithItsRank()
 	{
 		WuDouPvP_MainUI _wuDou = EnterWuDouStage(8);
+		// Last week's two players fill the first two rows; the third row is hidden.
+		GameObject _lastWeek = Child(_wuDou, "content_copy");
+		Assert.Equal(new[] { "P31", "P32" }, Texts(_lastWeek, "PlayerName_Text"));
+		Assert.False(_lastWeek.transform.GetChild(2).gameObject.activeSelf);
 		GameObject _stage = Child(_wuDou, "PVP_SubUI_Home");
 		Assert.Equal(new[] { "P41", "P42" }, Texts(_stage, "PlayerName_Text"));
 		Assert.Equal("8", Child(_stage.transform, "Text_MyRank").GetComponent<Text>().text);
