@@ -296,6 +296,14 @@ public class SocialTests
 		Assert.Equal("hello", Child(Child(_domain, "Bg_Board").transform, "Text_content").GetComponent<Text>().text);
 		Assert.Equal("Mine", Child(Child(_domain, "Bg_Board").transform, "Text_Name").GetComponent<Text>().text);
 		Assert.Equal("12/25", Child(Child(_domain, "Bg_Board").transform, "Text_Num").GetComponent<Text>().text);
+		// The board's editor counts the characters typed: none yet, then four.
+		Click(Child(_domain, "Bg_Board"));
+		Global_MainUI_Boardframe _board = View<Global_MainUI_Boardframe>();
+		string _maxCount = "最多" + Singleton<AllianceModule>.Ins.MaxLength_BoardText() + "字";
+		Assert.Equal(_maxCount + "（目前0字）", Child(_board, "Text_tip").GetComponent<Text>().text);
+		Child(_board, "Bg_content_post").GetComponent<InputField>().text = "news";
+		Assert.Equal(_maxCount + "（目前4字）", Child(_board, "Text_tip").GetComponent<Text>().text);
+		Click(Child(_board, "Btn_back"));
 		// Donations and mining are left, so their buttons show a dot.
 		Assert.True(Child(Child(_domain, "Btn_donate").transform, "NewTip").activeSelf);
 		Assert.True(Child(Child(_domain, "Btn_pit").transform, "NewTip").activeSelf);
