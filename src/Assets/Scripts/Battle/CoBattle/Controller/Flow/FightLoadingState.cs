@@ -125,8 +125,8 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
             CoBattleView.Ins.transform.Find("BattlePaths_CoBattle").gameObject.SetActive(true);
 
             //移動自第一順位
-            var firstPlayerData = CoBattleModel.Ins.playerList[CoBattleModel.Ins.partyIndex];
-            CoBattleModel.Ins.playerList.RemoveAt(CoBattleModel.Ins.partyIndex);
+            var firstPlayerData = CoBattleModel.Ins.playerList.Find(x => x.partyIndex == CoBattleModel.Ins.partyIndex);
+            CoBattleModel.Ins.playerList.Remove(firstPlayerData);
             CoBattleModel.Ins.playerList.Insert(0, firstPlayerData);
             for (int i = 0; i < CoBattleModel.Ins.playerList.Count; i++)
             {
