@@ -141,11 +141,12 @@ public class CoBattleTests
 		FightTheBossDown();
 		_relay.Stop();
 
-		// A guest joins room 4711 at seat 1 of two: its own team (role 130000209) comes back from the
-		// relay, and the host's (role 130000609) comes from the server as the host sent it.
+		// A guest joins room 4711 at seat 1 of three: its own team (role 130000209) comes back from
+		// the relay, and the host's (role 130000609) comes from the server as the host sent it, with
+		// the team of seat 2 (role 130000309) that the host passes on under its own seat.
 		_relay = StartAtHomeWithTheRelay();
 		CoBattleModel.Ins.JoinRoom(new CoEnterRoomRes() { position = 1, roomInfo = new RoomInfoClass() { roomID = 4711 } });
-		CoBattleModel.Ins.partyPlayerCount = 2;
+		CoBattleModel.Ins.partyPlayerCount = 3;
 		CoBattleController.WaitToStart();
 		Assert.True(RunUntil(() => CoBattleModel.Ins.playerList.Count == 1, 10f));
 		Assert.True(IsIn<WaitToStartState>());
@@ -153,8 +154,13 @@ public class CoBattleTests
 		_hostTeam.intData.AddRange(new long[] { 0, 0, 0, 130000609, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 0, 0 });
 		_hostTeam.boolData.AddRange(new[] { true, false, false, false, false, false, false, false, false, false, false });
 		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.CobattleDataBC, CobattleDataBC = new CobattleDataBC() { data = _hostTeam } });
+		CobattleDataClass _thirdTeam = new CobattleDataClass();
+		_thirdTeam.intData.AddRange(new long[] { 0, 0, 2, 130000309, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 0, 0 });
+		_thirdTeam.boolData.AddRange(_hostTeam.boolData);
+		ServerSends(new RootPacket() { packetID = (int)ePacketFormat_RPS.CobattleDataBC, CobattleDataBC = new CobattleDataBC() { data = _thirdTeam } });
 		Assert.Equal(130000209, CoBattleModel.Ins.playerList.Find(iPlayer => iPlayer.partyIndex == 1).team[0].RoleMainID);
 		Assert.Equal(130000609, CoBattleModel.Ins.playerList.Find(iPlayer => iPlayer.partyIndex == 0).team[0].RoleMainID);
+		Assert.Equal(130000309, CoBattleModel.Ins.playerList.Find(iPlayer => iPlayer.partyIndex == 2)?.team[0].RoleMainID);
 		FightTheBossDown();
 		_relay.Stop();
 	}
