@@ -186,6 +186,15 @@ public class StageTests
 
 		SectionReady_OB _open = OpenReady(BattleTests.const_WinSection);
 		Assert.True(_open.GetGO(_open.transform, "Ready_Btn").activeSelf);
+		CloseReady(_open);
+
+		// From the locked section, the arrow back to the open one shows its way in and its sweeps again.
+		_open = OpenReady(101000002);
+		Click(_open.GetGO(_open.transform, "PreArea_btn"));
+		EngineRunner.RunFor(0.5f);
+		Assert.True(_open.GetGO(_open.transform, "Ready_Btn").activeSelf);
+		Assert.True(_open.GetGO(_open.transform, "OneSweep_Btn_Lock").activeSelf);
+		Assert.True(_open.GetGO(_open.transform, "TenSweep_Btn_Lock").activeSelf);
 	}
 
 	[Fact]
