@@ -974,7 +974,7 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
 
     /// <summary>
     /// The window is treated as open when the slot id is positive and the server time is not past
-    /// today's end time. A negative or zero id always counts as closed.
+    /// today's end time. A negative or zero id, or one without a deadline row, counts as closed.
     /// </summary>
     private bool OnCheckEatFoodTime()
     {
@@ -982,6 +982,8 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
         if (Singleton<UIPreferecneModule>.Ins.BBQStatic > 0)
         {
             ActivityDeadlineData _activityDeadlineData = m_ActivityDeadlineDataList.Where(x => x.eventDeadlineID == Singleton<UIPreferecneModule>.Ins.BBQStatic).FirstOrDefault();
+            if (_activityDeadlineData == null)
+                return false;
             string[] m_EndTime = _activityDeadlineData.endTime.Split(new char[] { ':' });
 
             // The end time is parsed as "HH:mm" on the server's current date. Seconds are fixed at
