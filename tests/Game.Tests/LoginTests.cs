@@ -41,6 +41,11 @@ public class LoginTests
 		RoleMain _aria = Singleton<RoleMainModule>.Ins.GetRoleBySerialID(const_AriaSid);
 		Home_UIView _home = UnityEngine.Object.FindObjectOfType<Home_UIView>();
 		Assert.Equal(_aria.Name, _home.GetGO(Child(_home, "Role1").transform, "Name_Text").GetComponent<Text>().text);
+
+		// a team in use that still names a role the player doesn't own: the home comes up all the
+		// same, with the member the player has
+		_home = LogInFromTheLoginPage(null, null, iLogin => iLogin.teamInitClass[0].rolesSid[2] = 999);
+		Assert.Equal(_aria.Name, _home.GetGO(Child(_home, "Role1").transform, "Name_Text").GetComponent<Text>().text);
 	}
 
 	[Fact]
