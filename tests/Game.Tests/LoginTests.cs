@@ -90,6 +90,17 @@ public class LoginTests
 	}
 
 	[Fact]
+	public void Login_TheSchedulersMaintenance_ShowsItsNote_EvenWithoutTheAnnouncement()
+	{
+		OpenTheLoginPage_BehindTheSignatureCheck(Tester);
+		// the scheduler answers "maintenance" (2) with its note; the announcement can't be
+		// downloaded here (no web)
+		ServerAnswers(new VersionControlServerRes() { errorCode = 2, customMsg = "Back at noon" });
+		WaitFor(() => ADialogSays("Back at noon"));
+		Assert.True(IsOnTop(typeof(Login_Main_WebAnnounce_UIView)));
+	}
+
+	[Fact]
 	public void Login_ACustomErrorInTheLoginReply_IsShown_AndNoPlayerDataIsSet()
 	{
 		Click(Child(OpenTheServerList(AccountWithOneServer(0)), "Btn_EnterGame"));
