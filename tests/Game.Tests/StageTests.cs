@@ -241,4 +241,13 @@ public class StageTests
 		EngineRunner.RunFor(1f);
 		Assert.Equal(2, _stage.GetSectionBySectionID(BattleTests.const_WinSection).limitItemCount);
 	}
+
+	[Fact]
+	public void Stage_ThePage_WithNoDailyAreaThisWeek_StillFillsTheTilesAfterTheDayTile()
+	{
+		// the day tile shows no progress; the adventure tile after it shows its title
+		AdventureSystem_UIView _page = OpenTheStagePage(30, new GetAreaByDifficultyRes());
+		Assert.Equal(string.Empty, Child(_page, "DayInfoText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("Adventure", Child(_page, "LevelTilteText").GetComponent<UnityEngine.UI.Text>().text);
+	}
 }
