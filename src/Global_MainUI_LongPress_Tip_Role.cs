@@ -277,25 +277,25 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     if (this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Name_CV).activeSelf)
       ExtendFunction.SetText(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Name_CV), eGameText.UIPhrase.CharacterGrowth.cv, infoSetting.cvState);
     RoleMainWithShred shred = this.GetRoleWithShred();
-    int num1 = shred.GetAmount_PromoteItem();
-    int lastExp = shred.GetAmount_ReqPromoteItem();
+    int ownedShards = shred.GetAmount_PromoteItem();
+    int reqShards = shred.GetAmount_ReqPromoteItem();
     bool flag = Singleton<RoleMainModule>.Ins.IsOwnedRolebyInfoID(shred.GetRoleInfoID());
     // A negative required amount means the shards are maxed, and the "max" text is shown.
     // Otherwise the owned and not-owned formats both get (current, required). For example, 30 and
     // 50 gives the fraction text for 30 of 50.
-    string empty = lastExp < 0 ? this.GetGameText(eGameText.UIPhrase.Global.max_text) : string.Format(flag ? this.GetGameText(eGameText.UIPhrase.Global.fraction) : this.GetGameText(eGameText.UIPhrase.RoleLibraryUI.role_shred_not_owned), (object) num1, (object) lastExp);
+    string shardText = reqShards < 0 ? this.GetGameText(eGameText.UIPhrase.Global.max_text) : string.Format(flag ? this.GetGameText(eGameText.UIPhrase.Global.fraction) : this.GetGameText(eGameText.UIPhrase.RoleLibraryUI.role_shred_not_owned), (object) ownedShards, (object) reqShards);
     // The bar fraction is current / required. For example, 30 / 50 = 0.6.
-    this.Layout_RoleAbility("SoulShard_Exp").AddComponent<ImgBarContorller>().SetWidthBy((float) num1 / (float) lastExp);
-    ExtendFunction.SetText(this.Layout_RoleAbility("SoulShardNum_Text"), empty);
+    this.Layout_RoleAbility("SoulShard_Exp").AddComponent<ImgBarContorller>().SetWidthBy((float) ownedShards / (float) reqShards);
+    ExtendFunction.SetText(this.Layout_RoleAbility("SoulShardNum_Text"), shardText);
     // Owned roles show their current star level. Roles not yet owned show the initial star count
     // from the info setting.
-    int num2 = flag ? this.GetRole().StarLv : infoSetting.initialStar;
+    int starLv = flag ? this.GetRole().StarLv : infoSetting.initialStar;
     int childCount = this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_Star).transform.childCount;
     // Child 0 of the star group is never changed. Child i shows its star when the star level is
     // greater than i. For example, a level of 3 lights children 1 and 2 and hides child 3 and
     // above.
     for (int index = childCount - 1; index > 0; --index)
-      this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_Star).transform.GetChild(index).transform, "Star").SetActive(num2 > index);
+      this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_Star).transform.GetChild(index).transform, "Star").SetActive(starLv > index);
   }
 
   /// <summary>
@@ -306,12 +306,12 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
   {
     JobData jobType = this.GetRole().InfoSetting.jobType;
     Color32 color32 = (Color32) this.HexToColor(jobType.jobFeatureColor);
-    Outline component = this.Layout_RoleAbility("RadarImg").GetComponent<Outline>();
-    component.effectColor = (Color) color32;
-    RadarImage component1 = this.Layout_RoleAbility("RadarImg").GetComponent<RadarImage>();
+    Outline outline = this.Layout_RoleAbility("RadarImg").GetComponent<Outline>();
+    outline.effectColor = (Color) color32;
+    RadarImage radarImage = this.Layout_RoleAbility("RadarImg").GetComponent<RadarImage>();
     RoleMain.RadarProperty radarValue = this.GetRole().GetRadarValue();
     // The argument order is Top, RightUp, LeftUp, LeftDown, RightDown.
-    component1.Set5Value(radarValue.Top, radarValue.RightUp, radarValue.LeftUp, radarValue.LeftDown, radarValue.RightDown);
+    radarImage.Set5Value(radarValue.Top, radarValue.RightUp, radarValue.LeftUp, radarValue.LeftDown, radarValue.RightDown);
     ExtendFunction.SetText(this.Layout_RoleAbility("HP_Rtext"), jobType.jobFeatureProperty1);
     ExtendFunction.SetText(this.Layout_RoleAbility("HP_Title"), jobType.jobFeatureProperty1);
     ExtendFunction.SetText(this.Layout_RoleAbility("DMG_Rtext"), jobType.jobFeatureProperty2);
