@@ -187,10 +187,10 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
 
   private void OnClick_InteractionWithRole()
   {
-    InteractionWithRole componentIfExist =
+    InteractionWithRole interaction =
       ExtendFunction.GetorAddComponent<InteractionWithRole>(
         Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_InteractionWithRole));
-    componentIfExist.Interaction(this.m_cacheRole3DModel);
+    interaction.Interaction(this.m_cacheRole3DModel);
   }
 
   private void OnClick_IntoGetRoleShred()
@@ -336,12 +336,12 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
 
   private void OnSettingRoleInteraction()
   {
-    InteractionWithRole componentIfExist =
+    InteractionWithRole interaction =
       ExtendFunction.GetorAddComponent<InteractionWithRole>(
         Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_InteractionWithRole));
-    componentIfExist.SetRole(this.GetRole());
+    interaction.SetRole(this.GetRole());
     // The talk button appears only when the role has dialog.
-    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_Interaction).SetActive(componentIfExist.IsExistDialog());
+    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_Interaction).SetActive(interaction.IsExistDialog());
   }
 
   /// <summary>
