@@ -27,14 +27,14 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
   public override void OnDirectlyCloseThisUI()
   {
     this.OnCloseSetting();
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+    UnityEngine.Object.Destroy(this.gameObject);
   }
 
   public override void OnEscKeyCalled()
   {
     // Esc closes only the fate equip window when it is showing. It closes the whole popup only
     // when that window is not showing.
-    if (this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Root_FateEquipWindow).activeSelf && (bool) ((UnityEngine.Object) this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Root_FateEquipWindow).GetComponent<FateEquipWindow>()))
+    if (this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Root_FateEquipWindow).activeSelf && this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Root_FateEquipWindow).GetComponent<FateEquipWindow>())
     {
       this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Root_FateEquipWindow).GetComponent<FateEquipWindow>().OffActive();
     }
@@ -59,7 +59,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
   /// </summary>
   private void OnCloseSetting()
   {
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.m_RTCameraGroup);
+    UnityEngine.Object.Destroy(this.m_RTCameraGroup);
   }
 
   private GameObject Layout(Global_MainUI_LongPress_Tip_Role.eMain ieLayout)
@@ -98,13 +98,13 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     // enum's integer value. For example, "Arrow_Right_Btn" is the fifth name and so maps to
     // Click_ReviewNextModel.
     this.m_layout_main = this.GetGOs("Close_Btn", "RoleDragPlane", "Get_Btn", "Talk_Btn", "Arrow_Right_Btn", "Arrow_Left_Btn", "Role_Base", "Role_Ability", "content", "Story", "Talk", "Equip_window_Root", "IconRoot_SkillFeature", "SoulShard_StarAll", "Screen", "TitleText", "Text_clickChangeModel", "CV_NameText");
-    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_ReviewNextModel).AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(this.OnClick_NextStepModel);
-    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_ReviewPreviousModel).AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(this.OnClick_PreviousStepModel);
+    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_ReviewNextModel).AddComponent<BtnClickEvent>().OnBtnClickCall = this.OnClick_NextStepModel;
+    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_ReviewPreviousModel).AddComponent<BtnClickEvent>().OnBtnClickCall = this.OnClick_PreviousStepModel;
     // The close button goes through the Esc handler. That way it first closes an open fate equip
     // window before it closes the popup.
-    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_Close).AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(this.OnEscKeyCalled);
-    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_Interaction).AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(this.OnClick_InteractionWithRole);
-    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_GainWay).AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(this.OnClick_IntoGetRoleShred);
+    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_Close).AddComponent<BtnClickEvent>().OnBtnClickCall = this.OnEscKeyCalled;
+    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_Interaction).AddComponent<BtnClickEvent>().OnBtnClickCall = this.OnClick_InteractionWithRole;
+    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_GainWay).AddComponent<BtnClickEvent>().OnBtnClickCall = this.OnClick_IntoGetRoleShred;
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_RoleDragPlane).AddComponent<DragEvent>();
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_RoleDragPlane).AddComponent<ModelRotateComponent>();
     this.Layout_RoleBase("SexBg").AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(OnClick_IntoElementEffect);
@@ -134,7 +134,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     // The camera arrives through a callback. The model-loading callback in ChangeRoleModel uses
     // m_RTCameraComp and m_RTCameraGroup, which are only set here. UIInitEnd is signalled only
     // after they exist.
-    Singleton<UIPrefabCreatorModule>.Ins.CreateRTCamera("RTCamera_LongPress_Role", (Action<GameObject>) (iRTCamera =>
+    Singleton<UIPrefabCreatorModule>.Ins.CreateRTCamera("RTCamera_LongPress_Role", iRTCamera =>
     {
       this.m_RTCameraGroup = iRTCamera;
       GameObject rtCamera = this.GetGO(this.m_RTCameraGroup.transform, "RTCamera");
@@ -142,7 +142,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
       this.m_RTCameraComp = rtCamera.GetComponent<SmoothCameraMove>();
       this.m_RTCameraComp.target = this.GetGO(this.m_RTCameraGroup.transform, "root_Model").transform;
       this.UIInitEnd();
-    }));
+    });
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_GainWay).SetActive(false);
   }
 
@@ -198,7 +198,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     // The loading overlay stays up until the shard source UI has been created.
     this.OpenLoading();
     
-    Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_GetMaterial>("Global_GetMaterial", (Action<Global_MainUI_GetMaterial>) (iUIView_GetMaterial => this.CloseLoading()), this.GetRole().InfoSetting.roleShred);
+    Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<Global_MainUI_GetMaterial>("Global_GetMaterial", iUIView_GetMaterial => this.CloseLoading(), this.GetRole().InfoSetting.roleShred);
   }
 
   private void OnClick_IntoElementEffect()
@@ -206,7 +206,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     this.PlaySE("01_ClickInto");
     this.OpenLoading();
 
-    Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<RoleGrowth_ElementEffect>("Role1", (Action<RoleGrowth_ElementEffect>) (iUIView => this.CloseLoading()));
+    Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<RoleGrowth_ElementEffect>("Role1", iUIView => this.CloseLoading());
   }
 
   public void OnClick_IntoFateEquipWindow(RoleDestiny iDestiny)
@@ -235,7 +235,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     RoleMain role = this.GetRole();
     bool _isSkillLock = iSkill.ReqRoleQuality > role.RoleDataSetting.quality;
     iSkillContentCopy.SetActive(true);
-    iSkillContentCopy.transform.GetChild(0).GetComponent<CacheSkillIcon_SubUI>().SetSkill(role, iSkill, (Action<SkillIcon>) (iSkillIcon =>
+    iSkillContentCopy.transform.GetChild(0).GetComponent<CacheSkillIcon_SubUI>().SetSkill(role, iSkill, iSkillIcon =>
     {
       iSkillIcon.SetLockStatus(_isSkillLock);
       if (this.GetRoleWithShred().IsOwned())
@@ -243,7 +243,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
         iSkillIcon.SetLvStatus(!_isSkillLock);
         iSkillIcon.SetLv(iSkill.Level);
       }
-    }));
+    });
   }
 
   private void OnElementUpdate_RoleFate(GameObject iElementGobj, RoleDestiny iDestiny)
@@ -266,11 +266,11 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     this.Layout_RoleBase("attackTypeBg").AddComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(this.GetGameText(eGameText.UIPhrase.CharacterGrowth.format_role_type, (object) infoSetting.Name_Attribute()), 0f);
     this.Layout_RoleBase("JobBg").AddComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(this.GetGameText(eGameText.UIPhrase.CharacterGrowth.format_job_type, (object) infoSetting.Name_Job()), 0f);
     // If no attack-type icon is produced, the skill-feature root is hidden.
-    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.IconRoot_SkillFeature).AddComponent<AttackTypeController>().AddAttackPrefab(this.GetRole().GetSkill(SkillEnum.eSkillType.active), (Action<GameObject>) (iIcon =>
+    this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.IconRoot_SkillFeature).AddComponent<AttackTypeController>().AddAttackPrefab(this.GetRole().GetSkill(SkillEnum.eSkillType.active), iIcon =>
     {
-      if (!(bool) ((UnityEngine.Object) iIcon))
+      if (!iIcon)
         this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.IconRoot_SkillFeature).SetActive(false);
-    }));
+    });
     // The CV line is hidden when cvState equals the setting's null-data marker. Text is set only
     // when the line is visible.
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Txt_Name_CV).SetActive(!infoSetting.cvState.Equals(RPS_Const.NullDataOnSetting.ToString()));
@@ -283,7 +283,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     // A negative required amount means the shards are maxed, and the "max" text is shown.
     // Otherwise the owned and not-owned formats both get (current, required). For example, 30 and
     // 50 gives the fraction text for 30 of 50.
-    string shardText = reqShards < 0 ? this.GetGameText(eGameText.UIPhrase.Global.max_text) : string.Format(flag ? this.GetGameText(eGameText.UIPhrase.Global.fraction) : this.GetGameText(eGameText.UIPhrase.RoleLibraryUI.role_shred_not_owned), (object) ownedShards, (object) reqShards);
+    string shardText = reqShards < 0 ? this.GetGameText(eGameText.UIPhrase.Global.max_text) : string.Format(flag ? this.GetGameText(eGameText.UIPhrase.Global.fraction) : this.GetGameText(eGameText.UIPhrase.RoleLibraryUI.role_shred_not_owned), ownedShards, reqShards);
     // The bar fraction is current / required. For example, 30 / 50 = 0.6.
     this.Layout_RoleAbility("SoulShard_Exp").AddComponent<ImgBarContorller>().SetWidthBy((float) ownedShards / (float) reqShards);
     ExtendFunction.SetText(this.Layout_RoleAbility("SoulShardNum_Text"), shardText);
@@ -446,7 +446,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     {
       // The loading overlay opened above is closed in this callback once the model is placed under
       // root_Model and the camera is fitted to it.
-      Singleton<RolePrefabCreatorModule>.Ins.Create3DModel(this.GetRole().ModelID_Origin, (Action<GameObject>) (iRole3DModel =>
+      Singleton<RolePrefabCreatorModule>.Ins.Create3DModel(this.GetRole().ModelID_Origin, iRole3DModel =>
       {
         this.m_cacheRole3DModel = iRole3DModel;
         this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_RoleDragPlane).GetComponent<ModelRotateComponent>().SetRotateModel(iRole3DModel, 10f);
@@ -457,7 +457,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
         Utility.AddChild_OnlyMe(iRole3DModel, this.GetGO(this.m_RTCameraGroup.transform, "root_Model"));
         
         this.CloseLoading();
-      }), false);
+      }, false);
     }
     catch (Exception ex)
     {
@@ -565,24 +565,24 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
       // reordering.
       if (!iRoleWithShred.IsOwned())
         this.Layout(ieFate_RootGObj).transform.SetSiblingIndex(2);
-      Singleton<GlobalIconModule>.Ins.GetRoleMainIcon(iRoleWithShred.InitialRole(), (Action<RoleMain, RoleMainIcon>) ((iRole, iRoleIcon) =>
+      Singleton<GlobalIconModule>.Ins.GetRoleMainIcon(iRoleWithShred.InitialRole(), (iRole, iRoleIcon) =>
       {
         Utility.AddChild_OnlyMe(iRoleIcon.gameObject, this.RootIcon(ieFate_RootGObj));
         if (iRoleWithShred.IsOwned())
           iRoleIcon.SetIconType_Role(true);
         else
           iRoleIcon.SetIconType_Chip(iRoleWithShred.GetAmount_PromoteItem(), iRoleWithShred.GetAmount_ReqPromoteItem());
-      }), false, true);
+      }, false, true);
     }
 
     private void OnSettingEquipIcon(Equip iPreviewEquip, Action<GameObject> iEquipIconCreateOverAction)
     {
-      Singleton<GlobalIconModule>.Ins.GetEquipIcon(iPreviewEquip, (Action<Equip, EquipIcon>) ((iEquip, iEquipIcon) =>
+      Singleton<GlobalIconModule>.Ins.GetEquipIcon(iPreviewEquip, (iEquip, iEquipIcon) =>
       {
         Utility.AddChild_OnlyMe(iEquipIcon.gameObject, this.RootIcon(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Root_Fate1));
         iEquipIcon.Set_OnlyIconPic();
         iEquipIconCreateOverAction(iEquipIcon.gameObject);
-      }));
+      });
     }
 
     /// <summary>
@@ -609,7 +609,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
       iFateLength = 1;
       Equip _fateEq = _lzt_toPreviewEquip[0];
       FateEquipState _fateEqState = new FateEquipState(this.m_destiny);
-      this.OnSettingEquipIcon(_fateEq, (Action<GameObject>) (iEqIconGO =>
+      this.OnSettingEquipIcon(_fateEq, iEqIconGO =>
       {
         List<Equip> un_reqSameEquipList;
         // "Equipped" is shown when the master role wears a matching equipment item. "Can equip" is
@@ -631,7 +631,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
           this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_More").SetActive(true);
           iEqIconGO.AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(this.OnClick_IntoFateEquipReview);
         }
-      }));
+      });
       this.SetTxtFateBy(eGameText.UIPhrase.CharacterGrowth.fate_eq);
     }
 
