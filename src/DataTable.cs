@@ -67,7 +67,7 @@ public class AstrUnlockData {
                    {
                    // The log names the table, the field and the raw cell so the bad value can be
                    // found in the source sheet.
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：astrUnlockId , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：astrUnlockId , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 1:
@@ -79,7 +79,7 @@ public class AstrUnlockData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：unlockItem1 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：unlockItem1 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 2:
@@ -89,7 +89,7 @@ public class AstrUnlockData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：requireCount1 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：requireCount1 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 3:
@@ -99,7 +99,7 @@ public class AstrUnlockData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：unlockItem2 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：unlockItem2 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 4:
@@ -109,7 +109,7 @@ public class AstrUnlockData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：requireCount2 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：requireCount2 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 5:
@@ -119,7 +119,7 @@ public class AstrUnlockData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：goldCost , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrUnlockData , field：goldCost , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
 
@@ -199,7 +199,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrolabeID , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrolabeID , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 1:
@@ -240,7 +240,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：name , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：name , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 2:
@@ -274,7 +274,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：layout , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：layout , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 3:
@@ -284,7 +284,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：colorSetOfAstrolabe , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：colorSetOfAstrolabe , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 4:
@@ -314,7 +314,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：description , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：description , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 5:
@@ -325,7 +325,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV2 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV2 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 6:
@@ -335,7 +335,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV3 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV3 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 7:
@@ -345,7 +345,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV4 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV4 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 8:
@@ -355,7 +355,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV5 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：unlockToLV5 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 9:
@@ -365,7 +365,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV1 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV1 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 10:
@@ -375,7 +375,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV2 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV2 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 11:
@@ -385,7 +385,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV3 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV3 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 12:
@@ -395,7 +395,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV4 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV4 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 13:
@@ -405,7 +405,7 @@ public class AstrolabeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV5 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：AstrolabeData , field：astrPropertyIDLV5 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
 
@@ -463,7 +463,7 @@ public class BattleEncourangeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：BattleEncourangeData , field：encourageID , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：BattleEncourangeData , field：encourageID , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 1:
@@ -473,7 +473,7 @@ public class BattleEncourangeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：BattleEncourangeData , field：encourageGroup , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：BattleEncourangeData , field：encourageGroup , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 2:
@@ -504,7 +504,7 @@ public class BattleEncourangeData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：BattleEncourangeData , field：encourageWord , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：BattleEncourangeData , field：encourageWord , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
 
@@ -558,7 +558,7 @@ public class BattleSettingsData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：BattleSettingsData , field：battleSettingsID , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：BattleSettingsData , field：battleSettingsID , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 1:
@@ -569,7 +569,7 @@ public class BattleSettingsData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：BattleSettingsData , field：value , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：BattleSettingsData , field：value , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
 
@@ -637,7 +637,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：ceremonyID , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：ceremonyID , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 1:
@@ -667,7 +667,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：ceremonyTitle , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：ceremonyTitle , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 2:
@@ -677,7 +677,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID1 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID1 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 3:
@@ -687,7 +687,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID2 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID2 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 4:
@@ -697,7 +697,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID3 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID3 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 5:
@@ -707,7 +707,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID4 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID4 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 6:
@@ -717,7 +717,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID5 , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：questGroupID5 , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 7:
@@ -727,7 +727,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：rewardItem , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：rewardItem , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 8:
@@ -739,7 +739,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：perPhasePercent , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：perPhasePercent , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 9:
@@ -749,7 +749,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：perPhaseIncrease , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：perPhaseIncrease , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 10:
@@ -781,7 +781,7 @@ public class CeremonyData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：ceremonyBanner , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyData , field：ceremonyBanner , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
 
@@ -838,7 +838,7 @@ public class CeremonyPageData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyPageData , field：ceremonyPageID , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyPageData , field：ceremonyPageID , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
                   case 1:
@@ -870,7 +870,7 @@ public class CeremonyPageData {
                    }
                    catch (System.Exception e)
                    {
-                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyPageData , field：pageName , value = {0} , Error：{1}" , ((object)tokenArray[tokenIndex]).ToString() , ((object)e).ToString());
+                   UnityEngine.Debug.LogErrorFormat("excel：CeremonyPageData , field：pageName , value = {0} , Error：{1}" , tokenArray[tokenIndex] , e.ToString());
                    }
                       break;  
 
