@@ -506,7 +506,7 @@ public class Login_Main_UIView : MainUIBase
                         Singleton<LoadingViewModule>.Ins.Loading(false, false);
                         if (iResult)
                         {
-                            Singleton<AccountModule>.Ins.UserCurrent_ManualWantToUse_AccountInfo = ToAccountRecordInfo(eAccountType.Guest, (string)iTeldatiaWebLogin_Sid, (string)iTeldatiaWebLogin_Acc, string.Empty, string.Empty, string.Empty);
+                            Singleton<AccountModule>.Ins.UserCurrent_ManualWantToUse_AccountInfo = ToAccountRecordInfo(eAccountType.Guest, iTeldatiaWebLogin_Sid, iTeldatiaWebLogin_Acc, string.Empty, string.Empty, string.Empty);
                             Procress_ServerChooseAndConnect();
                         }
                         else
