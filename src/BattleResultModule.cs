@@ -811,7 +811,7 @@ public class BattleResultModule : DataModuleBase
         }
 
 
-        Singleton<WorldBossModule>.Ins.SyncChallegneResult(FightToken, (int)iNowScore, __callback);
+        Singleton<WorldBossModule>.Ins.SyncChallegneResult(FightToken, iNowScore, __callback);
     }
 
     /// <summary>
@@ -849,7 +849,7 @@ public class BattleResultModule : DataModuleBase
         }
         //送出
         Singleton<LoadingViewModule>.Ins.Loading(true);
-        Singleton<YimoBattleModule>.Ins.Send_YimoBattleResult(_fightToken, __percent, (int)_nowScore, (iRes) =>
+        Singleton<YimoBattleModule>.Ins.Send_YimoBattleResult(_fightToken, __percent, _nowScore, (iRes) =>
         {
             Singleton<UIPrefabCreatorModule>.Ins.CreateUI_OnStack<BattleResult_Yimo>(YIMO_RESULT_UI, (ui) =>
             {
@@ -862,7 +862,7 @@ public class BattleResultModule : DataModuleBase
                     m_equipList = Singleton<EquipModule>.Ins.SetEquipsForBattle(items.equipList);
                 }
                 //傳送訊息到結算UI
-                ui.OpenResultUI(0, (int)_nowScore, iRes.rank, iRes.totalValue);
+                ui.OpenResultUI(0, _nowScore, iRes.rank, iRes.totalValue);
             });
         });
     }
