@@ -3167,7 +3167,7 @@ public class ActorController : DataModuleBase
         _val = iBarrier + iDmg;
         if (_val <= 0)
         {
-            _addHeal = (int)(iBarrier);
+            _addHeal = iBarrier;
             iNewDmg = _val;
             _val = 0;
         }
