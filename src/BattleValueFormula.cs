@@ -546,7 +546,7 @@ public class BattleValueFormula
                 // Example: an enemy power coefficient of 15000 gives 15000 / 10000 = 1.5, so a
                 // base HP of 2000 becomes 3000. Only HP, the four attack and defence totals and
                 // base damage are scaled; the rate-style stats below are not.
-                power_rate = (float)(iPowerRate) / (float)(BattleValueFormula.ValuePercent);
+                power_rate = (float)(iPowerRate) / BattleValueFormula.ValuePercent;
                 if (power_rate <= 0)
                 {
                     power_rate = 1;
