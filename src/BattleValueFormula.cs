@@ -206,7 +206,6 @@ public class BattleValueFormula
             }
         }
 
-        StageSectionData _StageSectionData = iSectionData;
         Dictionary<byte, RoleMain[]> _EnemyInfoList = GetEnemyDataForWave(iSectionData);
         #endregion
 
