@@ -246,9 +246,9 @@ public class ComposeData
 
     public bool IsComposeEquip()
     {
-        // Type 3 marks a recipe whose output is equipment; every other value is treated as an item
-        // output.
-        return type == 3;
+        // eComposeType.Equip (3) marks a recipe whose output is equipment; every other value is
+        // treated as an item output.
+        return type == (int)eComposeType.Equip;
     }
 
     public ComposeProgram ResultSetting
