@@ -615,7 +615,7 @@ public class AccountInfo_UIView : MainUIBase
 
 
         /////bind reward set
-        Item tempItem = new Item(200000001, GetOtherSettingValue(eOtherSettings.Binding_Reward));
+        Item tempItem = new Item(RPS_Const.DIAMOND_ID, GetOtherSettingValue(eOtherSettings.Binding_Reward));
         Singleton<GlobalIconModule>.Ins.GetItemIcon(tempItem, (Item iItem, ItemIcon iItemIcon) =>
         {
             Utility.AddChild(iItemIcon.gameObject, GetGO("ItemRoot"));

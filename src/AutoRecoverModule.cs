@@ -72,7 +72,7 @@ public class AutoRecoverModule : DataModuleBase
     }
     private DateTime GetTime_RecoverAllSkillPoint()
     {
-        Item _sp = Singleton<ItemModule>.Ins.GetItem(200000014);
+        Item _sp = Singleton<ItemModule>.Ins.GetItem(RPS_Const.SKILLPOINT_ID);
 		// Example: with a max of 10 and 6 held, count 3 gives the next tick plus 30 minutes.
 		int count = RPS_Const.MAX_SKILLPOINT - _sp.amount - 1;//減去的解釋：1次是發送recover本來發下來的時間，第幾次是補差，剩1就代表是下一次回值是滿的，故設定為下一次的時間
         return m_nextTime_RecoverSkillPoint.AddMinutes(count * m_const_AutoAddSkillPointInterval);
@@ -151,7 +151,7 @@ public class AutoRecoverModule : DataModuleBase
         // 當時間時，自動給予小豆丁，並增加下一次的時間
         if (TimeModule.ServerTime > Utility.ServerLongToDateTime(NextEnergyRecoverTime))
         {
-            Item _energy = Singleton<ItemModule>.Ins.GetItem(200000002);
+            Item _energy = Singleton<ItemModule>.Ins.GetItem(RPS_Const.ENERGY_ID);
             Singleton<ItemModule>.Ins.SetItemAmmount(new ItemClass() { itemID = _energy.itemID, itemSid = _energy.serialID, itemAmount = _energy.amount + 1 });
 
             if (Singleton<PlayerModule>.Ins.energy.amount >= Singleton<PlayerModule>.Ins.AutoRecoverEnergyLimit)

@@ -1615,13 +1615,13 @@ public class CharacterGrowth_Steam_UIView : EditTeamUIView_Base
 
                         switch (mCacheSSD.energyItemRequir)
                         {
-                            case 200000050:
+                            case RPS_Const.COINS_ID:
                                 Singleton<VipModule>.Ins.OpenBuyCurrencyWindow(eCurrencyType.Coin);
                                 break;
-                            case 200000001:
+                            case RPS_Const.DIAMOND_ID:
                                 Singleton<VipModule>.Ins.OpenBuyCurrencyWindow(eCurrencyType.Diamond);
                                 break;
-                            case 200000002:
+                            case RPS_Const.ENERGY_ID:
                                 Singleton<VipModule>.Ins.OpenBuyCurrencyWindow(eCurrencyType.Energy);
                                 break;
                             default:

@@ -275,8 +275,8 @@ public class ItemData
 	/// <returns><c>true</c> if this instance is diamond; otherwise, <c>false</c>.</returns>
 	public bool IsDiamond ()
 	{
-		// The diamond is known only by this fixed item ID.
-		return itemID == 200000001;
+		// The diamond is known only by its item ID, RPS_Const.DIAMOND_ID.
+		return itemID == RPS_Const.DIAMOND_ID;
 	}
 
 	/// <summary>
@@ -285,8 +285,8 @@ public class ItemData
 	/// <returns><c>true</c> if this instance is coin; otherwise, <c>false</c>.</returns>
 	public bool IsCoin ()
 	{
-		// The coin is known only by this fixed item ID.
-		return itemID == 200000050;
+		// The coin is known only by its item ID, RPS_Const.COINS_ID.
+		return itemID == RPS_Const.COINS_ID;
 	}
 
 	/// <summary>

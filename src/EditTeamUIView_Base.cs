@@ -1186,14 +1186,14 @@ public class EditTeamUIView_Base : MainUIBase
         //初始先設定
         if (_energy!=null)
         {
-            // -1 means no cost item, so the icon root is hidden. 200000002 uses the built-in
-            // stamina icon. Any other ID loads that item's own icon.
+            // -1 means no cost item, so the icon root is hidden. RPS_Const.ENERGY_ID uses the
+            // built-in stamina icon. Any other ID loads that item's own icon.
             if (mSpecialEnergy.energyItemRequir == -1)
             {
                 _energy.SetActive(false);
             }
 
-            else if (mSpecialEnergy.energyItemRequir == 200000002)
+            else if (mSpecialEnergy.energyItemRequir == RPS_Const.ENERGY_ID)
             {
                 _energy.SetActive(true);
                 if (_stamina!=null)

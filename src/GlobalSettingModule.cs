@@ -101,9 +101,9 @@ public class GlobalSettingModule : DataModuleBase
                 int itemid = (int)iObjects[0];
                 // These three item ids always fall back to the Coin/Diamond/Energy bar; any other
                 // positive id is stored as the activity coin and shown in place of Coin.
-                if (itemid != 200000050 &&
-                    itemid != 200000001 &&
-                    itemid != 200000002)
+                if (itemid != RPS_Const.COINS_ID &&
+                    itemid != RPS_Const.DIAMOND_ID &&
+                    itemid != RPS_Const.ENERGY_ID)
                 {
                     Singleton<PlayerModule>.Ins.activityCoinItemID = (int)iObjects[0];
                     Singleton<Global_NoneStackUI_All_UIView>.Ins.SingletonUIMessage(
@@ -465,9 +465,9 @@ public class GlobalSettingModule : DataModuleBase
                 {
                     var act_id = (int)iObjects[0];
 
-                    if (act_id != 200000050 &&
-                        act_id != 200000001 &&
-                        act_id != 200000002)
+                    if (act_id != RPS_Const.COINS_ID &&
+                        act_id != RPS_Const.DIAMOND_ID &&
+                        act_id != RPS_Const.ENERGY_ID)
                     {
 
                         Singleton<PlayerModule>.Ins.activityCoinItemID = (int)iObjects[0];

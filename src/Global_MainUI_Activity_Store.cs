@@ -415,13 +415,14 @@ public class Global_MainUI_Activity_Store : MainUIBase
         // rank is only told about the currency.
         if (iMonthCardData.coinAmount > Singleton<ItemModule>.Ins.GetItem(iMonthCardData.coinRequired.itemID).amount)
         {
-            // The required item id picks which buy-currency window opens: 200000001 gives the
-            // diamond result and 200000050 the coin result. Any other id only shows a hint.
-            if (iMonthCardData.coinRequired.itemID == 200000001)
+            // The required item id picks which buy-currency window opens: RPS_Const.DIAMOND_ID
+            // gives the diamond result and RPS_Const.COINS_ID the coin result. Any other id only
+            // shows a hint.
+            if (iMonthCardData.coinRequired.itemID == RPS_Const.DIAMOND_ID)
             {
                 _sw = (int)eMonthCardBuyLimitType.isDiamondNotEnough;
             }
-            else if (iMonthCardData.coinRequired.itemID == 200000050)
+            else if (iMonthCardData.coinRequired.itemID == RPS_Const.COINS_ID)
             {
                 _sw = (int)eMonthCardBuyLimitType.isCoinNotEnough;
             }
