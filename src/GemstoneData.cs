@@ -90,9 +90,10 @@ public class GemstoneData
 	private GemColorNameData GemColor { get { if (this.m_gemColor == null) { this.m_gemColor = this.colorData ?? new GemColorNameData(); } return this.m_gemColor; } }
 	public int TonedCost { get { return this.GemColor.tonedCost; } }
 	/// <summary>
-	/// Depends on one fixed colour ID. A gem with no colour data is never colourful.
+	/// Depends on one fixed colour ID, RPS_Const.ColorID_Colorful. A gem with no colour data is never
+	/// colourful.
 	/// </summary>
-	public bool IsColorfulGem { get { return this.GemColor.gemColorID == 401000007; } }
+	public bool IsColorfulGem { get { return this.GemColor.gemColorID == RPS_Const.ColorID_Colorful; } }
 	/// <summary>
 	/// promoteStarTarget is null straight after loading, so this stays false until the field is
 	/// assigned elsewhere.

@@ -9,7 +9,7 @@ public class Global_Currency_Coin_drawCard : Global_Currency_Base
 {
     Global_MainUI_LongPress_Tip_Item m_TipView; //物品詳細 view
 
-    int m_itemID = 200000021; // item id
+    int m_itemID = RPS_Const.COIN_DRAWCARD; // item id
 
     #region unity 主要方法
 
