@@ -2171,7 +2171,8 @@ public class DrawCard_New2UIView : MainUIBase
         // 角色播放勝利動畫後, 才能按空格
         if (m_isRolePlayVictoryAnimationOver)
         {
-            // Bug #5943
+            // Locked again at once, so a second click cannot skip ahead before the next role's
+            // victory animation has finished.
             m_isRolePlayVictoryAnimationOver = false;
 
             m_goddessAnimator.Rebind();
