@@ -1053,13 +1053,13 @@ public class BBQSystemMain_UIView : SubUIBase, IActivitySubUI
     /// </summary>
     private void GetNowEatDataInfo(int iEatInfo)
     {
-        ActivityDeadlineData m_ISEEEEE = m_ActivityDeadlineDataList.Where(x => x.eventDeadlineID == iEatInfo).FirstOrDefault();
-        if (m_ISEEEEE != null)
+        ActivityDeadlineData _activityDeadlineData = m_ActivityDeadlineDataList.Where(x => x.eventDeadlineID == iEatInfo).FirstOrDefault();
+        if (_activityDeadlineData != null)
         {
-            string[] ISEEEEETIME1 = m_ISEEEEE.startTime.Split(new char[] { ':' });
-            string[] ISEEEEETIME2 = m_ISEEEEE.endTime.Split(new char[] { ':' });
+            string[] m_StartTime = _activityDeadlineData.startTime.Split(new char[] { ':' });
+            string[] m_EndTime = _activityDeadlineData.endTime.Split(new char[] { ':' });
 
-            SetEatFoodNextTimeText(string.Format(GetGameText(eGameText.UIPhrase.BBQ.Next_Eat_Time), ISEEEEETIME1[0], ISEEEEETIME1[1],ISEEEEETIME2[0], ISEEEEETIME2[1]));
+            SetEatFoodNextTimeText(string.Format(GetGameText(eGameText.UIPhrase.BBQ.Next_Eat_Time), m_StartTime[0], m_StartTime[1],m_EndTime[0], m_EndTime[1]));
         }
     }
 
