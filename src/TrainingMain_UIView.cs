@@ -334,14 +334,10 @@ public class TrainingMain_UIView : MainUIBase
             ExtendFunction.SetText(Layout(eMain.Txt_LaterPower), iRoleMain_Later.RolePower.ToString());
             List<PropertyType> roleValueList = iRoleMain_Prior.GetRoleValueList();
             List<PropertyType> roleValueList2 = iRoleMain_Later.GetRoleValueList();
-            byte b = 0;
-            byte num = 1;
-            byte b2 = 2;
-            byte b3 = 3;
-            SetAbilityValue(eMain.Group_Blood, roleValueList[b], roleValueList2[b]);
-            SetAbilityValue(eMain.Group_PhyOrMag, roleValueList[num], roleValueList2[num]);
-            SetAbilityValue(eMain.Group_Defence_Phy, roleValueList[b2], roleValueList2[b2]);
-            SetAbilityValue(eMain.Group_Defence_Mag, roleValueList[b3], roleValueList2[b3]);
+            SetAbilityValue(eMain.Group_Blood, roleValueList[0], roleValueList2[0]);
+            SetAbilityValue(eMain.Group_PhyOrMag, roleValueList[1], roleValueList2[1]);
+            SetAbilityValue(eMain.Group_Defence_Phy, roleValueList[2], roleValueList2[2]);
+            SetAbilityValue(eMain.Group_Defence_Mag, roleValueList[3], roleValueList2[3]);
         }
 
         public void ReviewTrainingResult(RoleMain iRole_PriorTraining, RoleMain iRole_LaterTraining, int iGainExp, TrainingTypeBtn iTrainingTypeBtn)
