@@ -70,11 +70,11 @@ public class TrainingMain_UIView : MainUIBase
             {
                 if (other.IsUnsealRoom())
                 {
-                    int num = PuppetLv.CompareTo(other.PuppetLv);
-                    if (num != 0)
+                    int lvComparison = PuppetLv.CompareTo(other.PuppetLv);
+                    if (lvComparison != 0)
                     {
                         // Reversed so that the higher dummy level comes first.
-                        return -1 * num;
+                        return -1 * lvComparison;
                     }
                 }
                 else
@@ -311,12 +311,12 @@ public class TrainingMain_UIView : MainUIBase
         {
             ExtendFunction.SetText(ChlildGO(ieMain, "Text_title"), iProperty_Prior.Name);
             ExtendFunction.SetText(ChlildGO(ieMain, "Text_origin_number"), iProperty_Prior.Value.ToString());
-            int iVal2 = iProperty_Later.Value;
-            int value = iProperty_Prior.Value;
-            bool num = (iVal2.CompareTo(value) > 0);
-            ChlildGO(ieMain, "Img_arraw").SetActive(num);
-            ChlildGO(ieMain, "Text_evolution_number").SetActive(num);
-            if (num)
+            int laterValue = iProperty_Later.Value;
+            int priorValue = iProperty_Prior.Value;
+            bool isIncreased = (laterValue.CompareTo(priorValue) > 0);
+            ChlildGO(ieMain, "Img_arraw").SetActive(isIncreased);
+            ChlildGO(ieMain, "Text_evolution_number").SetActive(isIncreased);
+            if (isIncreased)
             {
                 ExtendFunction.SetText(ChlildGO(ieMain, "Text_evolution_number"), iProperty_Later.Value.ToString());
             }
@@ -332,12 +332,12 @@ public class TrainingMain_UIView : MainUIBase
             ExtendFunction.SetText(Layout(eMain.Txt_PriorPower), iRoleMain_Prior.RolePower.ToString());
             ExtendFunction.SetText(Layout(eMain.Txt_LaterLv), eGameText.UIPhrase.Global.lv_text, iRoleMain_Later.Level);
             ExtendFunction.SetText(Layout(eMain.Txt_LaterPower), iRoleMain_Later.RolePower.ToString());
-            List<PropertyType> roleValueList = iRoleMain_Prior.GetRoleValueList();
-            List<PropertyType> roleValueList2 = iRoleMain_Later.GetRoleValueList();
-            SetAbilityValue(eMain.Group_Blood, roleValueList[0], roleValueList2[0]);
-            SetAbilityValue(eMain.Group_PhyOrMag, roleValueList[1], roleValueList2[1]);
-            SetAbilityValue(eMain.Group_Defence_Phy, roleValueList[2], roleValueList2[2]);
-            SetAbilityValue(eMain.Group_Defence_Mag, roleValueList[3], roleValueList2[3]);
+            List<PropertyType> priorValues = iRoleMain_Prior.GetRoleValueList();
+            List<PropertyType> laterValues = iRoleMain_Later.GetRoleValueList();
+            SetAbilityValue(eMain.Group_Blood, priorValues[0], laterValues[0]);
+            SetAbilityValue(eMain.Group_PhyOrMag, priorValues[1], laterValues[1]);
+            SetAbilityValue(eMain.Group_Defence_Phy, priorValues[2], laterValues[2]);
+            SetAbilityValue(eMain.Group_Defence_Mag, priorValues[3], laterValues[3]);
         }
 
         public void ReviewTrainingResult(RoleMain iRole_PriorTraining, RoleMain iRole_LaterTraining, int iGainExp, TrainingTypeBtn iTrainingTypeBtn)
@@ -1170,13 +1170,13 @@ public class TrainingMain_UIView : MainUIBase
             if ((bool)this)
             {
                 m_RTCameraRootObj = iRTCameraGObj;
-                Transform transform2 = m_RTCameraRootObj.transform;
-                m_3DModel_Puppet = new Loading3DModel(GetGO(transform2, "WoodMan_root"));
-                m_3DModel_Role = new Loading3DModel(GetGO(transform2, "Character_root"));
-                UIFollowTarget uIFollowTarget = Layout(eLayout.Group_PuppetNameAndLv).AddComponent<UIFollowTarget>();
-                uIFollowTarget.uiCamera = Singleton<CameraModule>.Ins.Camera2D;
-                uIFollowTarget.gameCamera = GetGO(transform2, "3DCamera").GetComponent<Camera>();
-                uIFollowTarget.target = GetGO(transform2, "UI_Root").transform;
+                Transform cameraRoot = m_RTCameraRootObj.transform;
+                m_3DModel_Puppet = new Loading3DModel(GetGO(cameraRoot, "WoodMan_root"));
+                m_3DModel_Role = new Loading3DModel(GetGO(cameraRoot, "Character_root"));
+                UIFollowTarget followTarget = Layout(eLayout.Group_PuppetNameAndLv).AddComponent<UIFollowTarget>();
+                followTarget.uiCamera = Singleton<CameraModule>.Ins.Camera2D;
+                followTarget.gameCamera = GetGO(cameraRoot, "3DCamera").GetComponent<Camera>();
+                followTarget.target = GetGO(cameraRoot, "UI_Root").transform;
                 // These statics are shared by every room cell and must be set before any cell is
                 // created.
                 TrainingRoom_SubUI.SetLoadingModuleData(m_3DModel_Puppet, m_3DModel_Role);
@@ -1895,10 +1895,10 @@ public class TrainingMain_UIView : MainUIBase
     /// </summary>
     private void InitialFromServer(TrainingModule.TrainingPuppet[] iAryTrainingPuppet)
     {
-        int num = m_trainingModule.GetAmount_TrainingRoom();
+        int amount_TotalRoom = m_trainingModule.GetAmount_TrainingRoom();
         m_amount_UnsealRoom = iAryTrainingPuppet.Length;
         m_lzt_Role_UnTraining = m_trainingModule.GetNoneTrainingRole();
-        for (byte b = 0; b < num; b++)
+        for (byte b = 0; b < amount_TotalRoom; b++)
         {
             TrainingRoom trainingRoom = new TrainingRoom();
             if (b < m_amount_UnsealRoom)
@@ -1921,7 +1921,7 @@ public class TrainingMain_UIView : MainUIBase
         // its own index.
         m_lzt_trainingRoom.Sort();
         UpdateState_AccelerateBtn();
-        InstantiateTrainingRoom(num);
+        InstantiateTrainingRoom(amount_TotalRoom);
         UIInitEnd();
     }
 
@@ -1933,13 +1933,13 @@ public class TrainingMain_UIView : MainUIBase
     private void InstantiateTrainingRoom(int iAmount_TotalRoom)
     {
         m_ary_AccelerateTxt = new Text[iAmount_TotalRoom];
-        GameObject gameObject = Layout(eLayout.mask).GetComponent<ScrollRect>().content.gameObject;
+        GameObject scrollContent = Layout(eLayout.mask).GetComponent<ScrollRect>().content.gameObject;
         for (byte b = 0; b < iAmount_TotalRoom; b++)
         {
             IncreaseCounter();
-            GameObject gameObject2 = UnityEngine.Object.Instantiate(Layout(eLayout.List));
-            Utility.AddChild(gameObject2, gameObject, false);
-            TrainingRoom_SubUI trainingRoom_SubUI = gameObject2.GetComponent<TrainingRoom_SubUI>();
+            GameObject roomCell = UnityEngine.Object.Instantiate(Layout(eLayout.List));
+            Utility.AddChild(roomCell, scrollContent, false);
+            TrainingRoom_SubUI trainingRoom_SubUI = roomCell.GetComponent<TrainingRoom_SubUI>();
             trainingRoom_SubUI.SetTrainingRoomData(m_lzt_trainingRoom[b]);
             trainingRoom_SubUI.OnActive();
             if (b == 0)
@@ -1969,8 +1969,8 @@ public class TrainingMain_UIView : MainUIBase
                 // A room counts while it has a role and a non-zero end time.
                 // TimeCountdownOverSetting resets the end time to default, so a room that has
                 // finished is reported over only once and then drops out of the scan.
-                bool num = trainingRoom.IsRoleTraining() && trainingRoom.IsExistTrainingTime();
-                if (num)
+                bool isRunning = trainingRoom.IsRoleTraining() && trainingRoom.IsExistTrainingTime();
+                if (isRunning)
                 {
                     TimeSpan timeSpan_RemainTime = trainingRoom.GetTimeSpan_RemainTime();
                     if (timeSpan_RemainTime.Ticks > 0)
@@ -2003,7 +2003,7 @@ public class TrainingMain_UIView : MainUIBase
                         }
                     }
                 }
-                iIsStartCountDown |= num;
+                iIsStartCountDown |= isRunning;
             }
             // When no room has a role with time left, the per-frame work stops until a new
             // training or a reopen starts it again.
@@ -2069,12 +2069,12 @@ public class TrainingMain_UIView : MainUIBase
     {
         iOut_OverflowExp = 0;
         RoleMain presumeRole_TrainingOver = m_lastRoom_BeSelected.GetPresumeRole_TrainingOver(GetExp_PuppetProvideTraining(iSelectTrainingType));
-        bool num = presumeRole_TrainingOver.IsExpFull();
-        if (num)
+        bool isExpFull = presumeRole_TrainingOver.IsExpFull();
+        if (isExpFull)
         {
             iOut_OverflowExp = presumeRole_TrainingOver.OverflowExp;
         }
-        return num;
+        return isExpFull;
     }
 
     private int GetNowRoom_RoomID()
@@ -2280,9 +2280,9 @@ public class TrainingMain_UIView : MainUIBase
     /// </summary>
     private bool IsUpdateCeilTotalMinutes(TimeSpan iCountdownTime)
     {
-        int num = Mathf.CeilToInt((float)iCountdownTime.TotalMinutes);
-        bool result = m_ceil_totalMinutes != num;
-        m_ceil_totalMinutes = num;
+        int ceil_totalMinutes = Mathf.CeilToInt((float)iCountdownTime.TotalMinutes);
+        bool result = m_ceil_totalMinutes != ceil_totalMinutes;
+        m_ceil_totalMinutes = ceil_totalMinutes;
         return result;
     }
 
@@ -2295,8 +2295,8 @@ public class TrainingMain_UIView : MainUIBase
     public int GetCost_AccelerationCostDiamond()
     {
         TrainingData nowRoom_TrainingData = GetNowRoom_TrainingData();
-        int num = nowRoom_TrainingData.ratio * m_ceil_totalMinutes;
-        m_accelerationCost = ((num > nowRoom_TrainingData.maxToll) ? nowRoom_TrainingData.maxToll : num);
+        int cost = nowRoom_TrainingData.ratio * m_ceil_totalMinutes;
+        m_accelerationCost = ((cost > nowRoom_TrainingData.maxToll) ? nowRoom_TrainingData.maxToll : cost);
         return m_accelerationCost;
     }
 
