@@ -2313,8 +2313,7 @@ public class TrainingMain_UIView : MainUIBase
     private int GetExp_PuppetProvideTraining(TrainingData iSelectTrainingType)
     {
         TrainingBaseData trainingBaseSetting = m_trainingModule.GetTrainingBaseSetting(GetNowRoom_PuppetLv());
-        int num = Mathf.RoundToInt((float)iSelectTrainingType.coolDown * (float)trainingBaseSetting.trainingExp * (float)iSelectTrainingType.trainingExpMultiple / 100f);
-        return num;
+        return Mathf.RoundToInt((float)iSelectTrainingType.coolDown * (float)trainingBaseSetting.trainingExp * (float)iSelectTrainingType.trainingExpMultiple / 100f);
     }
 
     private TrainingBaseData GetPuppetSetting_NowLv()
