@@ -26,26 +26,26 @@ public class SystemIDData
 
     /// <summary>
     /// Builds one SystemIDData per data row. The first line is the header and is never turned into
-    /// a record, so the text must hold at least that line or reading abc[0] throws. A header-only
+    /// a record, so the text must hold at least that line or reading allLines[0] throws. A header-only
     /// table yields an empty array.
     /// </summary>
     public static SystemIDData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
     {
         List<SystemIDData> result = new List<SystemIDData>();
-        string[] abc = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+        string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
         // The header is split with the same splitter as the rows, so header names and row cells
         // line up by position.
-        string[] firstLineFieldNames = abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        string[] firstLineFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
         // The field infos come back in header order, and SetField reads them by column index. If
         // this order and the case numbers below disagree, the attribute check runs against the
         // wrong field.
-        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(SystemIDData), abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
-        for (int i = 1; i < abc.Length; i++)
+        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(SystemIDData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        for (int i = 1; i < allLines.Length; i++)
         {
             // A fresh object per row, so a cell that fails to parse leaves its field at the type
             // default (0 or null) rather than the previous row's value.
             SystemIDData tObj = new SystemIDData();
-            SetField(ref tObj, firstLineFieldNames, fieldInfos, abc[i]);
+            SetField(ref tObj, firstLineFieldNames, fieldInfos, allLines[i]);
             // Rows are added even when some cells failed, so bad rows show up as records with
             // defaults, not as missing records.
             result.Add(tObj);

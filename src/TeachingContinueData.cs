@@ -23,20 +23,20 @@ public class TeachingContinueData
 
     /// <summary>
     /// Builds one TeachingContinueData per data row after the header line. The header must exist or
-    /// abc[0] throws, and a header-only table yields an empty array.
+    /// allLines[0] throws, and a header-only table yields an empty array.
     /// </summary>
     public static TeachingContinueData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
     {
         List<TeachingContinueData> result = new List<TeachingContinueData>();
-        string[] abc = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-        string[] firstLineFieldNames = abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+        string[] firstLineFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
         // The field infos must come back in the same order as the cases in SetField, because the
         // attribute lookup uses the column index.
-        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TeachingContinueData), abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
-        for (int i = 1; i < abc.Length; i++)
+        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TeachingContinueData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        for (int i = 1; i < allLines.Length; i++)
         {
             TeachingContinueData tObj = new TeachingContinueData();
-            SetField(ref tObj, firstLineFieldNames, fieldInfos, abc[i]);
+            SetField(ref tObj, firstLineFieldNames, fieldInfos, allLines[i]);
             // Records are kept even when some of their cells failed to parse. Those fields keep
             // their defaults.
             result.Add(tObj);

@@ -26,20 +26,20 @@ public class TeachingData
 
     /// <summary>
     /// Builds one TeachingData per row after the header. At least the header line must be present,
-    /// or abc[0] throws.
+    /// or allLines[0] throws.
     /// </summary>
     public static TeachingData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
     {
         List<TeachingData> result = new List<TeachingData>();
-        string[] abc = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-        string[] firstLineFieldNames = abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+        string[] firstLineFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
         // Field infos are indexed by column number in SetField, so their order must follow the
         // header, and the header must follow the case order below.
-        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TeachingData), abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
-        for (int i = 1; i < abc.Length; i++)
+        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TeachingData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        for (int i = 1; i < allLines.Length; i++)
         {
             TeachingData tObj = new TeachingData();
-            SetField(ref tObj, firstLineFieldNames, fieldInfos, abc[i]);
+            SetField(ref tObj, firstLineFieldNames, fieldInfos, allLines[i]);
             // Each row becomes a record even if some cells were logged as errors.
             result.Add(tObj);
         }

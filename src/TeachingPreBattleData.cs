@@ -20,19 +20,19 @@ public class TeachingPreBattleData
 
     /// <summary>
     /// Builds one TeachingPreBattleData per data row. The first line is the header, and an empty
-    /// text makes abc[0] throw.
+    /// text makes allLines[0] throw.
     /// </summary>
     public static TeachingPreBattleData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
     {
         List<TeachingPreBattleData> result = new List<TeachingPreBattleData>();
-        string[] abc = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-        string[] firstLineFieldNames = abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+        string[] firstLineFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
         // Field infos must follow the column order that SetField's case numbers assume.
-        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TeachingPreBattleData), abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
-        for (int i = 1; i < abc.Length; i++)
+        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TeachingPreBattleData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        for (int i = 1; i < allLines.Length; i++)
         {
             TeachingPreBattleData tObj = new TeachingPreBattleData();
-            SetField(ref tObj, firstLineFieldNames, fieldInfos, abc[i]);
+            SetField(ref tObj, firstLineFieldNames, fieldInfos, allLines[i]);
             result.Add(tObj);
         }
         return result.ToArray();

@@ -20,21 +20,21 @@ public class TipLoadingPictureData
     }
 
     /// <summary>
-    /// Builds one TipLoadingPictureData per data row. The header line is required, since abc[0] is
+    /// Builds one TipLoadingPictureData per data row. The header line is required, since allLines[0] is
     /// read unconditionally.
     /// </summary>
     public static TipLoadingPictureData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
     {
         List<TipLoadingPictureData> result = new List<TipLoadingPictureData>();
-        string[] abc = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-        string[] firstLineFieldNames = abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+        string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+        string[] firstLineFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
         // The attribute lookup in SetField uses this array by column index, so its order must
         // match the header columns.
-        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TipLoadingPictureData), abc[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
-        for (int i = 1; i < abc.Length; i++)
+        FieldInfo[] fieldInfos = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof(TipLoadingPictureData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+        for (int i = 1; i < allLines.Length; i++)
         {
             TipLoadingPictureData tObj = new TipLoadingPictureData();
-            SetField(ref tObj, firstLineFieldNames, fieldInfos, abc[i]);
+            SetField(ref tObj, firstLineFieldNames, fieldInfos, allLines[i]);
             // Rows with parse errors are kept, with those fields at 0 or at the raw text.
             result.Add(tObj);
         }
