@@ -42,19 +42,19 @@ public class SkillVFXData
   public static SkillVFXData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
   {
     List<SkillVFXData> list = new List<SkillVFXData>();
-    string[] array1 = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+    string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
     // Header names are split here and passed to SetField, but SetField assigns by column position
     // and never reads them.
-    string[] array2 = array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+    string[] allFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
     // Field infos are looked up from the header, so iFieldInfos[i] lines up with column i only if
     // the header order matches the case order below.
-    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SkillVFXData), array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SkillVFXData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
     // Starts at 1 to skip the header. Every data line yields an object even if all its fields
     // failed to parse, so a bad row becomes a default-valued entry instead of being dropped.
-    for (int index = 1; index < array1.Length; ++index)
+    for (int index = 1; index < allLines.Length; ++index)
     {
       SkillVFXData ref_obj = new SkillVFXData();
-      SkillVFXData.SetField(ref ref_obj, array2, fis, array1[index]);
+      SkillVFXData.SetField(ref ref_obj, allFieldNames, fis, allLines[index]);
       list.Add(ref_obj);
     }
     return list.ToArray();

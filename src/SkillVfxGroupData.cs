@@ -30,14 +30,14 @@ public class SkillVfxGroupData
   public static SkillVfxGroupData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
   {
     List<SkillVfxGroupData> list = new List<SkillVfxGroupData>();
-    string[] array1 = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-    string[] array2 = array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SkillVfxGroupData), array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+    string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+    string[] allFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SkillVfxGroupData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
     // Each data line always produces one entry, even when the group ID fails to parse and stays 0.
-    for (int index = 1; index < array1.Length; ++index)
+    for (int index = 1; index < allLines.Length; ++index)
     {
       SkillVfxGroupData ref_obj = new SkillVfxGroupData();
-      SkillVfxGroupData.SetField(ref ref_obj, array2, fis, array1[index]);
+      SkillVfxGroupData.SetField(ref ref_obj, allFieldNames, fis, allLines[index]);
       list.Add(ref_obj);
     }
     return list.ToArray();

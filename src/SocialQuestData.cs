@@ -25,13 +25,13 @@ public class SocialQuestData
   public static SocialQuestData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
   {
     List<SocialQuestData> list = new List<SocialQuestData>();
-    string[] array1 = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-    string[] array2 = array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SocialQuestData), array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
-    for (int index = 1; index < array1.Length; ++index)
+    string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+    string[] allFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SocialQuestData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+    for (int index = 1; index < allLines.Length; ++index)
     {
       SocialQuestData ref_obj = new SocialQuestData();
-      SocialQuestData.SetField(ref ref_obj, array2, fis, array1[index]);
+      SocialQuestData.SetField(ref ref_obj, allFieldNames, fis, allLines[index]);
       list.Add(ref_obj);
     }
     return list.ToArray();

@@ -35,13 +35,13 @@ public class SocialShareData
   public static SocialShareData[] InstantiateObjBySwitchCaseEnumAll(string iAllDataText)
   {
     List<SocialShareData> list = new List<SocialShareData>();
-    string[] array1 = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
-    string[] array2 = array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
-    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SocialShareData), array1[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
-    for (int index = 1; index < array1.Length; ++index)
+    string[] allLines = SettingsTextParser.ParseToLines(iAllDataText).ToArray();
+    string[] allFieldNames = allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray());
+    FieldInfo[] fis = Utility.GetFieldInfos_AndCheckFieldNames_Settings(typeof (SocialShareData), allLines[0].Split(RPS_ProjectSettings.settingsSplitterOfFieldSymbol.ToCharArray()));
+    for (int index = 1; index < allLines.Length; ++index)
     {
       SocialShareData ref_obj = new SocialShareData();
-      SocialShareData.SetField(ref ref_obj, array2, fis, array1[index]);
+      SocialShareData.SetField(ref ref_obj, allFieldNames, fis, allLines[index]);
       list.Add(ref_obj);
     }
     return list.ToArray();
