@@ -83,7 +83,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxID , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxID , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 1:
@@ -94,7 +94,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：decideTarget , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：decideTarget , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 2:
@@ -118,7 +118,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxSpell , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxSpell , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 3:
@@ -136,7 +136,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxBeforeSkill , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxBeforeSkill , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 4:
@@ -154,7 +154,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxMyself , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxMyself , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 5:
@@ -172,7 +172,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxTarget1 , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxTarget1 , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 6:
@@ -190,7 +190,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxTarget2 , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxTarget2 , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 7:
@@ -208,7 +208,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxTarget3 , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxTarget3 , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 8:
@@ -226,7 +226,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxFlying , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxFlying , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 9:
@@ -237,7 +237,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxFlyingSpeed , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxFlyingSpeed , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 10:
@@ -255,7 +255,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxHitEffect , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxHitEffect , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 11:
@@ -273,7 +273,7 @@ public class SkillVFXData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxSkillHurt , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVFXData , field：vfxSkillHurt , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         default:

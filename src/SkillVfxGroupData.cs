@@ -63,7 +63,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：vfxGroupID , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：vfxGroupID , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 1:
@@ -76,7 +76,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：normalAtk_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：normalAtk_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 2:
@@ -87,7 +87,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：critAtk_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：critAtk_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 3:
@@ -98,7 +98,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：active_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：active_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 4:
@@ -109,7 +109,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：loop_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：loop_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 5:
@@ -120,7 +120,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：passive1_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：passive1_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 6:
@@ -131,7 +131,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：passive2_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：passive2_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 7:
@@ -142,7 +142,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：phase2_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：phase2_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 8:
@@ -153,7 +153,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：awakening_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：awakening_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 9:
@@ -164,7 +164,7 @@ public class SkillVfxGroupData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：awakeningSub_Vfx , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SkillVfxGroupData , field：awakeningSub_Vfx , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         default:

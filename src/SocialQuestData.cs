@@ -56,7 +56,7 @@ public class SocialQuestData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialQuestID , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialQuestID , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 1:
@@ -69,7 +69,7 @@ public class SocialQuestData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialPlatform , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialPlatform , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 2:
@@ -90,7 +90,7 @@ public class SocialQuestData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialConditionText , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialConditionText , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 3:
@@ -101,7 +101,7 @@ public class SocialQuestData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialCondition , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：socialCondition , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 4:
@@ -113,7 +113,7 @@ public class SocialQuestData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：reward , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialQuestData , field：reward , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         default:

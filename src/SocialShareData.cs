@@ -66,7 +66,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：socialID , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：socialID , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 1:
@@ -78,7 +78,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：socialPlatform , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：socialPlatform , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 2:
@@ -98,7 +98,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：assetID , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：assetID , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 3:
@@ -118,7 +118,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：msg , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：msg , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 4:
@@ -138,7 +138,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：link , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：link , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 5:
@@ -156,7 +156,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：picture , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：picture , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 6:
@@ -174,7 +174,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：name , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：name , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 7:
@@ -192,7 +192,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：description , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：description , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         case 8:
@@ -204,7 +204,7 @@ public class SocialShareData
           }
           catch (Exception ex)
           {
-            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：quests , value = {0} , Error：{1}", (object) strArray[index].ToString(), (object) ex.ToString());
+            UnityEngine.Debug.LogErrorFormat("excel：SocialShareData , field：quests , value = {0} , Error：{1}", strArray[index].ToString(), ex.ToString());
             continue;
           }
         default:
