@@ -445,12 +445,12 @@ public class StageSectionData
 					// previous value.
 					case 36:
 						{
-							System.Int32[] transfToIntArray_36; String[] tokenArray_34;
-							try { tokenArray_34 = fieldTokens[i].Split(RPS_ProjectSettings.settingsSplitterOfArraySymbol.ToCharArray());
-							transfToIntArray_36 = new System.Int32[tokenArray_34.Length];
-							for (int tokenIndex = 0; tokenIndex < tokenArray_34.Length; tokenIndex++)
-							{ transfToIntArray_36[tokenIndex] = System.Int32.Parse(tokenArray_34[tokenIndex]); }
-							ref_obj.sectionPassRoleRCMD = transfToIntArray_36;
+							System.Int32[] roleIds; String[] cellTokens;
+							try { cellTokens = fieldTokens[i].Split(RPS_ProjectSettings.settingsSplitterOfArraySymbol.ToCharArray());
+							roleIds = new System.Int32[cellTokens.Length];
+							for (int tokenIndex = 0; tokenIndex < cellTokens.Length; tokenIndex++)
+							{ roleIds[tokenIndex] = System.Int32.Parse(cellTokens[tokenIndex]); }
+							ref_obj.sectionPassRoleRCMD = roleIds;
 							} catch (Exception e) { Debug.LogErrorFormat("excel：StageSectionData , field：sectionPassRoleRCMD , value = {0} , Error：{1}", fieldTokens[i].ToString(), e.ToString()); }
 						} break;
 
