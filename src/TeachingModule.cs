@@ -309,7 +309,7 @@ public sealed class TeachingModule : DataModuleBase
 		}
 
 		// 由excel表資料，轉換出本來可以循環的教學id列表
-		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMainTeachingTriggerID, true);
+		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMainTeachingTriggerID, true);
 		foreach (TeachingData teacingDataObj in tList)
 		{
 			if (teacingDataObj.repeatable == 0 || teacingDataObj.repeatable == 2)
@@ -346,13 +346,13 @@ public sealed class TeachingModule : DataModuleBase
 	{
 		if (isLastRepeatable_ActionIDInMainTeaching(iNewActionID))
 		{
-			TeachingData iTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>((System.Enum)ExcelEnum.TeachingData.teachingAction_ID, iNewActionID);
+			TeachingData iTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>(ExcelEnum.TeachingData.teachingAction_ID, iNewActionID);
 			SetTeachingComplete_ByMainTeachingTriggerID(iTeachingData.teachingTriggerCheck_ID);
 		}
 		else
 		{
-			TeachingData iTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>((System.Enum)ExcelEnum.TeachingData.teachingAction_ID, iNewActionID);
-			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, iTeachingData.teachingTriggerCheck_ID, true);
+			TeachingData iTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>(ExcelEnum.TeachingData.teachingAction_ID, iNewActionID);
+			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, iTeachingData.teachingTriggerCheck_ID, true);
 			for (int i = 0 ; i < tList.Count ; i++)
 			{
 				if (tList[i].repeatable == 0 || tList[i].repeatable == 2)
@@ -429,8 +429,8 @@ public sealed class TeachingModule : DataModuleBase
 	// 是在主教學中，最後出現的repeatable為0或2的id
 	private bool isLastRepeatable_ActionIDInMainTeaching(int iActionID)
 	{
-		TeachingData iTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>((System.Enum)ExcelEnum.TeachingData.teachingAction_ID, iActionID);
-		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, iTeachingData.teachingTriggerCheck_ID, true);
+		TeachingData iTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>(ExcelEnum.TeachingData.teachingAction_ID, iActionID);
+		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, iTeachingData.teachingTriggerCheck_ID, true);
 
 		for(int i=tList.Count-1; i>=0 ; i--)
 		{
@@ -511,7 +511,7 @@ public sealed class TeachingModule : DataModuleBase
 		foreach (int fID in m_finishTriggerTeachingCheckIDList)
 		{
 
-			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, fID, false);
+			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, fID, false);
 			if (tList == null)
 			{
 				Debug.LogError("Server給的教學Finish清單中的教學ID無法從TeachingDataExcel中找到，造成錯誤，ID = " + fID);
@@ -519,7 +519,7 @@ public sealed class TeachingModule : DataModuleBase
 		}
 		foreach (int fID in m_skipTriggerTeachingCheckIDList_byPlayer)
 		{
-			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, fID, false);
+			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, fID, false);
 			if (tList == null)
 			{
 				Debug.LogError("Server給的教學skip清單中的教學ID無法從TeachingDataExcel中找到，造成錯誤，ID = " + fID);
@@ -529,7 +529,7 @@ public sealed class TeachingModule : DataModuleBase
 		List<int> removeActionIDList = new List<int>();
 		foreach (int fID in m_currentTeachingActionIDList)
 		{
-            TeachingData tempTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>((System.Enum)ExcelEnum.TeachingData.teachingAction_ID, fID);
+            TeachingData tempTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>(ExcelEnum.TeachingData.teachingAction_ID, fID);
 			if (tempTeachingData == null)
 			{
 				Debug.LogError("Server在教學中列表，傳給我一個不存在的ActionID，從TeachingDataExcel中找不到，造成錯誤，ID = " + fID);
@@ -568,7 +568,7 @@ public sealed class TeachingModule : DataModuleBase
 		List<int> skipList = new List<int>();
 		foreach (int fID in m_currentTeachingActionIDList)
 		{
-			TeachingData tempTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>((System.Enum)ExcelEnum.TeachingData.teachingAction_ID, fID);
+			TeachingData tempTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>(ExcelEnum.TeachingData.teachingAction_ID, fID);
 			if (tempTeachingData == null)
 			{
 				Debug.LogError("Server在教學中列表，傳給我一個不存在的ActionID，從TeachingDataExcel中找不到，造成錯誤，ID = " + fID);
@@ -601,13 +601,13 @@ public sealed class TeachingModule : DataModuleBase
 		removeActionIDList = new List<int>();
 		foreach (int fID in m_currentTeachingActionIDList)
 		{
-			TeachingData tempTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>((System.Enum)ExcelEnum.TeachingData.teachingAction_ID, fID);
+			TeachingData tempTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>(ExcelEnum.TeachingData.teachingAction_ID, fID);
 			if (tempTeachingData == null)
 			{
 				continue;
 			}
 
-			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, tempTeachingData.teachingTriggerCheck_ID , true);
+			List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, tempTeachingData.teachingTriggerCheck_ID , true);
 			int currenActionID_Index = -1;
 			for (int i = 0 ; i < tList.Count ; i ++)
 			{
@@ -727,8 +727,8 @@ public sealed class TeachingModule : DataModuleBase
 
 	private List<Teaching> GetTeacingCSharpClassList(int iTeachingTriggerCheck_ID)
 	{
-		List<TeachingData> tList1 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, iTeachingTriggerCheck_ID,false);
-		List<TeachingContinueData> tList2 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingContinueData >>((System.Enum)ExcelEnum.TeachingContinueData.teachingTriggerCheck_ID, iTeachingTriggerCheck_ID, false);
+		List<TeachingData> tList1 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, iTeachingTriggerCheck_ID,false);
+		List<TeachingContinueData> tList2 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingContinueData >>(ExcelEnum.TeachingContinueData.teachingTriggerCheck_ID, iTeachingTriggerCheck_ID, false);
 
 		List<Teaching> totalList = new List<Teaching>();
 		if (tList1 == null && tList2 == null)
@@ -755,8 +755,8 @@ public sealed class TeachingModule : DataModuleBase
 	// 由觸發ID來決定所屬mainID
 	private int GetMain_TeachingTriggerCheckID_ByTriggerID(int iMaintOrBrahchTeachingTriggerCheck_ID)
 	{
-		List<TeachingData> tList1 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMaintOrBrahchTeachingTriggerCheck_ID, false);
-		List<TeachingContinueData> tList2 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingContinueData >>((System.Enum)ExcelEnum.TeachingContinueData.teachingTriggerCheck_ID, iMaintOrBrahchTeachingTriggerCheck_ID, false);
+		List<TeachingData> tList1 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMaintOrBrahchTeachingTriggerCheck_ID, false);
+		List<TeachingContinueData> tList2 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingContinueData >>(ExcelEnum.TeachingContinueData.teachingTriggerCheck_ID, iMaintOrBrahchTeachingTriggerCheck_ID, false);
 
 		if (tList1 == null && tList2 == null)
 		{
@@ -781,7 +781,7 @@ public sealed class TeachingModule : DataModuleBase
 	//由行為ID取得mainID
 	private int GetMainTriggerCheckID_ByMainActionID(int iMainTeachingActionID)
 	{
-		TeachingData tTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>((System.Enum)ExcelEnum.TeachingData.teachingAction_ID, iMainTeachingActionID);
+		TeachingData tTeachingData = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<TeachingData>(ExcelEnum.TeachingData.teachingAction_ID, iMainTeachingActionID);
 		return tTeachingData.teachingTriggerCheck_ID;
 	}
 
@@ -789,8 +789,8 @@ public sealed class TeachingModule : DataModuleBase
 
 	private bool isTeachingID_CanBeTrigger_interal( int iMainOrBrahch_TeachingTriggerCheck_ID )
 	{
-		List<TeachingData> tList1 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMainOrBrahch_TeachingTriggerCheck_ID,false);
-		List<TeachingContinueData> tList2 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingContinueData >>((System.Enum)ExcelEnum.TeachingContinueData.teachingTriggerCheck_ID, iMainOrBrahch_TeachingTriggerCheck_ID, false);
+		List<TeachingData> tList1 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMainOrBrahch_TeachingTriggerCheck_ID,false);
+		List<TeachingContinueData> tList2 = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingContinueData >>(ExcelEnum.TeachingContinueData.teachingTriggerCheck_ID, iMainOrBrahch_TeachingTriggerCheck_ID, false);
 
 		if (tList1 == null && tList2 == null)
 		{
@@ -818,7 +818,7 @@ public sealed class TeachingModule : DataModuleBase
 		{
 			TeachingData tTeachingData = GetMainExcelData_ByBranchTriggerID(iMainOrBrahch_TeachingTriggerCheck_ID);
 			int iCorrectMainActionID = tTeachingData.teachingAction_ID;
-			List<TeachingData> tTList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, tTeachingData.teachingTriggerCheck_ID,true);
+			List<TeachingData> tTList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, tTeachingData.teachingTriggerCheck_ID,true);
 			int iCurrentActionID_Index = -1;
 			for (int i = 0 ; i < tTList.Count ; i++)
 			{
@@ -905,7 +905,7 @@ public sealed class TeachingModule : DataModuleBase
 		TeachingData tmpData = GetMainExcelData_ByBranchTriggerID(iBranchTriggerID_inExcelTeachingContinueData);
 		int main_takingTriggerCheck_ID = tmpData.teachingTriggerCheck_ID;
 
-		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, main_takingTriggerCheck_ID , true);
+		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, main_takingTriggerCheck_ID , true);
 		int countFrom = -1;
 		List<TeachingData> tList_cutToEnd = new List<TeachingData>();
 		for (int i = 0 ; i < tList.Count ; i++)
@@ -1138,7 +1138,7 @@ public sealed class TeachingModule : DataModuleBase
 
 	public void AllRepeatableEqualOne_SendComplete(int iMainTriggerID)
 	{
-		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>((System.Enum)ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMainTriggerID,true);
+		List<TeachingData> tList = Singleton<SettingsModule>.Ins.GetSettingsList_ByKey < System.Collections.Generic.List < TeachingData >>(ExcelEnum.TeachingData.teachingTriggerCheck_ID, iMainTriggerID,true);
 		bool isAllRepeatableTrue = true;
 
 		foreach (TeachingData tData in tList)
@@ -1236,8 +1236,8 @@ public sealed class TeachingModule : DataModuleBase
 
 	private void CheckTeachSkip()
 	{
-		int iValue = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>((System.Enum)ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettingsID.TeachSkipShowUpTime).value;
-		int mValue = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>((System.Enum)ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettingsID.TeachSkipWatingTime).value;
+		int iValue = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettingsID.TeachSkipShowUpTime).value;
+		int mValue = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, (int)eOtherSettingsID.TeachSkipWatingTime).value;
 		if (m_skipShowUpTeachTime >= iValue && (Singleton<TimeModule>.Ins.ServerTime - m_startTime).TotalSeconds >= mValue)
 		{
 			if (GetTempSkipTeachingIDCount(GetCurrentTeachingID()) < 1)
