@@ -125,7 +125,7 @@ namespace UnityEngine.UI
 		{
 			if (m_Template == null || content == null)
 				return false;
-			GameObject _cell = (GameObject)Instantiate(m_Template, content);
+			GameObject _cell = Instantiate(m_Template, content);
 			_cell.SetActive(true);
 			m_Cells.Add(_cell.transform);
 			return true;
