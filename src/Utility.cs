@@ -872,7 +872,8 @@ public static class Utility
 		}
 	}
 	/// <summary>
-	///  fix issue#15403 [Unity] v9.01.003_lack of element_elfin_dragonG face icon
+	/// Returns the role's job icon asset ID with {ele} filled in with the number of the role's
+	/// element type, so that each element of a job gets its own badge icon.
 	/// </summary>
 	public static string GetJobBadgeAssetID(RoleMain iRoleMain)
 	{
