@@ -824,7 +824,7 @@ public class RoleGrowth_UIView : MainUIBase
                 Vector3 tModelPos = new RoleModelSize(iRole3DModel).GetModelPos_OutRotate(out tUpAxis);
                 // Review type 0 means 3D view and 1 means CG. The model is shown, and the camera
                 // is repositioned, only in 3D view.
-                bool isSameState = m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType == 0 ? true : false;
+                bool isSameState = m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType == (int)eCharacterReview.Type3D ? true : false;
                 m_cacheRoleModel.SetActive(isSameState);
 
                 if (isSameState)
@@ -867,7 +867,7 @@ public class RoleGrowth_UIView : MainUIBase
                 // Type3D is the button shown while in 3D view, so clicking it switches to CG and
                 // stores 1. TypeCG switches back and stores 0. The state is kept per list entry,
                 // so each role remembers its view.
-                m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType = 1;
+                m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType = (int)eCharacterReview.TypeCG;
                 break;
 
             case eCharacterReview.TypeCG:
@@ -875,7 +875,7 @@ public class RoleGrowth_UIView : MainUIBase
                     m_cacheRoleModel.SetActive(true);
 
                 m_cacheCGRoot.SetActive(false);
-                m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType = 0;
+                m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType = (int)eCharacterReview.Type3D;
                 break;
 
 
@@ -889,7 +889,7 @@ public class RoleGrowth_UIView : MainUIBase
 
     private void SetCharacterReviewBtnState()
     {
-        bool isSameState = m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType == 0 ? true : false;
+        bool isSameState = m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType == (int)eCharacterReview.Type3D ? true : false;
         GO_3DReview(eMain.Group_FightAndStar).SetActive(isSameState);
         GO_CGReview(eMain.Group_FightAndStar).SetActive(!isSameState);
     }
@@ -914,7 +914,7 @@ public class RoleGrowth_UIView : MainUIBase
             m_cacheCGRoot.GetComponent<Global_CG_Create>().CreateCG(iTargetRole, eCGType.Hero, m_cacheCGRoot);
 
             // The CG root is only active while this role's review type is CG (1).
-            bool isSameState = m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType == 1 ? true : false;
+            bool isSameState = m_lzt_RoleWithShred[GetIdx_NowReviewRole()].GetCharacterReviewType == (int)eCharacterReview.TypeCG ? true : false;
             m_cacheCGRoot.SetActive(isSameState);
         }
     }
