@@ -283,14 +283,20 @@ public class BtnSection : SubUIBase
             }
         };
 
-        // Reads m_sectionData.mapBonus only outside Daily; the Daily branch fills _Data from
-        // m_specialSectionData.
-        GetObjClass _Data = m_stageModule.nowStageDifficulty == eStageDifficulty.Daily ? null : RPSUtility.Convert.ToGetObjClass(m_sectionData.mapBonus);
-        int _BonusState = m_stageModule.nowStageDifficulty == eStageDifficulty.Daily ? m_specialSectionData.mapBonusState : m_sectionData.mapBonusState;
+        // Daily reads the chest from m_specialSectionData, the other difficulties from
+        // m_sectionData.
+        GetObjClass _Data;
+        int _BonusState;
 
         if (m_stageModule.nowStageDifficulty == eStageDifficulty.Daily)
         {
             _Data = RPSUtility.Convert.ToGetObjClass(m_specialSectionData.mapBonus);
+            _BonusState = m_specialSectionData.mapBonusState;
+        }
+        else
+        {
+            _Data = RPSUtility.Convert.ToGetObjClass(m_sectionData.mapBonus);
+            _BonusState = m_sectionData.mapBonusState;
         }
 
         switch (iEnumOnBtnClick)
