@@ -107,7 +107,7 @@ public class SkillVFXData
               continue;
             // Translation happens only if the field carries LanguageCheckAttribute. These VFX
             // fields carry AssetIDCheck instead, so for them the raw text is kept.
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               // "NULL" and "-1", in any letter case, are placeholders for an empty cell and are
               // never passed to translation.
@@ -127,7 +127,7 @@ public class SkillVFXData
             ref_obj.vfxBeforeSkill = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxBeforeSkill = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -145,7 +145,7 @@ public class SkillVFXData
             ref_obj.vfxMyself = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxMyself = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -163,7 +163,7 @@ public class SkillVFXData
             ref_obj.vfxTarget1 = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxTarget1 = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -181,7 +181,7 @@ public class SkillVFXData
             ref_obj.vfxTarget2 = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxTarget2 = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -199,7 +199,7 @@ public class SkillVFXData
             ref_obj.vfxTarget3 = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxTarget3 = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -217,7 +217,7 @@ public class SkillVFXData
             ref_obj.vfxFlying = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxFlying = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -246,7 +246,7 @@ public class SkillVFXData
             ref_obj.vfxHitEffect = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxHitEffect = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -264,7 +264,7 @@ public class SkillVFXData
             ref_obj.vfxSkillHurt = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.vfxSkillHurt = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -279,7 +279,7 @@ public class SkillVFXData
         default:
           // Reached when a line has more columns than the twelve cases; it is logged once per
           // extra column and the value is ignored.
-          UnityEngine.Debug.LogError((object) "資料數量與欄位數量不符");
+          UnityEngine.Debug.LogError("資料數量與欄位數量不符");
           continue;
       }
     }

@@ -71,7 +71,7 @@ public class SkillVfxGroupData
           {
             // The cell text is ignored here; assigning null cannot throw, so the catch below never
             // fires for these slots.
-            ref_obj.normalAtk_Vfx = (SkillVFXData)null;
+            ref_obj.normalAtk_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -82,7 +82,7 @@ public class SkillVfxGroupData
         case 2:
           try
           {
-            ref_obj.critAtk_Vfx = (SkillVFXData)null;
+            ref_obj.critAtk_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -93,7 +93,7 @@ public class SkillVfxGroupData
         case 3:
           try
           {
-            ref_obj.active_Vfx = (SkillVFXData)null;
+            ref_obj.active_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -104,7 +104,7 @@ public class SkillVfxGroupData
         case 4:
           try
           {
-            ref_obj.loop_Vfx = (SkillVFXData)null;
+            ref_obj.loop_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -115,7 +115,7 @@ public class SkillVfxGroupData
         case 5:
           try
           {
-            ref_obj.passive1_Vfx = (SkillVFXData)null;
+            ref_obj.passive1_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -126,7 +126,7 @@ public class SkillVfxGroupData
         case 6:
           try
           {
-            ref_obj.passive2_Vfx = (SkillVFXData)null;
+            ref_obj.passive2_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -137,7 +137,7 @@ public class SkillVfxGroupData
         case 7:
           try
           {
-            ref_obj.phase2_Vfx = (SkillVFXData)null;
+            ref_obj.phase2_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -148,7 +148,7 @@ public class SkillVfxGroupData
         case 8:
           try
           {
-            ref_obj.awakening_Vfx = (SkillVFXData)null;
+            ref_obj.awakening_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -159,7 +159,7 @@ public class SkillVfxGroupData
         case 9:
           try
           {
-            ref_obj.awakeningSub_Vfx = (SkillVFXData)null;
+            ref_obj.awakeningSub_Vfx = null;
             continue;
           }
           catch (Exception ex)
@@ -169,7 +169,7 @@ public class SkillVfxGroupData
           }
         default:
           // Fires once for each column beyond the ten known ones; those values are dropped.
-          UnityEngine.Debug.LogError((object) "資料數量與欄位數量不符");
+          UnityEngine.Debug.LogError("資料數量與欄位數量不符");
           continue;
       }
     }

@@ -79,7 +79,7 @@ public class SocialQuestData
             // For zhtw the condition text stays raw; other languages go through translation below.
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               // This field has LanguageCheckAttribute, so it is translated unless the cell is
               // "NULL" or "-1" in any case, which is kept literally.
@@ -117,7 +117,7 @@ public class SocialQuestData
             continue;
           }
         default:
-          UnityEngine.Debug.LogError((object) "資料數量與欄位數量不符");
+          UnityEngine.Debug.LogError("資料數量與欄位數量不符");
           continue;
       }
     }

@@ -89,7 +89,7 @@ public class SocialShareData
             // asset ID is always kept.
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.assetID = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -109,7 +109,7 @@ public class SocialShareData
             ref_obj.msg = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.msg = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -129,7 +129,7 @@ public class SocialShareData
             ref_obj.link = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.link = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -147,7 +147,7 @@ public class SocialShareData
             ref_obj.picture = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.picture = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -165,7 +165,7 @@ public class SocialShareData
             ref_obj.name = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.name = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -183,7 +183,7 @@ public class SocialShareData
             ref_obj.description = strArray[index];
             if (LanguageModule.CurrentLanguageCodeEnum == eLanguageCode.zhtw)
               continue;
-            foreach (Attribute customAttribute in Attribute.GetCustomAttributes((MemberInfo) iFieldInfos[index]))
+            foreach (Attribute customAttribute in Attribute.GetCustomAttributes(iFieldInfos[index]))
             {
               if (!strArray[index].ToUpper().Equals("NULL") && !strArray[index].ToUpper().Equals("-1") && customAttribute.GetType() == typeof (LanguageCheckAttribute))
                 ref_obj.description = Singleton<LanguageModule>.Ins.ConvertToTargetLanguage(strArray[index]);
@@ -199,7 +199,7 @@ public class SocialShareData
           try
           {
             // The quests cell is ignored; quests is always null after this parse.
-            ref_obj.quests = (SocialQuestData)null;
+            ref_obj.quests = null;
             continue;
           }
           catch (Exception ex)
@@ -209,7 +209,7 @@ public class SocialShareData
           }
         default:
           // Logged once for every column past the nine known fields.
-          UnityEngine.Debug.LogError((object) "資料數量與欄位數量不符");
+          UnityEngine.Debug.LogError("資料數量與欄位數量不符");
           continue;
       }
     }
