@@ -107,7 +107,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_GainWay).AddComponent<BtnClickEvent>().OnBtnClickCall = this.OnClick_IntoGetRoleShred;
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_RoleDragPlane).AddComponent<DragEvent>();
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Click_RoleDragPlane).AddComponent<ModelRotateComponent>();
-    this.Layout_RoleBase("SexBg").AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(OnClick_IntoElementEffect);
+    this.Layout_RoleBase("SexBg").AddComponent<BtnClickEvent>().OnBtnClickCall = OnClick_IntoElementEffect;
     // "together" is only the template for fate rows, so it stays hidden. OnElementUpdate_RoleFate
     // activates each row it fills.
     this.Layout_Fate("together").SetActive(false);
@@ -263,8 +263,8 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     this.Layout_RoleBase("IconRoot_Sex").AddComponent<SimpleIcon>().SetIcon(RPSUtility.Convert.ToElementTypeAsset(this.GetRole()));
     this.Layout_RoleBase("IconRoot_Job").AddComponent<SimpleIcon>().SetIcon(RPSUtility.Convert.ToSingleJobBadgeAsset(this.GetRole()));
     this.Layout_RoleBase("attribute_Icon").AddComponent<SimpleIcon>().SetIcon(Utility.GetJobBadgeAssetID(this.GetRole()));
-    this.Layout_RoleBase("attackTypeBg").AddComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(this.GetGameText(eGameText.UIPhrase.CharacterGrowth.format_role_type, (object) infoSetting.Name_Attribute()), 0f);
-    this.Layout_RoleBase("JobBg").AddComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(this.GetGameText(eGameText.UIPhrase.CharacterGrowth.format_job_type, (object) infoSetting.Name_Job()), 0f);
+    this.Layout_RoleBase("attackTypeBg").AddComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(this.GetGameText(eGameText.UIPhrase.CharacterGrowth.format_role_type, infoSetting.Name_Attribute()), 0f);
+    this.Layout_RoleBase("JobBg").AddComponent<Global_MainUI_LongPress_Tip>().SetData_ForTextTipOnly(this.GetGameText(eGameText.UIPhrase.CharacterGrowth.format_job_type, infoSetting.Name_Job()), 0f);
     // If no attack-type icon is produced, the skill-feature root is hidden.
     this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.IconRoot_SkillFeature).AddComponent<AttackTypeController>().AddAttackPrefab(this.GetRole().GetSkill(SkillEnum.eSkillType.active), iIcon =>
     {
@@ -279,17 +279,17 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     RoleMainWithShred shred = this.GetRoleWithShred();
     int ownedShards = shred.GetAmount_PromoteItem();
     int reqShards = shred.GetAmount_ReqPromoteItem();
-    bool flag = Singleton<RoleMainModule>.Ins.IsOwnedRolebyInfoID(shred.GetRoleInfoID());
+    bool isOwned = Singleton<RoleMainModule>.Ins.IsOwnedRolebyInfoID(shred.GetRoleInfoID());
     // A negative required amount means the shards are maxed, and the "max" text is shown.
     // Otherwise the owned and not-owned formats both get (current, required). For example, 30 and
     // 50 gives the fraction text for 30 of 50.
-    string shardText = reqShards < 0 ? this.GetGameText(eGameText.UIPhrase.Global.max_text) : string.Format(flag ? this.GetGameText(eGameText.UIPhrase.Global.fraction) : this.GetGameText(eGameText.UIPhrase.RoleLibraryUI.role_shred_not_owned), ownedShards, reqShards);
+    string shardText = reqShards < 0 ? this.GetGameText(eGameText.UIPhrase.Global.max_text) : string.Format(isOwned ? this.GetGameText(eGameText.UIPhrase.Global.fraction) : this.GetGameText(eGameText.UIPhrase.RoleLibraryUI.role_shred_not_owned), ownedShards, reqShards);
     // The bar fraction is current / required. For example, 30 / 50 = 0.6.
     this.Layout_RoleAbility("SoulShard_Exp").AddComponent<ImgBarContorller>().SetWidthBy((float) ownedShards / (float) reqShards);
     ExtendFunction.SetText(this.Layout_RoleAbility("SoulShardNum_Text"), shardText);
     // Owned roles show their current star level. Roles not yet owned show the initial star count
     // from the info setting.
-    int starLv = flag ? this.GetRole().StarLv : infoSetting.initialStar;
+    int starLv = isOwned ? this.GetRole().StarLv : infoSetting.initialStar;
     int childCount = this.Layout(Global_MainUI_LongPress_Tip_Role.eMain.Group_Star).transform.childCount;
     // Child 0 of the star group is never changed. Child i shows its star when the star level is
     // greater than i. For example, a level of 3 lights children 1 and 2 and hides child 3 and
@@ -629,7 +629,7 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
         if (_lzt_toPreviewEquip.Count > 1)
         {
           this.GetGO(this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Group_EqState).transform, "Text_More").SetActive(true);
-          iEqIconGO.AddComponent<BtnClickEvent>().OnBtnClickCall = new System.Action(this.OnClick_IntoFateEquipReview);
+          iEqIconGO.AddComponent<BtnClickEvent>().OnBtnClickCall = this.OnClick_IntoFateEquipReview;
         }
       });
       this.SetTxtFateBy(eGameText.UIPhrase.CharacterGrowth.fate_eq);
@@ -680,9 +680,9 @@ public class Global_MainUI_LongPress_Tip_Role : MainUIBase
     /// </summary>
     public void OnSettingState()
     {
-      bool flag = this.m_destiny.IsActive();
-      this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Lock).SetActive(!flag);
-      this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtOpen).SetActive(flag);
+      bool isActive = this.m_destiny.IsActive();
+      this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.Lock).SetActive(!isActive);
+      this.Layout(Global_MainUI_LongPress_Tip_Role.ElementGO_Fate.eFate.TxtOpen).SetActive(isActive);
     }
 
     private enum eFate
