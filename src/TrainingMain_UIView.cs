@@ -1714,8 +1714,7 @@ public class TrainingMain_UIView : MainUIBase
 
     private void DestroyRoleModelAtRTCamera()
     {
-        bool flag = GetGO(m_RTCameraRootObj.transform, "Character_root").transform.childCount > 0;
-        if (flag)
+        if (GetGO(m_RTCameraRootObj.transform, "Character_root").transform.childCount > 0)
         {
             UnityEngine.Object.Destroy(GetGO(m_RTCameraRootObj.transform, "Character_root").transform.GetChild(0).gameObject);
         }
