@@ -580,7 +580,7 @@ public class SkillCheck : MonoBehaviour
             {
                 if (BattleCenter.Ins.IsLoadBattleUI)
                 {
-                    BattleCenter.Ins.SendMsgToUI(eBattleShowEventType.Number, FlyingVfxTarget, BattleNumberType.Miss, string.Empty);
+                    BattleCenter.Ins.SendMsgToUI(eBattleShowEventType.Number, tmpActors[i], BattleNumberType.Miss, string.Empty);
                 }
                 ActorController.Ins.CheckHasMissEffect(m_holder, tmpActors[i]);
                 // A miss ends the whole pass for this frame, so the remaining actors in range wait
