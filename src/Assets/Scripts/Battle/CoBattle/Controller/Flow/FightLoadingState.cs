@@ -174,11 +174,14 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         {//動態讀取Prefab
             List<GameObject> list = new List<GameObject>();
             List<MemberData> loaded = new List<MemberData>();
+            GameObject[] slots = new GameObject[members.Count];
             int realCount = 0;
             int partyIndex = 0;
             if (pd != null) { partyIndex = pd.partyIndex; }
-            foreach (var item in members)
+            for (int k = 0; k < members.Count; k++)
             {
+                var item = members[k];
+                int slot = k;
                 if (item != null)
                 {
                     realCount++;
@@ -193,7 +196,7 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
                             else
                             {
                                 list.Add(_Go);
-                                loaded.Add(item);
+                                slots[slot] = _Go;
                             }
                         }, true);
                 }
@@ -205,6 +208,13 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
                 yield return null;
             }
 
+            // The models are put back in slot order, so each seat and network ID stands for the
+            // same member on every client, whatever order the loads finished in.
+            list.Clear();
+            for (int k = 0; k < slots.Length; k++)
+            {
+                if (slots[k] != null) { list.Add(slots[k]); loaded.Add(members[k]); }
+            }
             members.Clear();
             members.AddRange(loaded);
             callBack(pd, list, partyIndex);
@@ -214,8 +224,8 @@ namespace Assets.Scripts.Battle.CoBattle.Controller.Flow
         {//成立角色
             List<NewActor> actors = new List<NewActor>();
             var paths = CoBattleView.Ins.paths;
-            // Loaded objects can arrive out of order; iMember is reordered to match, so list[i] is
-            // the model for iMember[i].
+            // list and iMember are both in slot order, without the empty and failed slots, so
+            // list[i] is the model for iMember[i].
             for (int i = 0; i < list.Count; i++)
             {
                 int timeGroupID;
