@@ -1636,10 +1636,10 @@ public class Actor : ActorBase {
                 StartCoroutine( "SpellSkill" );
                 break;
             case SkillEnum.eStartType.CounterAttack:
-                StartCoroutine( CounterAtk() );
+                StartCoroutine( "CounterAtk" );
                 break;
             case SkillEnum.eStartType.Thorns:
-                StartCoroutine( Thorns() );
+                StartCoroutine( "Thorns" );
                 break;
             }
 
@@ -2845,11 +2845,11 @@ public class Actor : ActorBase {
         if ( iGetStartType == SkillEnum.eStartType.Singing ) {
             StartCoroutine( "SpellSkill" );
         } else if ( iGetStartType == SkillEnum.eStartType.CounterAttack ) {
-            StartCoroutine( CounterAtk() );
+            StartCoroutine( "CounterAtk" );
         } else if ( iGetStartType == SkillEnum.eStartType.FlashStart ) {
             StartCoroutine( UseSkill() );
         } else {
-            StartCoroutine( Thorns() );
+            StartCoroutine( "Thorns" );
         }
     }
     
