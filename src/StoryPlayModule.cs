@@ -651,13 +651,6 @@ public class StoryPlayModule : DataModuleBase
 	private void PlayNextJsonTake()
 	{
 		Singleton<ParseTakeModule>.Ins.CreateAMTweenOnGameObj();
-		// A close requested during asset loading is carried out here once the take has been
-		// created.
-		if (m_isDelayPlayOverEvent)
-		{
-			m_isDelayPlayOverEvent = false;
-			CloseAllTeachingTakeObj();
-		}
 	}
 
 	private void ExecutePlayOverCallback()
@@ -904,6 +897,13 @@ public class StoryPlayModule : DataModuleBase
 		m_isWaitAssetLoad = false;
 		m_cacheDic = iNewCacheDic;
 		iStartJsonTakeCallBack();
+		// A close requested during asset loading is carried out here once the take has been
+		// created, for the first take as for the next ones.
+		if (m_isDelayPlayOverEvent)
+		{
+			m_isDelayPlayOverEvent = false;
+			CloseAllTeachingTakeObj();
+		}
 	}
 
 	private void DestroyCacheGObj()
