@@ -887,7 +887,7 @@ public class ActivityArea_UIVIew_New :  MainUIBase
             // The download can complete after the view is closed or hidden; the check avoids
             // writing into destroyed objects; the callback is skipped but the loading count is
             // still lowered.
-            if (this.gameObject == null || !this.gameObject.activeInHierarchy)
+            if (this == null || !this.gameObject.activeInHierarchy)
             {
                 Singleton<LoadingViewModule>.Ins.LoadingCount_Sub();
 
