@@ -396,6 +396,11 @@ public class StageAreaPathMaker : MainUIBase
     {
         for (int i = 0; i < mPathPointMember.Length; i++)
         {
+            if (mPathPointMember[i] == null || mPathPointMember[i].HUDUI == null)
+            {
+                continue;
+            }
+
             mPathPointMember[i].HUDUI.SetShowAllObj(false);
         }
     }
@@ -405,6 +410,11 @@ public class StageAreaPathMaker : MainUIBase
     {
         for (int i = 0; i < mPathPointMember.Length; i++)
         {
+            if (mPathPointMember[i] == null || mPathPointMember[i].HUDUI == null)
+            {
+                continue;
+            }
+
             mPathPointMember[i].HUDUI.SetShowAllObj(true);
         }
     }
