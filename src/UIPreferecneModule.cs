@@ -63,7 +63,7 @@ public class UIPreferecneModule : DataModuleBase
         // BBQStatic holds an eventDeadlineID; zero or below means no active event.
         if (Singleton<UIPreferecneModule>.Ins.BBQStatic > 0)
         {
-            // FirstOrDefault gives null when no row matches, and the next line needs a row.
+            // FirstOrDefault gives null when no row matches; with no row the event counts as over.
             ActivityDeadlineData _data = m_ActivityDeadlineDataList.FirstOrDefault(x => x.eventDeadlineID == Singleton<UIPreferecneModule>.Ins.BBQStatic);
             if (_data == null)
             {
