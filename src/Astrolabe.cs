@@ -167,10 +167,11 @@ public class Astrolabe : IComparable<Astrolabe>
 
     private bool IsLaunching(byte iLv)
     {
-        // A level is launching when its cumulative slot count equals the matched run. Example: if
-        // levels up to 2 unlock 3 slots and 3 gems match, level 2 launches. If two levels share a
-        // slot count, both are flagged.
-        return GetAry_AstrColor_byLevelOf(iLv).Count() == m_LaunchingAstrLv;
+        // The launching level is the highest unlocked level whose cumulative slots all lie in the
+        // matched run. Example: if levels up to 2 unlock 3 slots, levels up to 3 unlock 5 and 4
+        // gems match, level 2 launches.
+        return iLv <= m_Lv && GetAry_AstrColor_byLevelOf(iLv).Count() <= m_LaunchingAstrLv
+            && (iLv == m_Lv || GetAry_AstrColor_byLevelOf((byte)(iLv + 1)).Count() > m_LaunchingAstrLv);
     }
 
     private IEnumerable<AstrColorListData> GetAry_AstrColor_byLevelOf(byte iLv)
