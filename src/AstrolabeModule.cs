@@ -79,8 +79,8 @@ public class AstrolabeModule : DataModuleBase
 		if(iTargetRole != null)
 		{ // set cache if only needed
 
-			// The cache is keyed only by the role reference. A change to that same role's plate
-			// after the first read is not picked up.
+			// The cache is keyed only by the role reference; Rest_AstrolableBy clears it when the
+			// plates are replaced, and gem or level changes are made on the cached plate itself.
 			if (m_cache_TargetRole != iTargetRole)
 			{
 				m_cache_TargetRole = iTargetRole;
