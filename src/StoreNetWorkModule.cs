@@ -415,16 +415,22 @@ public class StoreNetWorkModule : DataModuleBase
 		}, delegate (RootPacket iResPackt)
 		{
 			UnityEngine.Debug.Log("=============廣告封包回覆=============");
-			// The reply's errorCode is never read, so the count, rewards and cooldown are all
-			// applied for any reply.
-			Singleton<StoreModule>.Ins.SetProductBuyCount(Singleton<StoreModule>.Ins.GetStoreTypeProductList(iStoreID), iProductSID, iResPackt.GetCFRewardRes.nowClickCount);
-			Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(iResPackt.GetCFRewardRes.itemList), true, Callback);
-			// Settings row 127's value is treated as a number of seconds and added to server time
-			// to get the end of the ad cooldown.
-			int value = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, 127).value;
-			// The cooldown end is saved to player prefs as a server-format long, so it is kept
-			// across sessions.
-			Singleton<PlayerPrefsModule>.Ins.SetString("isAdCdTime", Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddSeconds((double)value)).ToString(), true);
+			// Only a reply without error counts the click, shows the rewards and starts the cooldown.
+			if (iResPackt.GetCFRewardRes.errorCode == 0)
+			{
+				Singleton<StoreModule>.Ins.SetProductBuyCount(Singleton<StoreModule>.Ins.GetStoreTypeProductList(iStoreID), iProductSID, iResPackt.GetCFRewardRes.nowClickCount);
+				Singleton<GlobalUIModule>.Ins.CongratulationGetSomeThing_Frame(RPSUtility.Convert.GetObjClassMany_to_One(iResPackt.GetCFRewardRes.itemList), true, Callback);
+				// Settings row 127's value is treated as a number of seconds and added to server time
+				// to get the end of the ad cooldown.
+				int value = Singleton<SettingsModule>.Ins.GetSettingsObj_ByPrimaryKey<OtherSettingsData>(ExcelEnum.OtherSettingsData.otherSettingsID, 127).value;
+				// The cooldown end is saved to player prefs as a server-format long, so it is kept
+				// across sessions.
+				Singleton<PlayerPrefsModule>.Ins.SetString("isAdCdTime", Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddSeconds((double)value)).ToString(), true);
+			}
+			else
+			{
+				Logic.UniversalErrorCode((eErrorCodeType)iResPackt.GetCFRewardRes.errorCode);
+			}
 			if (CallbackForEditer != null)
 			{
 				UnityEngine.Debug.Log("=============廣告封包回覆關閉Loading=============");

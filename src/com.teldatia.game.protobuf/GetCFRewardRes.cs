@@ -6,6 +6,7 @@ namespace com.teldatia.game.protobuf
 {
     public class GetCFRewardRes
     {
+        public int errorCode { get; set; }
         public List<GetObjClass> itemList { get; set; } = new List<GetObjClass>();
         public int nowClickCount { get; set; }
     }

@@ -539,9 +539,16 @@ public class EconomyTests
 	[Fact]
 	public void Store_AdCooldown_IsOffUntilOneIsKept()
 	{
-		OpenTheStore(new int[0]);
+		OpenTheStore(new int[0], new ProductClass() { productSID = 21, itemID = const_EnergyID, itemSet = 5, maxBuyCount = 3, shelfType = 1, condition = "-1", productPromo = "-1" });
 		StoreModule _store = Singleton<StoreModule>.Ins;
 		// nothing kept yet (a player who never watched an ad)
+		Assert.False(_store.IsAdCdTimeOn());
+		// an ad reward the server refuses counts no click and keeps no cooldown
+		bool _isClosed = false;
+		Singleton<StoreNetWorkModule>.Ins.RequestGetCFRewardPacket(const_StoreID, 21, null, () => _isClosed = true);
+		ServerAnswers<GetCFRewardPacket>(new GetCFRewardRes() { errorCode = 1, nowClickCount = 1 });
+		Assert.True(_isClosed);
+		Assert.Equal(0, _store.GetStoreTypeProductList(const_StoreID)[0].nowBuyCount);
 		Assert.False(_store.IsAdCdTimeOn());
 
 		Singleton<PlayerPrefsModule>.Ins.SetString("isAdCdTime", Utility.DateTimeToServerLong(Singleton<TimeModule>.Ins.ServerTime.AddMinutes(5)).ToString());
