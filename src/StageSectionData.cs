@@ -529,17 +529,16 @@ public class StageSectionData
 		}
 	}
 	/// <summary>
-	/// Reading this property overwrites the stored state with -2 whenever mapBonus is null or
-	/// empty. A value set earlier is then lost for good: even if mapBonus is filled in later, the
-	/// getter keeps returning -2. So -2 means there is no bonus to claim, which is a separate case
-	/// from -1.
+	/// Reads -2 whenever mapBonus is null or empty, without touching the stored state, which is
+	/// read again once mapBonus is filled in. So -2 means there is no bonus to claim, which is a
+	/// separate case from -1.
 	/// </summary>
 	public int mapBonusState
 	{
 		get
 		{
 			if (mapBonus == null || mapBonus.Count <= 0)
-				m_mapBonusState = -2;
+				return -2;
 			return m_mapBonusState;
 		}
 		set
