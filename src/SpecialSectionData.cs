@@ -22,16 +22,16 @@ public class SpecialSectionData
     //地圖獎勵(依照BonusGroupParser物件類別重構)
     public List<StageRewardData> mapBonus;
     /// <summary>
-    /// Derived reward-claim state. If mapBonus is null or empty the getter writes -2 into the
-    /// backing field before returning, so -2 always wins over whatever was last set. Example: set
-    /// to 3 with an empty list and the next read still gives -2.
+    /// Derived reward-claim state. If mapBonus is null or empty the getter reads -2 without
+    /// touching the backing field, which is read again once mapBonus is filled in. Example: set
+    /// to 3 with an empty list, the read gives -2, and 3 once the list is filled.
     /// </summary>
     public int mapBonusState
     {
         get
         {
             if (this.mapBonus == null || this.mapBonus.Count <= 0)
-                this.m_mapBonusState = -2;
+                return -2;
             return this.m_mapBonusState;
         }
         // The value is stored unchecked and is only overridden at read time by the empty-list rule
