@@ -442,10 +442,11 @@ public class RoleMainModule : DataModuleBase {
                 
         List<RoleMain> _result_RoleList = new List<RoleMain>();        
         // Any empty condition list except sex gives an empty result, so an empty list here means
-        // "match nothing". The sex list is defaulted but never checked.
+        // "match nothing". An empty sex list checks no sex.
         if (iCondition_Atk.Count == 0 || iCondition_Hero.Count == 0 || iConditon_Job.Count == 0 || iCondition_Ele.Count == 0 || iCondition_Activeskill.Count == 0) { return _result_RoleList; }
 
         foreach (RoleMain role in iRoleList) {
+            if(iCondition_Sex.Count > 0 && !iCondition_Sex.Contains((eSexType)(role.InfoSetting.sex))) { continue; }
             // Attribute type ID modulo 10, minus 1, gives the enum value; for example 12 gives 1.
             if(!iCondition_Atk.Contains((eAttributeType)(role.InfoSetting.roleAttributeType.roleAttributeTypeID % 10 - 1))) { continue; }
             if(!iCondition_Hero.Contains((eRoleSort)(role.InfoSetting.roleSort))) { continue; }

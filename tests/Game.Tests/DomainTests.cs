@@ -102,6 +102,13 @@ public class DomainTests
 		GetObjClass _diff = RPSUtility.Logic.SetToDataModule_ReturnDiff(_reward);
 		Assert.Single(_diff.roleList);
 		Assert.True(_roles.IsOwnedRolebySID(3001));
+
+		// a daily stage's male-only restraint, every other condition open: the female roles drop out
+		List<RoleMain> _males = _roles.GetRoleMainOnlySort(_roles.GetAllRole(), new List<eSexType>() { eSexType.Male },
+			new List<eAttributeType>((eAttributeType[])System.Enum.GetValues(typeof(eAttributeType))), new List<eRoleSort>((eRoleSort[])System.Enum.GetValues(typeof(eRoleSort))),
+			new List<eJobData>((eJobData[])System.Enum.GetValues(typeof(eJobData))), new List<eAttributes>((eAttributes[])System.Enum.GetValues(typeof(eAttributes))),
+			new List<eActiveSkillType>() { eActiveSkillType.Interup, eActiveSkillType.StartCombo, eActiveSkillType.EndCombo });
+		Assert.DoesNotContain(_aria, _males);
 	}
 
 	[Fact]
