@@ -264,14 +264,13 @@ public class Global_MainUI_LongPress_Tip : MonoBehaviour {
                 string _cosTxt;
                 if (m_cos.costumeState == eCostumeState.have || m_cos.costumeState == eCostumeState.used)
                 {
-                    _cosTxt = Singleton<SettingsModule>.Ins.GetGameText(eGameText.UIPhrase.LongPressTip.locked);
+                    _cosTxt = Singleton<SettingsModule>.Ins.GetGameText(eGameText.UIPhrase.LongPressTip.unlock);
                 }
                 else
                 {
-                    _cosTxt = Singleton<SettingsModule>.Ins.GetGameText(eGameText.UIPhrase.LongPressTip.unlock);
+                    _cosTxt = Singleton<SettingsModule>.Ins.GetGameText(eGameText.UIPhrase.LongPressTip.locked);
                 }
-                // This reads m_role, which is only set by a rolemain press.
-                OpenTipUIView(m_role.Name, _cosTxt, m_role.RoleDataSetting.info.roleTip);
+                OpenTipUIView(m_cos.CostumesDataSetting.name, _cosTxt, m_cos.CostumesDataSetting.unlockConditon);
                 break;
             case eObjType.skill:
 

@@ -112,6 +112,20 @@ public class DomainTests
 	}
 
 	[Fact]
+	public void Costume_LongPressOnItsIcon_ShowsTheCostumesOwnTip()
+	{
+		GameStart.LogIn(iLogin => iLogin.costumeClass.Add(new CostumeClass() { costumeSid = 7, costumeID = 189000001, roleSid = -1 }));
+		// the icon's long-press tip as IconBase_new sets it, pressed past the long-press delay
+		UnityEngine.GameObject _icon = new UnityEngine.GameObject("Icon");
+		_icon.AddComponent<Global_MainUI_LongPress_Tip>().SetData(189000001, 7, null, _icon);
+		_icon.GetComponent<LongPressEvent>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+		UnityEngine.EngineRunner.RunFor(1f);
+		Global_MainUI_LongPress_Tip_Item _tip = UnityEngine.Object.FindObjectOfType<Global_MainUI_LongPress_Tip_Item>();
+		Assert.Equal("AriaDress", GameStart.Child(_tip, "Item_name").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("已解鎖", GameStart.Child(_tip, "Item_num").GetComponent<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
 	public void Items_AddedAndUsed_AsTheServerReportsTheirTotals()
 	{
 		GameStart.LogIn(TwoRolesAndTheSword);
