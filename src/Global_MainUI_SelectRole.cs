@@ -68,10 +68,10 @@ public class Global_MainUI_SelectRole : MainUIBase
             _quickSortLayout.SetOnQuickSortClickListener(OnClick_QuickSortChange);
 
             m_eType = _quickSortLayout.GetValue_ByLocalKEY(_stcKey);
-            if (_sentenceID != null)
-            {
-                ExtendFunction.SetText(Layout(eMain.Tilte_Text), _sentenceID);
-            }
+        }
+        if (_sentenceID != null)
+        {
+            ExtendFunction.SetText(Layout(eMain.Tilte_Text), _sentenceID);
         }
         #endregion
     }

@@ -207,6 +207,10 @@ public class LoginTests
 		Assert.True(Singleton<SoundModule>.Ins.BGM_State);
 		Assert.Equal(new[] { true }, PlayerPrefsX.GetBoolArray(RPS_Const.PlayerBGM_Settings_Key));
 
+		// the leader button opens the role picker under the account page's title
+		Click(Child(_account, "Btn_Changehero"));
+		Assert.Equal("選擇代表角色", Child(View<Global_MainUI_SelectRole>(), "Tilte_Text").GetComponent<Text>().text);
+
 		// the game restarts in a frame, as from a button of the game
 		Singleton<GameProgressModule>.Ins.Invoke("ReStartGame", 0f);
 		Assert.True(EngineRunner.RunUntil(() => IsOnTop(typeof(Login_Main_UIView)), 30f));
