@@ -3428,7 +3428,7 @@ public class BattleCenter : DataModuleBase
         int _getPoint = BattleFormula.FloatToInt(( 0.05f) * (1.0f + 0.1f * Singleton<YimoBattleModule>.Ins.BossNowLv) * 10000f);
         
         // With no killer, the bonus goes to the team total only. With a killer, it is added to
-        // that actor's record and not to mYimo_NowScore.
+        // that actor's record and to mYimo_NowScore, as damage points are.
         if (iActor == null)
         {
             mYimo_NowScore += _getPoint;
@@ -3443,6 +3443,7 @@ public class BattleCenter : DataModuleBase
             {
                 mBattke_SingleRecord[iActor] += _getPoint;
             }
+            mYimo_NowScore += _getPoint;
         }
     }
 

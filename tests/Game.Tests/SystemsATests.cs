@@ -197,6 +197,8 @@ public class SystemsATests
 		});
 		YimoBattleResultPacket _result = ServerAnswers<YimoBattleResultPacket>(new YimoBattleResultRes { errorCode = 0, rank = 5 }, 15f);
 		Assert.Equal(new[] { 66, 4000 }, new[] { _result.token, _result.percent });
+		// The score sent is the one fighter's: its damage points and the kill bonus.
+		Assert.Equal(Singleton<BattleCenter>.Ins.GetSingleActorScore(BattleTests.OnlyActor(eTargetTeam.Our)), _result.score);
 		Assert.Equal("5", Child(View<BattleResult_Yimo>(), "Text_Rank").GetComponent<Text>().text);
 	}
 
