@@ -705,6 +705,8 @@ public class SkillEffectManager : DataModuleBase
 					if (iTarget.actorData.TeamType == eBattleTeam.T_Player
 						|| iTarget.actorData.TeamType == eBattleTeam.T_NPC)
 					{
+						// The target is ours, so the them side below does not give it again.
+						isVitim = false;
 						isInChance = isInTutorial ? true : Singleton<SkillEffectManager>.Ins.GetIsInChance(iNewEffect, iTarget);
 						if (isInChance)
 						{
@@ -746,6 +748,7 @@ public class SkillEffectManager : DataModuleBase
 					// onto the holder.
 					if (iHolder.actorData.TeamType == iTarget.actorData.TeamType)
 					{
+						isVitim = false;
 						isInChance = isInTutorial ? true : Singleton<SkillEffectManager>.Ins.GetIsInChance(iNewEffect, iTarget);
 						if (isInChance)
 						{
@@ -783,10 +786,11 @@ public class SkillEffectManager : DataModuleBase
 				}
 			}
 
-			// Team targeting can apply the effect twice: once through the attacker branch and once
-			// here.
+			// With both teams the holder may already hold iNewEffect, so the target gets its own
+			// copy, and GetIsInChance reduces only the target's time.
 			if (isVitim)
 			{
+				iNewEffect = iEffect.extraEffect[i].CopyEffect();
 				isInChance = isInTutorial ? true : Singleton<SkillEffectManager>.Ins.GetIsInChance(iNewEffect, iTarget);
 				if (isInChance)
 				{
@@ -838,9 +842,9 @@ public class SkillEffectManager : DataModuleBase
 			iVfxChance = iEffect.chance * (1.0f - iActor.actorData.Total_CC);
 			if (iActor.actorData.CCTime_Rdc_Pre >= 1.0f)//因為效果時間0會當永久效果
 			{
-				// A CC time reduction of 1 or more sets the time to 0, which the effect system
-				// reads as permanent.
-				iEffect.effectTime = 0;
+				// A CC time reduction of 1 or more leaves no time, and a time of 0 would read as
+				// permanent, so the effect is resisted as with no chance left.
+				iVfxChance = 0.0f;
 			}
 			else if (iActor.actorData.CCTime_Rdc_Pre > 0.0f)
 			{

@@ -193,4 +193,41 @@ public class BattleTests
         Assert.True(Singleton<SkillEffectManager>.Ins.CheckActorHasEffect(_actor, _under50));
         Assert.False(Singleton<SkillEffectManager>.Ins.CheckActorHasEffect(_actor, _under10));
     }
+
+    /// <summary>
+    /// A hit whose extra effect is a 2 s stun on both teams, as SkillCheck hands it to the battle:
+    /// our side takes it once (the target if ours, else the holder), the enemy target its own, each
+    /// shortened by its own control time reduction; a full reduction keeps it off.
+    /// </summary>
+    [Fact]
+    public void AStunOnBothTeams_LandsOncePerActor_ShortenedByItsOwnReduction()
+    {
+        GameStart.Start();
+        GameStart.LoadSettings();
+        Actor _holder = MakeActor("holder", eBattleTeam.T_Player, 0, 0, 0f, 0f);
+        _holder.memberData.TotalccTimeRes = 0.5f;
+        SkillEffect _stun = new SkillEffect(151000001);
+        _stun.effectType = new SkillEffectTypeData() { effect = (int)eSkillEffectTypeData.Stun, effectVfx = "-1" };
+        _stun.effectTargetTeam = (int)eTargetTeam.Both;
+        _stun.effectTime = 2000;
+        SkillEffect _hit = new SkillEffect(151000001);
+        _hit.extraEffect = new SkillEffect[] { _stun };
+        _hit.targetHasEffect = new int[] { (int)eSkillEffectTypeData.Stealth };
+        System.Func<Actor, List<int>> _stunTimes = iActor => Singleton<SkillEffectManager>.Ins.GetActorEffectList(iActor)
+            .FindAll(x => x.skillEffect.effectType.effect == (int)eSkillEffectTypeData.Stun).ConvertAll(x => x.skillEffect.effectTime);
+
+        Actor _friend = MakeActor("friend", eBattleTeam.T_Player, 0, 0, 0f, 0f);
+        Singleton<SkillEffectManager>.Ins.SetEffect(_holder, _friend, _hit, SkillEnum.eSkillType.active, iNeedCheckExtraEffect: true);
+        Assert.Equal(new List<int>() { 2000 }, _stunTimes(_friend));
+
+        Actor _enemy = MakeActor("enemy", eBattleTeam.T_Enemy, 0, 0, 0f, 0f);
+        Singleton<SkillEffectManager>.Ins.SetEffect(_holder, _enemy, _hit, SkillEnum.eSkillType.active, iNeedCheckExtraEffect: true);
+        Assert.Equal(new List<int>() { 1000 }, _stunTimes(_holder));
+        Assert.Equal(new List<int>() { 2000 }, _stunTimes(_enemy));
+
+        Actor _immune = MakeActor("immune", eBattleTeam.T_Player, 0, 0, 0f, 0f);
+        _immune.memberData.TotalccTimeRes = 1f;
+        Singleton<SkillEffectManager>.Ins.SetEffect(_holder, _immune, _hit, SkillEnum.eSkillType.active, iNeedCheckExtraEffect: true);
+        Assert.Empty(_stunTimes(_immune));
+    }
 }
